@@ -1,0 +1,21 @@
+using System.ServiceModel;
+using System.ServiceModel.Web;
+using Torvofen.EtubeProject.Models.WebApi.ServiceSupport;
+using Torvofen.EtubeProject.Service.ServiceSupport;
+
+namespace Torvofen.EtubeProject.Service.ServiceSupport
+{
+    /// <summary>
+    /// ユニットデータ登録用インターフェース
+    /// </summary>
+    [ServiceSupportApi(ImplementedBy = typeof(UnitDataRegister))]
+    public interface IUnitDataRegister
+    {
+        /// <summary>
+        /// ユニットデータ登録
+        /// </summary>
+        /// <param name="filePath">登録対象ユニットのファイルパス</param>
+        /// <returns>応答</returns>
+        ServiceSupportResult Register(string filePath);
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using Torvofen.EtubeData;
+
+namespace Torvofen.EtubeCommons
+{
+
+    public delegate void WorkerEventHandler(object sender, WorkerEventArgs e);
+
+    /// <summary>
+    /// Parts of a wireless chip DFU package; KeySoftDevice is a separate kind from SoftDevice.
+    /// </summary>
+    public enum DfuFileType
+    {
+        BootLoader,
+        SoftDevice,
+        Application,
+        KeySoftDevice
+
+    };
+
+    /// <summary>
+    /// Decides whether allow or deny rules are applied first when filtering log events.
+    /// </summary>
+    public enum FilteringOrder
+    {
+        AllowDeny,
+        DenyAllow
+    }
+
+    public interface ILogOccurrenceSite
+    {
+        string LogOccurrenceSiteText { get; }
+    }
+
+    public interface ILogEventFiltering
+    {
+        FilteringOrder LogEventFilteringOrder { get; }
+        String[] LogEventFilteringControlNames { get; }
+    }
+    /// <summary>
+    /// Covers every firmware target the tool writes, including the DFU kinds BootLoader, SoftDevice
+    /// and Application.
+    /// </summary>
+    public enum FirmwareFileType
+    {
+        DCAS,
+        Renesas,
+        BootPatch,
+        BootLoader,
+        SoftDevice,
+        Application,
+        MspIc1,
+        MspIc2
+    }
+}

@@ -1,0 +1,13 @@
+using Commons;
+using Torvofen.EtubeCommons;
+using Torvofen.EtubeCommons.Function;
+
+namespace Torvofen.EtubeDataLinks {
+  /// <summary>
+  /// Per-unit preset settings. Order is set only within this assembly.
+  /// </summary>
+  public class PresetSpec {
+    //表示順
+    public int Order { get; internal set; }
+  }
+}

@@ -1,0 +1,100 @@
+using System.Collections.Generic;
+
+using Commons;
+using Torvofen.EtubeCommons;
+
+namespace Torvofen.EtubeDataLinks
+{
+	/// <summary>
+	/// ST-R785-R Unit.
+	/// </summary>
+	public class StR785RUnit : SwitchFunctionalUnit
+	{
+		/// <summary>
+		/// Instances share the one static spec built by the static constructor.
+		/// </summary>
+		public StR785RUnit(byte slotNo)
+			: base(slotNo)
+		{
+			this.spec = unitSpec;
+		}
+
+		public static UnitSpec Spec
+		{
+			get { return StR785RUnit.unitSpec; }
+		}
+
+		protected override IEnumerable<SwitchButton> CreateSwitchButtonDefinition()
+		{
+			// Rear-shift codes here, while the L unit uses the front-shift codes.
+			return new SwitchButton[]{
+				new SwitchButton(SwitchButtonType.X, SwitchConditionType.SW_A, 0x03),
+				new SwitchButton(SwitchButtonType.Y, SwitchConditionType.SW_B, 0x02),
+			};
+		}
+
+		protected override IEnumerable<SwitchButton> CreateDummyButtons()
+		{
+			// Both dummies are forced off, so they are never enabled for customizing or diagnosis.
+			return new SwitchButton[]{
+				new SwitchButton(SwitchButtonType.Dummy, SwitchConditionType.SW_S){ IsEnabled = false },
+				new SwitchButton(SwitchButtonType.Dummy, SwitchConditionType.SW_C){ IsEnabled = false }
+			};
+		}
+
+		static StR785RUnit()
+		{
+			unitSpec = new UnitSpec()
+			{
+				Category = UnitCategory.ST,
+				SeriesNo = 0x05,
+				UnitNo = 0x01,
+				PartNo = 0x02,
+				ModelNo = "ST-R785-R",
+				MaxConnectCount = 6,
+				IsBleConnection = true,
+				Customize = new SwitchCustomizeSpec()
+				{
+					SupportConditions = new List<EtubeTuple<byte, string>>()
+					{
+						// Condition TypeをFWに送信する値に修正する
+						EtubeTuple.Create<byte, string>((byte)0x00, "Front Shift Up"),
+						EtubeTuple.Create<byte, string>((byte)0x01, "Front Shift Down"),
+						EtubeTuple.Create<byte, string>((byte)0x02, "Rear Shift Up"),
+						EtubeTuple.Create<byte, string>((byte)0x03, "Rear Shift Down"),
+					},
+				},
+				// TECH_CLIENT-774
+				RequireDflySettingVersion = CompatibilityConfig.RequiredFirmwareVersion_St9070_DFly,
+			};
+
+			unitSpec.Firmware = new FirmwareSpec()
+			{
+				DcasFileSpec = new FirmwareFileSpec()
+				{
+					BaseFileName = "ST9070",
+					DownloadFileName = new string[] { "ST9070" },
+					UnitGenerationSpecs = new UnitGenerationInfo[]{
+						new UnitGenerationInfo(){
+							// Same ST9070 firmware and St9070LUnit firmware numbers as the L unit.
+							GenerationNo = 0x00,		// ZeroBase
+							SubstrateNo = 0x01,		// ST-R785 基板
+							BootloaderVersion = new BootloaderVersion(),
+							FirmwareSeriesNo = St9070LUnit.Spec.SeriesNo,
+							FirmwareUnitNo = St9070LUnit.Spec.UnitNo,
+						}
+					}
+				}
+			};
+
+			// TECH_CLIENT-47 TECH_CLIENT-48 TECH_CLIENT-49 TECH_CLIENT-50
+			unitSpec.UnitLogDefinitions = new List<UnitLogDefinitionItem>()
+			{
+				StUnitLogHelper.CreateUnitLogDefinitionItem("SwitchX"),
+				StUnitLogHelper.CreateUnitLogDefinitionItem("SwitchY"),
+			};
+		}
+
+		private static UnitSpec unitSpec;
+	}
+}

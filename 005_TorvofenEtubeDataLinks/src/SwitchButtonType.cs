@@ -1,0 +1,47 @@
+namespace Torvofen.EtubeDataLinks
+{
+    /// <summary>
+    /// ボタンタイプ
+    /// </summary>
+    public enum SwitchButtonType
+    {
+
+        /// <summary>先頭ダミー</summary>
+        Dummy = 0,
+        /// <summary>シフトアップ右スイッチ</summary>
+        X = 1,
+        /// <summary>シフトダウン右スイッチ</summary>
+        Y = 2,
+        /// <summary>シフトダウン左スイッチ</summary>
+        Z = 3,
+        /// <summary>シフトアップ左スイッチ</summary>
+        X1 = 4,
+        /// <summary>アシストアップ左スイッチ</summary>
+        X2 = 5,
+        /// <summary>アシストダウン右スイッチ</summary>
+        Y1 = 6,
+        /// <summary>SC右スイッチ</summary>
+        Y2 = 7,
+        /// <summary>SC左スイッチ</summary>
+        A = 8,
+
+        /// <summary>アジャスト右スイッチ</summary>
+        Sprinter = 9,
+        /// <summary>アジャスト左スイッチ</summary>
+        Sc = 10,
+        /// <summary>シフトアップ右スイッチ</summary>
+        Adjust = 11,
+
+        /// <summary>パワースイッチ</summary>
+        Power = 12,
+        /// <summary>ランプスイッチ</summary>
+        Lamp = 13,
+        /// <summary>シフトダウン左スイッチ</summary>
+        DisplaySwitching = 14,
+
+        /// <summary>末尾ダミー</summary>
+        Dummy1 = 15,
+        /// <summary>先頭ダミー</summary>
+        Dummy2 = 16
+    }
+}

@@ -1,0 +1,19 @@
+namespace Torvofen.EtubeDataLinks
+{
+    /// <summary>
+    /// 状態データ取得対象物のタイプ
+    /// </summary>
+    public enum SwitchConditionType
+    {
+        /// <summary>なし</summary>
+        None = 0,
+        /// <summary>SW</summary>
+        SW_A = 1,
+        /// <summary>
+        /// Further switch targets numbered consecutively after SW_A; only None is zero.
+        /// </summary>
+        SW_B = 2,
+        SW_C = 3,
+        SW_S = 4,
+    }
+}

@@ -1,0 +1,7 @@
+namespace Torvofen.SMPCE1COM
+{
+    public class PortConnectMode
+    {
+        public PortConnectMode() { }
+    }
+}
