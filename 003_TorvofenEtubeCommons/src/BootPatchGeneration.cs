@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Commons;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 
 namespace Torvofen.EtubeCommons
 {

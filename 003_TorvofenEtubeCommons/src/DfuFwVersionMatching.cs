@@ -6,9 +6,9 @@ using System.Linq;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using Commons;
-using Torvofen.EtubeCommons.Log;
+using static Torvofen.EtubeCommons.Log;
 using Torvofen.EtubeData;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 
 namespace Torvofen.EtubeCommons
 {

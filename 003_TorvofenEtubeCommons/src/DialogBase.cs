@@ -222,13 +222,13 @@ namespace Torvofen.EtubeCommons
             EtubeCommon.ApplyDefaultDesign(this);
 
             // ニーモニックを設定する（英語の文字テーブルの値を元にする）
-            MnemonicControlTemp.SetTargetForm(this);
-            List<Control> mnemonicControls = MnemonicControlTemp.GetMnemonicControls();
+            MnemonicControl.SetTargetForm(this);
+            List<Control> mnemonicControls = MnemonicControl.GetMnemonicControls();
             foreach (Control target in mnemonicControls)
             {
-                if (MnemonicControlTemp.isSetMnemonic(target.Text))
+                if (MnemonicControl.isSetMnemonic(target.Text))
                 {
-                    MnemonicControlTemp.AddAppendedStrList(target);
+                    MnemonicControl.AddAppendedStrList(target);
                     continue;
                 }
                 // The displayed text is mapped back to its key, and the English value is then read
@@ -242,10 +242,10 @@ namespace Torvofen.EtubeCommons
                 }
                 if (!String.IsNullOrEmpty(value))
                 {
-                    MnemonicControlTemp.AddEnglishItem(target, value);
+                    MnemonicControl.AddEnglishItem(target, value);
                 }
             }
-            MnemonicControlTemp.SetAllMnemonic();
+            MnemonicControl.SetAllMnemonic();
 
             // The size is adjusted before SetupAppearance, so the frame bitmap and region are
             // built for the final size.

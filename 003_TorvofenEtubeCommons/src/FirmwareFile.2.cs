@@ -308,4 +308,49 @@ namespace Torvofen.EtubeCommons
             : base(filePath, unitType, version)
         { }
     }
+
+    public class DcasFirmwareFile : FirmwareFile
+    {
+        public DcasFirmwareFile(string filePath, string unitType, FirmwareVersion version)
+            : base(filePath, unitType, version)
+        { }
+
+        public override FirmwareFileType FileType
+        {
+            get { return FirmwareFileType.DCAS; }
+        }
+
+        public override IEnumerable<EmbedInfo> GetEmbedInfos()
+        {
+            // Byte offsets of the values embedded in a DCAS image header.
+            return new EmbedInfo[]
+              {
+                  new EmbedInfo { Name = "SeriesNo", Address = 0x10 }
+                , new EmbedInfo { Name = "UnitNo", Address = 0x11 }
+                , new EmbedInfo { Name = "DCASVersion", Address = 0x12 }
+                , new EmbedInfo { Name = "RequiredAppVersion", Address = 0x13, Length = 3, SupportVersion = RequiredAppVersionSupportVersion }
+              };
+        }
+    }
+
+    public class BootBatchFile : FirmwareFile
+    {
+        public BootBatchFile(string filePath, string unitType, FirmwareVersion version)
+            : base(filePath, unitType, version)
+        { }
+
+        public override FirmwareFileType FileType
+        {
+            get { return FirmwareFileType.BootPatch; }
+        }
+
+        public override IEnumerable<EmbedInfo> GetEmbedInfos()
+        {
+            // A boot patch names the micon generation it is made for.
+            return new EmbedInfo[]
+              {
+                  new EmbedInfo { Name = "MiconGenerationNo", Address = 0x10 }
+              };
+        }
+    }
 }

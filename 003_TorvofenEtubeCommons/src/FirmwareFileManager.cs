@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Torvofen.EtubeData;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 
 namespace Torvofen.EtubeCommons
 {

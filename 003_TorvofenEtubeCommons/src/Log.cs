@@ -1,6 +1,5 @@
 namespace Torvofen.EtubeCommons
 {
-    using Torvofen.EtubeCommons.UI;
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;

@@ -1,7 +1,6 @@
 namespace Torvofen.EtubeCommons
 {
     using Commons;
-    using Torvofen.EtubeCommons.Firmware;
     using System;
     using System.Collections;
     using System.Collections.Generic;
