@@ -28,7 +28,7 @@ namespace Etube.Tests
                 worker.Completed += (s, e) => completed = e;
                 worker.Start(21);
                 worker.WaitStopping(true);
-                Application.DoEvents();
+                PumpUntil(() => completed != null);
 
                 Assert.Equal(new object[] { 1, 2, 3 }, progress);
                 Assert.Equal(42, completed.Result);
@@ -45,7 +45,7 @@ namespace Etube.Tests
                 Thread.Sleep(50);
                 Assert.True(endless.IsWorking);
                 endless.Cancel();
-                Application.DoEvents();
+                PumpUntil(() => stopped != null);
 
                 Assert.False(endless.IsWorking);
                 Assert.True(stopped.Canceled);
@@ -67,6 +67,16 @@ namespace Etube.Tests
                 };
                 Assert.Equal(DialogResult.OK, dialog.ShowDialog());
                 Assert.Equal(entered, dialog.DateTime);
+            }
+        }
+
+        // The worker is marked stopped before Completed is invoked on the UI thread.
+        private static void PumpUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
             }
         }
 
