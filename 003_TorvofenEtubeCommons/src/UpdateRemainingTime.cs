@@ -20,7 +20,13 @@ namespace Torvofen.EtubeCommons
 
             BootPatch = 4,
 
-            Nrf = 5
+            Nrf = 5,
+
+            DCAS = Dcas1,
+
+            DCAS2 = Dcas2,
+
+            DCAS2i = Dcas2i
         }
 
         private static UpdateRemainingTime instance;

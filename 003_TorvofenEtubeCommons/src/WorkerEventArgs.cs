@@ -14,8 +14,13 @@ namespace Torvofen.EtubeCommons
         BootLoader,
         SoftDevice,
         Application,
-        KeySoftDevice
+        KeySoftDevice,
+        BIN,
 
+        BootLoaderHex = BootLoader,
+        SdHex = SoftDevice,
+        AppHex = Application,
+        ControllerSd = KeySoftDevice,
     };
 
     /// <summary>
@@ -50,6 +55,19 @@ namespace Torvofen.EtubeCommons
         SoftDevice,
         Application,
         MspIc1,
-        MspIc2
+        MspIc2,
+        WirelessApplication,
+        WirelessMaster,
+        WirelessSlave,
+
+        Dcas = DCAS,
+        DcasApplication = DCAS,
+        IntegratedUnit = DCAS,
+        RenesasApplication = Renesas,
+        SwitchingUnit = Renesas,
+        Bootloader = BootLoader,
+        Softdevice = SoftDevice,
+        Msp1 = MspIc1,
+        Msp2 = MspIc2,
     }
 }

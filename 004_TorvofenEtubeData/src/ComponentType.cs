@@ -42,5 +42,13 @@ namespace Torvofen.EtubeData
 		EBike,
 
 		Manual,
+
+		NothingSelected = Unknown,
+
+		MOUNTAIN = MTB,
+
+		COMFORT = Comfort,
+
+		E_BIKE = EBike,
 	}
 }

@@ -446,15 +446,15 @@ namespace Torvofen.EtubeData
         public static class STM32UpdateProgress
         {
             /// <summary>
-            /// -1 lies outside the State range of 0 to 9, so it can never be confused with a state
+            /// -1 lies outside the State range of 0 to 12, so it can never be confused with a state
             /// value.
             /// </summary>
             public const int StateIdentifier = -1;
 
             /// <summary>
             /// The values rise in the order the steps are listed, from NotStarted at 0 to Done at
-            /// 8, with Error last at 9. Inserting a member in the middle renumbers everything after
-            /// it, including any stored or compared integers.
+            /// 8, with Error at 9 and the later additions after it. Inserting a member in the middle
+            /// renumbers everything after it, including any stored or compared integers.
             /// </summary>
             public enum State : int
             {
@@ -468,6 +468,9 @@ namespace Torvofen.EtubeData
                 Reset = 7,
                 Done = 8,
                 Error = 9,
+                OutMode = 10,
+                SumCheck = 11,
+                StartSendRenesasUserMat = 12,
             }
         }
     }

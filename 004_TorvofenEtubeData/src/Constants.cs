@@ -293,6 +293,24 @@ namespace Torvofen.EtubeData
 
         #endregion
 
+        #region "SW"
+
+        /// <summary>
+        /// Switch condition values (SwitchConditionCommons holds them with their texts).
+        /// </summary>
+        public const byte SW_FD_SHIFT_UP = 0;
+        public const byte SW_FD_SHIFT_DOWN = 1;
+        public const byte SW_RD_SHIFT_UP = 2;
+        public const byte SW_RD_SHIFT_DOWN = 3;
+        public const byte SW_CYCLE_COMPUTER_LEFT_SCREEN = 4;
+        public const byte SW_CYCLE_COMPUTER_RIGHT_SCREEN = 5;
+        public const byte SW_DFLY_CH1 = 10;
+        public const byte SW_DFLY_CH2 = 11;
+        public const byte SW_DFLY_CH3 = 12;
+        public const byte SW_DFLY_CH4 = 13;
+
+        #endregion
+
 
         #region "Download"
 

@@ -1,5 +1,5 @@
 using Torvofen.SMPCE1COM;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 using Torvofen.EtubeCommons;
 using System.Collections.Generic;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 
 namespace Torvofen.EtubeDataLinks
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeData;
-using Torvofen.Etube.Application;
 using Torvofen.SMPCE1COM;
 
 namespace Torvofen.EtubeDataLinks

@@ -1,5 +1,6 @@
 using System;
 using Torvofen.EtubeCommons;
+using Torvofen.EtubeData;
 
 namespace Torvofen.EtubeDataLinks
 {
@@ -13,13 +14,13 @@ namespace Torvofen.EtubeDataLinks
 		public static string GetDuBatteryName(string modelNo)
 		{
 			string ret = String.Empty;
-			if (modelNo == Text.OTHERS)
+			if (modelNo == Constants.Units.ModelNoes.DuBtOthers)
 			{
-				ret = TextTableManager.GetCommonText(Text.OTHERS);
+				ret = TextTableManager.GetCommonText(Constants.Units.ModelNoes.DuBtOthers);
 			}
-			else if (modelNo == Text.UNKNOWN)
+			else if (modelNo == Constants.Units.ModelNoes.DuBtUnknown)
 			{
-				ret = TextTableManager.GetCommonText(Text.UNKNOWN);
+				ret = TextTableManager.GetCommonText(Constants.Units.ModelNoes.DuBtUnknown);
 			}
 			else
 			{

@@ -194,5 +194,17 @@ namespace Torvofen.EtubeDataLinks
             new BootloaderVersion(4, 0, 0, 0);
         public static BootloaderVersion RequiredDcas2BootloaderVersion =
             new BootloaderVersion(3, 2, 0, 0);
+
+        /// <summary>
+        /// ドライブユニットのモデルコード（DuInputRange の機種別の判定に使用）
+        /// </summary>
+        public const string MODEL_DU_E6000 = EtubeData.Constants.Units.ModelNoes.DuE6000;
+        public const string MODEL_DU_E6001 = EtubeData.Constants.Units.ModelNoes.DuE6001;
+        public const string MODEL_DU_E6002 = EtubeData.Constants.Units.ModelNoes.DuE6002;
+        public const string MODEL_DU_E6010 = EtubeData.Constants.Units.ModelNoes.DuE6010;
+        public const string MODEL_DU_E6012 = EtubeData.Constants.Units.ModelNoes.DuE6012;
+        public const string MODEL_DU_E6050 = EtubeData.Constants.Units.ModelNoes.DuE6050;
+        public const string MODEL_DU_E8000 = EtubeData.Constants.Units.ModelNoes.DuE8000;
+        public const string MODEL_DU_E8080 = EtubeData.Constants.Units.ModelNoes.DuE8080;
     }
 }

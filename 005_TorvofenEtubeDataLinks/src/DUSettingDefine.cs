@@ -4,8 +4,8 @@ using System.Linq;
 using Torvofen.EtubeCommons;
 using System.Windows.Forms;
 using Commons;
-using Torvofen.EtubeData.Constants;
-using Torvofen.EtubeData.Constants.Units;
+using static Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants.Units;
 
 namespace Torvofen.EtubeDataLinks
 {

@@ -1,6 +1,5 @@
 using System;
 using Torvofen.EtubeCommons;
-using Torvofen.Smart;
 
 namespace Torvofen.EtubeDataLinks
 {

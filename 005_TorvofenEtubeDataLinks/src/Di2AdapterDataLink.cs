@@ -1,5 +1,4 @@
 using Torvofen.SMPCE1COM;
-using Torvofen.EtubeDataLinks.Properties;
 using Torvofen.EtubeCommons;
 
 namespace Torvofen.EtubeDataLinks

@@ -1,4 +1,3 @@
-using Torvofen.ELink;
 
 namespace Torvofen.EtubeDataLinks
 {

@@ -3,7 +3,6 @@ using System.Text;
 using Torvofen.SMPCE1COM;
 using Torvofen.EtubeCommons;
 using Commons;
-using Torvofen.ELink;
 
 namespace Torvofen.EtubeDataLinks
 {

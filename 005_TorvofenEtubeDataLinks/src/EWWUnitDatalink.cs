@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using Torvofen.SMPCE1COM;
-using Torvofen.EtubeDataLinks.Properties;
 using Torvofen.EtubeCommons;
 
 namespace Torvofen.EtubeDataLinks

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Commons.PInvoke;
 using Commons;
 using Torvofen.SMPCE1COM;
 using Torvofen.EtubeDataLinks;

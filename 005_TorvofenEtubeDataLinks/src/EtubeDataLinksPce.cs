@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Commons.PInvoke;
 using Commons;
 using Torvofen;
 using Torvofen.EtubeCommons;
@@ -257,7 +256,7 @@ namespace Torvofen.EtubeDataLinks
             {
                 // A window message is posted so the link loss is handled elsewhere. The method
                 // itself only returns false.
-                PInvokeWrapper.PostMessage(0x8201u, IntPtr.Zero, IntPtr.Zero);
+                WindowsUtils.PostWindowMessage(0x8201u, IntPtr.Zero, IntPtr.Zero);
                 return false;
             }
             return true;

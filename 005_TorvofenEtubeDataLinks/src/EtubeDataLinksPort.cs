@@ -1,5 +1,4 @@
 using Commons;
-using Commons.PInvoke;
 using Torvofen.EtubeCommons;
 using Torvofen.SMPCE1COM;
 using System;
@@ -159,7 +158,7 @@ namespace Torvofen.EtubeDataLinks
             }
 
             // 一旦Close
-            PInvokeWrapper.PostMessage(0x8200, IntPtr.Zero, IntPtr.Zero);
+            WindowsUtils.PostWindowMessage(0x8200, IntPtr.Zero, IntPtr.Zero);
 
             return false;
         }

@@ -1,8 +1,7 @@
 #region Using
 
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeCommons.Dcas;
 
 #endregion
 

@@ -1,6 +1,6 @@
 using Torvofen.EtubeCommons;
 using Torvofen.SMPCE1COM;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 
 namespace Torvofen.EtubeDataLinks
 {

@@ -1,11 +1,7 @@
 using Commons;
 using Torvofen.EtubeCommons;
-using Torvofen.Etube.Data.Models;
 using System.Xml.Serialization;
-using Torvofen.Etube.Data.Bootloader;
-using Torvofen.Etube.Commons;
-using Torvofen.Etube.Data;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 
 namespace Torvofen.EtubeDataLinks
 {

@@ -2,17 +2,12 @@
 
 using System;
 using System.Text;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeCommons.Dcas;
 using Torvofen.SMPCE1COM;
-using Torvofen.EtubeDataLinks.PowerMeter;
-using Torvofen.Shared.Logging;
 using Commons;
-using EtubeMessageController;
 using Torvofen.EtubeData;
 using Torvofen.EtubeDataLinks;
-using Torvofen.EtubeCommons.Msp;
 
 #endregion
 

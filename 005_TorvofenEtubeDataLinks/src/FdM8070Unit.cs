@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Torvofen.EtubeCommons;
 using Torvofen.SMPCE1COM;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 
 namespace Torvofen.EtubeDataLinks
 {

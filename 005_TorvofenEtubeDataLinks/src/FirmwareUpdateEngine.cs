@@ -1,4 +1,3 @@
-using Torvofen.SMPCE1COM;
 using Torvofen.EtubeData;
 using Torvofen.EtubeCommons;
 
@@ -100,6 +99,15 @@ namespace Torvofen.EtubeDataLinks
         Error_GetTwoMiconFWVersion = 0x801B,
         Error_GetNrfChipFWVersion = 0x801C,
         Error_NrfChipCompatibleCheck = 0x801D,
+        Error_ResetUnit = 0x801E,
+
+        /// <summary>
+        /// Other names of the codes above.
+        /// </summary>
+        Error_FwUpdate = Error_SendUpdateData,
+        SendFirmwareDataError_CommonError = Error_SendUpdateData,
+        FirmwareUpdateEndError_CommonError = Error_EndUpdate,
+        Error_RenesasFwUpdate = Error_RenesasFirmwareUpdate,
         #endregion
     }
 }

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using Torvofen.EtubeData.ConstantDefine;
+using static Torvofen.EtubeData.ConstantDefine;
 using Torvofen.EtubeCommons;
 using System.Diagnostics;
 

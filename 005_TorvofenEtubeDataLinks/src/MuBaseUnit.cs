@@ -1,6 +1,5 @@
 using System;
 using Torvofen.EtubeData;
-using Torvofen.Etube.Application;
 using Torvofen.EtubeCommons;
 using Torvofen.SMPCE1COM;
 

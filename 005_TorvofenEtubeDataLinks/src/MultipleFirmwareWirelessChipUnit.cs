@@ -2,9 +2,6 @@ using Commons;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Torvofen.Etube.Commons;
-using Torvofen.Etube.Data.Models;
-using Torvofen.Etube.Data;
 using Torvofen.EtubeCommons;
 
 namespace Torvofen.EtubeDataLinks

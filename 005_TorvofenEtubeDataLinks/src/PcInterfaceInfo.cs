@@ -1,4 +1,3 @@
-using Torvofen.EtubeDataLinks.DataIO;
 using Torvofen.SMPCE1COM;
 
 namespace Torvofen.EtubeDataLinks

@@ -1,6 +1,5 @@
 using Commons;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeCommons.Function;
 
 namespace Torvofen.EtubeDataLinks {
   /// <summary>

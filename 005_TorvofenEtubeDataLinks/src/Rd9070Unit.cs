@@ -1,5 +1,4 @@
 using Commons;
-using EtubeData;
 using Torvofen.EtubeCommons;
 using Torvofen.SMPCE1COM;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using Commons;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeData.Constants;
-using Torvofen.SMPCE1COM.IO.CANMessage;
+using static Torvofen.EtubeData.Constants;
 using System.Collections.Generic;
 
 namespace Torvofen.EtubeDataLinks

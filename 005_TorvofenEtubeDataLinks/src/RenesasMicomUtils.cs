@@ -4,7 +4,6 @@ using Torvofen.SMPCE1COM;
 using Torvofen.EtubeCommons;
 
 using Commons;
-using Commons.Msg;
 using Commons.Attributes;
 
 namespace Torvofen.EtubeDataLinks

@@ -1,8 +1,6 @@
 using System;
 using Torvofen.EtubeCommons;
 using System.Windows.Forms;
-using Torvofen.EtubeDataLinks.SB6000;
-using EtubeData.Model;
 
 namespace Torvofen.EtubeDataLinks
 {

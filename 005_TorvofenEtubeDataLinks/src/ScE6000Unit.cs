@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeDataLinks.SB6000;
 
 namespace Torvofen.EtubeDataLinks
 {

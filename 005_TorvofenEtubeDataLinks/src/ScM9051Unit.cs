@@ -1,4 +1,4 @@
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 using System.Collections.Generic;
 
 namespace Torvofen.EtubeDataLinks

@@ -1,5 +1,5 @@
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 using System.Collections.Generic;
 
 namespace Torvofen.EtubeDataLinks

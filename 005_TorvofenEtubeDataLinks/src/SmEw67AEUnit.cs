@@ -1,8 +1,6 @@
 using Commons;
-using EtubeData;
 using Torvofen.EtubeCommons;
 using Torvofen.SMPCE1COM;
-using SMPCE1COM;
 using System.Collections.Generic;
 
 namespace Torvofen.EtubeDataLinks

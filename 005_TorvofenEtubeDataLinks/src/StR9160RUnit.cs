@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using Torvofen.Etube.Data.Models;
 using Commons;
 using System.Xml.Serialization;
-using Torvofen.Etube.Commons;
-using Torvofen.Etube.Data.Bootloader;
+using Torvofen.EtubeCommons;
 
 namespace Torvofen.EtubeDataLinks
 {

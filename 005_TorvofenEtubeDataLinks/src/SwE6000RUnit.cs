@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Torvofen.Etube.Application;
+using Commons;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeData;
 using Torvofen.SMPCE1COM;

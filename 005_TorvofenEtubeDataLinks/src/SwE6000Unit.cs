@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeData;
-using Torvofen.Etube.Application;
 using Torvofen.SMPCE1COM;
 
 namespace Torvofen.EtubeDataLinks

@@ -5,7 +5,6 @@ using System.Linq;
 using Commons;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeData;
-using Torvofen.EtubeDataLinks.Internal;
 using Torvofen.SMPCE1COM;
 
 namespace Torvofen.EtubeDataLinks

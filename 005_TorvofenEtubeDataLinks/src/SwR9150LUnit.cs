@@ -1,6 +1,6 @@
 using Commons;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 using System.Collections.Generic;
 using System.Linq;
 

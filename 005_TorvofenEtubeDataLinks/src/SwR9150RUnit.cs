@@ -2,7 +2,8 @@
 
 using System.Collections.Generic;
 using System.Linq;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
+using Commons;
 using Torvofen.EtubeCommons;
 
 #endregion

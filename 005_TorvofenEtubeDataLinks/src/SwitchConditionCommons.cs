@@ -74,8 +74,8 @@ namespace Torvofen.EtubeDataLinks
             // Names are compared after removing mnemonics and translating through the text table;
             // a name without a translation is compared as written.
             var removeMnemonic = displayNames
-                .Select(str => TextTableManager.GetCommonText(str.RemoveMnemonic()) != null ?
-                    TextTableManager.GetCommonText(str.RemoveMnemonic()) : str.RemoveMnemonic());
+                .Select(str => TextTableManager.GetCommonText(EtubeCommon.RemoveMnemonic(str)) != null ?
+                    TextTableManager.GetCommonText(EtubeCommon.RemoveMnemonic(str)) : EtubeCommon.RemoveMnemonic(str));
 
             // Table entries are compared by their translated text, so both sides must go through
             // the same translation for a match.

@@ -15,5 +15,13 @@ namespace Torvofen.EtubeDataLinks
         SW_B = 2,
         SW_C = 3,
         SW_S = 4,
+
+        /// <summary>
+        /// 変速の判定条件値（Constants.SW_FD_* / SW_RD_* と同じ値）
+        /// </summary>
+        FCU = Torvofen.EtubeData.Constants.SW_FD_SHIFT_UP,
+        FCD = Torvofen.EtubeData.Constants.SW_FD_SHIFT_DOWN,
+        RCU = Torvofen.EtubeData.Constants.SW_RD_SHIFT_UP,
+        RCD = Torvofen.EtubeData.Constants.SW_RD_SHIFT_DOWN,
     }
 }

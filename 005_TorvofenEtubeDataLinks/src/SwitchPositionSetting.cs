@@ -8,6 +8,16 @@ namespace Torvofen.EtubeDataLinks
     public class SwitchPositionSetting : IEquatable<SwitchPositionSetting>
     {
         /// <summary>
+        /// ダンパー状態条件の値 (D:DESCEND / T:TRAIL / C:CLIMB).
+        /// </summary>
+        public enum CtdConditions : byte
+        {
+            D = 0x00,
+            T = 0x01,
+            C = 0x02,
+        }
+
+        /// <summary>
         /// スイッチ位置番号.
         /// </summary>
         public readonly ushort Position;

@@ -4,7 +4,7 @@ namespace Torvofen.EtubeDataLinks
     using System.Collections.Generic;
 
     using Torvofen.SMPCE1COM;
-    using Commons.Extensions;
+    using static Commons.Extensions;
 
     /// <summary>
     /// ユニットコマンド設定クラス。
@@ -99,18 +99,18 @@ namespace Torvofen.EtubeDataLinks
         /// にはユニットコマンド形式のデータがセットされています。(ホストコマンドのスロットNo･ユニットグループID･ユニットコマンドID)
         /// </summary>
         /// <param name="slotNo">スロットNo。</param>
-        /// <param name="groupId">グループＩＤ。</param>
-        /// <param name="commandId">コマンドＩＤ。</param>
-        /// <param name="parameters">パラメータ。</param>
+        /// <param name="groupCode">グループＩＤ。</param>
+        /// <param name="commandCode">コマンドＩＤ。</param>
+        /// <param name="parameter">パラメータ。</param>
         /// <returns>ユニットコマンド設定。</returns>
-        public static UnitCommandSetting Make(byte slotNo, byte groupId, byte commandId, byte[] parameters)
+        public static UnitCommandSetting Make(byte slotNo, byte groupCode, byte commandCode, byte[] parameter)
         {
             // Object initializer sets the fields before SetSendData runs, because it reads them.
             var cs = new UnitCommandSetting() { 
                 SlotNo = slotNo,
-                GroupId = groupId,
-                CommandId = commandId,
-                Parameters = parameters
+                GroupId = groupCode,
+                CommandId = commandCode,
+                Parameters = parameter
             };
 
             // SendData is built once here, so later changes to the fields would not reach it; the

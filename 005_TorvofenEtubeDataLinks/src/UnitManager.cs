@@ -4,9 +4,8 @@ using System.Linq;
 using Commons;
 using Torvofen.SMPCE1COM;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeData.Constants.Units;
-using Torvofen.EtubeData.Constants.Units.MasterGroups;
-using Torvofen.EtubeData.Logic;
+using static Torvofen.EtubeData.Constants.Units;
+using static Torvofen.EtubeData.Constants.Units.MasterGroups;
 namespace Torvofen.EtubeDataLinks
 {
     /// <summary>

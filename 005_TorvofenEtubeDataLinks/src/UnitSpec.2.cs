@@ -46,7 +46,7 @@ namespace Torvofen.EtubeDataLinks {
       }
     }
     ///<summary>ユニットが持つジャンルとその役割を指定します。</summary>
-    public IDictionary<Torvofen.EtubeCommons.Genre, UnitGenreRelation> DefinedGenres {
+    public IDictionary<Genre, UnitGenreRelation> DefinedGenres {
       // When nothing is set, the genres come from UnitGenreDefinition each time this is read.
       // Setting null brings the lookup back.
       get { return definedGenres ?? Torvofen.EtubeDataLinks.UnitGenreDefinition.GetGenres(this); }
