@@ -223,7 +223,7 @@ namespace Torvofen.EtubeDataLinks
             ushort voltageLv = 0;
             // The call result is ignored. On failure the returned level is whatever was left in
             // voltageLv, starting from 0.
-            var result = EtubeDataLinksMain.Instance.dataLink.InstancePce.GetSuperCapacitorVoltageLv(ref voltageLv);
+            var result = EtubeDataLinksMain.Instance.dataLink.InstancePce.GetSuperCapacitorVoltageLv(out voltageLv);
             return voltageLv;
         }
         #endregion

@@ -10,6 +10,9 @@ namespace Torvofen.SMPCE1COM
 		CheckSumError = 1,
 		NotCommandData = 2,
 		Insufficient = 3,
-		Init = 4
+		Init = 4,
+		// 正常受信の別名
+		Complete = Success,
+		DataReceivedNormally = Success
 	}
 }
