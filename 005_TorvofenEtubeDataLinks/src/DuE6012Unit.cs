@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 
 namespace Torvofen.EtubeDataLinks
 {

@@ -2,7 +2,7 @@ namespace Torvofen.EtubeDataLinks
 {
     using System.Collections.Generic;
     using Torvofen.EtubeCommons;
-    using Torvofen.EtubeData.Constants;
+    using static Torvofen.EtubeData.Constants;
 
     /// <summary>
     /// DU-E8080ユニットのクラスです。

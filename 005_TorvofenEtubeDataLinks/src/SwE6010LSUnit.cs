@@ -4,7 +4,7 @@ using Commons;
 using Torvofen.SMPCE1COM;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeData;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 
 namespace Torvofen.EtubeDataLinks
 {

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 using Commons;
 using Torvofen.SMPCE1COM;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 using Torvofen.EtubeCommons;
 
 namespace Torvofen.EtubeDataLinks
