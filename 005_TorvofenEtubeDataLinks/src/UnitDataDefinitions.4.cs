@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Commons;
 using Torvofen.EtubeCommons;
+using Torvofen.EtubeCommons.Environments;
 
 using FcR9100PUnit_IcType = Torvofen.EtubeDataLinks.FcR9100PUnit.IcType;
 
