@@ -98,7 +98,7 @@ namespace Torvofen.EtubeDataLinks
 
 		public static System.Collections.Generic.List<UnitCategory> GetSupportedCategory(this BikeType self)
 		{
-			return self.GetBiketypeCategory();
+			return UnitCategoryExtension.GetBiketypeCategory(self);
 		}
 	
         #region GetSupportedAllUnits
