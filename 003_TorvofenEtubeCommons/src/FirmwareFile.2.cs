@@ -181,11 +181,11 @@ namespace Torvofen.EtubeCommons
         }
     
         /// <summary>
-        /// The revision argument is dropped; Revision is always 0 for bootloader versions built
+        /// The last argument is dropped; Revision is always 0 for bootloader versions built
         /// here.
         /// </summary>
-        public BootloaderVersion(byte major, byte minor, byte subMinor, byte revision)
-            : base(major, minor, subMinor, 0)
+        public BootloaderVersion(byte cpuCode, byte bootloaderInstallationCode, byte major, byte minor)
+            : base(cpuCode, bootloaderInstallationCode, major, 0)
         {
         }
         

@@ -46,14 +46,10 @@ namespace Torvofen.EtubeDataLinks
             // スペックはstatic定義の固定
             spec = btSpec;
         }
-        /// <summary>
-        /// Hides the base method of the same name with identical arguments; the call inside binds
-        /// to this method itself.
-        /// </summary>
         public static new bool GetBatteryVersion(byte slotNo, out FirmwareVersion version)
         {
             // 取得に失敗時はnullとする
-            bool complete = GetBatteryVersion(slotNo, out version);
+            bool complete = Unit.GetBatteryVersion(slotNo, out version);
             return complete;
         }
         #endregion

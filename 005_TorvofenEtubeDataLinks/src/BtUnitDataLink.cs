@@ -60,9 +60,9 @@ namespace Torvofen.EtubeDataLinks
 			var bb = aaybb[1].ToString("X");
 			
 			// A single hex character means the high nibble is 0, so only the low nibble is parsed.
-			var fromVersion1 = bb.Length > 1 ? Convert.ToByte(bb.Substring(0, 1), radix) : 0x00;
+			var fromVersion1 = bb.Length > 1 ? Convert.ToByte(bb.Substring(0, 1), radix) : (byte)0x00;
 			var fromVersion2 = bb.Length > 1 ? Convert.ToByte(bb.Substring(1, 1), radix) : Convert.ToByte(bb.Substring(0, 1), radix);
-			var fromVersion3 = aa.Length > 1 ? Convert.ToByte(aa.Substring(0, 1), radix) : 0x00;
+			var fromVersion3 = aa.Length > 1 ? Convert.ToByte(aa.Substring(0, 1), radix) : (byte)0x00;
 			var fromVersion4 = aa.Length > 1 ? Convert.ToByte(aa.Substring(1, 1), radix) : Convert.ToByte(aa.Substring(0, 1), radix);
 
 			version = new FirmwareVersion( fromVersion1 , fromVersion2 , fromVersion3, fromVersion4);

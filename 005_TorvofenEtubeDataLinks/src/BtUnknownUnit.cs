@@ -45,14 +45,10 @@ namespace Torvofen.EtubeDataLinks
             // スペックはstatic定義の固定
             spec = btSpec;
         }
-        /// <summary>
-        /// Hides the base method; with matching arguments the inner call resolves to this same
-        /// method.
-        /// </summary>
         public static new bool GetBatteryVersion(byte slotNo, out FirmwareVersion version)
         {
             // 取得に失敗時はnullとする
-            bool complete = GetBatteryVersion(slotNo, out version);
+            bool complete = Unit.GetBatteryVersion(slotNo, out version);
             return complete;
         }
         #endregion

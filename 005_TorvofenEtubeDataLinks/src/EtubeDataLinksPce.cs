@@ -14,6 +14,17 @@ namespace Torvofen.EtubeDataLinks
     /// </summary>
     public static class EtubeDataLinksPce
     {
+        /// <summary>
+        /// SetProtocolModeに渡すプロトコルモード
+        /// </summary>
+        public static class PceProtocolMode
+        {
+            /// <summary>
+            /// ユニットコマンド(DCAS-A)のプロトコル。PC選択時(GetConnectedUnitListForMaster)に設定するモードと同じ
+            /// </summary>
+            public const byte DropDownMode = 0x00;
+        }
+
         #region PC Interface関連
 
         /// <summary>

@@ -10,6 +10,11 @@ namespace Torvofen.EtubeDataLinks
     public static class EtubeDataLinksUnitCommand
     {
         /// <summary>
+        /// 特定のスロットを宛先としないコマンド(全スロットの情報を返すもの)に使うスロット番号
+        /// </summary>
+        public const byte NO_TARGET_SLOT = 0x00;
+
+        /// <summary>
         /// Sends without waiting for a reply, but starts caching replies so a later read can match
         /// them. data must not be null. The packet is groupId, then command, then data.
         /// </summary>

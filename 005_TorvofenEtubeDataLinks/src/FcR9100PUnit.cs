@@ -182,6 +182,7 @@ namespace Torvofen.EtubeDataLinks
             /// compare against Ic1 and never send these values.
             /// </summary>
             Ic2 = 0x20,
+            Ic2Ic1,
         }
 
         /// <summary>
@@ -238,6 +239,16 @@ namespace Torvofen.EtubeDataLinks
             RightCrankCh2,
             RightCrankCh3,
             RightCrankTemp,
+            // IC1の各チャネル
+            XDir = LeftCrankCh1,
+            YDir = LeftCrankCh2,
+            ZDir = LeftCrankCh3,
+            TEMP1 = LeftCrankTemp,
+            // IC2の各チャネル
+            LeftXDir = RightCrankCh1,
+            RightXDir = RightCrankCh2,
+            LeftYDir = RightCrankCh3,
+            TEMP2 = RightCrankTemp,
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ namespace Torvofen.EtubeDataLinks
                 // returned when none succeeds.
                 for (int retry = 0; retry < 3; retry++)
                 {
-                    m.SendResetAndPowerLimitUnlock();
+                    EtubeDataLinksPce.SendResetAndPowerLimitUnlock();
 
                     // 途中でCANの配線が変わる恐れがあるのでモードをもう一度送りなおして応答を得る
                     int dummyProcessedCount;

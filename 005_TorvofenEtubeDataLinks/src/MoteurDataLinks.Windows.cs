@@ -400,6 +400,59 @@ namespace Torvofen.EtubeDataLinks
 
         #endregion
 
+        #region Method for SM-PCE1 run mode
+
+        /// <summary>
+        /// SM-PCE1の運転モードを確認する。応答が無い場合は充電が足りないので、充電進捗画面を表示して充電完了を待つ。
+        /// </summary>
+        /// <param name="powerInfo">電力情報(-1:エラー 0:SET中 1:SET完了 2:PCE運転中)。送信しない場合は0</param>
+        /// <param name="chargeResult">充電結果</param>
+        /// <param name="cancelMessage">充電キャンセル時の確認メッセージ</param>
+        /// <param name="powerInfoSendFlag">電池情報指令を送信するかどうか</param>
+        /// <returns>true=SM-PCE1が運転モードで応答した</returns>
+        public Boolean CheckSMPCE1RunMode(out Int32 powerInfo, out ChargeResult chargeResult, String cancelMessage, Boolean powerInfoSendFlag)
+        {
+            powerInfo = 0;
+
+            if (EtubeDataLinksPce.GetSMPCE1RunMode() < 0)
+            {
+                using (var dialog = new ChargeProgressDialog())
+                {
+                    dialog.PowerInfoSendFlag = powerInfoSendFlag;
+                    var dialogResult = dialog.ShowDialog();
+                    // キャンセルしても充電は続いているので、確認で「いいえ」なら待ち続ける
+                    while (dialogResult == System.Windows.Forms.DialogResult.Cancel)
+                    {
+                        if (MessageDialog.ShowConfirm(cancelMessage) == System.Windows.Forms.DialogResult.Yes)
+                        {
+                            dialog.Abort();
+                            powerInfo = -1;
+                            chargeResult = ChargeResult.Pce1ChargeCancel;
+                            return false;
+                        }
+                        dialogResult = dialog.ShowDialog();
+                    }
+
+                    if (dialogResult != System.Windows.Forms.DialogResult.OK || EtubeDataLinksPce.GetSMPCE1RunMode() < 0)
+                    {
+                        powerInfo = -1;
+                        chargeResult = ChargeResult.Error;
+                        return false;
+                    }
+                    powerInfo = dialog.PowerInfo;
+                }
+            }
+            else if (powerInfoSendFlag)
+            {
+                powerInfo = EtubeDataLinksPce.SendPowerInfoCommand();
+            }
+
+            chargeResult = (powerInfo < 0) ? ChargeResult.Error : ChargeResult.OK;
+            return chargeResult == ChargeResult.OK;
+        }
+
+        #endregion
+
         #region Method for PC Connect Mode Start and End
 
         /// <summary>

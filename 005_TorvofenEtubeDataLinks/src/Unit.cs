@@ -1726,6 +1726,12 @@ namespace Torvofen.EtubeDataLinks
             return serialNo;
         }
 
+        // バッテリーファームウェアバージョンを取得する(取得に失敗時はnull)
+        public static bool GetBatteryVersion(byte slotNo, out FirmwareVersion version)
+        {
+            return BtUnitDataLink.GetBatteryVersion(slotNo, out version);
+        }
+
         public static Version GetRequiredAppVersion(byte slotNo)
         {
             Version version = null;

@@ -55,5 +55,7 @@ namespace Torvofen.EtubeDataLinks
         Other = 20,
         /// <summary>Firmware broken</summary>
         FirmwareBroken = 21,
+        /// <summary>CS(変速段はRD側として扱う)</summary>
+        CS = 22,
     }
 }

@@ -34,6 +34,8 @@ namespace Torvofen.EtubeDataLinks {
     public System.Collections.Generic.IEnumerable<byte> SubstrateNoes { get; internal set; }
     //識別用の型名
     public string ModelNo { get; set; }
+    //短縮型名
+    public string ShortModelNo { get; set; }
 
     public long MaxConnectCount { get; set; }
     public bool IsMaster { get; set; }
