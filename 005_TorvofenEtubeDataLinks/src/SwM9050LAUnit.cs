@@ -57,14 +57,13 @@ namespace Torvofen.EtubeDataLinks
             UnitGenerationSpecs=new UnitGenerationInfo[] 
               { new UnitGenerationInfo()
                 {
-                  // Here the firmware numbers are the unit's own series and unit numbers; this
-                  // works only because the initializer fills SeriesNo and UnitNo before these are
-                  // read.
+                  // The firmware numbers are the unit's own series and unit numbers (unitSpec is
+                  // still null while this initializer runs).
                   GenerationNo = 0,
                   SubstrateNo = 1,
                   BootloaderVersion = new Torvofen.EtubeCommons.BootloaderVersion(),
-                  FirmwareSeriesNo = unitSpec.SeriesNo,
-                  FirmwareUnitNo = unitSpec.UnitNo
+                  FirmwareSeriesNo = 0x09,
+                  FirmwareUnitNo = 0x01
                 }
               }
           }
