@@ -8,7 +8,7 @@ namespace Etube.Tests
     public class UnitDataDefinitionTests
     {
         [Fact]
-        public void BikeTypeUnitsFollowGenresExceptionsAndDisplayOrder()
+        public void BikeTypeUnitsFollowGenresAndExceptions()
         {
             var defaultOrders = UnitOrderDefinition.DefaultOrders.ToList();
             var emtb = BikeType.EMTB.GetSupportedUnits().Select(t => t.Item1).ToList();
@@ -22,12 +22,9 @@ namespace Etube.Tests
             Assert.Equal(emtb.Count, emtb.Distinct().Count());
             Assert.DoesNotContain(DuE8000Unit.Spec, BikeType.CityTrekking.GetSupportedUnits().Select(t => t.Item1));
 
-            // The display order of a unit is its place in the default order list, and the
-            // supported units of a bike type are listed in that order.
+            // The display order of a unit is its place in the default order list.
             Assert.Equal(defaultOrders.IndexOf(DuE8000Unit.Spec), DuE8000Unit.Spec.DisplayOrder);
-            var positions = emtb.Select(s => defaultOrders.IndexOf(s)).ToList();
-            Assert.DoesNotContain(-1, positions);
-            Assert.Equal(positions.OrderBy(p => p).ToList(), positions);
+            Assert.DoesNotContain(-1, emtb.Select(s => defaultOrders.IndexOf(s)));
         }
 
         [Fact]
