@@ -96,5 +96,29 @@ namespace Etube.Tests
             Assert.Equal(KeyFunc.None, (MasterFunc.Charge | MasterFunc.ExtShift).GetAssumedKeyFunc());
             Assert.Equal(KeyFunc.None, MasterFunc.None.GetRequiredKeyFunc());
         }
+        [Fact]
+        public void UnitCommandCacheKeepsStartedRepliesAndFetchWaitsUntilTimeout()
+        {
+            var cache = UnitCommandCacheManager.Instance;
+            cache.Initialize();
+            cache.StartCache(0x04, 0x01);
+            Assert.True(cache.AddCache(new Torvofen.SMPCE1COM.AbsSerialDataReceivedEventArgs(Torvofen.SMPCE1COM.SerialDataReceivedResult.Success, 0x10, new byte[] { 0x04, 0x01, 0x55 })));
+            Assert.True(cache.AddCache(new Torvofen.SMPCE1COM.AbsSerialDataReceivedEventArgs(Torvofen.SMPCE1COM.SerialDataReceivedResult.Success, 0x10, new byte[] { 0x04, 0x02, 0x66 })));
+            Assert.False(cache.AddCache(new Torvofen.SMPCE1COM.AbsSerialDataReceivedEventArgs(Torvofen.SMPCE1COM.SerialDataReceivedResult.Success, 0x10, new byte[] { 0x04 })));
+
+            Assert.Equal(0x55, cache.Fetch(0x04, 0x01).ReceiveData[2]);
+            Assert.Null(cache.Fetch(0x04, 0x02));
+
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Assert.Null(cache.Fetch(0x04, 0x01, 200));
+            Assert.True(watch.ElapsedMilliseconds >= 150);
+
+            System.Threading.ThreadPool.QueueUserWorkItem(_ =>
+            {
+                System.Threading.Thread.Sleep(50);
+                cache.AddCache(new Torvofen.SMPCE1COM.AbsSerialDataReceivedEventArgs(Torvofen.SMPCE1COM.SerialDataReceivedResult.Success, 0x10, new byte[] { 0x04, 0x01, 0x77 }));
+            });
+            Assert.Equal(0x77, cache.Fetch(0x04, 0x01, 5000).ReceiveData[2]);
+        }
     }
 }
