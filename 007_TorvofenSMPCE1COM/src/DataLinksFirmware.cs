@@ -7,8 +7,9 @@ namespace Torvofen.SMPCE1COM
 {
     /// <summary>
     /// ブートローダの制御を行うクラス。
-    /// ブートローダコマンドは CreateControlInfo の制御情報で送り、データ部の先頭がコマンドコード、
-    /// 応答は制御情報に0x20を立てたもので、データ部の先頭が ACK(0x31) か NAK(0x32, 要因) になる。
+    /// ブートローダコマンドは CreateControlInfo の制御情報で送り、データ部の先頭がコマンドコード。
+    /// 応答を要求した場合の応答は制御情報に0x20を立てたもので、データ部の先頭が ACK(0x31) か
+    /// NAK(0x32, 要因) になる。
     /// </summary>
     public class DataLinksFirmware
     {
@@ -51,14 +52,14 @@ namespace Torvofen.SMPCE1COM
         }
 
         /// <summary>
-        /// ブートローダコマンドの制御情報を作成する
+        /// ブートローダコマンドの制御情報を作成する(0x80: ブートローダコマンド)
         /// </summary>
-        /// <param name="isBootLoader">ブートローダ宛て(0x80)か</param>
+        /// <param name="isNeedReply">応答を要求する(0x08)か</param>
         /// <param name="isPce">PCインタフェースデバイス自身宛て(0x01)か</param>
         /// <returns>制御情報</returns>
-        public byte CreateControlInfo(bool isBootLoader, bool isPce)
+        public byte CreateControlInfo(bool isNeedReply, bool isPce)
         {
-            return (byte)(0x08 | (isBootLoader ? 0x80 : 0x00) | (isPce ? 0x01 : 0x00));
+            return (byte)(0x80 | (isNeedReply ? 0x08 : 0x00) | (isPce ? 0x01 : 0x00));
         }
 
         /// <summary>
@@ -112,7 +113,7 @@ namespace Torvofen.SMPCE1COM
         {
             // 復帰用ウェイト
             Thread.Sleep(Constants.DataLinksMain.FIRM_UP_WAIT_TIME);
-            CommandSetting commandSetting = new CommandSetting(CreateControlInfo(true, false), new byte[] { Codes.FirmUp, (byte)index })
+            CommandSetting commandSetting = new CommandSetting(CreateControlInfo(!noWait, false), new byte[] { Codes.FirmUp, (byte)index })
                 .SetTimeout(timeoutSeconds * 1000).SetMaxRetryCount(0).SetNeedReplyWaiting(!noWait);
             CommandReply reply = dataLinksMain.SendReceive(commandSetting);
             if (reply.Result == CommunicationResult.ReceiveTimeout)
@@ -175,23 +176,21 @@ namespace Torvofen.SMPCE1COM
                     return CommunicationResult.Disconnected;
                 }
                 int size = Math.Min(maxPacketSize, firmwareData.Length - offset);
-                byte[] packet = new byte[size];
-                Array.Copy(firmwareData, offset, packet, 0, size);
+                // 書き込み位置(リトルエンディアン3バイト)とデータ
+                byte[] parameters = new byte[size + 3];
+                Array.Copy(BitConverter.GetBytes(offset), parameters, 3);
+                Array.Copy(firmwareData, offset, parameters, 3, size);
                 CommunicationResult result;
                 if (isWaitEachPacket)
                 {
-                    byte[] parameters = new byte[size + 3];
-                    BitConverter.GetBytes(offset).CopyTo(parameters, 0);
-                    packet.CopyTo(parameters, 3);
                     result = sendCommand(isPce, receiveWaitTime, Codes.UpdateData, parameters).Result;
                 }
                 else
                 {
-                    byte[] data = new byte[size + 4];
+                    byte[] data = new byte[parameters.Length + 1];
                     data[0] = Codes.UpdateData;
-                    BitConverter.GetBytes(offset).CopyTo(data, 1);
-                    packet.CopyTo(data, 4);
-                    result = dataLinksMain.WriteData(CreateControlInfo(true, isPce), data, 1) ? CommunicationResult.Success : CommunicationResult.SendError;
+                    parameters.CopyTo(data, 1);
+                    result = dataLinksMain.WriteData(CreateControlInfo(false, isPce), data, 1) ? CommunicationResult.Success : CommunicationResult.SendError;
                 }
                 if (result != CommunicationResult.Success)
                 {
