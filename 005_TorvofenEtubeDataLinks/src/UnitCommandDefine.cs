@@ -60,6 +60,8 @@ namespace Torvofen.EtubeDataLinks
             UNIT_STOCK_NO_GET = 0x1C,
             /// <summary>接続スロット取得</summary>
             UNIT_SLOT_NO_GET = 0x34,
+            /// <summary>シリアル番号取得（Unit.GetSerialNo の 1/60）</summary>
+            UNIT_SERIAL_NO_GET = 0x3C,
         }
 
         /// <summary>
@@ -89,6 +91,12 @@ namespace Torvofen.EtubeDataLinks
         {
             /// <summary>部品番号取得</summary>
             PCA_PART_GET = 0x9C,
+            /// <summary>ユニット経由のメモリデータ取得（EtubeDataLinksMemoryData の 50/188）</summary>
+            DCC_CMD_PCA_DATA_VIA_UNIT_GET = 0xBC,
+            /// <summary>利用履歴取得（EtubeDataLinksMemoryData の 50/196）</summary>
+            PCA_HIST_USE_GET = 0xC4,
+            /// <summary>障害履歴取得（EtubeDataLinksMemoryData の 50/204）</summary>
+            PCA_HIST_ERR_GET = 0xCC,
         }
 
         /// <summary>

@@ -31,6 +31,15 @@ namespace Torvofen.Stubs
         /// </summary>
         public Action<SmPce1Stub, byte[]> UnitCommand { get; set; }
 
+        /// <summary>
+        /// 通信先スロットのユニットのブートローダ(装置自身宛て0x01でないブートローダコマンドとファームウェア転送の相手)。
+        /// nullなら装置自身が受ける。
+        /// </summary>
+        public Func<byte, SmPce1Stub> UnitBootLoader { get; set; }
+
+        /// <summary>このブートローダがリセットでアプリケーションを起動したとき</summary>
+        public Action Booted { get; set; }
+
         #region State
         /// <summary>プロトコルモード(0x00 / 0x40)</summary>
         public byte ProtocolMode { get; set; }
@@ -241,22 +250,28 @@ namespace Torvofen.Stubs
                     UnitCommand?.Invoke(this, d);
                     break;
                 case 0x0B: // ファームウェア転送(データパケット/転送開始要求)
-                    firmwareTransfer(d);
+                    bootLoaderOf(controlInfo).firmwareTransfer(d, this);
                     break;
                 default:
                     if ((controlInfo & 0x80) != 0)
                     {
-                        bootLoader(controlInfo, d);
+                        bootLoaderOf(controlInfo).bootLoader(controlInfo, d, this);
                     }
                     break;
             }
+        }
+
+        private SmPce1Stub bootLoaderOf(byte controlInfo)
+        {
+            SmPce1Stub unit = (controlInfo & 0x01) == 0 && UnitBootLoader != null ? UnitBootLoader(TargetSlotNo) : null;
+            return unit ?? this;
         }
 
         /// <summary>
         /// データパケット[番号, 0x02, 0x00, データ64, チェックサム, DataIndex(2)]を預かり、
         /// 転送開始要求[番号, 0x03, 対象番号]で転送完了通知とチェックサムのACK/NAKを返す
         /// </summary>
-        private void firmwareTransfer(byte[] d)
+        private void firmwareTransfer(byte[] d, SmPce1Stub port)
         {
             if (d[1] == 0x02)
             {
@@ -267,7 +282,7 @@ namespace Torvofen.Stubs
             {
                 return;
             }
-            Answer(0x2B, d[0], 0xC0, d[2]);
+            port.Answer(0x2B, d[0], 0xC0, d[2]);
             byte[] block;
             if (!pendingBlocks.TryGetValue(d[2], out block))
             {
@@ -280,7 +295,7 @@ namespace Torvofen.Stubs
             }
             if (sum != block[0x43])
             {
-                Answer(0xA8, DataLinksFirmware.Nak, 0x05);
+                port.Answer(0xA8, DataLinksFirmware.Nak, 0x05);
                 return;
             }
             for (int i = 0; i < 64; i++)
@@ -292,20 +307,20 @@ namespace Torvofen.Stubs
             if (block[0x44] != 0 || block[0x45] != 0)
             {
                 // DataIndex付き(DCAS2i)はACKにDataIndexを付ける
-                Answer(0xA8, DataLinksFirmware.Ack, block[0x44], block[0x45]);
+                port.Answer(0xA8, DataLinksFirmware.Ack, block[0x44], block[0x45]);
             }
             else
             {
                 // DataIndexなし(DCAS)はブロック毎にACKを2回返す
-                Answer(0xA8, DataLinksFirmware.Ack, 0x00);
-                Answer(0xA8, DataLinksFirmware.Ack, 0x00);
+                port.Answer(0xA8, DataLinksFirmware.Ack, 0x00);
+                port.Answer(0xA8, DataLinksFirmware.Ack, 0x00);
             }
         }
 
         /// <summary>
         /// ブートローダコマンド[コード, パラメータ]
         /// </summary>
-        private void bootLoader(byte controlInfo, byte[] d)
+        private void bootLoader(byte controlInfo, byte[] d, SmPce1Stub port)
         {
             List<byte> reply = new List<byte> { DataLinksFirmware.Ack };
             switch (d[0])
@@ -335,9 +350,10 @@ namespace Torvofen.Stubs
                     EndUpdateCheckSum = d[1];
                     break;
                 case DataLinksFirmware.Codes.Reset:
-                    if ((controlInfo & 0x01) != 0)
+                    if ((controlInfo & 0x01) != 0 || port != this)
                     {
                         IsUpdateMode = false;
+                        Booted?.Invoke();
                     }
                     break;
                 case DataLinksFirmware.Codes.BootLoaderVersion:
@@ -370,7 +386,7 @@ namespace Torvofen.Stubs
             }
             if ((controlInfo & 0x08) != 0)
             {
-                Answer((byte)(controlInfo | 0x20), reply.ToArray());
+                port.Answer((byte)(controlInfo | 0x20), reply.ToArray());
             }
         }
     }

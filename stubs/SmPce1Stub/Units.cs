@@ -1,0 +1,218 @@
+// Stand-in for the bike units behind the SM-PCE1; they are not the units. Each simulated unit is a
+// slot with the identity of a 005 unit class (series, unit, part, switch type and model bytes read
+// from that class's own UnitSpec), a serial number, a firmware version, a settings memory, use and
+// failure history and a bootloader (an SmPce1Stub used only for its bootloader state). Command
+// numbers come from 005's UnitCommandDefine and the unit classes' own constants, never from here.
+// Settings follow the rule the unit classes use: a SET command has bit 0x04 clear, the GET that
+// reads it back is the same number with 0x04 set; a SET is answered [first parameter, result].
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Torvofen.EtubeDataLinks;
+using Torvofen.SMPCE1COM;
+using Cmd = Torvofen.EtubeDataLinks.UnitCommandDefine;
+
+namespace Torvofen.Stubs
+{
+    /// <summary>
+    /// 模擬ユニット(1スロット)
+    /// </summary>
+    public class SimulatedUnit
+    {
+        public SimulatedUnit(byte slot, UnitSpec spec, byte[] version, uint serial)
+        {
+            Slot = slot;
+            Spec = spec;
+            Responds = true;
+            BootLoader = new SmPce1Stub
+            {
+                FirmwareVersion = version,
+                BootLoaderVersion = new byte[] { 4, 1, 0, 0 },
+                SubstrateNo = 1,
+                SeriesNo = spec.SeriesNo,
+                UnitNo = spec.UnitNo,
+                SerialNo = BitConverter.GetBytes((ulong)serial).Take(6).ToArray(),
+            };
+            BootLoader.Booted = Boot;
+        }
+
+        public byte Slot { get; set; }
+        public UnitSpec Spec { get; set; }
+        /// <summary>偽ればどのコマンドにも応答しない</summary>
+        public bool Responds { get; set; }
+        /// <summary>ブートローダ(書き込まれたイメージと、動作中のファームウェアバージョン)</summary>
+        public SmPce1Stub BootLoader { get; private set; }
+        /// <summary>ファームウェアバージョン[メジャー, マイナー, サブマイナー, リビジョン]</summary>
+        public byte[] Version { get { return BootLoader.FirmwareVersion; } }
+        public byte[] SerialNo { get { return BootLoader.SerialNo; } }
+        /// <summary>設定メモリ((群ID &lt;&lt; 8) | SETコマンドID → 値)。未設定は0</summary>
+        public Dictionary<int, byte[]> Settings { get; } = new Dictionary<int, byte[]>();
+        /// <summary>利用履歴(記録番号 → データ)</summary>
+        public Dictionary<byte, byte[]> UseHistory { get; } = new Dictionary<byte, byte[]>();
+        /// <summary>障害履歴(記録番号 → データ)</summary>
+        public Dictionary<byte, byte[]> FailureHistory { get; } = new Dictionary<byte, byte[]>();
+        /// <summary>ログメモリ((ターゲット番号 &lt;&lt; 8) | ログ番号 → 符号と値4バイト)</summary>
+        public Dictionary<int, byte[]> LogMemory { get; } = new Dictionary<int, byte[]>();
+        /// <summary>異常となる診断テスト番号</summary>
+        public HashSet<byte> FailingTests { get; } = new HashSet<byte>();
+
+        /// <summary>
+        /// 書き込まれたイメージで起動する。バージョンはイメージの組み込み情報(0x10〜)に続く
+        /// 0x16〜0x18([メジャー&lt;&lt;4|マイナー, サブマイナー, リビジョン])から読む(この代役の取り決め)。
+        /// </summary>
+        public void Boot()
+        {
+            if (BootLoader.Memory.Count == 0)
+            {
+                return;
+            }
+            int start = BootLoader.Memory.Keys.First();
+            Func<int, byte> at = i => { byte b; return BootLoader.Memory.TryGetValue(start + i, out b) ? b : (byte)0xFF; };
+            BootLoader.FirmwareVersion = new byte[] { (byte)(at(0x16) >> 4), (byte)(at(0x16) & 0x0F), at(0x17), at(0x18) };
+        }
+
+        /// <summary>
+        /// ユニットコマンドに応答する。応答しない場合はnull。
+        /// </summary>
+        internal byte[] Answer(SimulatedBike bike, byte group, byte command, byte[] p)
+        {
+            byte reply = (byte)(command | 0x02);
+            byte first = p.Length > 0 ? p[0] : (byte)0;
+            Func<byte[], byte[]> ok = data => new[] { group, reply }.Concat(data).ToArray();
+            Func<Cmd.ErrCode, byte[]> error = code => new[] { group, (byte)(command | 0x03), (byte)code };
+
+            if (group == (byte)Cmd.DCC_Addr.SC)
+            {
+                switch ((Cmd.SC_Cmd)command)
+                {
+                    case Cmd.SC_Cmd.UNIT_SLOT_NO_GET:
+                        byte[] map = new byte[6];
+                        foreach (SimulatedUnit u in bike.Units)
+                        {
+                            map[2 + u.Slot / 8] |= (byte)(1 << (u.Slot % 8));
+                        }
+                        return ok(map);
+                    case Cmd.SC_Cmd.UNIT_STOCK_NO_GET:
+                        return ok(new[] { Spec.SeriesNo, Spec.UnitNo });
+                    case Cmd.SC_Cmd.UNIT_FW_VER_GET:
+                        return ok(new[] { (byte)((Version[0] << 4) | Version[1]), Version[2], Version[3] });
+                    case Cmd.SC_Cmd.UNIT_SERIAL_NO_GET:
+                        return ok(SerialNo);
+                }
+            }
+            if ((group == (byte)Cmd.DCC_Addr.PCA && command == (byte)Cmd.PCA_Cmd.PCA_PART_GET)
+                || (group == (byte)Cmd.DCC_Addr.ST && command == (byte)Cmd.ST_Cmd.ST_PART_GET))
+            {
+                return Spec.PartNo == null ? error(Cmd.ErrCode.COMMAND_ERROR) : ok(new[] { Spec.PartNo.Value });
+            }
+            if (group == (byte)Cmd.DCC_Addr.SW && command == (byte)Cmd.SW_Cmd.SW_TYPE_GET)
+            {
+                return Spec.SwitchType == null ? error(Cmd.ErrCode.COMMAND_ERROR) : ok(new[] { Spec.SwitchType.Value });
+            }
+            if (group == (byte)Cmd.DCC_Addr.MD && command == (byte)Cmd.MD_Cmd.PU_MD_MODEL_GET)
+            {
+                return ok((Spec.ModelDiscriminationParams ?? new byte[0]).Concat(new byte[7]).Take(7).ToArray());
+            }
+            if (group == (byte)Cmd.DCC_Addr.LT && command == (byte)Cmd.LT_Cmd.DCC_CMD_RF_FWVER_GET_C)
+            {
+                return ok(new[] { (byte)((Version[0] << 4) | Version[1]), Version[2], Version[3], (byte)0 });
+            }
+            if (group == (byte)Cmd.DCC_Addr.CC && command == (byte)Cmd.CC_Cmd.PCA_COM_MODE_SET)
+            {
+                // 応答のコマンドIDが切替完了(PCA_TUNE_CP_GET)を兼ねる
+                return ok(new[] { first, (byte)CommonConfirmResult.SUCCESS });
+            }
+            if (group == (byte)Cmd.DCC_Addr.PCA)
+            {
+                Dictionary<byte, byte[]> history = null;
+                switch ((Cmd.PCA_Cmd)command)
+                {
+                    case Cmd.PCA_Cmd.PCA_HIST_USE_GET:
+                        history = UseHistory;
+                        break;
+                    case Cmd.PCA_Cmd.PCA_HIST_ERR_GET:
+                        history = FailureHistory;
+                        break;
+                    case Cmd.PCA_Cmd.DCC_CMD_PCA_DATA_VIA_UNIT_GET:
+                        byte[] value;
+                        int key = (first << 8) | (p.Length > 1 ? p[1] : 0);
+                        return LogMemory.TryGetValue(key, out value) ? ok(value.Take(1).Concat(new byte[] { 0 }).Concat(value.Skip(1)).ToArray()) : error(Cmd.ErrCode.PARAM_ERROR);
+                }
+                if (history != null)
+                {
+                    byte[] record;
+                    return history.TryGetValue(first, out record) ? ok(new[] { first }.Concat(record).ToArray()) : error(Cmd.ErrCode.PARAM_ERROR);
+                }
+            }
+            if (group == (byte)UnitDataId.PU_SENSOR_SET && command == (byte)UnitDataType.PU_SENSOR_SET_PU_MD_TEST)
+            {
+                // 診断: 異常のあるテストは成功以外を返す
+                return ok(new[] { first, FailingTests.Contains(first) ? (byte)(CommonConfirmResult.SUCCESS + 1) : (byte)CommonConfirmResult.SUCCESS });
+            }
+            int register = (group << 8) | (command & ~0x04);
+            if ((command & 0x04) == 0)
+            {
+                Settings[register] = p;
+                return ok(new[] { first, (byte)CommonConfirmResult.SUCCESS });
+            }
+            byte[] stored;
+            return ok(Settings.TryGetValue(register, out stored) ? stored : new byte[8]);
+        }
+    }
+
+    /// <summary>
+    /// 模擬ユニットの組(代役の起動時に選ぶ)。SM-PCE1 の代役にユニットとして取り付ける。
+    /// </summary>
+    public class SimulatedBike
+    {
+        public List<SimulatedUnit> Units { get; } = new List<SimulatedUnit>();
+
+        public SimulatedUnit this[string modelNo] { get { return Units.First(u => u.Spec.ModelNo == modelNo); } }
+
+        /// <summary>E-BIKE: ドライブユニット(マスター、バッテリーはその先)、表示、スイッチ</summary>
+        public static SimulatedBike EBike()
+        {
+            var bike = new SimulatedBike();
+            bike.Units.Add(new SimulatedUnit(0, DuE8000Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120001));
+            bike.Units.Add(new SimulatedUnit(1, ScE8000Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120002));
+            bike.Units.Add(new SimulatedUnit(2, SwE8000LUnit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120003));
+            // バッテリー: ドライブユニット経由で読むバッテリーのファームウェアバージョン(0x0401 = 0.4.0.1)
+            bike.Units[0].LogMemory[((byte)LoggingData.BtBatteryFirmVersion.DriveUnitNo << 8) | (byte)LoggingData.BtBatteryFirmVersion.LogNoOfRom] = new byte[] { 0, 0x01, 0x04, 0, 0 };
+            return bike;
+        }
+
+        /// <summary>ROAD: バッテリー(マスター)、リアディレイラー、フロントディレイラー、左右のシフター</summary>
+        public static SimulatedBike Road()
+        {
+            var bike = new SimulatedBike();
+            bike.Units.Add(new SimulatedUnit(0, BtDn110Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x110001));
+            bike.Units.Add(new SimulatedUnit(1, RdR9150Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x110002));
+            bike.Units.Add(new SimulatedUnit(2, FdR9150Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x110003));
+            bike.Units.Add(new SimulatedUnit(3, StR9150RUnit.Spec, new byte[] { 4, 1, 0, 0 }, 0x110004));
+            bike.Units.Add(new SimulatedUnit(4, StR9150LUnit.Spec, new byte[] { 4, 1, 0, 0 }, 0x110005));
+            return bike;
+        }
+
+        /// <summary>
+        /// 代役に取り付ける: ユニットコマンドと、ユニット宛てのブートローダコマンドを受け持つ
+        /// </summary>
+        public SmPce1Stub Attach(SmPce1Stub stub)
+        {
+            stub.UnitCommand = (s, d) =>
+            {
+                SimulatedUnit unit = Units.FirstOrDefault(u => u.Slot == d[0]);
+                if (unit == null || !unit.Responds || d.Length < 3)
+                {
+                    return;
+                }
+                byte[] reply = unit.Answer(this, d[1], d[2], d.Skip(3).ToArray());
+                if (reply != null)
+                {
+                    s.Answer(0x68, reply);
+                }
+            };
+            stub.UnitBootLoader = slot => Units.Where(u => u.Slot == slot && u.Responds).Select(u => u.BootLoader).FirstOrDefault();
+            return stub;
+        }
+    }
+}
