@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Commons;
@@ -56,6 +57,71 @@ namespace Etube.Tests
                     Assert.Equal(UnitStatus.Connecting, u.Status);
                 }
             }
+        }
+            [Fact]
+        public void SilentSlotUnknownModelAndTooOldFirmwareAreReported()
+        {
+            var road = SimulatedBike.Road();
+            road.Units.Add(new SimulatedUnit(5, new UnitSpec { ModelNo = "no such model", SeriesNo = 0x7E, UnitNo = 0x7E }, new byte[] { 1, 0, 0, 0 }, 0x110009));
+            Connect(road, BikeType.Road);
+            Assert.IsType<UnknownUnit>(UnitManager.UnsupportedConnectingUnitList.Single());
+
+            road[FdR9150Unit.Spec.ModelNo].Responds = false;
+            Assert.IsType<UnresponsiveUnit>(EtubeDataLinksDccCommand.GetUnit(road[FdR9150Unit.Spec.ModelNo].Slot));
+
+            // a display whose firmware is older than the E-MTB genre needs
+            var ebike = SimulatedBike.EBike();
+            ebike.Units[1] = new SimulatedUnit(1, ScE6010Unit.Spec, new byte[] { 1, 0, 0, 0 }, 0x120009);
+            Connect(ebike, BikeType.EMTB);
+            var display = UnitManager.AllConnectingUnitList.Single(u => u.UnitSpec == ScE6010Unit.Spec);
+            Assert.Contains(display, UnitUtil.PickupCompatibilityErrorUnits(BikeType.EMTB, UnitManager.AllConnectingUnitList));
+            Assert.False(display.Genre.HasFlag(Genre.EMTB2));
+            display.Version = new FirmwareVersion(9, 0, 0);
+            display.LoadDefinedGenre();
+            Assert.True(display.Genre.HasFlag(Genre.EMTB2));
+        }
+
+        [Fact]
+        public void SwitchSettingIsReadWrittenAndReadBack()
+        {
+            Connect(SimulatedBike.Road(), BikeType.Road);
+            var shifter = (SwitchFunctionalUnit)UnitManager.Get(StR9150RUnit.Spec.ModelNo);
+            Assert.True(shifter.LoadSwitchCondition());
+            var button = shifter.Buttons.First();
+            byte changed = (byte)(button.ConditionValue == 3 ? 4 : 3);
+
+            Assert.True(shifter.SetSwitchCondition(new Dictionary<SwitchButtonType, byte> { { button.ButtonType, changed } }));
+
+            var again = (SwitchFunctionalUnit)Unit.From(shifter.SlotNo, StR9150RUnit.Spec.ModelNo);
+            Assert.True(again.LoadSwitchCondition());
+            Assert.Equal(changed, again.Buttons.First().ConditionValue);
+        }
+
+        [Fact]
+        public void BatteryLogIsReadThroughTheDriveUnit()
+        {
+            Connect(SimulatedBike.EBike(), BikeType.EMTB);
+            var cycles = BtE8010Unit.Spec.UnitLogDefinitions.Single(d => d.Key == "CycleCount");
+            Assert.Equal(123, cycles.GetUnitLogData(UnitManager.Master.SlotNo));
+        }
+
+        [Fact]
+        public void DriveUnitDiagnosisReportsTheFailingTest()
+        {
+            var ebike = Connect(SimulatedBike.EBike(), BikeType.EMTB);
+            ebike[DuE8000Unit.Spec.ModelNo].FailingTests.Add(3);
+            Assert.True(DUUnitDataLink.DiagnosisDriveUnit(UnitManager.Master.SlotNo, 1));
+            Assert.False(DUUnitDataLink.DiagnosisDriveUnit(UnitManager.Master.SlotNo, 3));
+        }
+
+        [Fact]
+        public void BatteryIsStoppedAndTheSameUnitsComeBack()
+        {
+            var ebike = Connect(SimulatedBike.EBike(), BikeType.EMTB);
+            var before = UnitManager.ConnectedUnitList.Select(u => u.UnitSpec.ModelNo).OrderBy(m => m).ToArray();
+            Assert.True(FirmwareUpdateUtils.StopBatteryAndUpdateConnectedUnitList(false, false, UnitManager.Master.SlotNo));
+            Assert.Contains(ebike[DuE8000Unit.Spec.ModelNo].Settings.Values, v => v.SequenceEqual(new byte[] { 0 }));
+            Assert.Equal(before, UnitManager.ConnectedUnitList.Select(u => u.UnitSpec.ModelNo).OrderBy(m => m));
         }
     }
 }

@@ -176,8 +176,13 @@ namespace Torvofen.Stubs
             bike.Units.Add(new SimulatedUnit(0, DuE8000Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120001));
             bike.Units.Add(new SimulatedUnit(1, ScE8000Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120002));
             bike.Units.Add(new SimulatedUnit(2, SwE8000LUnit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120003));
-            // バッテリー: ドライブユニット経由で読むバッテリーのファームウェアバージョン(0x0401 = 0.4.0.1)
-            bike.Units[0].LogMemory[((byte)LoggingData.BtBatteryFirmVersion.DriveUnitNo << 8) | (byte)LoggingData.BtBatteryFirmVersion.LogNoOfRom] = new byte[] { 0, 0x01, 0x04, 0, 0 };
+            // バッテリー(ドライブユニットの先、ターゲット番号はDU経由のバッテリー)のメモリ:
+            // ログ番号順にサイクル数、残容量(%)、満充電容量(%)、ROM上のファームウェアバージョン(0x0401 = 0.4.0.1)
+            int battery = (byte)LoggingData.BtBatteryFirmVersion.DriveUnitNo << 8;
+            bike.Units[0].LogMemory[battery] = new byte[] { 0, 123, 0, 0, 0 };
+            bike.Units[0].LogMemory[battery | 1] = new byte[] { 0, 80, 0, 0, 0 };
+            bike.Units[0].LogMemory[battery | 2] = new byte[] { 0, 97, 0, 0, 0 };
+            bike.Units[0].LogMemory[battery | (byte)LoggingData.BtBatteryFirmVersion.LogNoOfRom] = new byte[] { 0, 0x01, 0x04, 0, 0 };
             return bike;
         }
 
