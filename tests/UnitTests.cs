@@ -115,6 +115,27 @@ namespace Etube.Tests
         }
 
         [Fact]
+        public void FirmwareIsUpdatedFromAFileAndTheUnitReportsTheNewVersion()
+        {
+            var road = Connect(SimulatedBike.Road(), BikeType.Road);
+            var rd = UnitManager.Get(RdR9150Unit.Spec.ModelNo);
+            // a DCAS image carrying the unit's series and unit numbers; the stand-in boots the version at 0x16..0x18
+            var image = new byte[256];
+            image[0x10] = rd.UnitSpec.SeriesNo;
+            image[0x11] = rd.UnitSpec.UnitNo;
+            image[0x16] = 0x42;
+            File.WriteAllBytes(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, rd.UnitSpec.Firmware.DcasFileSpec.BaseFileName + ".4.2.0.dat"), image);
+            FirmwareFileManager.Reload();
+            var fileSet = rd.UnitSpec.Firmware.GetNewestUpdateFileSet(rd.IsPrototype);
+            Assert.Single(FirmwareFileUtil.CheckFirmwareFiles(rd.UnitSpec.Firmware, fileSet).ValidFiles);
+
+            Assert.Equal(FirmwareUpdateResult.Success, rd.UpdateFirmware(fileSet[FirmwareFileType.Dcas], null));
+
+            Assert.Equal(image, road[rd.UnitSpec.ModelNo].BootLoader.Memory.Values);
+            Assert.Equal("4.2.0", EtubeDataLinksDccCommand.GetUnit(rd.SlotNo).Version.ToString());
+        }
+
+        [Fact]
         public void BatteryIsStoppedAndTheSameUnitsComeBack()
         {
             var ebike = Connect(SimulatedBike.EBike(), BikeType.EMTB);

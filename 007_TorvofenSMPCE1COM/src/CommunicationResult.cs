@@ -27,7 +27,7 @@ namespace Torvofen.SMPCE1COM
 
 		// その他の結果
 		Error                       = 1 << 9,
-		ErrorCode                   = 1 << 10,
+		ErrorCode                   = 1 << 10, OtherErrorResponse = ErrorCode,
 		DataError                   = 1 << 11,
 		SendOnly                    = 1 << 12,
 		IllegalReceiveDataLength    = 1 << 13,
@@ -42,7 +42,6 @@ namespace Torvofen.SMPCE1COM
 		CANCELED                    = 1 << 22,
 		BlockSendFailed             = 1 << 23,
 		SendFailed                  = 1 << 24,
-		OtherErrorResponse          = 1 << 25,
 		UnitRecognitionFailed       = 1 << 26,
 		InvalidResult               = 1 << 27,
 		RemoteFailed                = 1 << 28,
