@@ -16,7 +16,7 @@ namespace Etube.Tests
     public class UnitTests
     {
         /// <summary>Plugs the stand-in in and connects as the program does: device lookup, link, interface, units.</summary>
-        private static SimulatedBike Connect(SimulatedBike bike, BikeType bikeType)
+        internal static SimulatedBike Connect(SimulatedBike bike, BikeType bikeType)
         {
             // the program makes its data folders at start; here the firmware folder is a temp one
             var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
