@@ -150,7 +150,8 @@ namespace Torvofen.EtubeDataLinks
             { UnitDataItemNames.UseHistory.GearShift.AdjustCont, 9 },
             { UnitDataItemNames.UseHistory.GearShift.Adjust2Cont, 10 },
             { UnitDataItemNames.UseHistory.GearShift.MultiShiftSetCount, 11 },
-            { UnitDataItemNames.UseHistory.GearShift.MultiShiftSet2Count, 12 },
+            { UnitDataItemNames.UseHistory.GearShift.MultiShiftSet2Count, 52 },
+            // 12は総走行距離(DUUnitLogHelper.CreateItemTotalDistanceFromUseHistory)
             { UnitDataItemNames.UseHistory.GearShift.TrimCount, 13 },
             { UnitDataItemNames.UseHistory.GearShift.SaverResetCount, 14 },
             { UnitDataItemNames.UseHistory.SwitchPressCount.SwitchX, 15 },
