@@ -76,22 +76,8 @@ namespace Torvofen.EtubeDataLinks
 				},
 			};
 
-			spec_.UnitLogDefinitions = new List<UnitLogDefinitionItem>
-			{
-				DUUnitLogHelper.CreateItemTotalDistance(),
-				DUUnitLogHelper.CreateItemLamp(),
-				DUUnitLogHelper.CreateItemTireCircumference(),
-				DUUnitLogHelper.CreateItemRearForm(),
-				DUUnitLogHelper.CreateItemRearPowerType(),
-				DUUnitLogHelper.CreateItemMaxGear(),
-				DUUnitLogHelper.CreateItemFrontTeeth(),
-				DUUnitLogHelper.CreateItemRearTeeth(),
-				DUUnitLogHelper.CreateItemStartMode(),
-				DUUnitLogHelper.CreateItemMountingAngle(),
-				DUUnitLogHelper.CreateItemAssistPattern(),
-				DUUnitLogHelper.CreateItemAutoGearChangeMode(),
-				DUUnitLogHelper.CreateItemAutoGearChangeAdjust(),
-			};
+			// The unit log has the same items as DU-E6001.
+			spec_.UnitLogDefinitions = DuE6001Unit.Spec.UnitLogDefinitions;
 		}
 
 		public DuE6010Unit(byte slotNo)

@@ -116,29 +116,8 @@ namespace Torvofen.EtubeDataLinks
                 },
             };
 
-            // Order follows the list order in the unit log; the destination and lighting items are
-            // gated by the firmware versions passed in.
-            spec_.UnitLogDefinitions = new List<UnitLogDefinitionItem>()
-            {
-                DUUnitLogHelper.CreateItemTotalDistanceFromUseHistory(),
-                DUUnitLogHelper.CreateItemLamp(),
-                DUUnitLogHelper.CreateItemTireCircumference(),
-                DUUnitLogHelper.CreateItemRearForm(),
-                DUUnitLogHelper.CreateItemRearPowerType(),
-                DUUnitLogHelper.CreateItemMaxGear(),
-                DUUnitLogHelper.CreateItemFrontTeeth(),
-                DUUnitLogHelper.CreateItemRearTeeth(),
-                DUUnitLogHelper.CreateItemDestinationFactory(CompatibilityConfig.RequiredFirmwareVersion_DUE6002_Destination),
-                DUUnitLogHelper.CreateItemDestinationOem(CompatibilityConfig.RequiredFirmwareVersion_DUE6002_Destination),
-                DUUnitLogHelper.CreateItemLightingTime(CompatibilityConfig.RequiredFirmwareVersion_DUE6002_LightingTime),
-                DUUnitLogHelper.CreateItemStartMode(),
-                DUUnitLogHelper.CreateItemMountingAngle(),
-                DUUnitLogHelper.CreateItemAssistPattern(),
-                DUUnitLogHelper.CreateItemWalkAssistPower(),
-                DUUnitLogHelper.CreateItemAutoGearChangeMode(),
-                DUUnitLogHelper.CreateItemAutoGearChangeAdjust(),
-                DUUnitLogHelper.CreateItemShiftNumberLimit(),
-            };
+            // The unit log has the same items as DU-E6002, with DU-E6002's version gates.
+            spec_.UnitLogDefinitions = DuE6002Unit.Spec.UnitLogDefinitions;
         }
     }
 }

@@ -99,86 +99,8 @@ namespace Torvofen.EtubeDataLinks
                     GetToShowValueInReport = (value, langName, modelNo) => value == 0 ? TextTableManager.GetCommonTextUnitLog("forShift", langName) : TextTableManager.GetCommonTextUnitLog("forAssist", langName),
                     GetUnitLogData = (slotNo) => unitSpec.SwitchType
                 },
-                new UnitLogDefinitionItem()
-                {
-                    Key = "SwitchX",
-                    GetToShowValueInReport = (value, langName, modelNo) =>
-                    {
-                        // Values 0-3 and 10-13 match the condition numbers used elsewhere for
-                        // shift and D-FLY; any other value shows as an empty string rather than
-                        // failing.
-                        switch(value)
-                        {
-                        case 0: return TextTableManager.GetCommonTextUnitLog("Front Shift Up", langName);
-                        case 1: return TextTableManager.GetCommonTextUnitLog("Front Shift Down", langName);
-                        case 2: return TextTableManager.GetCommonTextUnitLog("Rear Shift Up", langName);
-                        case 3: return TextTableManager.GetCommonTextUnitLog("Rear Shift Down", langName);
-                        case 10: return TextTableManager.GetCommonTextUnitLog("D-FLY Ch1", langName);
-                        case 11: return TextTableManager.GetCommonTextUnitLog("D-FLY Ch2", langName);
-                        case 12: return TextTableManager.GetCommonTextUnitLog("D-FLY Ch3", langName);
-                        case 13: return TextTableManager.GetCommonTextUnitLog("D-FLY Ch4", langName);
-                        default: return string.Empty;
-                        }
-                    },
-                    GetUnitLogData = (slotNo) =>
-                    {
-                        // Falls back to the preset list when the slot has no live unit, so a
-                        // report can still be built from preset data.
-                        var unit = UnitManager.Get(slotNo) as SwitchFunctionalUnit ??
-                            UnitManager.PresetConnectingUnitList
-                                .FirstOrDefault(u => u.SlotNo == slotNo) as SwitchFunctionalUnit;
-                        // Assumes one of the two lookups found a switch unit; a slot with neither
-                        // gives a null here.
-                        if (!unit.LoadSwitchCondition())
-                        {
-                            // A failed read gives null, so the report leaves the item out instead
-                            // of showing a stale or zero value.
-                            return default(long?);
-                        }
-                        // First throws if no X button exists; CreateSwitchButtonDefinition always
-                        // defines one for this class.
-                        var button = unit.Buttons.First(s => s.ButtonType == SwitchButtonType.X);
-
-                        return (long)button.ConditionValue;
-                    }
-                },
-                new UnitLogDefinitionItem()
-                {
-                    Key = "SwitchY",
-                    GetToShowValueInReport = (value, langName, modelNo) =>
-                    {
-                        switch(value)
-                        {
-                        case 0: return TextTableManager.GetCommonTextUnitLog("Front Shift Up", langName);
-                        case 1: return TextTableManager.GetCommonTextUnitLog("Front Shift Down", langName);
-                        case 2: return TextTableManager.GetCommonTextUnitLog("Rear Shift Up", langName);
-                        case 3: return TextTableManager.GetCommonTextUnitLog("Rear Shift Down", langName);
-                        case 10: return TextTableManager.GetCommonTextUnitLog("D-FLY Ch1", langName);
-                        case 11: return TextTableManager.GetCommonTextUnitLog("D-FLY Ch2", langName);
-                        case 12: return TextTableManager.GetCommonTextUnitLog("D-FLY Ch3", langName);
-                        case 13: return TextTableManager.GetCommonTextUnitLog("D-FLY Ch4", langName);
-                        default: return string.Empty;
-                        }
-                    },
-                    GetUnitLogData = (slotNo) =>
-                    {
-                        // Same lookup as SwitchX: a live unit first, then the preset list for the
-                        // slot.
-                        var unit = UnitManager.Get(slotNo) as SwitchFunctionalUnit ??
-                            UnitManager.PresetConnectingUnitList
-                                .FirstOrDefault(u => u.SlotNo == slotNo) as SwitchFunctionalUnit;
-                        if (!unit.LoadSwitchCondition())
-                        {
-                            return default(long?);
-                        }
-                        // Reads the Y button, which defaults to condition 0 in the button
-                        // definition.
-                        var button = unit.Buttons.First(s => s.ButtonType == SwitchButtonType.Y);
-
-                        return (long)button.ConditionValue;
-                    }
-                }
-            };
+                // SwitchX / SwitchY are read from the unit in the slot, the same as for SW-E8000-L for Shift.
+            }.Concat(SwE8000LSUnit.Spec.UnitLogDefinitions.Where(d => d.Key != "SwitchType")).ToList();
         }
 
         /// <summary>

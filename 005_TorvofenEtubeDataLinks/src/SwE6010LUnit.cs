@@ -96,83 +96,8 @@ namespace Torvofen.EtubeDataLinks
                     UnitKey = null,
                     GetToShowValueInReport = (value, langName, modelNo) => (value == 0) ? TextTableManager.GetCommonTextUnitLog("forShift", langName) : TextTableManager.GetCommonTextUnitLog("forAssist", langName),
                     GetUnitLogData = slotNo => SwE6010LUnit.Spec.SwitchType},
-
-                new UnitLogDefinitionItem()
-                {
-                    Key = "SwitchX",
-                    UnitKey = null,
-                    GetToShowValueInReport = (value, langName, modelNo) =>
-                    {
-                        switch(value)
-                        {
-                            case (int)SWTypeTwo.ASSIST_UP:
-                                return TextTableManager.GetCommonTextUnitLog("Assist Up", langName);
-                            case (int)SWTypeTwo.ASSIST_DOWN:
-                                return TextTableManager.GetCommonTextUnitLog("Assist Down", langName);
-                            default:
-                                return string.Empty;
-                        }
-                    },
-                    GetUnitLogData = slotNo =>
-                    {
-                        // If the slot holds no connected unit, the code falls back to the preset
-                        // list. If neither yields a SwitchFunctionalUnit, unit stays null.
-                        SwitchFunctionalUnit unit = UnitManager.Get(slotNo) as SwitchFunctionalUnit;
-                        if (unit == null)
-                        {
-                            unit = UnitManager.PresetConnectingUnitList.FirstOrDefault(u => u.SlotNo == slotNo) as SwitchFunctionalUnit;
-                        }
-
-                        if(!unit.LoadSwitchCondition())
-                        {
-                            return null;
-                        }
-
-                        // First throws if no X button exists. CreateSwitchButtonDefinition always
-                        // defines one.
-                        SwitchButton xButton = unit.Buttons.First(s => s.ButtonType == SwitchButtonType.X);
-                        return xButton.ConditionValue;
-                    }
-                },
-
-                new UnitLogDefinitionItem()
-                {
-                    Key = "SwitchY",
-                    UnitKey = null,
-                    GetToShowValueInReport = (value, langName, modelNo) =>
-                    {
-                        switch(value)
-                        {
-                            case (int)SWTypeTwo.ASSIST_UP:
-                                return TextTableManager.GetCommonTextUnitLog("Assist Up", langName);
-                            case (int)SWTypeTwo.ASSIST_DOWN:
-                                return TextTableManager.GetCommonTextUnitLog("Assist Down", langName);
-                            default:
-                                return string.Empty;
-                        }
-                    },
-                    GetUnitLogData = slotNo =>
-                    {
-                        // The lookup order is the same as for SwitchX: first connected units, then
-                        // preset units.
-                        SwitchFunctionalUnit unit = UnitManager.Get(slotNo) as SwitchFunctionalUnit;
-                        if (unit == null)
-                        {
-                            unit = UnitManager.PresetConnectingUnitList.FirstOrDefault(u => u.SlotNo == slotNo) as SwitchFunctionalUnit;
-                        }
-
-                        // A failed load returns null, so the value is left out of the log rather
-                        // than reported as a default.
-                        if(!unit.LoadSwitchCondition())
-                        {
-                            return null;
-                        }
-
-                        SwitchButton yButton = unit.Buttons.First(s => s.ButtonType == SwitchButtonType.Y);
-                        return yButton.ConditionValue;
-                    }
-                }
-            };
+                // SwitchX / SwitchY are read from the unit in the slot, the same as for SW-E8000-L.
+            }.Concat(SwE8000LUnit.Spec.UnitLogDefinitions.Where(d => d.Key != "SwitchType")).ToList();
         }
 
         /// <summary>
