@@ -1,7 +1,7 @@
 namespace Torvofen.EtubeProject
 {
   using Commons;
-  using Torvofen.EtubeData.Constants;
+  using static Torvofen.EtubeData.Constants;
   using Torvofen.EtubeDataLinks;
   using System.Reflection;
   using System.Resources;

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Torvofen;
-using Torvofen.EtubeData.BTDDatabaseModel;
-using EtubeCom;
 using Torvofen.EtubeCommons;
 using System.Globalization;
 using System.Linq;

@@ -30,6 +30,22 @@ namespace Torvofen.EtubeCommons
         }
 
         /// <summary>
+        /// 警告メッセージを表示します。
+        /// </summary>
+        public static DialogResult ShowWarning(string text)
+        {
+            return Show(null, text, Constants.ApplicationName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        /// <summary>
+        /// アクセスキー認証エラー(ログインの期限切れ)を表示します。
+        /// </summary>
+        public static DialogResult ShowAccessKeyAuthenticationError()
+        {
+            return ShowWarning(TextTableManager.GetCommonText("AccessKeyAuthenticationError"));
+        }
+
+        /// <summary>
         /// はい/いいえの確認メッセージを表示します。
         /// </summary>
         public static DialogResult ShowConfirm(string text)

@@ -44,7 +44,7 @@ namespace Torvofen.EtubeProject.Service
 		/// Returns (revision, file name) only for agreement files in the requested language with a
 		/// numeric revision, and null otherwise. The language match ignores case.
 		/// </summary>
-		public static Commons.Tuple<int, string> GetServerFileCheck(DownloadItem downItem, string langName)
+		public static Commons.EtubeTuple<int, string> GetServerFileCheck(DownloadItem downItem, string langName)
 		{
 			int rev = 0;
 			
@@ -70,13 +70,13 @@ namespace Torvofen.EtubeProject.Service
 			
 			if (targetLang != null)
 			{
-				return Commons.Tuple.Create(rev, downItem.FileName);
+				return Commons.EtubeTuple.Create(rev, downItem.FileName);
 			}
 			
 			return null;
 		}
 
-		public static Commons.Tuple<int, string> GetLatestFilePath()
+		public static Commons.EtubeTuple<int, string> GetLatestFilePath()
 		{
 			return GetLatestFilePath(MainFormManager.MainFormLanguageName);
 		}
@@ -85,7 +85,7 @@ namespace Torvofen.EtubeProject.Service
 		/// Picks the highest numeric revision among the matching files. It returns (-1, null) when
 		/// none qualifies. When two files share a revision, the first one listed wins.
 		/// </summary>
-		public static Commons.Tuple<int, string> GetLatestFilePath(string langName)
+		public static Commons.EtubeTuple<int, string> GetLatestFilePath(string langName)
 		{
 			var info = new DirectoryInfo(DirPath);
 			var files = info.GetFiles(string.Format(ApplicationManualFile.FunctionAgreementFormatForSearch,
@@ -112,7 +112,7 @@ namespace Torvofen.EtubeProject.Service
 				}
 			}
 			
-			return Commons.Tuple.Create(bestRevision, bestFilePath);
+			return Commons.EtubeTuple.Create(bestRevision, bestFilePath);
 		}
 
 		/// <summary>
@@ -121,7 +121,7 @@ namespace Torvofen.EtubeProject.Service
 		/// </summary>
 		public static void RemoveOldRevisionFiles()
 		{
-			var dic = new Dictionary<string, IList<Commons.Tuple<int, string>>>();
+			var dic = new Dictionary<string, IList<Commons.EtubeTuple<int, string>>>();
 			
 			var info = new DirectoryInfo(DirPath);
 			var files = info.GetFiles(string.Format(ApplicationManualFile.FunctionAgreementFormatForSearch,
@@ -149,10 +149,10 @@ namespace Torvofen.EtubeProject.Service
 				
 				if (! dic.ContainsKey(key))
 				{
-					dic[key] = new List<Commons.Tuple<int, string>>();
+					dic[key] = new List<Commons.EtubeTuple<int, string>>();
 				}
 				
-				dic[key].Add(Commons.Tuple.Create(rev, file.FullName));
+				dic[key].Add(Commons.EtubeTuple.Create(rev, file.FullName));
 			}
 			
 			foreach (var list in dic.Values)

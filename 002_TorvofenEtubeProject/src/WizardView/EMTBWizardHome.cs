@@ -8,7 +8,7 @@ using Torvofen.EtubeProject.WizardView.UnitLog;
 using Torvofen.EtubeProject.WizardView.Customize;
 using Torvofen.EtubeProject.ServiceSupport.Warranty;
 using Torvofen.EtubeProject.WizardView.Offline;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 using Torvofen.EtubeProject.ServiceSupport;
 using Torvofen.EtubeProject.Models.WebApi.ServiceSupport;
 

@@ -8,12 +8,10 @@ using Torvofen.EtubeProject.WizardView.Preset;
 using Torvofen.EtubeProject.WizardView.Customize;
 using Torvofen.EtubeProject.WizardView.FirmwareUpdate;
 using Torvofen.EtubeProject.WizardView.OperationCounter;
-using Torvofen.EtubeProjectTools;
 using Torvofen.EtubeProject.ServiceSupport.Warranty;
 using System.Linq;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
-using Torvofen.EtubeProject.Models.DTO.Xml;
 
 namespace Torvofen.EtubeProject.WizardView
 {

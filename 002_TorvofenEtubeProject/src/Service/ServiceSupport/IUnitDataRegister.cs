@@ -1,5 +1,3 @@
-using System.ServiceModel;
-using System.ServiceModel.Web;
 using Torvofen.EtubeProject.Models.WebApi.ServiceSupport;
 using Torvofen.EtubeProject.Service.ServiceSupport;
 

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.ServiceModel;
-using System.ServiceModel.Web;
 using Torvofen.EtubeProject.Models.WebApi.ServiceSupport;
 using Torvofen.EtubeProject.Service.ServiceSupport;
 using Torvofen.EtubeProject.ServiceSupport.Warranty;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeCommons.Extentions;
 using Torvofen.EtubeDataLinks;
 
 namespace Torvofen.EtubeProject.ServiceSupport.Warranty

@@ -13,7 +13,6 @@ using Torvofen.EtubeProject.WizardView;
 using Torvofen.EtubeProject.WizardView.FirmwareWriting;
 using Torvofen.EtubeProject.WizardView.FailureDiagnosis;
 using Torvofen.EtubeProject.WizardView.UnusualSequences;
-using Torvofen.EtubeProject.WizardView.Uty;
 
 namespace Torvofen.EtubeProject.WizardView.ConnectionCheck {
 	public class DiagnosisPanel : WizardContentPanel {

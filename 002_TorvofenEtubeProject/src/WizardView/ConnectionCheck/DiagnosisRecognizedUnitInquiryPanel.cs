@@ -3,9 +3,7 @@ using System.Windows.Forms;
 using Commons;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
-using Torvofen.EtubeProject.WizardControl;
-using Torvofen.EtubeProject.WizardFramework;
-using Torvofen.EtubeProject.WizardView.ConnectionCheck.WorkingData;
+using static Torvofen.EtubeProject.WizardView.ConnectionCheck.WorkingData;
 using Torvofen.EtubeProject.WizardView.FailureDiagnosis;
 
 namespace Torvofen.EtubeProject.WizardView.ConnectionCheck {

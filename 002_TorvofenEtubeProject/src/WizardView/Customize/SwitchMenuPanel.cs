@@ -1,5 +1,5 @@
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeData.Constants;
+using static Torvofen.EtubeData.Constants;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.WizardView.SwitchCustomize;
 using System;

@@ -1,4 +1,3 @@
-using Torvofen.EtubeDataLinks.OnlineSimulation;
 
 namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Torvofen.EtubeData.ConstantDefine;
+using static Torvofen.EtubeData.ConstantDefine;
 using Torvofen.EtubeDataLinks;
 
 namespace Torvofen.EtubeProject.WizardView.FirmwareProgressHelper

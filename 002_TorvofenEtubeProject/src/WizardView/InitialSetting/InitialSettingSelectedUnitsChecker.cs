@@ -1,5 +1,4 @@
 using Commons;
-using Commons.Language;
 using Torvofen.EtubeDataLinks;
 namespace Torvofen.EtubeProject.WizardView.InitialSetting
 {

@@ -2,7 +2,6 @@ namespace Torvofen.EtubeProject.WizardView.InitialSetting
 {
     using Torvofen.EtubeCommons;
     using Torvofen.EtubeDataLinks;
-    using Torvofen.EtubePacketFramework;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -3,7 +3,6 @@ namespace Torvofen.EtubeProject.WizardView.InitialSetting
     using Commons;
     using Torvofen.EtubeCommons;
     using Torvofen.EtubeDataLinks;
-    using Torvofen.EtubePacketFramework;
     using System.Collections.Generic;
     using System.Linq;
     using Customize;

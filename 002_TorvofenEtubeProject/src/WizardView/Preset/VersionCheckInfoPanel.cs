@@ -1,6 +1,5 @@
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
-using Torvofen.EtubeProject.Forms;
 using Torvofen.EtubeProject.Service.Download;
 using Torvofen.EtubeProject.WizardView.UnusualSequences;
 using System;

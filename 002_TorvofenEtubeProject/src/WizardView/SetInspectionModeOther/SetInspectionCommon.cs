@@ -1,4 +1,3 @@
-using Torvofen.EtubeProjectTools;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeCommons;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Commons;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeCommons.Config;
 using Torvofen.EtubeCommons.Gui;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.WizardView.Customize;

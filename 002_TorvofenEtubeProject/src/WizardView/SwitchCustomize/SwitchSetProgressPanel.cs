@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Torvofen.EtubeCommons;
-using Torvofen.EtubeCommons.Config;
 using Torvofen.EtubeCommons.Gui;
 using Torvofen.EtubeDataLinks;
 

@@ -1,6 +1,5 @@
 namespace Torvofen.EtubeProject.Models.WebApi.ServiceSupport {
     using System.Runtime.Serialization;
-    using System.ServiceModel;
 
     /// <summary>
     /// DataRegistrationの取得要求

@@ -1,7 +1,6 @@
 namespace Torvofen.EtubeProject.Models.WebApi.ServiceSupport {
     using System;
     using System.Runtime.Serialization;
-    using System.ServiceModel;
 
     /// <summary>
     /// UnitInfoEtubeの応答クラス
