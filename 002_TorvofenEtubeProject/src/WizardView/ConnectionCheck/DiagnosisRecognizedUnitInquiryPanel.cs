@@ -81,7 +81,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck {
             TopRightButton.Click += delegate(object _, EventArgs __) {
                 // Choosing No returns to the existing diagnosis panel with the "DiagnosisError"
                 // key instead of opening a new panel.
-                WizardControl.WizardControl.BackTo(typeof(DiagnosisPanel).FullName, "DiagnosisError");
+                WizardControl.BackTo(typeof(DiagnosisPanel).FullName, "DiagnosisError");
             };
 
             //正解を選択(診断開始)
@@ -93,7 +93,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck {
                 if( this.RecognizedUnit.Name.Contains("SM-RD79A") ||
                     this.RecognizedUnit.Name.Contains("RD-7970-A") ){
                     //700Aのファームウエア復元モードにする。
-                    WizardControl.WizardControl.BackTo(typeof(DiagnosisPanel).FullName, "FirmwareRestoreFinished");
+                    WizardControl.BackTo(typeof(DiagnosisPanel).FullName, "FirmwareRestoreFinished");
                 }
 
                 else{
@@ -109,7 +109,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck {
                     // The back button is hidden because the next panel starts a fresh diagnosis
                     // run, and this panel has no state to return to.
                     nextPanel.LeftButtonVisible = false; //戻るボタンは表示しない
-                    WizardControl.WizardControl.Next(nextPanel);
+                    WizardControl.Next(nextPanel);
                 }
             };
         }

@@ -3,7 +3,6 @@ using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.Service.Download;
 using System;
-using UICommons;
 
 namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
 {

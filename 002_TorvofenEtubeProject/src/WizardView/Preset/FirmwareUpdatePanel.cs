@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.WizardView.FirmwareUpdate;
-using EtubeDataLinks.Model.FirmwareUpdate;
 using System.Diagnostics;
 using Torvofen.EtubeProject.CommonSequences;
 using Torvofen.EtubeProject.WizardView.UnusualSequences;
