@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject.WizardView.Preset;
 
 namespace Torvofen.EtubeProject.WizardView.InitialSetting
 {

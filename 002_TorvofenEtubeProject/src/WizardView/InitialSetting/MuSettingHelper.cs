@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject.WizardView.Preset;
 
 namespace Torvofen.EtubeProject.WizardView.InitialSetting
 {

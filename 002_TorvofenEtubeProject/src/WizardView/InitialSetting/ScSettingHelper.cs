@@ -2,6 +2,7 @@ namespace Torvofen.EtubeProject.WizardView.InitialSetting
 {
     using Torvofen.EtubeCommons;
     using Torvofen.EtubeDataLinks;
+    using Torvofen.EtubeProject.WizardView.Preset;
     using System;
     using System.Collections.Generic;
     using System.Linq;

@@ -3,6 +3,7 @@ namespace Torvofen.EtubeProject.WizardView.InitialSetting
     using Commons;
     using Torvofen.EtubeCommons;
     using Torvofen.EtubeDataLinks;
+    using Torvofen.EtubeProject.WizardView.Preset;
     using System.Collections.Generic;
     using System.Linq;
     using Customize;

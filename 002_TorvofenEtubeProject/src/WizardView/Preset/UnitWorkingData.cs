@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject.WizardView.InitialSetting;
 
 namespace Torvofen.EtubeProject.WizardView.Preset
 {
