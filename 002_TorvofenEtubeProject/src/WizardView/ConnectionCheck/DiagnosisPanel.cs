@@ -146,12 +146,12 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck {
 
 		private void ChangeBikeControlToCategoryMode()
 		{
-			this.bikeControl = this.MainFormManager.MainForm.ChangeBikeWindow(BikeWindowType.Categories) as SelectionBikeControl<UnitCategory>;
+			this.bikeControl = MainFormManager.MainForm.ChangeBikeWindow(BikeWindowType.Categories) as SelectionBikeControl<UnitCategory>;
 		}
 
 		private void ResetBikeControlMode()
 		{
-			this.MainFormManager.MainForm.ChangeBikeWindow(BikeWindowType.ConnectingUnits);
+			MainFormManager.MainForm.ChangeBikeWindow(BikeWindowType.ConnectingUnits);
 		}
 
 		/// <summary>
