@@ -321,6 +321,12 @@ namespace Torvofen.EtubeData
         public static class Download
         {
             /// <summary>
+            /// Base address of the service-support web API; each call posts to this address
+            /// followed by its API name (e.g. "Login").
+            /// </summary>
+            public const string ServiceSupportUrl = @"http://support.example/api/";
+
+            /// <summary>
             /// The update check request goes to Url. Its parameters are built from RequestParams,
             /// and the reply is read through ResponseHeader and ResponseXml.
             /// </summary>

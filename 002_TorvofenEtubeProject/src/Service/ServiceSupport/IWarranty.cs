@@ -3,6 +3,7 @@ using Torvofen.EtubeProject.Models.WebApi.ServiceSupport;
 using Torvofen.EtubeProject.Service.ServiceSupport;
 using Torvofen.EtubeProject.ServiceSupport.Warranty;
 using Torvofen.EtubeProject.ServiceSupport.Warranty.Report;
+using GetPresetResponse = Torvofen.EtubeProject.Models.WebApi.ServiceSupport.UpdatePresetResponse;
 
 namespace Torvofen.EtubeProject.Service.ServiceSupport
 {
