@@ -10,20 +10,20 @@ namespace Torvofen.EtubeProject
 {
     public class BikeViewBaseSet
     {
-        private static readonly HomeName[] ChartGruopListRoad = new HomeName[] { 
-            HomeName.MASTER, HomeName.JUNCTION, HomeName.STSW, HomeName.RSHIFT, HomeName.FSHIFT, HomeName.EWW, HomeName.UNKNOWN };
+        private static readonly ChartGroupName[] ChartGruopListRoad = new ChartGroupName[] { 
+            ChartGroupName.MASTER, ChartGroupName.JUNCTION, ChartGroupName.STSW, ChartGroupName.RSHIFT, ChartGroupName.FSHIFT, ChartGroupName.EWW, ChartGroupName.UNKNOWN };
 
-        private static readonly HomeName[] ChartGruopListMTB = new HomeName[] { 
-            HomeName.MASTER, HomeName.JUNCTION, HomeName.STSW, HomeName.RSHIFT, HomeName.FSHIFT, HomeName.EWW, HomeName.SUSFRONT, HomeName.SUSREAR, HomeName.SUSCONTROL, HomeName.UNKNOWN };
+        private static readonly ChartGroupName[] ChartGruopListMTB = new ChartGroupName[] { 
+            ChartGroupName.MASTER, ChartGroupName.JUNCTION, ChartGroupName.STSW, ChartGroupName.RSHIFT, ChartGroupName.FSHIFT, ChartGroupName.EWW, ChartGroupName.SUSFRONT, ChartGroupName.SUSREAR, ChartGroupName.SUSCONTROL, ChartGroupName.UNKNOWN };
 
-        private static readonly HomeName[] ChartGruopListComfort = new HomeName[] { 
-            HomeName.MASTER, HomeName.JUNCTION, HomeName.STSW, HomeName.RSHIFT, HomeName.UNKNOWN };
+        private static readonly ChartGroupName[] ChartGruopListComfort = new ChartGroupName[] { 
+            ChartGroupName.MASTER, ChartGroupName.JUNCTION, ChartGroupName.STSW, ChartGroupName.RSHIFT, ChartGroupName.UNKNOWN };
 
-        private static readonly HomeName[] ChartGruopListEBIKE = new HomeName[] { 
-            HomeName.BATTERY, HomeName.MASTER, HomeName.JUNCTION, HomeName.STSW, HomeName.RSHIFT, HomeName.UNKNOWN };
+        private static readonly ChartGroupName[] ChartGruopListEBIKE = new ChartGroupName[] { 
+            ChartGroupName.BATTERY, ChartGroupName.MASTER, ChartGroupName.JUNCTION, ChartGroupName.STSW, ChartGroupName.RSHIFT, ChartGroupName.UNKNOWN };
 
-        private static readonly HomeName[] ChartGruopListSingle = new HomeName[]{
-            HomeName.BATTERY };
+        private static readonly ChartGroupName[] ChartGruopListSingle = new ChartGroupName[]{
+            ChartGroupName.BATTERY };
 
         #region ChartImageKey
         /// <summary>
@@ -37,7 +37,7 @@ namespace Torvofen.EtubeProject
         {
             string iKey = string.Empty;
             string gKey = string.Empty;
-            HomeName nKey = HomeName.NOSTRING;
+            ChartGroupName nKey = ChartGroupName.NOSTRING;
 
             if (display.HasValue)
             {
@@ -45,7 +45,7 @@ namespace Torvofen.EtubeProject
                 bool isDisp = display.Value && display.HasValue;
                 switch (item.Category)
                 {
-                    case UnitCategory.Master:
+                    case UnitCategory.BMR:
                         if (item.ModelNo == Smrd79AUnit.Spec.ModelNo)
                         {
                             iKey = isDisp ? "SM_EWW01" : "MasterError";
@@ -56,50 +56,50 @@ namespace Torvofen.EtubeProject
                         }
                         // EBIKE has no short master slot in the layout, so it always uses the long
                         // one.
-                        gKey = isDisp && ApplicationCommons.CurrentBikeType.BikeType != BikeType.EBIKE ? "MasterShortL" : "MasterLong";
-                        nKey = HomeName.MASTER;
+                        gKey = isDisp && !ApplicationCommons.CurrentBikeType.BikeType.IsSupportedSystem() ? "MasterShortL" : "MasterLong";
+                        nKey = ChartGroupName.MASTER;
                         break;
-                    case UnitCategory.Junction:
+                    case UnitCategory.BTR2:
                         iKey = isDisp ? "ST_BT2" : "MasterError";
-                        gKey = isDisp && ApplicationCommons.CurrentBikeType.BikeType != BikeType.EBIKE ? "MasterShortR" : "MasterLong";
-                        nKey = HomeName.MASTER;
+                        gKey = isDisp && !ApplicationCommons.CurrentBikeType.BikeType.IsSupportedSystem() ? "MasterShortR" : "MasterLong";
+                        nKey = ChartGroupName.MASTER;
                         break;
-                    case UnitCategory.EBikeSystem:
-                    case UnitCategory.EBikeDisplay:
+                    case UnitCategory.DU:
+                    case UnitCategory.Di2Adapter:
                         iKey = isDisp ? "DU_E6000" : "MasterError";
                         // The display overrides the image key even when not connected, so it never
                         // shows the error image.
-                        if (item.Category == UnitCategory.EBikeDisplay)
+                        if (item.Category == UnitCategory.Di2Adapter)
                         {
                             iKey = "EW_EX010";
                         }
                         gKey = "MasterLong";
-                        nKey = HomeName.MASTER;
+                        nKey = ChartGroupName.MASTER;
                         break;
-                    case UnitCategory.BatteryBuiltIn:
+                    case UnitCategory.BT:
                     case UnitCategory.BatteryWireType:
                         iKey = isDisp ? "BT_E6000" : "BtError";
                         gKey = "Battery";
                         // Built-in batteries sit in the battery row; wire-type batteries are named
                         // as the e-bike system.
-                        nKey = item.Category == UnitCategory.BatteryBuiltIn ? HomeName.BATTERY : HomeName.EBIKESYSTEM;
+                        nKey = item.Category == UnitCategory.BT ? ChartGroupName.BATTERY : ChartGroupName.EBIKESYSTEM;
                         break;
-                    case UnitCategory.ElectricWiringUnit:
-                    case UnitCategory.ElectricWiringJunction:
+                    case UnitCategory.SC:
+                    case UnitCategory.EW:
 
                         // On EBIKE position setup, wiring units are shown as unknown because the
                         // EBIKE layout has its junction row under a different role.
-                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.EBIKE && isPosition)
+                        if (ApplicationCommons.CurrentBikeType.BikeType.IsSupportedSystem() && isPosition)
                         {
                             iKey = "UnknownError";
                             gKey = "Unknown";
-                            nKey = HomeName.UNKNOWN;
+                            nKey = ChartGroupName.UNKNOWN;
                         }
                         else
                         {
                             iKey = "JunctionError";
                             gKey = "Junction";
-                            nKey = HomeName.JUNCTION;
+                            nKey = ChartGroupName.JUNCTION;
                             if (isDisp)
                             {
                                 switch (item.ModelNo)
@@ -125,14 +125,14 @@ namespace Torvofen.EtubeProject
                             }
                         }
                         break;
-                    case UnitCategory.FrontDerailleur:
+                    case UnitCategory.FD:
                         iKey = isDisp ? "front_derailleur" : "FshiftError";
                         gKey = "FrontShiftingLong";
-                        nKey = HomeName.FSHIFT;
+                        nKey = ChartGroupName.FSHIFT;
                         if (isDisp)
                         {
                             //Di2コンポ～ネントの時のみ
-                            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.ROAD)
+                            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road)
                             {
                                 switch (item.ModelNo)
                                 {
@@ -147,18 +147,18 @@ namespace Torvofen.EtubeProject
                             }
                         }
                         break;
-                    case UnitCategory.ShiftingRearDerailleur:
-                    case UnitCategory.SwitchRearDerailleur:
+                    case UnitCategory.RD:
+                    case UnitCategory.MU:
                         // This model has its own image; every other rear unit uses the generic
                         // derailleur image.
                         string rKey = item.ModelNo == "MU-S705" ? "MU_S705" : "rear_derailleur";
                         iKey = isDisp ? rKey : "RshiftError";
                         gKey = "RearShiftingLong";
-                        nKey = HomeName.RSHIFT;
+                        nKey = ChartGroupName.RSHIFT;
                         if (isDisp)
                         {
                             //Di2コンポ～ネントの時のみ
-                            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.ROAD)
+                            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road)
                             {
                                 switch (item.ModelNo)
                                 {
@@ -176,24 +176,24 @@ namespace Torvofen.EtubeProject
                             }
                         }
                         break;
-                    case UnitCategory.FrontSuspention:
+                    case UnitCategory.FSUS:
                         iKey = isDisp ? "SM_MU70" : "SusFrontError";
                         gKey = "SusFrontFork";
-                        nKey = HomeName.SUSFRONT;
+                        nKey = ChartGroupName.SUSFRONT;
                         break;
-                    case UnitCategory.RearSuspention:
+                    case UnitCategory.RSUS:
                         iKey = isDisp ? "SM_MU75" : "SusRearError";
                         gKey = "SusRearShock";
-                        nKey = HomeName.SUSREAR;
+                        nKey = ChartGroupName.SUSREAR;
                         break;
-                    case UnitCategory.ControllerSuspention:
+                    case UnitCategory.SUSSW:
                         iKey = isDisp ? "SW_RL70" : "SusControlError";
                         gKey = "SusControlSwitch";
-                        nKey = HomeName.SUSCONTROL;
+                        nKey = ChartGroupName.SUSCONTROL;
                         break;
-                    case UnitCategory.STSWInput:
-                    case UnitCategory.STSWInputRLever:
-                        nKey = HomeName.STSW;
+                    case UnitCategory.SW:
+                    case UnitCategory.ST:
+                        nKey = ChartGroupName.STSW;
 
                         if (isDisp)
                         {
@@ -237,14 +237,14 @@ namespace Torvofen.EtubeProject
                             gKey = "StSwError";
                         }
                         break;
-                    case UnitCategory.EWO:
-                        nKey = HomeName.EWW;
+                    case UnitCategory.EWW:
+                        nKey = ChartGroupName.EWW;
                         iKey = isDisp ? "SM_EWW01" : "EwwError";
                         gKey = "Wireless";
                         break;
                     case UnitCategory.Unknown:
                     default:
-                        nKey = HomeName.UNKNOWN;
+                        nKey = ChartGroupName.UNKNOWN;
                         iKey = "UnknownError";
                         gKey = "Unknown";
                         break;
@@ -252,7 +252,7 @@ namespace Torvofen.EtubeProject
             }
             else
             {
-                nKey = HomeName.UNKNOWN;
+                nKey = ChartGroupName.UNKNOWN;
                 iKey = "UnknownError";
                 gKey = "Unknown";
             }
@@ -267,6 +267,14 @@ namespace Torvofen.EtubeProject
         public static ChartImageKey GetViewInfomationKeySingle(UnitSpec item, bool? display)
         {
             return GetViewInfomationKey(item, display, true);
+        }
+
+        /// <summary>
+        /// UnitCategoryが表示されるチャートのグループを取得します。
+        /// </summary>
+        public static ChartGroupName GetBikeChartGroupNameFromCategory(UnitCategory category)
+        {
+            return GetViewInfomationKey(new UnitSpec { Category = category }, true, true).nameKey;
         }
         #endregion ChartImageKey
 
@@ -303,12 +311,12 @@ namespace Torvofen.EtubeProject
             bool? isDisp = null;
             // An undefined status only counts as not connected when its category is in the
             // caller's list; otherwise display stays null and the unit is drawn as unknown.
-            if (unit.Status == UnitStatus.NotConnect || unit.Status == UnitStatus.NoCommunication ||
-                ((unit.Status == UnitStatus.Undefined) && category.Any(r => r.In(new UnitCategory[] { unit.UnitSpec.Category }))))
+            if (unit.Status == UnitStatus.NotConnecting || unit.Status == UnitStatus.MaybeBroken ||
+                ((unit.Status == UnitStatus.Unknown) && category.Any(r => r.In(new UnitCategory[] { unit.UnitSpec.Category }))))
             {
                 isDisp = false;
             }
-            else if (unit.Status != UnitStatus.Undefined)
+            else if (unit.Status != UnitStatus.Unknown)
             {
                 isDisp = true;
             }
@@ -331,7 +339,7 @@ namespace Torvofen.EtubeProject
 
             // Switches and levers get a per-side row, except an error entry for a known model,
             // which stays at the fixed StSwError position.
-            if (unitImageInfo.Unit.UnitSpec.Category.In(new UnitCategory[] { UnitCategory.STSWInput, UnitCategory.STSWInputRLever }) &&
+            if (unitImageInfo.Unit.UnitSpec.Category.In(new UnitCategory[] { UnitCategory.SW, UnitCategory.ST }) &&
                 !(imageInfo.imageKey == "StSwError" && !unitImageInfo.Unit.UnitSpec.ModelNo.Contains(UnknownUnit.Spec.ModelNo)))
             {
                 unitImageInfo.SetViewInfo.Location = UnitControlLocation(progress, unitImageInfo, isPosition);
@@ -430,13 +438,13 @@ namespace Torvofen.EtubeProject
         {
             // Unknown-model units sharing this spec are hidden once a unit resolves to a real
             // group, unless they are not connected or already unmatched.
-            if (unitImageInfo.ChartGroupDispName != HomeName.UNKNOWN.ToString())
+            if (unitImageInfo.ChartGroupDispName != ChartGroupName.UNKNOWN.ToString())
             {
                 UnitManager.AllConnectingUnitList
                     .Where(r =>
                     r.UnitSpec == unitImageInfo.Unit.UnitSpec
                     && r.UnitSpec.ModelNo.Contains(UnknownUnit.Spec.ModelNo)
-                    && !r.Status.In(UnitStatus.NotConnect, UnitStatus.AssistUnitNotMatched))
+                    && !r.Status.In(UnitStatus.NotConnecting, UnitStatus.AssistUnitNotMatched))
                         .ForEach(r => r.Status = UnitStatus.ConnectOnlyShiftDrive);
             }
 
@@ -448,20 +456,20 @@ namespace Torvofen.EtubeProject
                 bgImageInfos.UnitFrame2 = Rectangle.Empty;
                 bgImageInfos.UnitTitle1 = string.Empty;
                 bgImageInfos.UnitTitle2 = string.Empty;
-                bgImageInfos.ConnectStatus = BikeViewUnitStat.Connecting;
+                bgImageInfos.ConnectStatus = ChartUnitStat.Connecting;
                 bgImageInfos.ConnectType = true;
             }
 
             //接続状態から、微結線データを見て、線の向きを決めていく。
             if (bgImageInfos.ConnectType)
-                bgImageInfos.ConnectStatus = BikeViewUnitStat.Connecting;
+                bgImageInfos.ConnectStatus = ChartUnitStat.Connecting;
             else
             {
                 //OutsideBox3.Left+OutsideBox3.Width = 369である。
                 if (unitImageInfo.SetViewInfo.LineStartPoint.X > 369)
-                    bgImageInfos.ConnectStatus = BikeViewUnitStat.ConnectingRight;
+                    bgImageInfos.ConnectStatus = ChartUnitStat.ConnectingRight;
                 else
-                    bgImageInfos.ConnectStatus = BikeViewUnitStat.ConnectLift;
+                    bgImageInfos.ConnectStatus = ChartUnitStat.ConnectLeft;
             }
             return bgImageInfos;
         }
@@ -485,26 +493,28 @@ namespace Torvofen.EtubeProject
             // Keys must be unique; each group adds fixed key names, so a list containing the same
             // group twice would throw on Add.
             Dictionary<string, SetViewInfomation> SetViewInfos = new Dictionary<string, SetViewInfomation>();
-            List<HomeName> chartGroupList = null;
+            List<ChartGroupName> chartGroupList = new List<ChartGroupName>();
 
             //車種によって切り替えます。
             switch (ApplicationCommons.CurrentBikeType.BikeType)
             {
 
-                case BikeType.ROAD:
-                    chartGroupList = new List<HomeName>(ChartGruopListRoad);
+                case BikeType.Road:
+                    chartGroupList = new List<ChartGroupName>(ChartGruopListRoad);
                     break;
                 case BikeType.MTB:
-                    chartGroupList = new List<HomeName>(ChartGruopListMTB);
+                    chartGroupList = new List<ChartGroupName>(ChartGruopListMTB);
                     break;
-                case BikeType.COMFORT:
-                    chartGroupList = new List<HomeName>(ChartGruopListComfort);
+                case BikeType.UrbanCity:
+                    chartGroupList = new List<ChartGroupName>(ChartGruopListComfort);
                     break;
-                case BikeType.EBIKE:
-                    chartGroupList = new List<HomeName>(ChartGruopListEBIKE);
+                case BikeType.CityTrekking:
+                case BikeType.EMTB:
+                case BikeType.OtherEBike:
+                    chartGroupList = new List<ChartGroupName>(ChartGruopListEBIKE);
                     break;
-                case BikeType.SINGLE:
-                    chartGroupList = new List<HomeName>(ChartGruopListSingle);
+                case BikeType.Single:
+                    chartGroupList = new List<ChartGroupName>(ChartGruopListSingle);
                     break;
             }
 
@@ -531,7 +541,7 @@ namespace Torvofen.EtubeProject
         /// <param name="setViewInfos"></param>
         /// <param name="viewKey">画面表示パーツ数</param>
         /// <param name="isDi2Adapter">Di2アダプターかどうか</param>
-        private static void SetViewInfoCreate(IDictionary<string, SetViewInfomation> setViewInfos, List<HomeName> viewKey, bool isDi2Adapter)
+        private static void SetViewInfoCreate(IDictionary<string, SetViewInfomation> setViewInfos, List<ChartGroupName> viewKey, bool isDi2Adapter)
         {
             // Rows are stacked by offset from the previous row: MASTER and BATTERY reset to 36,
             // and later groups add their own height, so the order of the group list sets the
@@ -542,8 +552,8 @@ namespace Torvofen.EtubeProject
             {
                 switch (dat)
                 {
-                    case HomeName.BATTERY:
-                    case HomeName.EBIKESYSTEM:
+                    case ChartGroupName.BATTERY:
+                    case ChartGroupName.EBIKESYSTEM:
 
                         location = 36;
                         setViewInfos.Add("Battery",
@@ -555,10 +565,10 @@ namespace Torvofen.EtubeProject
                         );
                         break;
 
-                    case HomeName.MASTER:
+                    case ChartGroupName.MASTER:
 
                         location = 36;
-                        if (ApplicationCommons.CurrentBikeType.BikeType != BikeType.EBIKE)
+                        if (!ApplicationCommons.CurrentBikeType.BikeType.IsSupportedSystem())
                         {
                             setViewInfos.Add("MasterShortL",
                             new SetViewInfomation // MasterShortL
@@ -589,7 +599,7 @@ namespace Torvofen.EtubeProject
                                 DefaultPanelLocation = new Point(19, location + 34),
                             });
                         break;
-                    case HomeName.JUNCTION:
+                    case ChartGroupName.JUNCTION:
                         // With a Di2 adapter the junction row is left out and the next row moves
                         // up by 83.
                         if (!isDi2Adapter)
@@ -605,7 +615,7 @@ namespace Torvofen.EtubeProject
                             );
                         }
                         break;
-                    case HomeName.STSW:
+                    case ChartGroupName.STSW:
 
                         location += 83;
 
@@ -633,12 +643,12 @@ namespace Torvofen.EtubeProject
                             });
                         break;
 
-                    case HomeName.RSHIFT:
+                    case ChartGroupName.RSHIFT:
 
                         // The switch and lever row is three rows tall, so the next row is 160
                         // below it, e.g. 202 then 362.
                         location += 160;
-                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.ROAD)
+                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road)
                         {
                             setViewInfos.Add("RearShiftingShortL",
                             new SetViewInfomation // RearShiftingShortL
@@ -664,11 +674,11 @@ namespace Torvofen.EtubeProject
                                 DefaultPanelLocation = new Point(19, location + 47),
                             });
                         break;
-                    case HomeName.FSHIFT:
+                    case ChartGroupName.FSHIFT:
 
                         location += 110;
 
-                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.ROAD)
+                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road)
                         {
                             setViewInfos.Add("FrontShiftingShortL",
                                     new SetViewInfomation // FrontShiftingShortL
@@ -695,7 +705,7 @@ namespace Torvofen.EtubeProject
                             });
                         break;
 
-                    case HomeName.EWW:
+                    case ChartGroupName.EWW:
 
                         location += 110;
                         setViewInfos.Add("Wireless",
@@ -706,7 +716,7 @@ namespace Torvofen.EtubeProject
                             }
                         );
                         break;
-                    case HomeName.SUSFRONT:
+                    case ChartGroupName.SUSFRONT:
                         location += 83;
 
                         setViewInfos.Add("SusFrontFork",
@@ -717,7 +727,7 @@ namespace Torvofen.EtubeProject
                                 LineStartPoint = new Point(323, location + 39)
                             });
                         break;
-                    case HomeName.SUSREAR:
+                    case ChartGroupName.SUSREAR:
                         location += 110;
 
                         setViewInfos.Add("SusRearShock",
@@ -728,7 +738,7 @@ namespace Torvofen.EtubeProject
                                 LineStartPoint = new Point(323, location + 39)
                             });
                         break;
-                    case HomeName.SUSCONTROL:
+                    case ChartGroupName.SUSCONTROL:
                         location += 110;
 
                         setViewInfos.Add("SusControlSwitch",
@@ -739,10 +749,10 @@ namespace Torvofen.EtubeProject
                                 LineStartPoint = new Point(323, location + 39)
                             });
                         break;
-                    case HomeName.UNKNOWN:
+                    case ChartGroupName.UNKNOWN:
                         // The unknown row follows a 110-pixel row on most bike types but an
                         // 83-pixel step after ROAD's wireless row.
-                        location += ApplicationCommons.CurrentBikeType.BikeType != BikeType.ROAD ? 110 : 83;
+                        location += ApplicationCommons.CurrentBikeType.BikeType != BikeType.Road ? 110 : 83;
 
                         setViewInfos.Add("Unknown",
                             new SetViewInfomation // Unknown
@@ -752,7 +762,7 @@ namespace Torvofen.EtubeProject
                             });
 
                         break;
-                    case HomeName.NOSTRING:
+                    case ChartGroupName.NOSTRING:
                         break;
                     default:
                         break;
@@ -765,12 +775,12 @@ namespace Torvofen.EtubeProject
         /// <summary>
         /// 座標と文字列の基礎情報を作成する
         /// </summary>
-        /// <param name="name">HomeName</param>
+        /// <param name="name">ChartGroupName</param>
         /// <param name="start">現在の連結位置</param>
         /// <param name="info">BikeViewBaseInfomation</param>
         /// <param name="type">コネクトタイプ（true：ST&SW, false：Master&Junction)</param>
         /// <returns>次の開始座標もしくは現在の座標</returns>
-        public static Point BackgraoundImageSet(HomeName name, Point start, IDictionary<string, BikeViewBaseInfomation> info, bool type)
+        public static Point BackgraoundImageSet(ChartGroupName name, Point start, IDictionary<string, BikeViewBaseInfomation> info, bool type)
         {
             if (info == null)
                 return start;
@@ -793,20 +803,20 @@ namespace Torvofen.EtubeProject
             if (!HomeBaseStr(name, ref tmpHomeName, ref tmpHomeComment) || !CoordinateSetUnit(name, start, ref tmpUnitFrame1, ref tmpUnitFrame2, type))
                 return start;
 
-            // Adding the same HomeName twice into one dictionary throws, so each name may be set
+            // Adding the same ChartGroupName twice into one dictionary throws, so each name may be set
             // up only once per dictionary.
             info.Add(name.ToString(),
                 new BikeViewBaseInfomation
                 {
-                    HomeName = tmpHomeName,
-                    HomeComment = tmpHomeComment,
+                    GroupName = tmpHomeName,
+                    GroupComment = tmpHomeComment,
                     LabelSize = new System.Drawing.Size(515, tmpUnitFrame1.Height + 2),
 
                     ConnectType = type,
 
                     StartPoint = start,
                     StringPoint = CoordinateString(name, start),
-                    HomeFrame = CoordinateSetHome(name, start),
+                    GroupFrame = CoordinateSetHome(name, start),
 
                     UnitFrame1 = tmpUnitFrame1,
                     UnitFrame2 = tmpUnitFrame2
@@ -822,7 +832,7 @@ namespace Torvofen.EtubeProject
         /// グラフ用画像の座標を取得します。
         /// </summary>
         /// <returns>座標変数</returns>
-        private static Point[] CoordinateSetHome(HomeName name, Point start)
+        private static Point[] CoordinateSetHome(ChartGroupName name, Point start)
         {
             if (start.X == 0 || start.Y == 0)
                 return null;
@@ -840,27 +850,27 @@ namespace Torvofen.EtubeProject
 
             switch (name)
             {
-                case HomeName.RSHIFT:
-                case HomeName.FSHIFT:
-                case HomeName.SUSFRONT:
-                case HomeName.SUSREAR:
-                case HomeName.SUSCONTROL:
+                case ChartGroupName.RSHIFT:
+                case ChartGroupName.FSHIFT:
+                case ChartGroupName.SUSFRONT:
+                case ChartGroupName.SUSREAR:
+                case ChartGroupName.SUSCONTROL:
                     point[2].Y += 39;
                     point[3].Y += 79;
                     point[4].Y += 79;
                     break;
-                case HomeName.BATTERY:
-                case HomeName.EBIKESYSTEM:
-                case HomeName.MASTER:
-                case HomeName.JUNCTION:
-                case HomeName.EWW:
-                case HomeName.UNKNOWN:
-                case HomeName.NOSTRING:
+                case ChartGroupName.BATTERY:
+                case ChartGroupName.EBIKESYSTEM:
+                case ChartGroupName.MASTER:
+                case ChartGroupName.JUNCTION:
+                case ChartGroupName.EWW:
+                case ChartGroupName.UNKNOWN:
+                case ChartGroupName.NOSTRING:
                     point[2].Y += 26;
                     point[3].Y += 52;
                     point[4].Y += 52;
                     break;
-                case HomeName.STSW:
+                case ChartGroupName.STSW:
                     point[2].Y += 64;
                     point[3].Y += 129;
                     point[4].Y += 129;
@@ -874,11 +884,11 @@ namespace Torvofen.EtubeProject
         /// <summary>
         /// 座標とサイズを作成する
         /// </summary>
-        /// <param name="name">HomeName</param>
+        /// <param name="name">ChartGroupName</param>
         /// <param name="start">開始座標</param>
         /// <param name="type">コネクトタイプ（true：ST&SW, false：Master&Junction)</param>
         /// <returns>真偽</returns>
-        private static bool CoordinateSetUnit(HomeName name, Point start, ref Rectangle rect1, ref Rectangle rect2, bool type)
+        private static bool CoordinateSetUnit(ChartGroupName name, Point start, ref Rectangle rect1, ref Rectangle rect2, bool type)
         {
             if (start.X == 0 || start.Y == 0)
                 return false;
@@ -889,23 +899,23 @@ namespace Torvofen.EtubeProject
             {
                 switch (name)
                 {
-                    case HomeName.BATTERY:
-                    case HomeName.EBIKESYSTEM:
-                    case HomeName.MASTER:
-                    case HomeName.JUNCTION:
-                    case HomeName.EWW:
-                    case HomeName.UNKNOWN:
-                    case HomeName.NOSTRING:
+                    case ChartGroupName.BATTERY:
+                    case ChartGroupName.EBIKESYSTEM:
+                    case ChartGroupName.MASTER:
+                    case ChartGroupName.JUNCTION:
+                    case ChartGroupName.EWW:
+                    case ChartGroupName.UNKNOWN:
+                    case ChartGroupName.NOSTRING:
                         rect1 = new Rectangle(192, start.Y, 338, 52);
                         break;
-                    case HomeName.RSHIFT:
-                    case HomeName.FSHIFT:
-                    case HomeName.SUSFRONT:
-                    case HomeName.SUSREAR:
-                    case HomeName.SUSCONTROL:
+                    case ChartGroupName.RSHIFT:
+                    case ChartGroupName.FSHIFT:
+                    case ChartGroupName.SUSFRONT:
+                    case ChartGroupName.SUSREAR:
+                    case ChartGroupName.SUSCONTROL:
                         rect1 = new Rectangle(192, start.Y, 338, 79);
                         break;
-                    case HomeName.STSW:
+                    case ChartGroupName.STSW:
                         rect1 = new Rectangle(192, start.Y, 338, 129);
                         break;
                     default:
@@ -916,17 +926,17 @@ namespace Torvofen.EtubeProject
             {
                 switch (name)
                 {
-                    case HomeName.MASTER:
+                    case ChartGroupName.MASTER:
                         rect1 = new Rectangle(192, start.Y, 161, 52);
                         rect2 = new Rectangle(369, start.Y, 161, 52);
                         break;
-                    case HomeName.RSHIFT:
-                    case HomeName.FSHIFT:
+                    case ChartGroupName.RSHIFT:
+                    case ChartGroupName.FSHIFT:
                         rect1 = new Rectangle(192, start.Y, 161, 79);
                         rect2 = new Rectangle(369, start.Y, 161, 79);
                         break;
-                    case HomeName.JUNCTION:
-                    case HomeName.STSW:
+                    case ChartGroupName.JUNCTION:
+                    case ChartGroupName.STSW:
                     // JUNCTION and STSW have no split form, so they are skipped when asked for
                     // one.
                     default:
@@ -940,7 +950,7 @@ namespace Torvofen.EtubeProject
         /// 文字列位置を作成する
         /// </summary>
         /// <returns>座標</returns>
-        private static Point CoordinateString(HomeName name, Point start)
+        private static Point CoordinateString(ChartGroupName name, Point start)
         {
             if (start.X == 0 || start.Y == 0)
                 return Point.Empty;
@@ -951,30 +961,30 @@ namespace Torvofen.EtubeProject
 
             switch (name)
             {
-                case HomeName.BATTERY:
-                case HomeName.MASTER:
-                case HomeName.JUNCTION:
+                case ChartGroupName.BATTERY:
+                case ChartGroupName.MASTER:
+                case ChartGroupName.JUNCTION:
                     point.X += marginX;
                     point.Y += 8;
                     break;
-                case HomeName.SUSFRONT:
-                case HomeName.SUSREAR:
-                case HomeName.SUSCONTROL:
+                case ChartGroupName.SUSFRONT:
+                case ChartGroupName.SUSREAR:
+                case ChartGroupName.SUSCONTROL:
                     point.X += marginX;
                     point.Y += 10;
                     break;
-                case HomeName.RSHIFT:
-                case HomeName.FSHIFT:
+                case ChartGroupName.RSHIFT:
+                case ChartGroupName.FSHIFT:
                     point.X += marginX;
                     point.Y += 14;
                     break;
-                case HomeName.EBIKESYSTEM:
-                case HomeName.EWW:
-                case HomeName.UNKNOWN:
+                case ChartGroupName.EBIKESYSTEM:
+                case ChartGroupName.EWW:
+                case ChartGroupName.UNKNOWN:
                     point.X += marginX;
                     point.Y += 15;
                     break;
-                case HomeName.STSW:
+                case ChartGroupName.STSW:
                     point.X += marginX;
                     point.Y += 45;
                     break;
@@ -987,37 +997,37 @@ namespace Torvofen.EtubeProject
         /// <summary>
         /// 表示文字を作成する
         /// </summary>
-        /// <param name="name">HomeName</param>
+        /// <param name="name">ChartGroupName</param>
         /// <param name="str">表示名文字列</param>
         /// <param name="cmt">コメント文字列</param>
         /// <returns>真偽</returns>
-        private static bool HomeBaseStr(HomeName name, ref string str, ref string cmt)
+        private static bool HomeBaseStr(ChartGroupName name, ref string str, ref string cmt)
         {
             // NOSTRING keeps the caller's name, which is empty in every call shown here.
-            if (HomeName.NOSTRING != name)
+            if (ChartGroupName.NOSTRING != name)
                 str = GetText(name.ToString());
 
             switch (name)
             {
-                case HomeName.BATTERY:
-                case HomeName.EWW:
-                case HomeName.UNKNOWN:
-                case HomeName.NOSTRING: //存在しない
+                case ChartGroupName.BATTERY:
+                case ChartGroupName.EWW:
+                case ChartGroupName.UNKNOWN:
+                case ChartGroupName.NOSTRING: //存在しない
                     break;
-                case HomeName.STSW:
+                case ChartGroupName.STSW:
                     // The switch group's comment is formatted with 6 and single-unit groups with
                     // 1.
-                    cmt = string.Format(GetText(HomeComment.SIXGROUP.ToString()), 6);
+                    cmt = string.Format(GetText(ChartGroupComment.SIXGROUP.ToString()), 6);
                     break;
-                case HomeName.EBIKESYSTEM:
-                case HomeName.MASTER:
-                case HomeName.JUNCTION:
-                case HomeName.RSHIFT:
-                case HomeName.FSHIFT:
-                case HomeName.SUSFRONT:
-                case HomeName.SUSREAR:
-                case HomeName.SUSCONTROL:
-                    cmt = string.Format(GetText(HomeComment.ONEGROUP.ToString()), 1);
+                case ChartGroupName.EBIKESYSTEM:
+                case ChartGroupName.MASTER:
+                case ChartGroupName.JUNCTION:
+                case ChartGroupName.RSHIFT:
+                case ChartGroupName.FSHIFT:
+                case ChartGroupName.SUSFRONT:
+                case ChartGroupName.SUSREAR:
+                case ChartGroupName.SUSCONTROL:
+                    cmt = string.Format(GetText(ChartGroupComment.ONEGROUP.ToString()), 1);
                     break;
                 default:
                     Log.OperationLog("文字列が存在しません : " + name.ToString());
@@ -1029,7 +1039,7 @@ namespace Torvofen.EtubeProject
         /// <summary>
         /// HomeNameからTextTableManagerの搭載情報を取得する
         /// </summary>
-        /// <param name="name">HomeName</param>
+        /// <param name="name">ChartGroupName</param>
         /// <returns>文字列</returns>
         private static string GetText(string name)
         {
@@ -1039,9 +1049,9 @@ namespace Torvofen.EtubeProject
         /// <summary>
         /// TitleNameからTextTableManagerの搭載情報を取得する
         /// </summary>
-        /// <param name="name">TitleName</param>
+        /// <param name="name">UnitFrameTitle</param>
         /// <returns>文字列</returns>
-        private static string GetText(TitleName name)
+        private static string GetText(UnitFrameTitle name)
         {
             return TextTableManager.GetText("Torvofen.EtubeProject.BikeView", name.ToString());
         }
@@ -1067,13 +1077,15 @@ namespace Torvofen.EtubeProject
         {
             switch (ApplicationCommons.CurrentBikeType.BikeType)
             {
-                case BikeType.ROAD:
+                case BikeType.Road:
                     return SetupRoadBackgraoundImage(bgImageInfos);
                 case BikeType.MTB:
                     return SetupMTBBackgraoundImage(bgImageInfos);
-                case BikeType.COMFORT:
+                case BikeType.UrbanCity:
                     return SetupComfortBackgraoundImage(bgImageInfos);
-                case BikeType.EBIKE:
+                case BikeType.CityTrekking:
+                case BikeType.EMTB:
+                case BikeType.OtherEBike:
                     return SetupEBikeBackgraoundImage(bgImageInfos, isDi2Adapter);
                 default:
                     return 0;
@@ -1088,34 +1100,34 @@ namespace Torvofen.EtubeProject
         private static int SetupRoadBackgraoundImage(Dictionary<string, BikeViewBaseInfomation> bgImageInfos)
         {
             Point startPoint = new Point(0, 0);
-            startPoint = BackgraoundImageSet(HomeName.MASTER, startPoint, bgImageInfos, false);
-            startPoint = BackgraoundImageSet(HomeName.JUNCTION, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.STSW, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.MASTER, startPoint, bgImageInfos, false);
+            startPoint = BackgraoundImageSet(ChartGroupName.JUNCTION, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.STSW, startPoint, bgImageInfos, true);
             // ROAD splits MASTER and both shifters into two frames, which the titles below fill
             // in.
-            startPoint = BackgraoundImageSet(HomeName.RSHIFT, startPoint, bgImageInfos, false);
-            startPoint = BackgraoundImageSet(HomeName.FSHIFT, startPoint, bgImageInfos, false);
-            startPoint = BackgraoundImageSet(HomeName.EWW, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.UNKNOWN, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.RSHIFT, startPoint, bgImageInfos, false);
+            startPoint = BackgraoundImageSet(ChartGroupName.FSHIFT, startPoint, bgImageInfos, false);
+            startPoint = BackgraoundImageSet(ChartGroupName.EWW, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.UNKNOWN, startPoint, bgImageInfos, true);
 
             //外部内部によってタイトルを切り替える
             foreach (var data in bgImageInfos)
             {
-                if (data.Key == HomeName.MASTER.ToString())
+                if (data.Key == ChartGroupName.MASTER.ToString())
                 {
                     //変更元データは、Masterのみを保存しているため置き換える。
                     BikeViewBaseInfomation imageDate = new BikeViewBaseInfomation(bgImageInfos[data.Key]);
-                        bgImageInfos[data.Key].UnitTitle1 = GetText(TitleName.EXTERNAL);// "外部 External:";
-                        bgImageInfos[data.Key].UnitTitle2 = GetText(TitleName.BUILTIN);// "内部 Built-in:";
+                        bgImageInfos[data.Key].UnitTitle1 = GetText(UnitFrameTitle.EXTERNAL);// "外部 External:";
+                        bgImageInfos[data.Key].UnitTitle2 = GetText(UnitFrameTitle.BUILTIN);// "内部 Built-in:";
                 }
 
                 //10, 11 SPEEDによってタイトルを切り替える
-                if (data.Key == HomeName.RSHIFT.ToString() || data.Key == HomeName.FSHIFT.ToString())
+                if (data.Key == ChartGroupName.RSHIFT.ToString() || data.Key == ChartGroupName.FSHIFT.ToString())
                 {
                     //変更元データは、RSHIFT,FSHIFTのみを保存しているため置き換える。
                     BikeViewBaseInfomation imageDate = new BikeViewBaseInfomation(bgImageInfos[data.Key]);
-                        bgImageInfos[data.Key].UnitTitle1 = GetText(TitleName.TENSPEED);// "10 speed";
-                        bgImageInfos[data.Key].UnitTitle2 = GetText(TitleName.ELEVENSPEED);// "11 speed";
+                        bgImageInfos[data.Key].UnitTitle1 = GetText(UnitFrameTitle.TENSPEED);// "10 speed";
+                        bgImageInfos[data.Key].UnitTitle2 = GetText(UnitFrameTitle.ELEVENSPEED);// "11 speed";
                 }
             }
             return startPoint.Y;
@@ -1129,24 +1141,24 @@ namespace Torvofen.EtubeProject
         private static int SetupMTBBackgraoundImage(Dictionary<string, BikeViewBaseInfomation> bgImageInfos)
         {
             Point startPoint = new Point(0, 0);
-            startPoint = BackgraoundImageSet(HomeName.MASTER, startPoint, bgImageInfos, false);
-            startPoint = BackgraoundImageSet(HomeName.JUNCTION, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.STSW, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.RSHIFT, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.FSHIFT, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.EWW, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.SUSFRONT, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.SUSREAR, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.SUSCONTROL, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.UNKNOWN, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.MASTER, startPoint, bgImageInfos, false);
+            startPoint = BackgraoundImageSet(ChartGroupName.JUNCTION, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.STSW, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.RSHIFT, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.FSHIFT, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.EWW, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.SUSFRONT, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.SUSREAR, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.SUSCONTROL, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.UNKNOWN, startPoint, bgImageInfos, true);
 
             //外部内部によってタイトルを切り替える
             foreach (var data in bgImageInfos)
             {
-                if (data.Key == HomeName.MASTER.ToString())
+                if (data.Key == ChartGroupName.MASTER.ToString())
                 {
-                    bgImageInfos[data.Key].UnitTitle1 = GetText(TitleName.EXTERNAL);// "外部 External:";
-                    bgImageInfos[data.Key].UnitTitle2 = GetText(TitleName.BUILTIN);// "内部 Built-in:";
+                    bgImageInfos[data.Key].UnitTitle1 = GetText(UnitFrameTitle.EXTERNAL);// "外部 External:";
+                    bgImageInfos[data.Key].UnitTitle2 = GetText(UnitFrameTitle.BUILTIN);// "内部 Built-in:";
                     break;
                 }
             }
@@ -1161,21 +1173,21 @@ namespace Torvofen.EtubeProject
         private static int SetupComfortBackgraoundImage(Dictionary<string, BikeViewBaseInfomation> bgImageInfos)
         {
             Point startPoint = new Point(0, 0);
-            startPoint = BackgraoundImageSet(HomeName.MASTER, startPoint, bgImageInfos, false);
-            startPoint = BackgraoundImageSet(HomeName.JUNCTION, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.STSW, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.RSHIFT, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.UNKNOWN, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.MASTER, startPoint, bgImageInfos, false);
+            startPoint = BackgraoundImageSet(ChartGroupName.JUNCTION, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.STSW, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.RSHIFT, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.UNKNOWN, startPoint, bgImageInfos, true);
 
             //外部内部によってタイトルを切り替える
             foreach (var data in bgImageInfos)
             {
-                if (data.Key == HomeName.MASTER.ToString())
+                if (data.Key == ChartGroupName.MASTER.ToString())
                 {
                     //変更元データは、Masterのみを保存しているため置き換える。
                     BikeViewBaseInfomation imageDate = new BikeViewBaseInfomation(bgImageInfos[data.Key]);
-                        bgImageInfos[data.Key].UnitTitle1 = GetText(TitleName.EXTERNAL);// "外部 External:";
-                        bgImageInfos[data.Key].UnitTitle2 = GetText(TitleName.BUILTIN);// "内部 Built-in:";
+                        bgImageInfos[data.Key].UnitTitle1 = GetText(UnitFrameTitle.EXTERNAL);// "外部 External:";
+                        bgImageInfos[data.Key].UnitTitle2 = GetText(UnitFrameTitle.BUILTIN);// "内部 Built-in:";
                 }
             }
             return startPoint.Y;
@@ -1190,22 +1202,22 @@ namespace Torvofen.EtubeProject
         private static int SetupEBikeBackgraoundImage(Dictionary<string, BikeViewBaseInfomation> bgImageInfos, bool isDi2Adapter)
         {
             Point startPoint = new Point(0, 0);
-            startPoint = BackgraoundImageSet(HomeName.BATTERY, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.MASTER, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.BATTERY, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.MASTER, startPoint, bgImageInfos, true);
 
             if (!isDi2Adapter)
             {
-                startPoint = BackgraoundImageSet(HomeName.JUNCTION, startPoint, bgImageInfos, true);
+                startPoint = BackgraoundImageSet(ChartGroupName.JUNCTION, startPoint, bgImageInfos, true);
             }
 
-            startPoint = BackgraoundImageSet(HomeName.STSW, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.RSHIFT, startPoint, bgImageInfos, true);
-            startPoint = BackgraoundImageSet(HomeName.UNKNOWN, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.STSW, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.RSHIFT, startPoint, bgImageInfos, true);
+            startPoint = BackgraoundImageSet(ChartGroupName.UNKNOWN, startPoint, bgImageInfos, true);
 
             // Without a Di2 adapter the master row shows no comment on EBIKE.
             if (!isDi2Adapter)
             {
-                bgImageInfos[HomeName.MASTER.ToString()].HomeComment = string.Empty;
+                bgImageInfos[ChartGroupName.MASTER.ToString()].GroupComment = string.Empty;
             }
             return startPoint.Y;
         }
@@ -1214,7 +1226,8 @@ namespace Torvofen.EtubeProject
         /// Singleの背景イメージを作成する
         /// </summary>
         /// <param name="bgImageInfos">画像と文字列に関するIDictionary</param>
-        public static void SetupSingleBackgraoundImage(Dictionary<string, BikeViewBaseInfomation> bgImageInfos, HomeName name)
+        /// <param name="bikeType">ユニットの既定の車種（枠は車種によらず同じ）</param>
+        public static void GetSingleBackgroundImage(Dictionary<string, BikeViewBaseInfomation> bgImageInfos, ChartGroupName name, BikeType bikeType)
         {
             if (bgImageInfos == null)
                 return;
@@ -1235,12 +1248,12 @@ namespace Torvofen.EtubeProject
 
             // A lone switch group is drawn with the small MASTER frame and a one-unit comment
             // instead of the tall switch row.
-            if (name == HomeName.STSW)
+            if (name == ChartGroupName.STSW)
             {
-                isCoord = CoordinateSetUnit(HomeName.MASTER, startPoint, ref tmpUnitFrame1, ref tmpUnitFrame2, true);
-                tmpHomeFrame = CoordinateSetHome(HomeName.MASTER, startPoint);
-                tmpStringPoint = CoordinateString(HomeName.MASTER, startPoint);
-                tmpHomeComment = string.Format(GetText(HomeComment.ONEGROUP.ToString()), 1);
+                isCoord = CoordinateSetUnit(ChartGroupName.MASTER, startPoint, ref tmpUnitFrame1, ref tmpUnitFrame2, true);
+                tmpHomeFrame = CoordinateSetHome(ChartGroupName.MASTER, startPoint);
+                tmpStringPoint = CoordinateString(ChartGroupName.MASTER, startPoint);
+                tmpHomeComment = string.Format(GetText(ChartGroupComment.ONEGROUP.ToString()), 1);
             }
             else
             {
@@ -1257,15 +1270,15 @@ namespace Torvofen.EtubeProject
             bgImageInfos.Add(name.ToString(),
                 new BikeViewBaseInfomation
                 {
-                    HomeName = tmpHomeName,
-                    HomeComment = tmpHomeComment,
+                    GroupName = tmpHomeName,
+                    GroupComment = tmpHomeComment,
                     LabelSize = new System.Drawing.Size(515, tmpUnitFrame1.Height + 2),
 
                     ConnectType = true,
 
                     StartPoint = startPoint,
                     StringPoint = tmpStringPoint,
-                    HomeFrame = tmpHomeFrame,
+                    GroupFrame = tmpHomeFrame,
 
                     UnitFrame1 = tmpUnitFrame1,
                     UnitFrame2 = tmpUnitFrame2
@@ -1276,27 +1289,27 @@ namespace Torvofen.EtubeProject
         /// BIKEVIEWにて使用されている画像名称一覧を返す。（名称リソース登録用）
         /// </summary>
         /// <returns>画像名一覧</returns>
-        public static Dictionary<int, HomeName> GetBikeViewHomeName()
+        public static Dictionary<int, ChartGroupName> GetBikeViewHomeName()
         {
-            Dictionary<int, HomeName> retDictionary = new Dictionary<int, HomeName>();
+            Dictionary<int, ChartGroupName> retDictionary = new Dictionary<int, ChartGroupName>();
 
             int indexCount = 0;
 
             // The index order runs bottom to top of the diagram; the values are used for name
             // resource registration.
-            retDictionary.Add(indexCount++, HomeName.UNKNOWN);
-            retDictionary.Add(indexCount++, HomeName.SUSCONTROL);
-            retDictionary.Add(indexCount++, HomeName.SUSREAR);
-            retDictionary.Add(indexCount++, HomeName.SUSFRONT);
-            retDictionary.Add(indexCount++, HomeName.EWW);
-            retDictionary.Add(indexCount++, HomeName.FSHIFT);
-            retDictionary.Add(indexCount++, HomeName.RSHIFT);
-            retDictionary.Add(indexCount++, HomeName.STSW);
-            retDictionary.Add(indexCount++, HomeName.JUNCTION);
-            retDictionary.Add(indexCount++, HomeName.MASTER);
-            retDictionary.Add(indexCount++, HomeName.BATTERY);
-            retDictionary.Add(indexCount++, HomeName.EBIKESYSTEM);
-            retDictionary.Add(indexCount++, HomeName.NOSTRING);
+            retDictionary.Add(indexCount++, ChartGroupName.UNKNOWN);
+            retDictionary.Add(indexCount++, ChartGroupName.SUSCONTROL);
+            retDictionary.Add(indexCount++, ChartGroupName.SUSREAR);
+            retDictionary.Add(indexCount++, ChartGroupName.SUSFRONT);
+            retDictionary.Add(indexCount++, ChartGroupName.EWW);
+            retDictionary.Add(indexCount++, ChartGroupName.FSHIFT);
+            retDictionary.Add(indexCount++, ChartGroupName.RSHIFT);
+            retDictionary.Add(indexCount++, ChartGroupName.STSW);
+            retDictionary.Add(indexCount++, ChartGroupName.JUNCTION);
+            retDictionary.Add(indexCount++, ChartGroupName.MASTER);
+            retDictionary.Add(indexCount++, ChartGroupName.BATTERY);
+            retDictionary.Add(indexCount++, ChartGroupName.EBIKESYSTEM);
+            retDictionary.Add(indexCount++, ChartGroupName.NOSTRING);
 
             return retDictionary;
         }

@@ -10,7 +10,7 @@ namespace Torvofen.EtubeProject
 	/// また、情報は当クラスを継承したインスタンス内に保持する
 	///</remarks>
 	//===================================================================
-	public class ChartInfomation
+	public class BikeViewBaseInfomation
 	{
 		#region ----- Properties -----
 
@@ -56,10 +56,10 @@ namespace Torvofen.EtubeProject
 		#region ----- Constructor -----
 
 		///<summary>コンストラクタ</summary>
-		public ChartInfomation(){}
+		public BikeViewBaseInfomation(){}
 
 		///<summary>ディープコピー用コンストラクタ</summary>
-		public ChartInfomation(ChartInfomation src)
+		public BikeViewBaseInfomation(BikeViewBaseInfomation src)
 		{
 			// Strings are immutable in .NET, so sharing the source's string references gives the
 			// same result as copying their contents. Later assignments on either instance never

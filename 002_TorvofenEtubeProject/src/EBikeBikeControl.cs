@@ -18,7 +18,7 @@ namespace Torvofen.EtubeProject {
 
         public EBikeBikeControl() : base() {
             // カテゴリーチェックリストを生成
-            UnitCategoryExtension.CreateCategoryCheckList(BikeType.Ebike);
+            UnitCategoryExtension.CreateCategoryCheckList(BikeType.OtherEBike);
 
             // 配置情報の取得
             this.viewInfos = BikeViewBaseSet.SetViewInfo();
@@ -76,10 +76,10 @@ namespace Torvofen.EtubeProject {
             // If a Di2 adapter or mode unit is not connected, sensors and displays are dropped
             // from the chart.
             if (units.Where(r => r.UnitSpec.Category.In(new[] {
-                    UnitCategory.Di2Adapter, UnitCategory.mode
-                })).Where(r => r.Status == UnitStatus.not_connected).Any()) {
+                    UnitCategory.Di2Adapter, UnitCategory.DU
+                })).Where(r => r.Status == UnitStatus.NotConnecting).Any()) {
                 targets = units.Where(r => !(r.UnitSpec.Category == UnitCategory.sensor))
-                    .Where(r => !(r.UnitSpec.Category == UnitCategory.display));
+                    .Where(r => !(r.UnitSpec.Category == UnitCategory.SC));
             }
             else {
                 targets = units;
@@ -97,9 +97,9 @@ namespace Torvofen.EtubeProject {
                         unitImageInfos.Add(tmp);
                         // 背景情報更新
                         if (this.bgImageInfos.ContainsKey(tmp.ChartGroupDispName)
-                            || tmp.ChartGroupDispName == $"{HomeName.EBIKESYSTEM}") {
+                            || tmp.ChartGroupDispName == $"{ChartGroupName.EBIKESYSTEM}") {
                             // 電源の場合Batteryに統合するものとする
-                            var idx = tmp.ChartGroupDispName == $"{HomeName.EBIKESYSTEM}" ? $"{HomeName.BATTERY}" : tmp.ChartGroupDispName;
+                            var idx = tmp.ChartGroupDispName == $"{ChartGroupName.EBIKESYSTEM}" ? $"{ChartGroupName.BATTERY}" : tmp.ChartGroupDispName;
                             // 背景情報更新
                             var baseInfomation = new BikeViewBaseInfomation(this.bgImageInfos[idx]);
                             // 座標のずれのみ再設定をおこなう
@@ -115,7 +115,7 @@ namespace Torvofen.EtubeProject {
 
             // Shift, SOS, Start
             var shiftions
-                = targets.Where(u => u.UnitSpec.Category.In(UnitCategory.shift, UnitCategory.shift_nb));
+                = targets.Where(u => u.UnitSpec.Category.In(UnitCategory.ST, UnitCategory.SW));
             var leftShifts = shiftions.Where(u => u.UnitSpec.ModelNo.Contains("L"));
 
             // This checks and pulls from all units, not from the filtered targets, so assist

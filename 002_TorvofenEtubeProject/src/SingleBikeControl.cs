@@ -60,7 +60,7 @@ namespace Torvofen.EtubeProject
                 if (!units.Any())
                 {
                     // 背景画像（灰色）情報を更新
-                    ChartBaseSet.GetSingleBackgroundImage(bgImageInfos, ChartGroupName.NOSTRING, BikeType.Unknown);
+                    BikeViewBaseSet.GetSingleBackgroundImage(bgImageInfos, ChartGroupName.NOSTRING, BikeType.Unknown);
 
             }
             // Only the first unit that survives the filters below is drawn, because the loop ends
@@ -68,13 +68,13 @@ namespace Torvofen.EtubeProject
             foreach (Unit u in units)
             {
                 // Chargers and BLE units get no picture of their own and are passed over.
-                if (u.UnitSpec.Category.In(UnitCategory.ECUCharger, UnitCategory.BLEUnit))
+                if (u.UnitSpec.Category.In(UnitCategory.PCInterface, UnitCategory.EWW))
                 {
                     continue;
                 }
 
                 //認識不能いずれか
-                if (u.Status == UnitStatus.ConnectStatusError
+                if (u.Status == UnitStatus.Error
                     && units.Count() != units.Count(r => r.UnitSpec.UnitNo == u.UnitSpec.UnitNo))
                 {
                     // Marks a unit that cannot be recognised among units with differing unit
@@ -87,16 +87,16 @@ namespace Torvofen.EtubeProject
                 bool? IsBgCharging = null;
                 ChartImageKey key;
                 // 充電可能か否問わず画像を表示したい場合は、ここで条件を分岐する必要あり
-                if ((u.Status != UnitStatus.Connect || u.UnitSpec.Category == UnitCategory.NoCategory)
-                                         && (u.Status != UnitStatus.ConnectStatusError
-                                         || IsAllCategoryMixStatus || u.UnitSpec.Category == UnitCategory.NoCategory)
-                                         && !(u.Name.Contains(UnknownUnit.Spec.ModelNo) && u.Status != UnitStatus.NotDetect))
+                if ((u.Status != UnitStatus.Connecting || u.UnitSpec.Category == UnitCategory.Unknown)
+                                         && (u.Status != UnitStatus.Error
+                                         || IsAllCategoryMixStatus || u.UnitSpec.Category == UnitCategory.Unknown)
+                                         && !(u.Name.Contains(UnknownUnit.Spec.ModelNo) && u.Status != UnitStatus.NotDetected))
                 {
                     IsBgCharging = false;
                 }
                 else
                 {
-                    if (u.Status.In(UnitStatus.Connect, UnitStatus.NotDetect) || IsAllCategoryMixStatus)
+                    if (u.Status.In(UnitStatus.Connecting, UnitStatus.NotDetected) || IsAllCategoryMixStatus)
                         IsBgCharging = null;
                     else
                         IsBgCharging = true;
@@ -104,7 +104,7 @@ namespace Torvofen.EtubeProject
 
                 // An empty image key means no picture exists for this spec, so the unit is
                 // skipped.
-                key = ChartBaseSet.GetViewInfomationKeySingle(u.UnitSpec, IsBgCharging);
+                key = BikeViewBaseSet.GetViewInfomationKeySingle(u.UnitSpec, IsBgCharging);
 
                 if (key.imageKey == string.Empty)
                 {
@@ -119,7 +119,7 @@ namespace Torvofen.EtubeProject
                 // Mixed or unrecognised units fall back to the grey background with no group name.
                 if (IsAllCategoryMixStatus)
                 {
-                    ChartBaseSet.GetSingleBackgroundImage(bgImageInfos, ChartGroupName.NOSTRING, BikeType.Unknown);
+                    BikeViewBaseSet.GetSingleBackgroundImage(bgImageInfos, ChartGroupName.NOSTRING, BikeType.Unknown);
                 }
                 else
                 {
@@ -130,17 +130,17 @@ namespace Torvofen.EtubeProject
                         case ChartGroupName.MASTER:
                         case ChartGroupName.JUNCTION:
                             // Master and junction units take the background of their default bike
-                            // type. A junction whose type is unknown or SportUrban is drawn as
-                            // UltraHighEndEBike.
+                            // type. A junction whose type is unknown or UrbanCity is drawn as
+                            // EMTB.
                             bikeType = UnitGenreDefault.GetUnitDefalutBikeType(u);
-                            if (bikeType.In(BikeType.Unknown, BikeType.SportUrban))
+                            if (bikeType.In(BikeType.Unknown, BikeType.UrbanCity))
                             {
-                                if (UnitCategory.Junction == u.UnitSpec.Category) bikeType = BikeType.UltraHighEndEBike;
+                                if (UnitCategory.BTR2 == u.UnitSpec.Category) bikeType = BikeType.EMTB;
                             }
                             break;
                     }
 
-                    ChartBaseSet.GetSingleBackgroundImage(bgImageInfos, key.nameKey, bikeType);
+                    BikeViewBaseSet.GetSingleBackgroundImage(bgImageInfos, key.nameKey, bikeType);
                 }
 
                 UnitImageInformation imgInfo = new UnitImageInformation()
@@ -165,7 +165,7 @@ namespace Torvofen.EtubeProject
                 if (bgImageInfos.ContainsKey(dispChartName)) bgImageInfos[dispChartName.ToString()].ConnectStatus = ChartUnitStat.Connecting;
                 // An undetected unit with no category is shown as connecting with a blank group
                 // name. Unlike the line above, this indexer throws if the key is missing.
-                if (u.Status == UnitStatus.NotDetect && u.UnitSpec.Category == UnitCategory.NoCategory)
+                if (u.Status == UnitStatus.NotDetected && u.UnitSpec.Category == UnitCategory.Unknown)
                 {
                     bgImageInfos[dispChartName.ToString()].ConnectStatus = ChartUnitStat.Connecting;
                     bgImageInfos[dispChartName.ToString()].GroupName = string.Empty;

@@ -106,6 +106,18 @@ namespace Torvofen.EtubeProject {
         }
         #endregion
 
+        /// <summary>
+        /// 選択情報のイベントを外します。選択情報はコントロールより長く残るためです。
+        /// </summary>
+        protected override void Dispose(bool disposing) {
+            if (disposing) {
+                foreach (var info in this.SelectionInfos) {
+                    info.SelectionChanged -= this.SelectionInfo_SelectionChanged;
+                }
+            }
+            base.Dispose(disposing);
+        }
+
         #region Event Handling Prohibitation
         private bool isEventHandling = false;
         #endregion
@@ -188,16 +200,16 @@ namespace Torvofen.EtubeProject {
             // connection. A status missing from this list throws KeyNotFoundException in the
             // lookup below.
             var ranks = new UnitStatus[] {
-                UnitStatus.not_connected_not_defined,         // 未接続、ユニット構成情報定義前
+                UnitStatus.Unknown,         // 未接続、ユニット構成情報定義前
                 UnitStatus.connected_static_not_defined,       // 接続状態、ユニット構成情報定義前
-                UnitStatus.not_selected,      // 未選択状態
-                UnitStatus.connected_static,  // 接続状態
-                UnitStatus.processing_normal, // 処理中、ユーザー操作可能
-                UnitStatus.selecting,         // 選択中
+                UnitStatus.Normal,      // 未選択状態
+                UnitStatus.Connecting,  // 接続状態
+                UnitStatus.Processing, // 処理中、ユーザー操作可能
+                UnitStatus.Select,         // 選択中
                 UnitStatus.processing_err,    // 処理中、ユーザー操作不可
                 UnitStatus.cross_normal,      // 選択肢×点灯、ユーザー操作可能
                 UnitStatus.cross_err,         // 選択肢×点灯、ユーザー操作不可
-                UnitStatus.connected_static_err,               // 接続状態、ユニット読み込みエラー
+                UnitStatus.Error,               // 接続状態、ユニット読み込みエラー
                 UnitStatus.connected_static_err_not_defined,   // 接続状態、ユニット構成情報定義前、ユニット読み込みエラー
             };
             var s2rank = new Dictionary<UnitStatus, int>();
@@ -206,7 +218,7 @@ namespace Torvofen.EtubeProject {
             }
             // The seed is the lowest rank, so an empty sequence yields not_connected_not_defined,
             // which has no image and so hides the control.
-            var merged = statuses.Aggregate(UnitStatus.not_connected_not_defined,
+            var merged = statuses.Aggregate(UnitStatus.Unknown,
                 (acc, status) => {
                     var a = s2rank[acc];
                     var b = s2rank[status];
@@ -226,11 +238,11 @@ namespace Torvofen.EtubeProject {
         /// <returns></returns>
         private Bitmap PickupStatusImage(UnitStatus status, int index) {
             switch (status) {
-                case UnitStatus.not_selected:
+                case UnitStatus.Normal:
                     return this.notSelectingImage;
-                case UnitStatus.selecting:
+                case UnitStatus.Select:
                     return this.selectingImages[index];
-                case UnitStatus.connected_static:
+                case UnitStatus.Connecting:
                     return this.connectingImage;
                 case UnitStatus.processing_err:
                     return this.processingImages[index];
@@ -238,7 +250,7 @@ namespace Torvofen.EtubeProject {
                 case UnitStatus.cross_normal:
                 case UnitStatus.cross_err:
                     return this.normalImage;
-                case UnitStatus.connected_static_err:
+                case UnitStatus.Error:
                 case UnitStatus.connected_static_err_not_defined:
                     return this.errorImages[index];
                 // Statuses such as not_connected_not_defined and processing_normal have no image

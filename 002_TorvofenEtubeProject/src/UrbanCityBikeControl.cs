@@ -18,9 +18,9 @@ namespace Torvofen.EtubeProject
         protected override bool IsCompatibility(System.Collections.Generic.IEnumerable<Torvofen.EtubeDataLinks.Unit> units, Torvofen.EtubeDataLinks.Unit u, UnitImageInformation unitImageInfo)
         {
             bool result = false;
-            // Master units count only in default, Compelete, LostCommunication or CarriedOut
+            // Master units count only in default, Compelete, MaybeBroken or CarriedOut
             // state, and only when the chart group display name contains the MASTER name.
-            if (new[] { default(Torvofen.EtubeDataLinks.UnitStatus), Torvofen.EtubeDataLinks.UnitStatus.Compelete, Torvofen.EtubeDataLinks.UnitStatus.LostCommunication, Torvofen.EtubeDataLinks.UnitStatus.CarriedOut }.Contains(unitImageInfo.Unit.Status) && unitImageInfo.ChartGroupDispName.Contains(ChartGroupName.MASTER.ToString()))
+            if (new[] { default(Torvofen.EtubeDataLinks.UnitStatus), Torvofen.EtubeDataLinks.UnitStatus.Compelete, Torvofen.EtubeDataLinks.UnitStatus.MaybeBroken, Torvofen.EtubeDataLinks.UnitStatus.CarriedOut }.Contains(unitImageInfo.Unit.Status) && unitImageInfo.ChartGroupDispName.Contains(ChartGroupName.MASTER.ToString()))
             {
                 result = true;
             }

@@ -806,6 +806,15 @@ namespace Torvofen.EtubeCommons
         }
 
         /// <summary>
+        /// コントロールのスレッドで非同期に実行する。コントロールのハンドルが無い（未作成・破棄済み）場合は何もしない。
+        /// </summary>
+        public static void BeginInvokeSafety(this Control control, Delegate method)
+        {
+            if (control.IsDisposed || !control.IsHandleCreated) return;
+            control.BeginInvoke(method);
+        }
+
+        /// <summary>
         /// 指定した色での透明値をもとに <see cref="Region"/>を作成する。
         /// </summary>
         /// <param name="bmp">glapchis</param>

@@ -57,5 +57,13 @@ namespace Torvofen.EtubeDataLinks
         FirmwareBroken = 21,
         /// <summary>CS(変速段はRD側として扱う)</summary>
         CS = 22,
+        /// <summary>Wire-type battery</summary>
+        BatteryWireType = 23,
+        /// <summary>Sensor</summary>
+        sensor = 24,
+        /// <summary>Urban city fork</summary>
+        UrbanCityFork = 25,
+        /// <summary>Urban city BK</summary>
+        UrbanCityBK = 26,
     }
 }

@@ -73,5 +73,38 @@ namespace Torvofen.EtubeDataLinks
 
         /// <summary>ブートエラー(未ペアリング)</summary>
         BootError = 20,
+
+        /// <summary>Hidden from the bike view: an assist unit that does not match the system</summary>
+        AssistUnitNotMatched = 21,
+
+        /// <summary>Hidden from the bike view: an unknown-model duplicate of a unit already drawn</summary>
+        ConnectOnlyShiftDrive = 22,
+
+        /// <summary>Reset required</summary>
+        RESET_REQUIRE = 23,
+
+        /// <summary>Completed</summary>
+        Compelete = 24,
+
+        /// <summary>Carried out</summary>
+        CarriedOut = 25,
+
+        /// <summary>Not connected, with an error</summary>
+        not_connected_err = 26,
+
+        /// <summary>Connected, before the unit configuration is defined</summary>
+        connected_static_not_defined = 27,
+
+        /// <summary>Processing, no user operation</summary>
+        processing_err = 28,
+
+        /// <summary>Choice crossed out, user operation allowed</summary>
+        cross_normal = 29,
+
+        /// <summary>Choice crossed out, no user operation</summary>
+        cross_err = 30,
+
+        /// <summary>Connected, before the unit configuration is defined, with a read error</summary>
+        connected_static_err_not_defined = 31,
     }
 }

@@ -60,30 +60,30 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 
             targetUnit.Category = UnitCategory.UNKNOWN;
 
-            HomeName swStandardUnit = this.GetSelectedGroup();
+            ChartGroupName swStandardUnit = this.GetSelectedGroup();
             switch (swStandardUnit)
             {
-                case HomeName.FSHIFT:
+                case ChartGroupName.FSHIFT:
                     targetUnit.Category = UnitCategory.SHIFTFRONT;
                     todo = list.Where(r => r.Category.In(UnitCategory.SHIFTFRONT)).ToList();
                     break;
 
-                case HomeName.EWW:
+                case ChartGroupName.EWW:
                     targetUnit.Category = UnitCategory.EWUNIT;
                     todo = list.Where(r => r.Category.In(UnitCategory.EWUNIT)).ToList();
                     break;
 
-                case HomeName.SUSFRONT:
+                case ChartGroupName.SUSFRONT:
                     targetUnit.Category = UnitCategory.SUSFRONT;
                     todo = list.Where(r => r.Category.In(UnitCategory.SUSFRONT)).ToList();
                     break;
 
-                case HomeName.SUSREAR:
+                case ChartGroupName.SUSREAR:
                     targetUnit.Category = UnitCategory.SUSREAR;
                     todo = list.Where(r => r.Category.In(UnitCategory.SUSREAR)).ToList();
                     break;
 
-                case HomeName.SUSCONTROL:
+                case ChartGroupName.SUSCONTROL:
                     targetUnit.Category = UnitCategory.SUSCONTROL;
                     todo = list.Where(r => r.Category.In(UnitCategory.SUSCONTROL)).ToList();
                     break;
@@ -96,21 +96,21 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             {
                 switch (swStandardUnit)
                 {
-                    case HomeName.MASTER:
+                    case ChartGroupName.MASTER:
                         targetUnit.Category = UnitCategory.DULEVER;
                         // The target category is one of the two, but the candidate list takes
                         // units of both categories.
                         todo = list.Where(r => r.Category.In(UnitCategory.DULEVER, UnitCategory.BLEVER)).ToList();
                         break;
-                    case HomeName.JUNCTION:
+                    case ChartGroupName.JUNCTION:
                         targetUnit.Category = UnitCategory.JUNCTIONA;
                         todo = list.Where(r => r.Category.In(UnitCategory.JUNCTIONA, UnitCategory.JUNCTIONB)).ToList();
                         break;
-                    case HomeName.STSW:
+                    case ChartGroupName.STSW:
                         targetUnit.Category = UnitCategory.SWITCH;
                         todo = list.Where(r => r.Category.In(UnitCategory.SWITCH, UnitCategory.SWITCHB)).ToList();
                         break;
-                    case HomeName.RSHIFT:
+                    case ChartGroupName.RSHIFT:
                         targetUnit.Category = UnitCategory.SHIFTREAR;
                         todo = list.Where(r => r.Category.In(UnitCategory.SHIFTREAR, UnitCategory.SHIFTREARINTERNAL)).ToList();
                         break;
@@ -146,7 +146,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
         /// Returns the tag of the first checked radio button in control order, or UNKNOWN if none
         /// is checked.
         /// </summary>
-        private HomeName GetSelectedGroup()
+        private ChartGroupName GetSelectedGroup()
         {
             foreach (var title in this.pnlUnitSelection.Controls)
             {
@@ -155,14 +155,14 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
                 {
                     if (radio.Checked)
                     {
-                        // The cast relies on every radio button in the panel carrying a HomeName
+                        // The cast relies on every radio button in the panel carrying a ChartGroupName
                         // tag, which CreateUnitChoiceControl sets.
-                        return (HomeName)radio.Tag;
+                        return (ChartGroupName)radio.Tag;
                     }
                 }
             }
 
-            return HomeName.UNKNOWN;
+            return ChartGroupName.UNKNOWN;
         }
 
         /// <summary>
@@ -182,10 +182,10 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             {
                 switch (item)
                 {
-                    case HomeName.BATTERY:
-                    case HomeName.EBIKESYSTEM:
-                    case HomeName.UNKNOWN:
-                    case HomeName.NOSTRING:
+                    case ChartGroupName.BATTERY:
+                    case ChartGroupName.EBIKESYSTEM:
+                    case ChartGroupName.UNKNOWN:
+                    case ChartGroupName.NOSTRING:
                         // These names are never offered as choices.
                         continue;
                 }
@@ -203,7 +203,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             this.pnlUnitSelection.Visible = true;
         }
 
-        private RadioButton CreateUnitChoiceControl(HomeName name)
+        private RadioButton CreateUnitChoiceControl(ChartGroupName name)
         {
             var button = new RadioButton { Tag = name };
             string FaceText = TextTableManager.GetText("Torvofen.EtubeProject.BikeView", name.ToString());

@@ -52,7 +52,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             TreeNode commonNode = new TreeNode();
             tv.SuspendLayout();
             tv.Nodes.Clear();
-            SelectionManager<UnitCategory> selManager = UnitCategorySelection.CreateCategorySelectionManager();
+            SelectionManager<UnitCategory> selManager = UnitCategorySelectionPanel.CreateCategorySelectionManager();
             List<UnitCategory> categoryList = new List<UnitCategory>();
             // Top-level order follows PresetCommons.UnitCategoryOrder, limited to categories the
             // selection manager offers.
@@ -705,10 +705,10 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                 if (MainFormManager.MainForm.BikeWindow.UnitImageInfos != null)
                 {
                     Point empty = Point.Empty;
-                    IOrderedEnumerable<KeyValuePair<int, ChartGroupName>> enumerable = from s in ChartBaseSet.GetBikeChartGroupName()
+                    IOrderedEnumerable<KeyValuePair<int, ChartGroupName>> enumerable = from s in BikeViewBaseSet.GetBikeViewHomeName()
                         orderby s.Key descending
                         select s;
-                    groupName = ChartBaseSet.GetBikeChartGroupNameFromCategory(spce.Category);
+                    groupName = BikeViewBaseSet.GetBikeChartGroupNameFromCategory(spce.Category);
                     if (enumerable.Any<KeyValuePair<int, ChartGroupName>>(key => key.Value == groupName))
                     {
                         // Assist switches are drawn in the SWFORASSIST group rather than their
