@@ -467,6 +467,11 @@ namespace Torvofen.EtubeData
                         /// ファイルの説明
                         /// </summary>
                         public const string Description = "description";
+
+                        /// <summary>
+                        /// ファイルのMD5（小文字の16進数）
+                        /// </summary>
+                        public const string Md5 = "md5";
                     }
 
                     /// <summary>

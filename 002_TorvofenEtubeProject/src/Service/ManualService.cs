@@ -162,7 +162,7 @@ namespace Torvofen.EtubeProject.Service
 
                 // The process object is disposed straight away; this releases the handle only and
                 // leaves the viewer running.
-                process = Process.Start(filePath);
+                process = StartShell(filePath);
                 ret = true;
             }
             catch(Exception exp) {
@@ -189,13 +189,25 @@ namespace Torvofen.EtubeProject.Service
             bool ret = false;
             try {
                 // The URL is passed to the shell, which opens it in the default browser.
-                Process.Start(filePath);
+                StartShell(filePath);
                 ret = true;
             }
             catch(Exception exp) {
                 Log.ExceptionLog(exp);
             }
             return ret;
+        }
+
+        /// <summary>
+        /// ファイルや URL を関連付けられたアプリケーションで開く。Mono の Process.Start は
+        /// 関連付けを使わないので、Linux ではデスクトップのオープナー（xdg-open）に渡す。
+        /// </summary>
+        private static Process StartShell(String filePath)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix) {
+                return Process.Start("xdg-open", "\"" + filePath + "\"");
+            }
+            return Process.Start(filePath);
         }
 
         /// <summary>
@@ -216,6 +228,11 @@ namespace Torvofen.EtubeProject.Service
         {
             RegistryKey regKey1 = null;
             RegistryKey regKey2 = null;
+            // Linux には関連付けのレジストリが無く、xdg-open が開くアプリケーションを選ぶ
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                return true;
+            }
             try
             {
                 // 該当ファイルの拡張子を取得

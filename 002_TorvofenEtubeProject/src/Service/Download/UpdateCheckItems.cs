@@ -26,6 +26,10 @@ namespace Torvofen.EtubeProject.Service.Download
         /// </summary>
         Manual       = 4,
         /// <summary>
+        /// 機能アップデート同意書がアップデート対象に含まれます。
+        /// </summary>
+        Agreement    = 8,
+        /// <summary>
         /// 表示閾値判定で対象に含まれます。
         /// </summary>
         Threshold    = 16,

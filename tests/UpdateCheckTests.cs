@@ -1,0 +1,145 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Torvofen.EtubeCommons;
+using Torvofen.EtubeProject;
+using Torvofen.EtubeProject.Models.WebApi;
+using Torvofen.EtubeProject.Service;
+using Torvofen.EtubeProject.Service.Download;
+using Torvofen.Stubs;
+using Xunit;
+
+namespace Etube.Tests
+{
+    public class UpdateCheckTests : IDisposable
+    {
+        private readonly string appDir = NewDir(), firmwareDir = NewDir(), siteDir = NewDir();
+        private HttpListener listener;
+
+        public UpdateCheckTests()
+        {
+            typeof(ApplicationDataDirectory).GetProperty("ApplicationDataDirPath").SetValue(null, appDir);
+            typeof(ApplicationDataDirectory).GetProperty("FirmwareDirPath").SetValue(null, firmwareDir);
+            FirmwareFileManager.Reload();
+        }
+
+        public void Dispose()
+        {
+            if (listener != null) listener.Close();
+        }
+
+        [Fact]
+        public void UpdateCheckDownloadsWhatIsNewer()
+        {
+            Put(firmwareDir, "RDM9050.4.0.1.dat");
+            Put(appDir, "EPM-FunctionUpdateAgreement_2_en.pdf");
+            foreach (var name in new[] { "RDM9050.4.1.0.dat", "EPM-FunctionUpdateAgreement_3_en.pdf", "HM-EO_3.3.2_1_en.pdf", "Setup_9.0.0.exe" })
+                Put(siteDir, name);
+            File.WriteAllText(Path.Combine(siteDir, "FirmwareThreshold.json"), "{\"FunctionBorder\":\"4.1.0\"}");
+            StartSite();
+
+            var all = UpdateCheckItems.Application | UpdateCheckItems.Firmware | UpdateCheckItems.Threshold | UpdateCheckItems.Agreement | UpdateCheckItems.Manual;
+            var result = UpdateCheckService.Check(all);
+
+            Assert.Equal(DownloadStatus.Finished, result.Status);
+            Assert.Equal(all & ~UpdateCheckItems.Application, result.UpdatedItems);
+            Assert.Equal("4.1.0", FirmwareFileManager.GetNewestFileSet("RDM9050", false, 0).Version.ToString());
+            Assert.Equal(Path.Combine(appDir, "EPM-FunctionUpdateAgreement_3_en.pdf"), FunctionAgreementService.GetLatestFilePath("en").Item2);
+            Assert.False(File.Exists(Path.Combine(appDir, "EPM-FunctionUpdateAgreement_2_en.pdf")));
+            Assert.Equal(Path.Combine(appDir, "HM-EO_3.3.2_1_en.pdf"), ManualService.GetManualFilePath(ManualService.ManualType.OtherEbikeSystem).Item2);
+            Assert.Equal("4.1.0", FirmwareThreshold.Read(FirmwareThreshold.FilePath).functionborder);
+
+            Assert.Equal("9.0.0", result.ApplicationItem.Version);
+            Assert.EndsWith("/files/Setup_9.0.0.exe", result.ApplicationUpdateUrl);
+            Assert.Equal(HashUtils.GetMd5FromFile(Path.Combine(siteDir, "Setup_9.0.0.exe")), HashUtils.GetMd5FromFile(UpdateCheckService.DownloadApplication(result)));
+        }
+
+        [Fact]
+        public void DownloadWhoseMd5DoesNotMatchIsRefusedAndLeavesNoFile()
+        {
+            Put(siteDir, "RDM9050.4.1.0.dat");
+            StartSite();
+            File.AppendAllText(Path.Combine(siteDir, "RDM9050.4.1.0.dat"), "changed after it was listed");
+
+            var result = UpdateCheckService.Check(UpdateCheckItems.Firmware);
+
+            Assert.Equal(DownloadStatus.ReadError, result.Status);
+            Assert.Empty(Directory.GetFiles(firmwareDir));
+        }
+
+        [Fact]
+        public void NothingNewerGivesTheUpToDateResult()
+        {
+            Put(firmwareDir, "RDM9050.4.1.0.dat");
+            Put(appDir, "EPM-FunctionUpdateAgreement_3_en.pdf");
+            foreach (var name in new[] { "RDM9050.4.0.0.dat", "2RDM9050.4.1.0.dat", "EPM-FunctionUpdateAgreement_3_en.pdf", "Setup_3.3.2.exe" })
+                Put(siteDir, name);
+            Put(firmwareDir, "2RDM9050.4.1.0.dat");
+            FirmwareFileManager.Reload();
+            StartSite();
+
+            var result = UpdateCheckService.Check(UpdateCheckItems.Application | UpdateCheckItems.Firmware | UpdateCheckItems.Agreement);
+
+            Assert.Equal(DownloadStatus.Finished, result.Status);
+            Assert.Equal(UpdateCheckItems.None, result.UpdatedItems);
+            Assert.Null(result.ApplicationItem);
+        }
+
+        [Fact]
+        public void AgreementOnDiskIsTheLatestRevisionForTheLanguage()
+        {
+            foreach (var name in new[] { "EPM-FunctionUpdateAgreement_2_en.pdf", "EPM-FunctionUpdateAgreement_10_en.pdf", "EPM-FunctionUpdateAgreement_11_de.pdf", "HM-EO_3.3.2_12_en.pdf" })
+                Put(appDir, name);
+
+            var latest = FunctionAgreementService.GetLatestFilePath("en");
+
+            Assert.Equal(10, latest.Item1);
+            Assert.Equal(Path.Combine(appDir, "EPM-FunctionUpdateAgreement_10_en.pdf"), latest.Item2);
+        }
+
+        /// <summary>Hosts the update site on a free port and points the program's proxy setting at it.</summary>
+        private void StartSite()
+        {
+            var site = new UpdateSite(siteDir);
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            var port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            listener = new HttpListener();
+            listener.Prefixes.Add("http://*:" + port + "/");
+            listener.Start();
+            var running = listener;
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        var context = running.GetContext();
+                        if (!site.Handle(context)) { context.Response.StatusCode = 404; context.Response.Close(); }
+                    }
+                }
+                catch (Exception) { } // closed
+            }) { IsBackground = true }.Start();
+
+            var proxy = ApplicationSettingsDataOperation.GetInstance().Data.ProxySettings;
+            proxy.Enabled = true;
+            proxy.UseSystemWebProxy = false;
+            proxy.ServerUrl = "127.0.0.1";
+            proxy.ServerPort = port;
+        }
+
+        private static void Put(string dir, string name)
+        {
+            File.WriteAllBytes(Path.Combine(dir, name), Encoding.ASCII.GetBytes(name.PadRight(64)));
+        }
+
+        private static string NewDir()
+        {
+            return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+        }
+    }
+}
