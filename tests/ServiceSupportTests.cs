@@ -30,16 +30,7 @@ namespace Etube.Tests
             typeof(ApplicationDataDirectory).GetProperty("ApplicationDataDirPath").SetValue(null, dir);
             TextTableManager.Load("en");
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            server.Start(port);
-            ProxyServerData proxy = ApplicationSettingsDataOperation.GetInstance().Data.ProxySettings;
-            proxy.Enabled = true;
-            proxy.UseSystemWebProxy = false;
-            proxy.ServerUrl = "127.0.0.1";
-            proxy.ServerPort = port;
+            TestServer.StartOnFreePort(server);
         }
 
         [Fact]

@@ -1,11 +1,13 @@
 // Stand-in for the servers the program talks to over HTTP; it is not those servers.
 // One HttpListener on http://*:PORT/ that answers for whatever host a request names, so the
 // program reaches it through its own proxy setting (127.0.0.1:PORT). Requests are dispatched by
-// path: /api/... is the service-support web API (ServiceSupportApi). With a user name and password
-// it first asks for proxy credentials (407) as a proxy that needs them does.
-// Program: ServerStub.exe PORT [PROXY_USER PROXY_PASSWORD]
+// path: /api/... is the service-support web API (ServiceSupportApi); with a folder, the update-check
+// page and its files (UpdateSite). With a user name and password it first asks for proxy
+// credentials (407) as a proxy that needs them does.
+// Program: ServerStub.exe PORT [PROXY_USER PROXY_PASSWORD] [--updates FOLDER]
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -23,9 +25,18 @@ namespace Torvofen.Stubs
         /// <summary>サービスサポートAPIの状態</summary>
         public ServiceSupportApi ServiceSupport { get; } = new ServiceSupportApi();
 
+        /// <summary>更新確認ページとダウンロードファイル(nullなら無し)</summary>
+        public UpdateSite UpdateSite { get; set; }
+
         public static void Main(string[] args)
         {
             var stub = new ServerStub();
+            int updates = Array.IndexOf(args, "--updates");
+            if (updates > 0)
+            {
+                stub.UpdateSite = new UpdateSite(args[updates + 1]);
+                args = args.Take(updates).ToArray();
+            }
             stub.Start(int.Parse(args[0]), args.Length > 2 ? args[1] : null, args.Length > 2 ? args[2] : null);
             Console.WriteLine("Listening on port {0}; Enter ends.", args[0]);
             Console.ReadLine();
@@ -78,6 +89,10 @@ namespace Torvofen.Stubs
                 {
                     response.StatusCode = 407;
                     response.AddHeader("Proxy-Authenticate", "Basic realm=\"stub\"");
+                }
+                else if (UpdateSite != null && UpdateSite.Handle(context))
+                {
+                    return;
                 }
                 else if (context.Request.Url.AbsolutePath.StartsWith("/api/"))
                 {
