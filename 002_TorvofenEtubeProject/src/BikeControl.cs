@@ -55,7 +55,7 @@ namespace Torvofen.EtubeProject
                 var sameDispUnits = units.Where(r => r.SerialNo == u.SerialNo);
                 if (sameDispUnits.Any())
                 {
-                    var sameDispCompUnits = UnitUtil.PickupCompatibilityErrorUnits(BikeType.ROAD, sameDispUnits);
+                    var sameDispCompUnits = UnitUtil.PickupCompatibilityErrorUnits(BikeType.Road, sameDispUnits);
                     if (sameDispCompUnits.Any()) isCompatibility = true;
                 }
             }

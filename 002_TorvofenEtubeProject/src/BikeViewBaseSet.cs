@@ -45,7 +45,7 @@ namespace Torvofen.EtubeProject
                 bool isDisp = display.Value && display.HasValue;
                 switch (item.Category)
                 {
-                    case UnitCategory.Master:
+                    case UnitCategory.BMR:
                         if (item.ModelNo == Smrd79AUnit.Spec.ModelNo)
                         {
                             iKey = isDisp ? "SM_EWW01" : "MasterError";
@@ -56,40 +56,40 @@ namespace Torvofen.EtubeProject
                         }
                         // EBIKE has no short master slot in the layout, so it always uses the long
                         // one.
-                        gKey = isDisp && ApplicationCommons.CurrentBikeType.BikeType != BikeType.EBIKE ? "MasterShortL" : "MasterLong";
+                        gKey = isDisp && ApplicationCommons.CurrentBikeType.BikeType != BikeType.CityTrekking ? "MasterShortL" : "MasterLong";
                         nKey = HomeName.MASTER;
                         break;
-                    case UnitCategory.Junction:
+                    case UnitCategory.BTR2:
                         iKey = isDisp ? "ST_BT2" : "MasterError";
-                        gKey = isDisp && ApplicationCommons.CurrentBikeType.BikeType != BikeType.EBIKE ? "MasterShortR" : "MasterLong";
+                        gKey = isDisp && ApplicationCommons.CurrentBikeType.BikeType != BikeType.CityTrekking ? "MasterShortR" : "MasterLong";
                         nKey = HomeName.MASTER;
                         break;
-                    case UnitCategory.EBikeSystem:
-                    case UnitCategory.EBikeDisplay:
+                    case UnitCategory.DU:
+                    case UnitCategory.Di2Adapter:
                         iKey = isDisp ? "DU_E6000" : "MasterError";
                         // The display overrides the image key even when not connected, so it never
                         // shows the error image.
-                        if (item.Category == UnitCategory.EBikeDisplay)
+                        if (item.Category == UnitCategory.Di2Adapter)
                         {
                             iKey = "EW_EX010";
                         }
                         gKey = "MasterLong";
                         nKey = HomeName.MASTER;
                         break;
-                    case UnitCategory.BatteryBuiltIn:
-                    case UnitCategory.BatteryWireType:
+                    case UnitCategory.BT:
+                    case UnitCategory.Other:
                         iKey = isDisp ? "BT_E6000" : "BtError";
                         gKey = "Battery";
                         // Built-in batteries sit in the battery row; wire-type batteries are named
                         // as the e-bike system.
-                        nKey = item.Category == UnitCategory.BatteryBuiltIn ? HomeName.BATTERY : HomeName.EBIKESYSTEM;
+                        nKey = item.Category == UnitCategory.BT ? HomeName.BATTERY : HomeName.EBIKESYSTEM;
                         break;
-                    case UnitCategory.ElectricWiringUnit:
-                    case UnitCategory.ElectricWiringJunction:
+                    case UnitCategory.SC:
+                    case UnitCategory.EW:
 
                         // On EBIKE position setup, wiring units are shown as unknown because the
                         // EBIKE layout has its junction row under a different role.
-                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.EBIKE && isPosition)
+                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.CityTrekking && isPosition)
                         {
                             iKey = "UnknownError";
                             gKey = "Unknown";
@@ -125,14 +125,14 @@ namespace Torvofen.EtubeProject
                             }
                         }
                         break;
-                    case UnitCategory.FrontDerailleur:
+                    case UnitCategory.FD:
                         iKey = isDisp ? "front_derailleur" : "FshiftError";
                         gKey = "FrontShiftingLong";
                         nKey = HomeName.FSHIFT;
                         if (isDisp)
                         {
                             //Di2コンポ～ネントの時のみ
-                            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.ROAD)
+                            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road)
                             {
                                 switch (item.ModelNo)
                                 {
@@ -147,8 +147,8 @@ namespace Torvofen.EtubeProject
                             }
                         }
                         break;
-                    case UnitCategory.ShiftingRearDerailleur:
-                    case UnitCategory.SwitchRearDerailleur:
+                    case UnitCategory.RD:
+                    case UnitCategory.MU:
                         // This model has its own image; every other rear unit uses the generic
                         // derailleur image.
                         string rKey = item.ModelNo == "MU-S705" ? "MU_S705" : "rear_derailleur";
@@ -158,7 +158,7 @@ namespace Torvofen.EtubeProject
                         if (isDisp)
                         {
                             //Di2コンポ～ネントの時のみ
-                            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.ROAD)
+                            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road)
                             {
                                 switch (item.ModelNo)
                                 {
@@ -176,23 +176,23 @@ namespace Torvofen.EtubeProject
                             }
                         }
                         break;
-                    case UnitCategory.FrontSuspention:
+                    case UnitCategory.FSUS:
                         iKey = isDisp ? "SM_MU70" : "SusFrontError";
                         gKey = "SusFrontFork";
                         nKey = HomeName.SUSFRONT;
                         break;
-                    case UnitCategory.RearSuspention:
+                    case UnitCategory.RSUS:
                         iKey = isDisp ? "SM_MU75" : "SusRearError";
                         gKey = "SusRearShock";
                         nKey = HomeName.SUSREAR;
                         break;
-                    case UnitCategory.ControllerSuspention:
+                    case UnitCategory.SUSSW:
                         iKey = isDisp ? "SW_RL70" : "SusControlError";
                         gKey = "SusControlSwitch";
                         nKey = HomeName.SUSCONTROL;
                         break;
-                    case UnitCategory.STSWInput:
-                    case UnitCategory.STSWInputRLever:
+                    case UnitCategory.ST:
+                    case UnitCategory.SW:
                         nKey = HomeName.STSW;
 
                         if (isDisp)
@@ -237,7 +237,7 @@ namespace Torvofen.EtubeProject
                             gKey = "StSwError";
                         }
                         break;
-                    case UnitCategory.EWO:
+                    case UnitCategory.EWW:
                         nKey = HomeName.EWW;
                         iKey = isDisp ? "SM_EWW01" : "EwwError";
                         gKey = "Wireless";
@@ -331,7 +331,7 @@ namespace Torvofen.EtubeProject
 
             // Switches and levers get a per-side row, except an error entry for a known model,
             // which stays at the fixed StSwError position.
-            if (unitImageInfo.Unit.UnitSpec.Category.In(new UnitCategory[] { UnitCategory.STSWInput, UnitCategory.STSWInputRLever }) &&
+            if (unitImageInfo.Unit.UnitSpec.Category.In(new UnitCategory[] { UnitCategory.ST, UnitCategory.SW }) &&
                 !(imageInfo.imageKey == "StSwError" && !unitImageInfo.Unit.UnitSpec.ModelNo.Contains(UnknownUnit.Spec.ModelNo)))
             {
                 unitImageInfo.SetViewInfo.Location = UnitControlLocation(progress, unitImageInfo, isPosition);
@@ -491,19 +491,19 @@ namespace Torvofen.EtubeProject
             switch (ApplicationCommons.CurrentBikeType.BikeType)
             {
 
-                case BikeType.ROAD:
+                case BikeType.Road:
                     chartGroupList = new List<HomeName>(ChartGruopListRoad);
                     break;
                 case BikeType.MTB:
                     chartGroupList = new List<HomeName>(ChartGruopListMTB);
                     break;
-                case BikeType.COMFORT:
+                case BikeType.UrbanCity:
                     chartGroupList = new List<HomeName>(ChartGruopListComfort);
                     break;
-                case BikeType.EBIKE:
+                case BikeType.CityTrekking:
                     chartGroupList = new List<HomeName>(ChartGruopListEBIKE);
                     break;
-                case BikeType.SINGLE:
+                case BikeType.Single:
                     chartGroupList = new List<HomeName>(ChartGruopListSingle);
                     break;
             }
@@ -558,7 +558,7 @@ namespace Torvofen.EtubeProject
                     case HomeName.MASTER:
 
                         location = 36;
-                        if (ApplicationCommons.CurrentBikeType.BikeType != BikeType.EBIKE)
+                        if (ApplicationCommons.CurrentBikeType.BikeType != BikeType.CityTrekking)
                         {
                             setViewInfos.Add("MasterShortL",
                             new SetViewInfomation // MasterShortL
@@ -638,7 +638,7 @@ namespace Torvofen.EtubeProject
                         // The switch and lever row is three rows tall, so the next row is 160
                         // below it, e.g. 202 then 362.
                         location += 160;
-                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.ROAD)
+                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road)
                         {
                             setViewInfos.Add("RearShiftingShortL",
                             new SetViewInfomation // RearShiftingShortL
@@ -668,7 +668,7 @@ namespace Torvofen.EtubeProject
 
                         location += 110;
 
-                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.ROAD)
+                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road)
                         {
                             setViewInfos.Add("FrontShiftingShortL",
                                     new SetViewInfomation // FrontShiftingShortL
@@ -742,7 +742,7 @@ namespace Torvofen.EtubeProject
                     case HomeName.UNKNOWN:
                         // The unknown row follows a 110-pixel row on most bike types but an
                         // 83-pixel step after ROAD's wireless row.
-                        location += ApplicationCommons.CurrentBikeType.BikeType != BikeType.ROAD ? 110 : 83;
+                        location += ApplicationCommons.CurrentBikeType.BikeType != BikeType.Road ? 110 : 83;
 
                         setViewInfos.Add("Unknown",
                             new SetViewInfomation // Unknown
@@ -1067,13 +1067,13 @@ namespace Torvofen.EtubeProject
         {
             switch (ApplicationCommons.CurrentBikeType.BikeType)
             {
-                case BikeType.ROAD:
+                case BikeType.Road:
                     return SetupRoadBackgraoundImage(bgImageInfos);
                 case BikeType.MTB:
                     return SetupMTBBackgraoundImage(bgImageInfos);
-                case BikeType.COMFORT:
+                case BikeType.UrbanCity:
                     return SetupComfortBackgraoundImage(bgImageInfos);
-                case BikeType.EBIKE:
+                case BikeType.CityTrekking:
                     return SetupEBikeBackgraoundImage(bgImageInfos, isDi2Adapter);
                 default:
                     return 0;

@@ -18,7 +18,7 @@ namespace Torvofen.EtubeProject {
 
         public ComfortBikeControl() : base() {
             // カテゴリーチェックリストを生成
-            UnitCategoryExtension.CreateCategoryCheckList(BikeType.Comfort);
+            UnitCategoryExtension.CreateCategoryCheckList(BikeType.UrbanCity);
 
             // 配置情報の取得
             this.viewInfos = BikeViewBaseSet.SetViewInfo();
@@ -71,7 +71,7 @@ namespace Torvofen.EtubeProject {
                         // An offset is applied to an unconnected unit in the master group, or to
                         // any Di2 adapter or mode unit, when its group background is repositioned.
                         if (tmp.Unit.Status.In(new[] { UnitStatus.not_connected_not_defined, UnitStatus.not_connected, UnitStatus.connecting, UnitStatus.not_connected_err }) && tmp.ChartGroupDispName.Contains($"{HomeName.MASTER}")
-                            || tmp.Unit.UnitSpec.Category.In(new[] { UnitCategory.Di2Adapter, UnitCategory.mode })) {
+                            || tmp.Unit.UnitSpec.Category.In(new[] { UnitCategory.Di2Adapter, UnitCategory.DU })) {
                             isOffset = true;
                         }
                         // 背景情報更新
@@ -91,7 +91,7 @@ namespace Torvofen.EtubeProject {
 
             // Shift, SOS, Start
             var shiftions
-                = units.Where(u => u.UnitSpec.Category.In(UnitCategory.shift, UnitCategory.shift_nb));
+                = units.Where(u => u.UnitSpec.Category.In(UnitCategory.ST, UnitCategory.SW));
             // コンフォートならリアディレーラーの最上位処理
             var leftShifts = shiftions.Where(u => u.UnitSpec.ModelNo.Contains("L"));
 

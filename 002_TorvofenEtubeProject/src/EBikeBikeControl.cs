@@ -18,7 +18,7 @@ namespace Torvofen.EtubeProject {
 
         public EBikeBikeControl() : base() {
             // カテゴリーチェックリストを生成
-            UnitCategoryExtension.CreateCategoryCheckList(BikeType.Ebike);
+            UnitCategoryExtension.CreateCategoryCheckList(BikeType.CityTrekking);
 
             // 配置情報の取得
             this.viewInfos = BikeViewBaseSet.SetViewInfo();
@@ -76,10 +76,10 @@ namespace Torvofen.EtubeProject {
             // If a Di2 adapter or mode unit is not connected, sensors and displays are dropped
             // from the chart.
             if (units.Where(r => r.UnitSpec.Category.In(new[] {
-                    UnitCategory.Di2Adapter, UnitCategory.mode
+                    UnitCategory.Di2Adapter, UnitCategory.DU
                 })).Where(r => r.Status == UnitStatus.not_connected).Any()) {
                 targets = units.Where(r => !(r.UnitSpec.Category == UnitCategory.sensor))
-                    .Where(r => !(r.UnitSpec.Category == UnitCategory.display));
+                    .Where(r => !(r.UnitSpec.Category == UnitCategory.SC));
             }
             else {
                 targets = units;
@@ -115,7 +115,7 @@ namespace Torvofen.EtubeProject {
 
             // Shift, SOS, Start
             var shiftions
-                = targets.Where(u => u.UnitSpec.Category.In(UnitCategory.shift, UnitCategory.shift_nb));
+                = targets.Where(u => u.UnitSpec.Category.In(UnitCategory.ST, UnitCategory.SW));
             var leftShifts = shiftions.Where(u => u.UnitSpec.ModelNo.Contains("L"));
 
             // This checks and pulls from all units, not from the filtered targets, so assist

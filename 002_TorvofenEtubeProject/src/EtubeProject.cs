@@ -177,7 +177,7 @@ namespace Torvofen.EtubeProject
 
           // The boot type is read by ApplicationLanguageId, so the language in use depends on this
           // assignment.
-          if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Undefined)
+          if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Unknown)
             MainFormManager.MainFormBootType = MainFormManager.BootType.BikeTypeSelect;
           else
           {

@@ -507,13 +507,13 @@ namespace Torvofen.EtubeProject
 
             // CellStyle refers to the grid's DefaultCellStyle, so the combined grid shows rows in
             // the same color as their kind tab.
-            this.logListAndDataMap[EtubeData.Constants.LogKind.OPERATION] = new LogListAndData()
+            this.logListAndDataMap[EtubeData.Constants.LogKind.Operation] = new LogListAndData()
             {
                 Grid = this.dgwOperation,
                 CellStyle = this.dgwOperation.DefaultCellStyle
             };
 
-            this.logListAndDataMap[EtubeData.Constants.LogKind.COMMUNICATION] = new LogListAndData()
+            this.logListAndDataMap[EtubeData.Constants.LogKind.Communication] = new LogListAndData()
             {
                 Grid = this.dgwCommunication,
                 CellStyle = this.dgwCommunication.DefaultCellStyle
@@ -636,7 +636,7 @@ namespace Torvofen.EtubeProject
 
             switch (e.Kind)
             {
-                case Torvofen.EtubeData.Constants.LogKind.APPLICATION:
+                case Torvofen.EtubeData.Constants.LogKind.Application:
                     if (e.Fwupdate)
                     {
                         this.PushLogToCache_Fwupdate(e.Kind, e.Message, null, datetime, null, false);
@@ -646,20 +646,20 @@ namespace Torvofen.EtubeProject
                         this.PushLogToCache_File(e.Kind, e.Message, null, datetime, null, false);
                     }
                     break;
-                case Torvofen.EtubeData.Constants.LogKind.WARNING:
+                case Torvofen.EtubeData.Constants.LogKind.Warning:
                     this.PushLogToCache_File(e.Kind, e.Message, null, datetime, null, false);
                     break;
-                case Torvofen.EtubeData.Constants.LogKind.OPERATION:
+                case Torvofen.EtubeData.Constants.LogKind.Operation:
                     this.PushLogToCache(e.Kind, e.Message, e.Src, datetime);
                     this.PushLogToCache_File(e.Kind, e.Message, e.Src, datetime);
                     break;
-                case Torvofen.EtubeData.Constants.LogKind.COMMUNICATION:
+                case Torvofen.EtubeData.Constants.LogKind.Communication:
                     this.PushLogToCache(e.Kind, e.Message, e.Target, datetime);
                     this.PushLogToCache_File(e.Kind, e.Message, e.Target, datetime);
                     break;
                 // Waiting firmware entries are written out as a failure before the exception entry
                 // is queued, so in the file they come before the exception.
-                case Torvofen.EtubeData.Constants.LogKind.EXCEPTION:
+                case Torvofen.EtubeData.Constants.LogKind.Exception:
                     // 例外ログが出た場合は、ファイル暗号化の送信中だったら、ちゃんと送信されていない可能
                     // もしくは、通常動作フローの中に入りしなかった可能性もあるので、
                     // ファームウェアアップデート中だったファイルは、送信せずファイル保存に回して、例外ログのファイル送信に保存する。
@@ -816,7 +816,7 @@ namespace Torvofen.EtubeProject
                     for (int i = 0; i < tempList.Count; i++)
                     {
                         LogItem li = tempList[i];
-                        if (li.kind.In(EtubeData.Constants.LogKind.APPLICATION, EtubeData.Constants.LogKind.WARNING))
+                        if (li.kind.In(EtubeData.Constants.LogKind.Application, EtubeData.Constants.LogKind.Warning))
                         {
                             continue;
                         }
@@ -1121,12 +1121,12 @@ namespace Torvofen.EtubeProject
             {
                 if (this.tempEncryptedLogFileWriter != null)
                 {
-                    this.tempEncryptedLogFileWriter.Put(EtubeData.Constants.LogKind.EXCEPTION, e.ToString().Replace(Environment.NewLine, " "));
+                    this.tempEncryptedLogFileWriter.Put(EtubeData.Constants.LogKind.Exception, e.ToString().Replace(Environment.NewLine, " "));
                 }
 
                 if (this.sendingEncryptedLogFileWriter != null)
                 {
-                    this.sendingEncryptedLogFileWriter.Put(EtubeData.Constants.LogKind.EXCEPTION, e.ToString().Replace(Environment.NewLine, " "));
+                    this.sendingEncryptedLogFileWriter.Put(EtubeData.Constants.LogKind.Exception, e.ToString().Replace(Environment.NewLine, " "));
                 }
             }
         }

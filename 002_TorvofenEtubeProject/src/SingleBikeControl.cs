@@ -87,9 +87,9 @@ namespace Torvofen.EtubeProject
                 bool? IsBgCharging = null;
                 ChartImageKey key;
                 // 充電可能か否問わず画像を表示したい場合は、ここで条件を分岐する必要あり
-                if ((u.Status != UnitStatus.Connect || u.UnitSpec.Category == UnitCategory.NoCategory)
+                if ((u.Status != UnitStatus.Connect || u.UnitSpec.Category == UnitCategory.Unknown)
                                          && (u.Status != UnitStatus.ConnectStatusError
-                                         || IsAllCategoryMixStatus || u.UnitSpec.Category == UnitCategory.NoCategory)
+                                         || IsAllCategoryMixStatus || u.UnitSpec.Category == UnitCategory.Unknown)
                                          && !(u.Name.Contains(UnknownUnit.Spec.ModelNo) && u.Status != UnitStatus.NotDetect))
                 {
                     IsBgCharging = false;
@@ -165,7 +165,7 @@ namespace Torvofen.EtubeProject
                 if (bgImageInfos.ContainsKey(dispChartName)) bgImageInfos[dispChartName.ToString()].ConnectStatus = ChartUnitStat.Connecting;
                 // An undetected unit with no category is shown as connecting with a blank group
                 // name. Unlike the line above, this indexer throws if the key is missing.
-                if (u.Status == UnitStatus.NotDetect && u.UnitSpec.Category == UnitCategory.NoCategory)
+                if (u.Status == UnitStatus.NotDetect && u.UnitSpec.Category == UnitCategory.Unknown)
                 {
                     bgImageInfos[dispChartName.ToString()].ConnectStatus = ChartUnitStat.Connecting;
                     bgImageInfos[dispChartName.ToString()].GroupName = string.Empty;

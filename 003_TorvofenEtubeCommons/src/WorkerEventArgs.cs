@@ -29,7 +29,12 @@ namespace Torvofen.EtubeCommons
     public enum FilteringOrder
     {
         AllowDeny,
-        DenyAllow
+        DenyAllow,
+
+        /// <summary>
+        /// Other name of AllowDeny, the default order.
+        /// </summary>
+        Normal = AllowDeny,
     }
 
     public interface ILogOccurrenceSite
@@ -69,5 +74,9 @@ namespace Torvofen.EtubeCommons
         Softdevice = SoftDevice,
         Msp1 = MspIc1,
         Msp2 = MspIc2,
+        b0_dual = BootPatch,
+        nRF52 = Application,
+        nRF51Boot = BootLoader,
+        nRF51BaseApp = SoftDevice,
     }
 }

@@ -1053,8 +1053,23 @@ namespace Torvofen.EtubeData
             Chinese,
 
             /// <summary>
-            /// Sits far above the real languages, which run from English = 0 to Chinese = 7, so
-            /// loops over the language values must stop at Chinese and not at this entry. It pairs
+            /// インドネシア語
+            /// </summary>
+            Indonesian,
+
+            /// <summary>
+            /// PGマニュアル(英語の文言で表示する)
+            /// </summary>
+            PGManual,
+
+            /// <summary>
+            /// 中国語(簡体字)、Chinese の別名
+            /// </summary>
+            SimplifiedChinese = Chinese,
+
+            /// <summary>
+            /// Sits far above the languages, which run from English = 0 to PGManual = 9, so
+            /// loops over the language values must stop at PGManual and not at this entry. It pairs
             /// with LanguageCodes.Textkeyid, which has the value "id".
             /// </summary>
             TextKeyId = 0xFFFE,

@@ -28,5 +28,22 @@ namespace Torvofen.EtubeDataLinks
         /// 外部電池の残容量がたりないため
         /// </summary>
         ExistsExternalLowBattery = 4,
+
+        /// <summary>
+        /// 一致するユニットが接続されていない
+        /// </summary>
+        NO_MATCHING_UNIT_CONNECTED = 5,
+
+        /// <summary>
+        /// PC接続モードで一致するユニットが接続されていない
+        /// </summary>
+        NO_MATCHING_UNIT_CONNECTED_IN_PC_CONNECT = 6,
+
+        /// <summary>
+        /// 上の結果の別名
+        /// </summary>
+        ConnectionCheck = None,
+        EMpceError = Pce1ChargeCancel,
+        EMDifferenceBattery = Error,
     }
 }

@@ -12,6 +12,10 @@ namespace Torvofen.EtubeDataLinks {
         /// listed.
         /// </summary>
         None = 0x0000,
+        /// <summary>
+        /// Other name of None.
+        /// </summary>
+        Normal = None,
         NotInUse_b0 = 0x0001,
         NotInUse_b1 = 0x0002,
         NotInUse_b2 = 0x0004,

@@ -20,6 +20,12 @@ namespace Torvofen.EtubeDataLinks
     {
         Unexecuted = 0x000,
 
+        /// <summary>
+        /// Other names of Unexecuted.
+        /// </summary>
+        None = Unexecuted,
+        Unknown = Unexecuted,
+
         #region succeeded
 
         Success = 0x1000,
@@ -108,6 +114,9 @@ namespace Torvofen.EtubeDataLinks
         SendFirmwareDataError_CommonError = Error_SendUpdateData,
         FirmwareUpdateEndError_CommonError = Error_EndUpdate,
         Error_RenesasFwUpdate = Error_RenesasFirmwareUpdate,
+        NrfChipNoHexFilesFound = Error_NoFile,
+        NrfChipNotWorking = Error_GetNrfChipFWVersion,
+        NrfIncompatible = Error_NrfChipCompatibleCheck,
         #endregion
     }
 }

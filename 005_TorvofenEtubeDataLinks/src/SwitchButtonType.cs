@@ -42,6 +42,23 @@ namespace Torvofen.EtubeDataLinks
         /// <summary>末尾ダミー</summary>
         Dummy1 = 15,
         /// <summary>先頭ダミー</summary>
-        Dummy2 = 16
+        Dummy2 = 16,
+
+        /// <summary>Dummy の別名(ボタンに結び付かないガイド画像)</summary>
+        None = Dummy,
+
+        /// <summary>X, Y, Z, A, スプリンター, アジャストの別名</summary>
+        LeftX = X,
+        LeftY = Y,
+        LeftZ = Z,
+        Setting = A,
+        Sprint = Sprinter,
+        GearMotor = Adjust,
+
+        /// <summary>X1, X2, Y1, Y2 の別名</summary>
+        Shift2Up = X1,
+        Shift3Up = X2,
+        Shift2Down = Y1,
+        Shift3Down = Y2,
     }
 }

@@ -18,15 +18,15 @@ namespace Torvofen.EtubeProject.CommonSequences {
 
             // ドライブユニットが接続されていて電池が接続されていない場合
             var driveUint = connectedPresetUnits
-                 .Where(u => u.UnitSpec.Category == UnitCategory.mode).Count() > 0 ? connectedPresetUnits
-                 .Where(u => u.UnitSpec.Category == UnitCategory.mode).First() : null;
+                 .Where(u => u.UnitSpec.Category == UnitCategory.DU).Count() > 0 ? connectedPresetUnits
+                 .Where(u => u.UnitSpec.Category == UnitCategory.DU).First() : null;
 
             // A drive unit here means the first unit in the mode category; a preset cannot go on
             // while no battery is reported.
             if (driveUint != null && !UnitManager.IsBatteryExists) {
                 // 対象のファームのバージョン
                 if (isCheckFirmware &&
-                    driveUint.Version.ToInteger() < CompatibilityConfig.RequiredFirmwareVersion_DuE6000_3_0_0.ToInteger()) {
+                    driveUint.Version.ToInteger() < CompatibilityConfig.RequiredFirmwareVersion_DuE6000_AssistPattern.ToInteger()) {
                     return true;
                 }
                 MessageDialog.ShowInformation(

@@ -63,7 +63,7 @@ namespace Torvofen.EtubeProject.CommonSequences
             Unit[] currentUnitsStatus = UnitManager.AllConnectingUnitList.ToArray();
             // Battery and connection units are left out of the comparison because they can drop
             // out of the list once discharge stops.
-            Unit[] currentNotShiningUnitsStatus = UnitManager.AllConnectingUnitList.Where(r => !r.UnitSpec.Category.In(UnitCategory.BATT, UnitCategory.CONN)).ToArray();
+            Unit[] currentNotShiningUnitsStatus = UnitManager.AllConnectingUnitList.Where(r => !r.UnitSpec.Category.In(UnitCategory.BT, UnitCategory.Other)).ToArray();
 
             // The flag is restored in finally so command errors are only ignored during the
             // retries.
@@ -81,7 +81,7 @@ namespace Torvofen.EtubeProject.CommonSequences
                     var returnValue = 0;
                     ChargeResult result = ChargeResult.ConnectionCheck;
                     var message = TextTableManager.GetCommonText("The battery charge canceled and back home, ok?");
-                    success = CheckSMPCE1Process.CheckSMPCE1RunMode(out returnValue, out result, message, true);
+                    success = etubeDataLinksMain.CheckSMPCE1RunMode(out returnValue, out result, message, true);
 
                     // A zero return value skips the rest of this attempt and goes to the next one.
                     if (returnValue == 0)
@@ -100,9 +100,9 @@ namespace Torvofen.EtubeProject.CommonSequences
 
                     UnitManager.UpdateConnectedUnitList(true);
 
-                    // With no master but an unsupported SC, EW, BIT or DU unit present, one of
-                    // them is chosen as master so later commands have a target.
-                    if (UnitManager.Master == null && UnitManager.UnsupportedConnectingUnitList.Any(r => r.UnitSpec.Category.In(UnitCategory.SC, UnitCategory.EW, UnitCategory.BIT, UnitCategory.DU)))
+                    // With no master but an unsupported BMR, BTR2, Di2Adapter or DU unit present,
+                    // one of them is chosen as master so later commands have a target.
+                    if (UnitManager.Master == null && UnitManager.UnsupportedConnectingUnitList.Any(r => r.UnitSpec.Category.In(UnitCategory.BMR, UnitCategory.BTR2, UnitCategory.Di2Adapter, UnitCategory.DU)))
                     {
                         UnitManager.SetMasterUnit();
                     }
@@ -134,7 +134,7 @@ namespace Torvofen.EtubeProject.CommonSequences
                 if (keepUnitList && UnitManager.IsUnitRecognized)
                 {
                     UnitManager.UpdateConnectedUnitList(currentUnitsStatus, false);
-                    UnitManager.UnitListAddBattery(currentUnitsStatus.FirstOrDefault(r => r.UnitSpec.Category.In(UnitCategory.BATT, UnitCategory.CONN)));
+                    UnitManager.UnitListAddBattery(currentUnitsStatus.FirstOrDefault(r => r.UnitSpec.Category.In(UnitCategory.BT, UnitCategory.Other)));
                 }
                 etubeDataLinksMain.IgnoreErrorCommand = orgignalIgnoreErrorCommand;
             }

@@ -255,7 +255,7 @@ namespace Torvofen.EtubeProject.WizardView
                     UpdatePanel nextPanel4 = new UpdatePanel();
                     nextPanel4.UpdateList = UpdateList;
                     // マスタが不明の場合
-                    if (UnitManager.Master == null && UnitManager.UnsupportedConnectingUnitList.Any(r => r.UnitSpec.Category.In(UnitCategory.SI6, UnitCategory.GroupDerailleur, UnitCategory.MTU, UnitCategory.ErgRider)))
+                    if (UnitManager.Master == null && UnitManager.UnsupportedConnectingUnitList.Any(r => r.UnitSpec.Category.In(UnitCategory.BMR, UnitCategory.BTR2, UnitCategory.Di2Adapter, UnitCategory.DU)))
                     {
                         UnitManager.SetMasterUnit();
                     }

@@ -14,30 +14,30 @@ namespace Torvofen.EtubeProject.WizardView {
 				case "SC-M9050":
 				case "SW-M9050-L":
 				case "SW-M9050-R":
-					defalutIndex = BikeType.RoadEbike;
+					defalutIndex = BikeType.MTB;
 					break;
 				case "SC-S705":
 				case "MU-S705":
 				case "ST-S705":
 				case "SW-S705":
-					defalutIndex = BikeType.Gravel;
+					defalutIndex = BikeType.UrbanCity;
 					break;
 				//电助力
 				case "SW-E6000 for Assist":
 				case "SW-E6000 for Shift":
-					defalutIndex = BikeType.CrossEbike;
+					defalutIndex = BikeType.CityTrekking;
 					break;
 				default:
 					// Flags are tested in this order, so a unit carrying several flags takes the
 					// first match; an unmatched genre is logged and Unknown is returned.
-					if (unit.Genre.HasFlag(Genre.UnitNumber4) || unit.Genre.HasFlag(Genre.UnitNumber2)) {
+					if (unit.Genre.HasFlag(Genre.ROAD10s) || unit.Genre.HasFlag(Genre.ROAD11s)) {
 						defalutIndex = BikeType.Road;
-					} else if (unit.Genre.HasFlag(Genre.UnitNumber1)) {
-						defalutIndex = BikeType.RoadEbike;
-					} else if (unit.Genre.HasFlag(Genre.UnitNumber8)) {
-						defalutIndex = BikeType.Gravel;
-					} else if (unit.Genre.HasFlag(Genre.UnitNumber16) || unit.Genre.HasFlag(Genre.UnitNumber32)) {
-						defalutIndex = BikeType.CrossEbike;
+					} else if (unit.Genre.HasFlag(Genre.MTB)) {
+						defalutIndex = BikeType.MTB;
+					} else if (unit.Genre.HasFlag(Genre.UrbanCity)) {
+						defalutIndex = BikeType.UrbanCity;
+					} else if (unit.Genre.HasFlag(Genre.CityTrekking) || unit.Genre.HasFlag(Genre.EMTB1)) {
+						defalutIndex = BikeType.CityTrekking;
 					} else {
 						Log.ApplicationLog(string.Format("{0}", unit.Genre));
 					}

@@ -127,8 +127,8 @@ namespace Torvofen.EtubeProject.WizardView
                         break;
                     case BikeType.E:
                         this.btnOperationCounter.Visible = true;
-                        this.btnOperationCounter.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.InterfaceJcn, UnitCategory.RearSuspension, UnitCategory.FrontSuspension);
-                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.ExternalAssistSensorInput, UnitCategory.RearSuspension, UnitCategory.FrontSuspension, UnitCategory.InterfaceJcn, UnitCategory.ShareAssistOutput); 
+                        this.btnOperationCounter.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.InterfaceJcn, UnitCategory.RSUS, UnitCategory.FSUS);
+                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.ExternalAssistSensorInput, UnitCategory.RSUS, UnitCategory.FSUS, UnitCategory.InterfaceJcn, UnitCategory.ShareAssistOutput); 
                         break;
                     case BikeType.S:
                         this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.ExternalAssistSensorInput, UnitCategory.ShareAssistInput, UnitCategory.ShareAssistOutput, UnitCategory.SmAccuTraceabiliy);

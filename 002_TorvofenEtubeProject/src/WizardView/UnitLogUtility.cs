@@ -42,7 +42,7 @@ namespace Torvofen.EtubeProject.WizardView
                         // This extra gate applies only to ScS700B units, and only when a drive
                         // unit was passed in. It checks the drive unit's firmware rather than the
                         // target's.
-                        if (y != null && targetUnit.UnitSpec.Category == UnitCategory.ScS700B)
+                        if (y != null && targetUnit.UnitSpec.Category == UnitCategory.SC)
                         {
                             // 取得できなかった時はその他のバージョンを適用する
                             FirmwareVersion ve = null;

@@ -71,7 +71,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			lblMessage.Text += (Environment.NewLine + GetLocalText("Msg5"));
 			// SMG1・SMG2接続台数表示の表示有無
 			var units = ApplicationCommons.CurrentBikeType.SupportedUnits.Where(s =>
-				s.Category.In(UnitCategory.STWindow, UnitCategory.SWWindow));
+				s.Category.In(UnitCategory.ST, UnitCategory.SW));
 			// The link shows only when the bike's ST/SW window units include both an "-L" and an
 			// "-R" model.
 			lnSTConnectCount.Visible = units.Any(s => s.ModelNo.EndsWith("-L"))
@@ -116,13 +116,13 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			case BikeType.MTB:
 				SetupMTBCategorySelection(selManager);
 				break;
-			case BikeType.Comfort:
+			case BikeType.UrbanCity:
 				SetupComfortCategorySelection(selManager);
 				break;
-			case BikeType.EBikeClear:
+			case BikeType.CityTrekking:
 				SetupEBikeCategorySelection(selManager);
 				break;
-			case BikeType.SingleS:
+			case BikeType.Single:
 				SetupSingleCategorySelection(selManager);
 				break;
 			}
@@ -131,11 +131,11 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 
 		private static void SetupRoadCategorySelection(SelectionManager<UnitCategory> selManager)
 		{
-			var ebmwu1Data = new SelectionData<UnitCategory>(UnitCategory.Ebmwu1) { SelectedCount = 1 };
-			var ebmwu2Data = new SelectionData<UnitCategory>(UnitCategory.Ebmwu2) { SelectedCount = 1 };
+			var ebmwu1Data = new SelectionData<UnitCategory>(UnitCategory.BMR) { SelectedCount = 1 };
+			var ebmwu2Data = new SelectionData<UnitCategory>(UnitCategory.BTR2) { SelectedCount = 1 };
 			// Exactly one of Ebmwu1 and Ebmwu2 is preselected, chosen by the PC interface type.
 			// Together they form a rejected pair in IsUnitSelectionOk.
-			if (UnitManager.PcInterfaceUnit is SmPce1Unit)
+			if (UnitManager.PcInterfaceInfo.IsSmPce1)
 			{
 				ebmwu1Data.Selected = true;
 			}
@@ -146,27 +146,27 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			selManager.AddItem(ebmwu1Data);
 			selManager.AddItem(ebmwu2Data);
 			// ST is preselected with two units.
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.STWindow)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.ST)
 				{ Selected = true, SelectedCount = 2 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SWWindow)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SW)
 				{ Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FW)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FD)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.RW)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.RD)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Wux)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.EW)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Wuv)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SC)
 				{ Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Bt)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.EWW)
 				{ Selected = false, SelectedCount = 1 });
 		}
 
 		private static void SetupMTBCategorySelection(SelectionManager<UnitCategory> selManager)
 		{
-			var ebmwu1Data = new SelectionData<UnitCategory>(UnitCategory.Ebmwu1) { SelectedCount = 1 };
-			var ebmwu2Data = new SelectionData<UnitCategory>(UnitCategory.Ebmwu2) { SelectedCount = 1 };
-			if (UnitManager.PcInterfaceUnit is SmPce1Unit)
+			var ebmwu1Data = new SelectionData<UnitCategory>(UnitCategory.BMR) { SelectedCount = 1 };
+			var ebmwu2Data = new SelectionData<UnitCategory>(UnitCategory.BTR2) { SelectedCount = 1 };
+			if (UnitManager.PcInterfaceInfo.IsSmPce1)
 			{
 				ebmwu1Data.Selected = true;
 			}
@@ -176,35 +176,35 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			}
 			selManager.AddItem(ebmwu1Data);
 			selManager.AddItem(ebmwu2Data);
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.LadyFront)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FSUS)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.LadyRear)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.RSUS)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.LadyWu)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SUSSW)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FW)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FD)
 				{ Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.STWindow)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.ST)
 				{ Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SWWindow)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SW)
 				{ Selected = true, SelectedCount = 2 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.RW)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.RD)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Wux)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.EW)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Wuv)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SC)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Bt)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.EWW)
 				{ Selected = false, SelectedCount = 1 });
 		}
 
 		private static void SetupComfortCategorySelection(SelectionManager<UnitCategory> selManager)
 		{
-			var ebmwu1Data = new SelectionData<UnitCategory>(UnitCategory.Ebmwu1);
-			var ebmwu2Data = new SelectionData<UnitCategory>(UnitCategory.Ebmwu2);
+			var ebmwu1Data = new SelectionData<UnitCategory>(UnitCategory.BMR);
+			var ebmwu2Data = new SelectionData<UnitCategory>(UnitCategory.BTR2);
 			// Unlike the other setups, only the preselected one gets SelectedCount 1; the other
 			// keeps its default.
-			if (UnitManager.PcInterfaceUnit is SmPce1Unit)
+			if (UnitManager.PcInterfaceInfo.IsSmPce1)
 			{
 				ebmwu1Data.Selected = true;
 				ebmwu1Data.SelectedCount = 1;
@@ -216,34 +216,34 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			}
 			selManager.AddItem(ebmwu1Data);
 			selManager.AddItem(ebmwu2Data);
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FW)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FD)
 				{ Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.STWindow)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.ST)
 				{ Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SWWindow)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SW)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Wuv)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SC)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Etb)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.MU)
 				{ Selected = true, SelectedCount = 1 });
 		}
 
 		private static void SetupEBikeCategorySelection(SelectionManager<UnitCategory> selManager)
 		{
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Ede) { Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Wuv) { Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SWWindow)
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.DU) { Selected = true, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SC) { Selected = true, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SW)
 				{ Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Etb) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Bse) { Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.ShiftUnit) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.MU) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.BT) { Selected = true, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Di2Adapter) { Selected = false, SelectedCount = 1 });
 		}
 
 		private static void SetupSingleCategorySelection(SelectionManager<UnitCategory> selManager)
 		{
-			var ebmwu1Data = new SelectionData<UnitCategory>(UnitCategory.Ebmwu1) { SelectedCount = 1 };
-			var ebmwu2Data = new SelectionData<UnitCategory>(UnitCategory.Ebmwu2) { SelectedCount = 1 };
-			if (UnitManager.PcInterfaceUnit is SmPce1Unit)
+			var ebmwu1Data = new SelectionData<UnitCategory>(UnitCategory.BMR) { SelectedCount = 1 };
+			var ebmwu2Data = new SelectionData<UnitCategory>(UnitCategory.BTR2) { SelectedCount = 1 };
+			if (UnitManager.PcInterfaceInfo.IsSmPce1)
 			{
 				ebmwu1Data.Selected = true;
 			}
@@ -253,19 +253,19 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			}
 			selManager.AddItem(ebmwu1Data);
 			selManager.AddItem(ebmwu2Data);
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.LadyFront) { Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.LadyRear) { Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.LadyWu) { Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FW) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Wuv) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.STWindow) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SWWindow) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.RW) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Wux) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Etb) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Bt) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.ShiftUnit) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Ede) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FSUS) { Selected = true, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.RSUS) { Selected = true, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SUSSW) { Selected = true, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.FD) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SC) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.ST) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SW) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.RD) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.EW) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.MU) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.EWW) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Di2Adapter) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.DU) { Selected = false, SelectedCount = 1 });
 		}
 
 		private void Application_Idle(object sender, EventArgs e)
@@ -419,11 +419,11 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			if (!IsUnitSelectionOk(targets)) return;
 			// For EBikeClear: with Ede selected, the user must confirm (Msg3 if Bse is also
 			// selected, Msg4 if not). Bse without Ede is refused outright with Msg2.
-			if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.EBikeClear)
+			if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.CityTrekking)
 			{
 				// BUGTRACKER-NO.0282
-				var containEbtu = targets.Any(r => r.TargetUnitCategory == UnitCategory.Ede);
-				var containStw = targets.Any(r => r.TargetUnitCategory == UnitCategory.Bse);
+				var containEbtu = targets.Any(r => r.TargetUnitCategory == UnitCategory.DU);
+				var containStw = targets.Any(r => r.TargetUnitCategory == UnitCategory.BT);
 				if (containEbtu)
 				{
 					if (containStw)
@@ -455,11 +455,11 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 		{
 			var ng1 = new[]
 			{
-				new[] { UnitCategory.Ebmwu1, UnitCategory.Ebmwu2 },
-				new[] { UnitCategory.FW, UnitCategory.Wuv },
-				new[] { UnitCategory.ShiftUnit, UnitCategory.Ede },
-				new[] { UnitCategory.ShiftUnit, UnitCategory.Bse },
-				new[] { UnitCategory.ShiftUnit, UnitCategory.Wuv }
+				new[] { UnitCategory.BMR, UnitCategory.BTR2 },
+				new[] { UnitCategory.FD, UnitCategory.SC },
+				new[] { UnitCategory.Di2Adapter, UnitCategory.DU },
+				new[] { UnitCategory.Di2Adapter, UnitCategory.BT },
+				new[] { UnitCategory.Di2Adapter, UnitCategory.SC }
 			};
 			var selectedCategories = from rr in targets select rr.TargetUnitCategory;
 			// A combination is rejected only when every category in it is selected. For example,
@@ -480,7 +480,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			}
 	
 			// SMG1・SM-SWM2を合計6ユニットを超えた場合、エラー
-			var stswCount = targets.Where(rr => rr.TargetUnitCategory == UnitCategory.STWindow || rr.TargetUnitCategory == UnitCategory.SWWindow)
+			var stswCount = targets.Where(rr => rr.TargetUnitCategory == UnitCategory.ST || rr.TargetUnitCategory == UnitCategory.SW)
 				.Sum(rr => rr.TargetCount);
 			if (6 < stswCount)
 			{

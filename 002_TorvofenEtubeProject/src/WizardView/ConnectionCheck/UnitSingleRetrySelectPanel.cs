@@ -58,41 +58,41 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             var list = UnitManager.GetAllUnits();
             System.Collections.Generic.IEnumerable<UnitSpec> todo = null;
 
-            targetUnit.Category = UnitCategory.UNKNOWN;
+            targetUnit.Category = UnitCategory.Unknown;
 
             HomeName swStandardUnit = this.GetSelectedGroup();
             switch (swStandardUnit)
             {
                 case HomeName.FSHIFT:
-                    targetUnit.Category = UnitCategory.SHIFTFRONT;
-                    todo = list.Where(r => r.Category.In(UnitCategory.SHIFTFRONT)).ToList();
+                    targetUnit.Category = UnitCategory.FD;
+                    todo = list.Where(r => r.Category.In(UnitCategory.FD)).ToList();
                     break;
 
                 case HomeName.EWW:
-                    targetUnit.Category = UnitCategory.EWUNIT;
-                    todo = list.Where(r => r.Category.In(UnitCategory.EWUNIT)).ToList();
+                    targetUnit.Category = UnitCategory.EWW;
+                    todo = list.Where(r => r.Category.In(UnitCategory.EWW)).ToList();
                     break;
 
                 case HomeName.SUSFRONT:
-                    targetUnit.Category = UnitCategory.SUSFRONT;
-                    todo = list.Where(r => r.Category.In(UnitCategory.SUSFRONT)).ToList();
+                    targetUnit.Category = UnitCategory.FSUS;
+                    todo = list.Where(r => r.Category.In(UnitCategory.FSUS)).ToList();
                     break;
 
                 case HomeName.SUSREAR:
-                    targetUnit.Category = UnitCategory.SUSREAR;
-                    todo = list.Where(r => r.Category.In(UnitCategory.SUSREAR)).ToList();
+                    targetUnit.Category = UnitCategory.RSUS;
+                    todo = list.Where(r => r.Category.In(UnitCategory.RSUS)).ToList();
                     break;
 
                 case HomeName.SUSCONTROL:
-                    targetUnit.Category = UnitCategory.SUSCONTROL;
-                    todo = list.Where(r => r.Category.In(UnitCategory.SUSCONTROL)).ToList();
+                    targetUnit.Category = UnitCategory.SUSSW;
+                    todo = list.Where(r => r.Category.In(UnitCategory.SUSSW)).ToList();
                     break;
             }
 
             // FSHIFT, EWW and the suspension groups have already been settled above; this second
             // switch handles only groups whose units span two categories, and it also runs when
             // nothing matched.
-            if (targetUnit.Category == UnitCategory.UNKNOWN)
+            if (targetUnit.Category == UnitCategory.Unknown)
             {
                 switch (swStandardUnit)
                 {
@@ -103,16 +103,16 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
                         todo = list.Where(r => r.Category.In(UnitCategory.DULEVER, UnitCategory.BLEVER)).ToList();
                         break;
                     case HomeName.JUNCTION:
-                        targetUnit.Category = UnitCategory.JUNCTIONA;
-                        todo = list.Where(r => r.Category.In(UnitCategory.JUNCTIONA, UnitCategory.JUNCTIONB)).ToList();
+                        targetUnit.Category = UnitCategory.EW;
+                        todo = list.Where(r => r.Category.In(UnitCategory.EW, UnitCategory.SC)).ToList();
                         break;
                     case HomeName.STSW:
-                        targetUnit.Category = UnitCategory.SWITCH;
-                        todo = list.Where(r => r.Category.In(UnitCategory.SWITCH, UnitCategory.SWITCHB)).ToList();
+                        targetUnit.Category = UnitCategory.ST;
+                        todo = list.Where(r => r.Category.In(UnitCategory.ST, UnitCategory.SW)).ToList();
                         break;
                     case HomeName.RSHIFT:
-                        targetUnit.Category = UnitCategory.SHIFTREAR;
-                        todo = list.Where(r => r.Category.In(UnitCategory.SHIFTREAR, UnitCategory.SHIFTREARINTERNAL)).ToList();
+                        targetUnit.Category = UnitCategory.RD;
+                        todo = list.Where(r => r.Category.In(UnitCategory.RD, UnitCategory.MU)).ToList();
                         break;
                 }
 
@@ -123,7 +123,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 
             // An unmatched group or no checked radio button leaves the category UNKNOWN, so the
             // click does nothing and the wizard stays on this step.
-            if (targetUnit.Category != UnitCategory.UNKNOWN)
+            if (targetUnit.Category != UnitCategory.Unknown)
             { 
                 var results = new System.Collections.Generic.List<CategoryRecognitionResult>();
                 // A single-unit retry expects exactly one unit of the chosen category and counts

@@ -13,7 +13,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
 {
     public partial class SwitchMenuPanel : WizardContentPanel
     {
-        BikeType curentBikeType = BikeType.ROAD;
+        BikeType curentBikeType = BikeType.Road;
 
         public SwitchMenuPanel()
         {
@@ -45,7 +45,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             // スイッチ設定機能が利用できるか調べる。
             btnSwitchSetting.Enabled = UnitManager.ConnectedUnitList
                 .Where(u => !Torvofen.EtubeData.Constants.Units.SwitchGroups.SettingUnAvailableSwitches.Contains(u.UnitSpec.ModelNo))
-                .Any(u => u.UnitSpec.Category.In(UnitCategory.MECHANICAL_SWITCH, UnitCategory.ELECTRONIC_SWITCH));
+                .Any(u => u.UnitSpec.Category.In(UnitCategory.ST, UnitCategory.SW));
             curentBikeType = ApplicationCommons.CurrentBikeType.BikeType;
             if (curentBikeType == BikeType.NOTFANY)
             {
@@ -77,7 +77,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                 EtubeCommon.FixButtonHeight(btnSwitchType, g);
             }
 
-            btnSusSwitch.Enabled = UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUS_POSITION);
+            btnSusSwitch.Enabled = UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUSSW);
             // Either SW switch enables suspension setup on any bike type except electric,
             // including an unset one.
             if (UnitManager.IsAnyUnitConnected("SW-M8050-L for Shift", "SW-M9050-L for Shift") &&
@@ -88,7 +88,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             // With an unset bike type, this shows only when every SUS_POSITION unit is connected.
             // Otherwise it shows only on electric bikes, so it can be enabled above and still
             // hidden.
-            btnSusSwitch.Visible = ApplicationCommons.CurrentBikeType.BikeType == BikeType.NOTFANY ? UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUS_POSITION) : curentBikeType.In(BikeType.ELECTRIC);
+            btnSusSwitch.Visible = ApplicationCommons.CurrentBikeType.BikeType == BikeType.NOTFANY ? UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUSSW) : curentBikeType.In(BikeType.ELECTRIC);
 
             // On a temporary connection every unit is activated. Otherwise only units in the
             // listed transitional states are promoted, and all others keep their status.
@@ -119,7 +119,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             }
 
             // Connected suspension position units take priority over the SW switch route.
-            if (UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUS_POSITION))
+            if (UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUSSW))
             {
                 this.WizardControl.Next(new SwitchPositionInquiryPanel(true, null, true, true, string.Empty));
                 return;
@@ -183,7 +183,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                 else
                 {
                     var pnl = new SwitchSusSettingLoadPanel();
-                    pnl.TargetSCUnit = UnitManager.Get(UnitCategory.SELECTOR);
+                    pnl.TargetSCUnit = UnitManager.Get(UnitCategory.SC);
                     pnl.TargetUnit_SmMu71 = UnitManager.Get("820-09-002 (Front Fork Actuator)") as SmMu71Unit;
                     pnl.TargetUnit_SmMu76 = UnitManager.Get("820-09-010 (Rear Shock Actuator)") as SmMu76Unit;
 

@@ -92,7 +92,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             }
             //Assist,Shiftの混在
             return UnitManager.CurrentBikeTypeDataLink.GetSupportedUnits().Where(
-                tuple => tuple.Item1.Category.In(UnitCategory.SW, UnitCategory.SWE)).Select(tuple => tuple.Item1).Count(
+                tuple => tuple.Item1.Category.In(UnitCategory.SW, UnitCategory.ST)).Select(tuple => tuple.Item1).Count(
                 u => u.ModelNo.StartsWith(removeName)) >= 2;
         }
         /// <summary>

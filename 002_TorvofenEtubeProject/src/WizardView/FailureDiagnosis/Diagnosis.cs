@@ -266,7 +266,7 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
             {
                 // On these systems any battery in the working list forces the removal path, even
                 // with one connected unit.
-                bool hasBattery = DiagnosisWorkingData.UnitList.Any(u => u.UnitSpec.Category == UnitCategory.Battery);
+                bool hasBattery = DiagnosisWorkingData.UnitList.Any(u => u.UnitSpec.Category == UnitCategory.BT);
                 if (hasBattery)
                 {
                     hasConnectedBeforeStart = true;
@@ -305,8 +305,8 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
             {
                 var errorUnitList = DiagnosisWorkingData.UnitList.Where(u => u.Status == UnitStatus.Failed);
 
-                var anyBrokenDriveUnit = errorUnitList.Any(u => u.UnitSpec.Category == UnitCategory.Drive);
-                var anyBatteryUnit = errorUnitList.Any(u => u.UnitSpec.Category == UnitCategory.Battery);
+                var anyBrokenDriveUnit = errorUnitList.Any(u => u.UnitSpec.Category == UnitCategory.DU);
+                var anyBatteryUnit = errorUnitList.Any(u => u.UnitSpec.Category == UnitCategory.BT);
 
                 // Exactly one of the two categories has a failed unit. When both or neither have
                 // one, no status is changed here.
@@ -321,7 +321,7 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
                         // the table, stays out of the failed set built in
                         // RightButtonClickedHandler, and is passed on separately. First throws if
                         // no battery is in the list.
-                        Unit BatteryUnit = DiagnosisWorkingData.UnitList.First(u => u.UnitSpec.Category == UnitCategory.Battery);
+                        Unit BatteryUnit = DiagnosisWorkingData.UnitList.First(u => u.UnitSpec.Category == UnitCategory.BT);
                         BatteryUnit.Status = UnitStatus.Normal;
                         batteryForBrokenDriveUnit = BatteryUnit;
                     }
@@ -333,7 +333,7 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
                         // BatteryUnit, is marked Failed as well, so it is listed as failed and
                         // sent to individual diagnosis. First throws if no drive unit is in the
                         // list.
-                        Unit BatteryUnit = DiagnosisWorkingData.UnitList.First(u => u.UnitSpec.Category == UnitCategory.Drive);
+                        Unit BatteryUnit = DiagnosisWorkingData.UnitList.First(u => u.UnitSpec.Category == UnitCategory.DU);
                         BatteryUnit.Status = UnitStatus.Failed;
                     }
                 }

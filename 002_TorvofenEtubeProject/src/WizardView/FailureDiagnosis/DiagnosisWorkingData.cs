@@ -26,9 +26,9 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
             // バッテリの場合はバッテリ情報を追加する.
             if (UnitManager.IsBatteryExists
                     && UnitManager.Master != null
-                    && UnitManager.Master.UnitSpec.Category == UnitCategory.Battery)
+                    && UnitManager.Master.UnitSpec.Category == UnitCategory.DU)
             {
-                if (!connectedUnitList.Where(r => r.UnitSpec.Category == UnitCategory.ReactionForceGenerator).Any())
+                if (!connectedUnitList.Where(r => r.UnitSpec.Category == UnitCategory.BT).Any())
                 {
                     // Battery
                     // ※ Unitならびのため、後段とのバランスを考えてUnit化しリストに戻す.

@@ -37,7 +37,7 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
             // コネクションの切り離し
             MainFormManager.MainForm.BikeWindow.DisconnectFromUnitManager();
 
-            fd9070 = DL.UnitManager.Get(DL.UnitCategory.FD9070);
+            fd9070 = DL.UnitManager.Get(DL.UnitCategory.FD);
             fd9070.Status = DL.UnitStatus.Present;
 
             Message = ApplicationCommons.CombineText(

@@ -108,7 +108,7 @@ namespace Torvofen.EtubeProject.WizardView.InitialSetting
         {
             // If several units match, only the first of each kind is linked.
             var musetting = workingDataSet.FirstOrDefault(d => d.TargetUnitSpec.ModelNo == MuS705Unit.Spec.ModelNo);
-            var scsetting = workingDataSet.FirstOrDefault(d => d.TargetUnitSpec.Category == UnitCategory.KmSerialCommUnitType2);
+            var scsetting = workingDataSet.FirstOrDefault(d => d.TargetUnitSpec.Category == UnitCategory.SC);
             if (musetting != null && scsetting != null)
             {
                 var setting = musetting.Settings.FirstOrDefault(s => s.Name == SettingNames.MotorUnitGear);

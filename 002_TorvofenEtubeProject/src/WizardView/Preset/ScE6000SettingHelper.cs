@@ -296,7 +296,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             }
             // The settings come from the first display-category unit, not necessarily the SC-E6010
             // unit matched above; First throws if no display unit is present.
-            IEnumerable<SettingItem> settings = workingDataSet.First(d => d.TargetUnitSpec.Category == UnitCategory.Display).Settings;
+            IEnumerable<SettingItem> settings = workingDataSet.First(d => d.TargetUnitSpec.Category == UnitCategory.SC).Settings;
             if (settings != null)
             {
                 //選択した設定項目がバックライト点灯モード設定の場合の処理

@@ -83,7 +83,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                 }
                 node = tv.Nodes.Add(category.ToFullString());
                 node.Tag = category;
-                if (category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_15, UnitCategory.UnitCategory_16 }))
+                if (category.In<UnitCategory>(new UnitCategory[] { UnitCategory.ST, UnitCategory.SW }))
                 {
                     if (!flag)
                     {
@@ -100,7 +100,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                 {
                     TreeNode unitNode = node.Nodes.Add(spec.ModelNo);
                     unitNode.Tag = spec;
-                    if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_7)
+                    if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Single)
                     {
                         UnitManager.PresetConnectingUnitList.ForEach(delegate (Unit preUnit) {
                             unitNode.Checked = preUnit.UnitSpec == unitNode.Tag;
@@ -132,7 +132,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                         item = Unit.From(0, spec.ModelNo);
                         item.LoadDefinedGenre();
                         item.IsPreset = true;
-                        item.Status = UnitStatus.Status_5;
+                        item.Status = UnitStatus.Connecting;
                         units.Add(item);
                     }
                 }
@@ -266,14 +266,14 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             {
                 // A Category_14 unit diverts the whole step to the switch position inquiry.
                 // Working data built for units earlier in the list is dropped.
-                if (selectedUnitSpec.Category == UnitCategory.UnitCategory_14)
+                if (selectedUnitSpec.Category == UnitCategory.SUSSW)
                 {
                     base.WizardControl.Next(new SwitchPositionInquiryPanel(false, this.treeUnit, true, false, string.Empty));
                     return;
                 }
                 // On BikeType_1 and BikeType_2, a Category_8 unit is skipped unless a Category_9
                 // unit is also selected.
-                if ((selectedUnitSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_8 }) && ((ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_1) || (ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_2))) && !selectUnitSpec.Any<UnitSpec>(s => s.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_9 })))
+                if ((selectedUnitSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.FD }) && ((ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road) || (ApplicationCommons.CurrentBikeType.BikeType == BikeType.MTB))) && !selectUnitSpec.Any<UnitSpec>(s => s.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.RD })))
                 {
                     continue;
                 }
@@ -284,13 +284,13 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                 // The synchromap is seeded with default prohibition data for the first selected
                 // Category_9 unit. prohibitionTerritory keeps the last value computed and stays
                 // null when no such unit is selected.
-                if (selectedUnitSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_8 }) && ((ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_1) || (ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_2)))
+                if (selectedUnitSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.FD }) && ((ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road) || (ApplicationCommons.CurrentBikeType.BikeType == BikeType.MTB)))
                 {
                     foreach (SettingItem setting in item.Settings)
                     {
                         if (setting.Name == "Synchromap")
                         {
-                            UnitSpec spec = selectUnitSpec.FirstOrDefault<UnitSpec>(s => s.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_9 }));
+                            UnitSpec spec = selectUnitSpec.FirstOrDefault<UnitSpec>(s => s.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.RD }));
                             SynchromapSettingData settingValue = (SynchromapSettingData) setting.SettingValue;
                             prohibitionTerritory = SynchroCommons.GetDefaultProhibitionData(spec, selectedUnitSpec);
                             settingValue.ProhibitionTerritory = prohibitionTerritory;
@@ -327,7 +327,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             base.WorkingData.OriginalPresetData = new PresetData();
             // BikeType_7 skips the manual choice. The stored selection is shown on the diagram and
             // passed straight to the settings step.
-            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_7)
+            if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Single)
             {
                 List<UnitSpec> selectUnitSpec = new List<UnitSpec>();
                 foreach (Unit unit in UnitManager.PresetConnectingUnitList)
@@ -365,7 +365,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             this.AddUnitNodes(this.treeUnit);
             // Only the manual selection path needs the prompt, expanded tree and focus. This step
             // requires at least one category node.
-            if (ApplicationCommons.CurrentBikeType.BikeType != BikeType.BikeType_7)
+            if (ApplicationCommons.CurrentBikeType.BikeType != BikeType.Single)
             {
                 this.lblMessage.Text = this.GetLocalText("Msg3");
                 this.treeUnit.ExpandAll();
@@ -404,12 +404,12 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                             selectNode.Checked = false;
                         }
                     };
-                    if (selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_15, UnitCategory.UnitCategory_16 }))
+                    if (selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.ST, UnitCategory.SW }))
                     {
                         // On BikeType_4, a switch with SwitchType 2 excludes every other type-2
                         // switch under the same category node. The switch count check is then
                         // skipped.
-                        if ((ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_4) && ((selectSpec.SwitchType == 2) && selectSpec.SwitchType.HasValue))
+                        if ((ApplicationCommons.CurrentBikeType.BikeType == BikeType.CityTrekking) && ((selectSpec.SwitchType == 2) && selectSpec.SwitchType.HasValue))
                         {
                             foreach (TreeNode node2 in this.treeUnit.Nodes)
                             {
@@ -451,11 +451,11 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                                 node5.Checked = false;
                             }
                         }
-                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_5)
+                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.EMTB)
                         {
                             type = CheckType.EMTBCompatibility;
                         }
-                        if ((ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_1) && selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_2, UnitCategory.UnitCategory_3 }) && (selectSpec.MinimumBootloaderGenerationNo < 3))
+                        if ((ApplicationCommons.CurrentBikeType.BikeType == BikeType.Road) && selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.BMR, UnitCategory.BTR2 }) && (selectSpec.MinimumBootloaderGenerationNo < 3))
                         {
                             type = CheckType.SynchroUnits;
                         }
@@ -465,14 +465,14 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                     {
                         // On systems other than EMTB, categories 9 and 10 form one group, and
                         // ticking a unit unticks every other model in both.
-                        if (BikeTypeExtension.IsSupportedSystemExceptEMTB(ApplicationCommons.CurrentBikeType.BikeType) && selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_9, UnitCategory.UnitCategory_10 }))
+                        if (BikeTypeExtension.IsSupportedSystemExceptEMTB(ApplicationCommons.CurrentBikeType.BikeType) && selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.RD, UnitCategory.MU }))
                         {
                             foreach (TreeNode node6 in this.treeUnit.Nodes)
                             {
                                 foreach (TreeNode node7 in node6.Nodes)
                                 {
                                     UnitSpec spec4 = (UnitSpec) node7.Tag;
-                                    if (!spec4.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_9, UnitCategory.UnitCategory_10 }))
+                                    if (!spec4.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.RD, UnitCategory.MU }))
                                     {
                                         continue;
                                     }
@@ -509,17 +509,17 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                             }
                             switch (ApplicationCommons.CurrentBikeType.BikeType)
                             {
-                                case BikeType.BikeType_1:
+                                case BikeType.Road:
                                 {
-                                    if (selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_8, UnitCategory.UnitCategory_9 }))
+                                    if (selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.FD, UnitCategory.RD }))
                                     {
                                         type = CheckType.SynchroUnits;
                                     }
                                     break;
                                 }
-                                case BikeType.BikeType_5:
+                                case BikeType.EMTB:
                                 {
-                                    if (selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_4, UnitCategory.UnitCategory_7 }))
+                                    if (selectSpec.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.DU, UnitCategory.SC }))
                                     {
                                         type = CheckType.EMTBCompatibility;
                                     }
@@ -549,8 +549,8 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                     }
                     num++;
                     UnitSpec spec = node2.Tag as UnitSpec;
-                    UnitSpec[] all = SynchroCommons.GetSupportShiftMode(UnitCategory.UnitCategory_8).ToArray<UnitSpec>();
-                    UnitSpec[] directDigital = SynchroCommons.GetSupportShiftMode(UnitCategory.UnitCategory_9).ToArray<UnitSpec>();
+                    UnitSpec[] all = SynchroCommons.GetSupportShiftMode(UnitCategory.FD).ToArray<UnitSpec>();
+                    UnitSpec[] directDigital = SynchroCommons.GetSupportShiftMode(UnitCategory.RD).ToArray<UnitSpec>();
                     // Matches when a listed model number contains the ticked model number as a
                     // substring, not only on equality.
                     if (all.Any<UnitSpec>(u => u.ModelNo.Contains(spec.ModelNo)))
@@ -599,7 +599,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                     // Compatible only when every selected unit defines Genre_32, or every one
                     // defines Genre_64. With three units, two having Genre_32 and all three
                     // Genre_64, the result is Normal. With two of each, it is Compatibility.
-                    if ((selectUnitSpec.Count<UnitSpec>(u => u.DefinedGenres.Any<KeyValuePair<Genre, UnitGenreRelation>>(g => g.Key == Genre.Genre_32)) != selectUnitSpec.Count<UnitSpec>()) && (selectUnitSpec.Count<UnitSpec>(u => u.DefinedGenres.Any<KeyValuePair<Genre, UnitGenreRelation>>(g => g.Key == Genre.Genre_64)) != selectUnitSpec.Count<UnitSpec>()))
+                    if ((selectUnitSpec.Count<UnitSpec>(u => u.DefinedGenres.Any<KeyValuePair<Genre, UnitGenreRelation>>(g => g.Key == Genre.EMTB1)) != selectUnitSpec.Count<UnitSpec>()) && (selectUnitSpec.Count<UnitSpec>(u => u.DefinedGenres.Any<KeyValuePair<Genre, UnitGenreRelation>>(g => g.Key == Genre.EMTB2)) != selectUnitSpec.Count<UnitSpec>()))
                     {
                         return SelectUnitCheckResult.Compatibility;
                     }
@@ -612,13 +612,13 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                         // Exactly two units of those categories must define Genre_2. After that,
                         // any master of category 2 or 3 with bootloader generation below 3 is
                         // refused.
-                        if (selectUnitSpec.Any<UnitSpec>(u => u.Category == UnitCategory.UnitCategory_8) && selectUnitSpec.Any<UnitSpec>(u => u.Category == UnitCategory.UnitCategory_9))
+                        if (selectUnitSpec.Any<UnitSpec>(u => u.Category == UnitCategory.FD) && selectUnitSpec.Any<UnitSpec>(u => u.Category == UnitCategory.RD))
                         {
-                            if (selectUnitSpec.Count<UnitSpec>(u => u.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_8, UnitCategory.UnitCategory_9 }) && u.DefinedGenres.Any<KeyValuePair<Genre, UnitGenreRelation>>(g => g.Key == Genre.Genre_2)) != 2)
+                            if (selectUnitSpec.Count<UnitSpec>(u => u.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.FD, UnitCategory.RD }) && u.DefinedGenres.Any<KeyValuePair<Genre, UnitGenreRelation>>(g => g.Key == Genre.ROAD11s)) != 2)
                             {
                                 normal = SelectUnitCheckResult.Compatibility;
                             }
-                            else if (selectUnitSpec.Any<UnitSpec>(u => u.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_2, UnitCategory.UnitCategory_3 }) && (u.MinimumBootloaderGenerationNo < 3)))
+                            else if (selectUnitSpec.Any<UnitSpec>(u => u.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.BMR, UnitCategory.BTR2 }) && (u.MinimumBootloaderGenerationNo < 3)))
                             {
                                 normal = SelectUnitCheckResult.SynchroUnitsMaster;
                             }
@@ -630,13 +630,13 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                         break;
 
                     case CheckType.SelectedSwitchCount:
-                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_5)
+                        if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.EMTB)
                         {
                             normal = func();
                         }
                         if (message == string.Empty)
                         {
-                            int num = selectUnitSpec.Count<UnitSpec>(s => s.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_15, UnitCategory.UnitCategory_16 }));
+                            int num = selectUnitSpec.Count<UnitSpec>(s => s.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.ST, UnitCategory.SW }));
                             // Categories 15 and 16 are counted together. Seven or more is refused.
                             // The limit 6 is repeated in the message below and both must change
                             // together.
@@ -667,8 +667,8 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                     case SelectUnitCheckResult.SynchroUnitsMaster:
                         // The message lists every BikeType_1 master of category 2 or 3 whose
                         // bootloader generation is below 3.
-                        message = string.Format(TextTableManager.GetText(typeof(CustomizeMenuPanel).FullName, "Msg10"), Unit.GetJoinedModelNo(from u in BikeTypeExtension.GetSupportedAllUnits(BikeType.BikeType_1)
-                            where u.Item1.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.UnitCategory_2, UnitCategory.UnitCategory_3 }) && (u.Item1.MinimumBootloaderGenerationNo < 3)
+                        message = string.Format(TextTableManager.GetText(typeof(CustomizeMenuPanel).FullName, "Msg10"), Unit.GetJoinedModelNo(from u in BikeTypeExtension.GetSupportedAllUnits(BikeType.Road)
+                            where u.Item1.Category.In<UnitCategory>(new UnitCategory[] { UnitCategory.BMR, UnitCategory.BTR2 }) && (u.Item1.MinimumBootloaderGenerationNo < 3)
                             select u.Item1.ModelNo));
                         break;
                 }
@@ -679,7 +679,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                 }
                 // On BikeType_5, the ticked switches with SwitchType 2 are counted for later
                 // steps.
-                if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.BikeType_5)
+                if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.EMTB)
                 {
                     UnitManager.PresetSelectAssistSwitch = list2.Count<Unit>(u => (u.UnitSpec.SwitchType == 2) && u.UnitSpec.SwitchType.HasValue);
                 }

@@ -86,17 +86,17 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             }
             switch (spec.Category)
             {
-                case UnitCategory.Du:
+                case UnitCategory.DU:
                     return new DuSettingHelper(spec);
-                case UnitCategory.Sw:
-                case UnitCategory.SwA:
+                case UnitCategory.SW:
+                case UnitCategory.ST:
                     return new SwSettingHelper(spec);
-                case UnitCategory.SusSw:
+                case UnitCategory.SUSSW:
                     return new SusSwitchSettingHelper(spec);
-                case UnitCategory.Shift:
-                case UnitCategory.SusShift:
+                case UnitCategory.FSUS:
+                case UnitCategory.RSUS:
                     return new SusSettingHelper(spec);
-                case UnitCategory.Rd:
+                case UnitCategory.RD:
                     return new RdSettingHelper(spec);
                 // Categories without a helper return null, and the setter turns that into empty
                 // Settings.

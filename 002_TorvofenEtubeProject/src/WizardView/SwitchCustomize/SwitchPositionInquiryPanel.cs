@@ -149,7 +149,7 @@ namespace Torvofen.EtubeProject.WizardView.SwitchCustomize
                 // More than 6 STSW/STSW2 units in total stops the step with a warning, and the
                 // wizard does not advance.
                 int maxDiOffet = 6;
-                var count = urg.Count(s => s.Category.In(UnitCategory.STSW, UnitCategory.STSW2));
+                var count = urg.Count(s => s.Category.In(UnitCategory.ST, UnitCategory.SW));
                 if (count > maxDiOffet)
                 {
                     var errorDiOffet = string.Format(GetCommonText("Only up to a total of x units can be recognized STSW"), maxDiOffet);
@@ -165,7 +165,7 @@ namespace Torvofen.EtubeProject.WizardView.SwitchCustomize
                     // also checked, because their default zones are built from that switch.
                     if (c.ModelNo == "FD-M9050" || c.ModelNo == "FD-M9070")
                     {
-                        if (!urg.Any(s => s.Category.In(UnitCategory.SWP)))
+                        if (!urg.Any(s => s.Category.In(UnitCategory.SW)))
                         {
                             continue;
                         }
@@ -184,7 +184,7 @@ namespace Torvofen.EtubeProject.WizardView.SwitchCustomize
                         {
                             if (item.Name == "Synchromap")
                             {
-                                var SW = urg.FirstOrDefault(s => s.Category.In(UnitCategory.SWP));
+                                var SW = urg.FirstOrDefault(s => s.Category.In(UnitCategory.SW));
                                 var synchromap = (SynchromapSettingData)item.SettingValue;
                                 //ここでデフォルトで入れるプロビビッジション
                                 prohibitionTerritory = SynchroCommons.GetDefaultProhibitionData(SW, c);

@@ -228,7 +228,7 @@ namespace Torvofen.EtubeProject.WizardView.UnusualSequences
 
             // True when any unit in the failed list is a battery. An empty list gives false.
             var unconnected = (from u in UnitManager.PcConnectionEndFailedUnitList
-                               where u.UnitSpec.Category == UnitCategory.Battery
+                               where u.UnitSpec.Category == UnitCategory.BT
                                select u).Any();
 
             if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.SPEED_ELECTRIC
@@ -275,7 +275,7 @@ namespace Torvofen.EtubeProject.WizardView.UnusualSequences
                          delegate()
                          {
                              string dialogText = GetCommonText("The battery charge canceled and abort current processing, ok?");
-                             if (CheckSMPCE1Process.CheckSMPCE1RunMode(out powerInfo, out chargeResult, dialogText))
+                             if (EtubeDataLinksMain.Instance.CheckSMPCE1RunMode(out powerInfo, out chargeResult, dialogText, false))
                              {
                                  //接続情報の再確認、自動切断動作を行う。
                                  UnitManager.UpdateConnectedUnitList(/*sendPceStartWhenEnd*/ false);
