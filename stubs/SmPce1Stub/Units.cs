@@ -3,6 +3,8 @@
 // from that class's own UnitSpec), a serial number, a firmware version, a settings memory, use and
 // failure history and a bootloader (an SmPce1Stub used only for its bootloader state). Command
 // numbers come from 005's UnitCommandDefine and the unit classes' own constants, never from here.
+// A unit whose bootloader is in update mode (a unit left in its bootloader) answers no unit command
+// and is not in the slot map; its bootloader answers bootloader commands for any unused slot.
 // Settings follow the rule the unit classes use: a SET command has bit 0x04 clear, the GET that
 // reads it back is the same number with 0x04 set; a SET is answered [first parameter, result].
 using System;
@@ -87,7 +89,7 @@ namespace Torvofen.Stubs
                 {
                     case Cmd.SC_Cmd.UNIT_SLOT_NO_GET:
                         byte[] map = new byte[6];
-                        foreach (SimulatedUnit u in bike.Units)
+                        foreach (SimulatedUnit u in bike.Units.Where(u => !u.BootLoader.IsUpdateMode))
                         {
                             map[2 + u.Slot / 8] |= (byte)(1 << (u.Slot % 8));
                         }
@@ -206,7 +208,7 @@ namespace Torvofen.Stubs
             stub.UnitCommand = (s, d) =>
             {
                 SimulatedUnit unit = Units.FirstOrDefault(u => u.Slot == d[0]);
-                if (unit == null || !unit.Responds || d.Length < 3)
+                if (unit == null || !unit.Responds || unit.BootLoader.IsUpdateMode || d.Length < 3)
                 {
                     return;
                 }
@@ -216,7 +218,8 @@ namespace Torvofen.Stubs
                     s.Answer(0x68, reply);
                 }
             };
-            stub.UnitBootLoader = slot => Units.Where(u => u.Slot == slot && u.Responds).Select(u => u.BootLoader).FirstOrDefault();
+            stub.UnitBootLoader = slot => Units.Where(u => u.Slot == slot && u.Responds).Select(u => u.BootLoader).FirstOrDefault()
+                ?? Units.Where(u => u.Responds && u.BootLoader.IsUpdateMode).Select(u => u.BootLoader).FirstOrDefault();
             return stub;
         }
     }

@@ -21,6 +21,18 @@ namespace Torvofen.EtubeProject.WizardView
     /// </summary>
     public class ConsentPanel : WizardContentPanel
     {
+        /// <summary>
+        /// 遷移元のパネル(TransitionFromに設定する値)
+        /// </summary>
+        public static class EnteredFrom
+        {
+            public const int WelcomePanel = 0;
+            public const int ManualConnectionPanel = 1;
+            public const int DiagnosisPanel = 2;
+            public const int MasterUpdateMessagePanel = 3;
+            public const int CompatibilityUpdateWarningPanel = 4;
+        }
+
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         private System.Windows.Forms.Label lblView_01;
         private System.Windows.Forms.LinkLabel lnkView_01;
@@ -123,7 +135,7 @@ namespace Torvofen.EtubeProject.WizardView
                         , this.RestorationUnit.Unit.Name);
                     this.lblView_01.Text = string.Format(GetCommonText("ContentUpdateReferenceURL2"), GetCommonText("RestoreFirmware"));
                     break;
-                case 2: // ManualConnectionPanelから遷移
+                case 2: // DiagnosisPanelから遷移
                     this.lblView_03.Text = string.Format(ApplicationCommons.CombineText(
                         TextTableManager.GetCommonText("FirmwareUpdateTerminated"),
                         TextTableManager.GetCommonText("BeginFirmwareRestoration"),

@@ -347,17 +347,40 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareProgressHelper
 			// states leave the current state unchanged.
 			switch (state)
 			{
-				case STM32UpdateProgress.State.EraseExecute:
+				case STM32UpdateProgress.State.StartSendRenesasUserMat:
 					this.State = ProgressState.RenesasWrite;
 					break;
-				case STM32UpdateProgress.State.Erased:
+				case STM32UpdateProgress.State.SumCheck:
 					this.State = ProgressState.RenesasAfterWrite;
 					break;
-				case STM32UpdateProgress.State.UpdateExecute:
 				default:
 					// 書き込み終了後にウェイトするのは変わらないため何もしない
 					break;
 		   }
+		}
+
+		/// <summary>
+		/// データリンクのファームウェア更新経過通知(EtubeDataLinksMain.UpdateProgress)を受けます。
+		/// </summary>
+		/// <param name="index">STM32UpdateProgress.StateIdentifierならvalueはRENESAS PICの書き込み状態</param>
+		/// <param name="value">送信済みバイト数、または書き込み状態</param>
+		/// <param name="total">全バイト数</param>
+		public void OnUpdateProgress(int index, int value, int total)
+		{
+			// Byte counts only count while a data-sending state is set, so a boot patch or nRF
+			// send never moves the DCAS counts.
+			if (index == STM32UpdateProgress.StateIdentifier)
+			{
+				this.UpdateRenesasFirmwareProgress((STM32UpdateProgress.State)value);
+			}
+			else if (this.State == ProgressState.RenesasWrite)
+			{
+				this.UpdateRenesasFirmwareProgress(value);
+			}
+			else if (this.State == ProgressState.DCASWrite || this.State == ProgressState.DCASWrite2)
+			{
+				this.UpdateFirmwareProgress(value);
+			}
 		}
 
 		/// <summary>

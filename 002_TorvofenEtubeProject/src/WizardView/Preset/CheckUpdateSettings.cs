@@ -173,7 +173,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                 if (PresetThresholdCheck.GetCheckValue(unitConfigurations, isFunctionDecision))
                 {
                     // SC-E6010で特殊な判定が必要なら、停車中ケイデンス有効テーブルの存在しないバージョンのしきい値を修正する
-                    if (unit.Name == "SC-E6010" && ApplicationCommons.CurrentBikeType.BikeType == BikeType.XD && !SCSettingDefine.IsSupportedVersionToCadePowCal(unit.Version))
+                    if (unit.Name == "SC-E6010" && ApplicationCommons.CurrentBikeType.BikeType == BikeType.EMTB && !SCSettingDefine.IsSupportedVersionToCadePowCal(unit.Version))
                     {
                         // 停車中ケイデンス有効をしきい値以下として判定されないように、バージョンに対応したしきい値が無い場合は一way以上のしきい値にする
                         unitConfigurations.Value[0].Set(0x03, 0x01, 0x00, 0x00);

@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Torvofen.EtubeCommons;
+using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject;
+using Torvofen.EtubeProject.WizardView;
+using Torvofen.EtubeProject.WizardView.FirmwareUpdate;
+using Torvofen.EtubeProject.WizardView.FirmwareWriting;
+using Torvofen.EtubeProject.WizardView.LicenseAgreement;
+using Torvofen.Stubs;
+using Xunit;
+
+namespace Etube.Tests
+{
+    /// <summary>
+    /// Firmware update and restoration through the program's screens in the main window's wizard,
+    /// with the road set behind the SM-PCE1 stand-in and a newer RD-R9150 file in the catalogue.
+    /// </summary>
+    public class FirmwareUpdateTests
+    {
+        [Fact]
+        public void UpdateScreenWritesTheNewerFileAndTheUnitReportsTheNewVersion()
+        {
+            byte[] image;
+            var road = ConnectRoadWithNewerRd(out image);
+            InMainWindow(wizard =>
+            {
+                var panel = new UpdatePanel();
+                wizard.Next(panel);
+
+                // only the unit with a newer file in the catalogue is offered
+                var grid = (DataGridView)Find(panel, "grid");
+                Assert.Equal(new object[] { RdR9150Unit.Spec.ModelNo }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value));
+                Click(wizard, "btnRight");
+                PumpUntil(() => Find(wizard, "btnCenter").Visible);
+            });
+
+            Assert.Equal(image, road[RdR9150Unit.Spec.ModelNo].BootLoader.Memory.Values);
+            Assert.Equal("4.2.0", UnitManager.Get(RdR9150Unit.Spec.ModelNo).Version.ToString());
+            Assert.Null(ApplicationSettingsDataOperation.GetInstance().Data.GetTerminatedFirmwareUpdateInfo());
+        }
+
+        [Fact]
+        public void UnitLeftInItsBootloaderIsFoundAndRestored()
+        {
+            byte[] image;
+            var road = ConnectRoadWithNewerRd(out image);
+            var rd = road[RdR9150Unit.Spec.ModelNo];
+            // an update cut short: the unit runs only its bootloader and the settings still hold the update
+            rd.BootLoader.IsUpdateMode = true;
+            FirmwareWorkingSaveData.SaveRunning(RdR9150Unit.Spec);
+
+            InMainWindow(wizard =>
+            {
+                wizard.Next(new PrepareRestorationPanel { TerminatedFirmupInfo = ApplicationSettingsDataOperation.GetInstance().Data.GetTerminatedFirmwareUpdateInfo() });
+                Click(wizard, "btnRight");
+                PumpUntil(() => wizard.CurrentContent is WritePanel && Find(wizard, "btnCenter").Visible);
+            });
+
+            Assert.False(rd.BootLoader.IsUpdateMode);
+            Assert.Equal(image, rd.BootLoader.Memory.Values);
+            Assert.Equal("4.2.0", EtubeDataLinksDccCommand.GetUnit(rd.Slot).Version.ToString());
+            Assert.Null(ApplicationSettingsDataOperation.GetInstance().Data.GetTerminatedFirmwareUpdateInfo());
+        }
+
+        [Fact]
+        public void DecliningTheAgreementWritesNothing()
+        {
+            byte[] image;
+            var road = ConnectRoadWithNewerRd(out image);
+            var rd = UnitManager.Get(RdR9150Unit.Spec.ModelNo);
+            InMainWindow(wizard =>
+            {
+                var consent = new ConsentPanel
+                {
+                    TransitionFrom = ConsentPanel.EnteredFrom.CompatibilityUpdateWarningPanel,
+                    UpdateList = new[] { new FirmwareWorkingData { Unit = rd, UpdateFileSet = rd.UnitSpec.Firmware.GetNewestUpdateFileSet(false) } },
+                };
+                wizard.Next(consent);
+
+                // the agreement opens from its link; "I do not agree" leaves Update unpressable
+                WhenShown<LicenseAgreementDialog>(d =>
+                {
+                    ((RadioButton)Find(d, "rdoDisagree")).Checked = true;
+                    ((Button)Find(d, "btnOk")).PerformClick();
+                });
+                var link = (LinkLabel)Find(consent, "lnkView_02");
+                typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                Click(wizard, "btnRight");
+
+                Assert.Same(consent, wizard.CurrentContent);
+            });
+            Assert.Empty(road[RdR9150Unit.Spec.ModelNo].BootLoader.Memory);
+            Assert.Equal("4.1.0", EtubeDataLinksDccCommand.GetUnit(rd.SlotNo).Version.ToString());
+        }
+
+        /// <summary>Connects the road set and puts an RD-R9150 image of version 4.2.0 into the firmware catalogue.</summary>
+        private static SimulatedBike ConnectRoadWithNewerRd(out byte[] image)
+        {
+            TextTableManager.Load("en");
+            var road = UnitTests.Connect(SimulatedBike.Road(), BikeType.Road);
+            ApplicationCommons.CurrentBikeType = new BikeTypeWrapper(BikeType.Road);
+            var spec = RdR9150Unit.Spec;
+            image = new byte[256];
+            image[0x10] = spec.SeriesNo;
+            image[0x11] = spec.UnitNo;
+            image[0x16] = 0x42;
+            File.WriteAllBytes(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, spec.Firmware.DcasFileSpec.BaseFileName + ".4.2.0.dat"), image);
+            FirmwareFileManager.Reload();
+            return road;
+        }
+
+        /// <summary>Runs the steps in the wizard of a new main window, closed afterwards.</summary>
+        private static void InMainWindow(Action<WizardPanel> steps)
+        {
+            MainFormManager.CreateMainForm();
+            try
+            {
+                MainFormManager.MainForm.Show();
+                steps(MainFormManager.MainForm.WizardControl);
+            }
+            finally
+            {
+                MainFormManager.CloseMainForm();
+            }
+        }
+
+        private static Control Find(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).Single();
+        }
+
+        private static void Click(WizardPanel wizard, string button)
+        {
+            ((Button)Find(wizard, button)).PerformClick();
+        }
+
+        private static void PumpUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 3000 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            Assert.True(done());
+        }
+
+        /// <summary>Acts once on the first shown dialog of type T.</summary>
+        private static void WhenShown<T>(Action<T> act) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                if (form != null)
+                {
+                    timer.Dispose();
+                    act(form);
+                }
+            };
+            timer.Start();
+        }
+    }
+}
