@@ -16,8 +16,8 @@ namespace Etube.Tests
             File.WriteAllText(installer, "#!/bin/sh\necho \"$@\" > '" + marker + "'\n");
             System.Diagnostics.Process.Start("chmod", "+x '" + installer + "'").WaitForExit();
 
-            var main = Assembly.Load("E-tube Project Upgrade Tool").GetType("EtubeUpgrader.Program")
-                .GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
+            var program = Assembly.Load("E-tube Project Upgrade Tool").GetType("EtubeUpgrader.Program");
+            var main = program.GetMethod("Main", BindingFlags.Static | BindingFlags.NonPublic);
             using (var programMutex = new Mutex(true, "E-tube Project"))
             {
                 var upgrader = new Thread(() => main.Invoke(null, new object[] { new[] { installer } }));
@@ -29,6 +29,8 @@ namespace Etube.Tests
                 programMutex.ReleaseMutex();
                 Assert.True(upgrader.Join(5000));
             }
+            // the upgrader's process would let go of its hold on the program's mutex when it ends
+            ((Mutex)program.GetField("etubeMutex", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Dispose();
             for (int i = 0; i < 50 && !File.Exists(marker); i++) Thread.Sleep(100);
             Assert.Contains("AutoRun=1", File.ReadAllText(marker));
         }

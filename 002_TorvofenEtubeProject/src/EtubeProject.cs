@@ -3,7 +3,6 @@ namespace Torvofen.EtubeProject
   using CrystalDecisions.CrystalReports.Engine;
   using Torvofen.EtubeCommons;
   using Torvofen.EtubeDataLinks;
-  using Torvofen.EtubeProject.CommonSequences;
   using Torvofen.EtubeProject.Properties;
   using Torvofen.EtubeProject.Service;
   using Torvofen.EtubeProject.Service.ServiceSupport;
@@ -391,9 +390,10 @@ namespace Torvofen.EtubeProject
     private static void loadDummyReportWorker_DoWork(object sender, WorkerEventArgs e)
     {
       // The report load is skipped when drive C is not ready or has less than 10 MB free, so the
-      // first real report then pays the load cost.
-      DriveInfo di = new DriveInfo("C");
-      if (di.IsReady)
+      // first real report then pays the load cost. Drive C is looked up among the drives, as a
+      // system without one (Linux under Mono) refuses DriveInfo("C"); there it counts as not ready.
+      DriveInfo di = DriveInfo.GetDrives().FirstOrDefault(d => d.Name.StartsWith("C:", StringComparison.OrdinalIgnoreCase));
+      if (di != null && di.IsReady)
       {
         long freeSpaceMB = di.AvailableFreeSpace;
         // Bytes are converted to whole megabytes by integer division; for example 15,728,640 bytes

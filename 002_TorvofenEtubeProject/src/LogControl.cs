@@ -727,6 +727,10 @@ namespace Torvofen.EtubeProject
             lock (this.wkLock_File)
             {
                 this.allEncryptedLogAry_File.Add(logItem);
+                if (doPush)
+                {
+                    this.allLogAry_File.Add(logItem);
+                }
             }
         }
 
@@ -945,6 +949,11 @@ namespace Torvofen.EtubeProject
 
                 encryptWkAry = this.allEncryptedLogAry_File;
                 this.allEncryptedLogAry_File = new List<LogItem>();
+            }
+
+            if (0 < wkAry.Count)
+            {
+                this.AppendToFile(wkAry);
             }
 
             if (0 < encryptWkAry.Count)

@@ -117,10 +117,12 @@ namespace Torvofen.EtubeProject
                 // language; any other value uses the culture's two-letter name.
                 if ((int)ApplicationSettingsDataOperation.GetInstance().Data.Language == 65535)
                 {
+                    TextTableManager.LoadMaximumWidthTable();
                     TextTableManager.DefaultLanguageName = "maximum-width";
                 }
                 else if ((int)ApplicationSettingsDataOperation.GetInstance().Data.Language == 65534)
                 {
+                    TextTableManager.LoadTextKeyIdTable();
                     TextTableManager.DefaultLanguageName = "id";
                 }
                 else

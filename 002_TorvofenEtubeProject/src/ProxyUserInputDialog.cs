@@ -135,7 +135,7 @@ namespace Torvofen.EtubeProject
 			// 
 			resources.ApplyResources(this.tableLayoutPanel1, "tableLayoutPanel1");
 			this.tableLayoutPanel1.BackColor = System.Drawing.Color.White;
-			this.tableLayoutPanel1.Controls.Add(this.txtUserID, 0, 0);
+			this.tableLayoutPanel1.Controls.Add(this.txtUserID, 1, 0);
 			this.tableLayoutPanel1.Controls.Add(this.lblPassword, 0, 1);
 			this.tableLayoutPanel1.Controls.Add(this.btnCancel, 3, 2);
 			this.tableLayoutPanel1.Controls.Add(this.btnOk, 2, 2);

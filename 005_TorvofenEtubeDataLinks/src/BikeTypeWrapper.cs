@@ -1,4 +1,5 @@
 using System.Linq;
+using Torvofen.EtubeData;
 
 namespace Torvofen.EtubeDataLinks {
 
@@ -84,6 +85,25 @@ namespace Torvofen.EtubeDataLinks {
         public BikeTypeWrapper()
             : this(BikeType.Unknown)
         {
+        }
+
+        /// <summary>
+        /// 自転車の種別(ComponentType)に当たるBikeTypeで作る。当たらない種別はUndefined。
+        /// </summary>
+        public BikeTypeWrapper( ComponentType ct )
+            : this(ToBikeType(ct))
+        {
+        }
+
+        private static BikeType ToBikeType( ComponentType ct )
+        {
+            switch (ct) {
+            case ComponentType.Road: return BikeType.Road;
+            case ComponentType.MTB: return BikeType.MTB;
+            case ComponentType.Comfort: return BikeType.Comfort;
+            case ComponentType.EBike: return BikeType.EBike;
+            default: return BikeType.Undefined;
+            }
         }
 
         public BikeTypeWrapper( BikeType bt )
