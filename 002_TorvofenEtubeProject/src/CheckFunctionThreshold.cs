@@ -9,17 +9,12 @@ using Torvofen.EtubeProject.Models.WebApi;
 namespace Torvofen.EtubeProject
 {
     /// <summary>
-    /// 機能しきい値の判定。機能しきい値情報(FunctionThreshold.json, {"FunctionBorder":"RD-xxx,RD-yyy"})は
+    /// 機能しきい値の判定。機能しきい値情報(FirmwareThreshold.json, {"FunctionBorder":"RD-xxx,RD-yyy"})は
     /// 更新確認でダウンロードされ、アプリケーションデータフォルダに置かれる。FunctionBorderに並ぶ機種は、
     /// 機能を追加するファームウェアへの更新に機能更新の同意が要る。
     /// </summary>
     public static class CheckFunctionThreshold
     {
-        /// <summary>
-        /// 機能しきい値情報のファイル名
-        /// </summary>
-        public const string FILE_NAME = "FunctionThreshold.json";
-
         /// <summary>
         /// 機能更新の同意を表示するかどうか(null: まだ決まっていない)
         /// </summary>
@@ -30,7 +25,7 @@ namespace Torvofen.EtubeProject
         /// </summary>
         public static string FilePath
         {
-            get { return Path.Combine(ApplicationDataDirectory.ApplicationDataDirPath, FILE_NAME); }
+            get { return FirmwareThreshold.FilePath; }
         }
 
         /// <summary>
@@ -71,19 +66,12 @@ namespace Torvofen.EtubeProject
             {
                 return new string[0];
             }
-            try
+            FirmwareThreshold threshold = FirmwareThreshold.Read(FilePath);
+            if (threshold == null)
             {
-                using (var stream = new FileStream(FilePath, FileMode.Open, FileAccess.Read))
-                {
-                    var threshold = (FirmwareThreshold)new DataContractJsonSerializer(typeof(FirmwareThreshold)).ReadObject(stream);
-                    return (threshold.functionborder ?? "").Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
-                }
-            }
-            catch (Exception e)
-            {
-                Log.ExceptionLog(e);
                 return new string[0];
             }
+            return (threshold.functionborder ?? "").Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
         }
     }
 }
