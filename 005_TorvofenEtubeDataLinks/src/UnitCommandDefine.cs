@@ -89,6 +89,10 @@ namespace Torvofen.EtubeDataLinks
         /// </summary>
         public enum PCA_Cmd : byte
         {
+            /// <summary>メモリデータの場所取得（EtubeDataLinksMemoryData の 50/132）</summary>
+            PCA_DATA_VALUE_PART_UNIT_GET = 0x84,
+            /// <summary>メモリデータ値取得（EtubeDataLinksMemoryData の 50/140）</summary>
+            PCA_DATA_VALUE_PART_PC_GET = 0x8C,
             /// <summary>部品番号取得</summary>
             PCA_PART_GET = 0x9C,
             /// <summary>ユニット経由のメモリデータ取得（EtubeDataLinksMemoryData の 50/188）</summary>

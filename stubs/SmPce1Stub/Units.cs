@@ -1,7 +1,7 @@
 // Stand-in for the bike units behind the SM-PCE1; they are not the units. Each simulated unit is a
 // slot with the identity of a 005 unit class (series, unit, part, switch type and model bytes read
 // from that class's own UnitSpec), a serial number, a firmware version, a settings memory, use and
-// failure history and a bootloader (an SmPce1Stub used only for its bootloader state). Command
+// failure history, memory data (counters by log number) and a bootloader (an SmPce1Stub used only for its bootloader state). Command
 // numbers come from 005's UnitCommandDefine and the unit classes' own constants, never from here.
 // Settings follow the rule the unit classes use: a SET command has bit 0x04 clear, the GET that
 // reads it back is the same number with 0x04 set; a SET is answered [first parameter, result].
@@ -53,6 +53,8 @@ namespace Torvofen.Stubs
         public Dictionary<byte, byte[]> FailureHistory { get; } = new Dictionary<byte, byte[]>();
         /// <summary>ログメモリ((ターゲット番号 &lt;&lt; 8) | ログ番号 → 符号と値4バイト)</summary>
         public Dictionary<int, byte[]> LogMemory { get; } = new Dictionary<int, byte[]>();
+        /// <summary>メモリデータ(ログ番号 → 値3バイト)。場所はログ番号をそのままアドレスとして返す</summary>
+        public Dictionary<byte, int> MemoryData { get; } = new Dictionary<byte, int>();
         /// <summary>異常となる診断テスト番号</summary>
         public HashSet<byte> FailingTests { get; } = new HashSet<byte>();
 
@@ -133,6 +135,13 @@ namespace Torvofen.Stubs
                     case Cmd.PCA_Cmd.PCA_HIST_ERR_GET:
                         history = FailureHistory;
                         break;
+                    case Cmd.PCA_Cmd.PCA_DATA_VALUE_PART_UNIT_GET:
+                        // [アドレス3バイト, データ長2バイト, 予備]
+                        return MemoryData.ContainsKey(first) ? ok(new byte[] { first, 0, 0, 3, 0, 0 }) : error(Cmd.ErrCode.PARAM_ERROR);
+                    case Cmd.PCA_Cmd.PCA_DATA_VALUE_PART_PC_GET:
+                        // [アドレス3バイト, 値3バイト]
+                        int data;
+                        return MemoryData.TryGetValue(first, out data) ? ok(new[] { first, (byte)0, (byte)0 }.Concat(BitConverter.GetBytes(data).Take(3)).ToArray()) : error(Cmd.ErrCode.PARAM_ERROR);
                     case Cmd.PCA_Cmd.DCC_CMD_PCA_DATA_VIA_UNIT_GET:
                         byte[] value;
                         int key = (first << 8) | (p.Length > 1 ? p[1] : 0);
@@ -183,6 +192,8 @@ namespace Torvofen.Stubs
             bike.Units[0].LogMemory[battery | 1] = new byte[] { 0, 80, 0, 0, 0 };
             bike.Units[0].LogMemory[battery | 2] = new byte[] { 0, 97, 0, 0, 0 };
             bike.Units[0].LogMemory[battery | (byte)LoggingData.BtBatteryFirmVersion.LogNoOfRom] = new byte[] { 0, 0x01, 0x04, 0, 0 };
+            // ドライブユニットが答えるバッテリー種別(BT-E8010)
+            bike.Units[0].Settings[((byte)UnitDataId.BATREI_CONTROL_SET << 8) | (byte)UnitDataType.BATREI_CONTROL_SET_MBT_BT_TYPE] = new byte[] { (byte)BatteryType.BtE8010, 0, 0 };
             return bike;
         }
 

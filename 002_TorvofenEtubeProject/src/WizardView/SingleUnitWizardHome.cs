@@ -8,6 +8,7 @@ using Torvofen.EtubeProject.WizardView.Preset;
 using Torvofen.EtubeProject.WizardView.Customize;
 using Torvofen.EtubeProject.WizardView.FirmwareUpdate;
 using Torvofen.EtubeProject.WizardView.OperationCounter;
+using Torvofen.EtubeProject.WizardView.UnitLog;
 using Torvofen.EtubeProject.ServiceSupport.Warranty;
 using System.Linq;
 using Torvofen.EtubeCommons;

@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Torvofen.EtubeCommons;
+using Torvofen.EtubeProject.WizardView;
+
+namespace Etube.Tests
+{
+    /// <summary>
+    /// Hosts wizard screens in a form for the tests and works their controls and dialogs.
+    /// </summary>
+    internal static class WizardHost
+    {
+        /// <summary>A form with a wizard whose home is a plain message screen.</summary>
+        internal static Form ShowWizard(out WizardPanel wizard)
+        {
+            TextTableManager.Load("en");
+            var form = new Form { Size = new System.Drawing.Size(400, 460) };
+            wizard = new WizardPanel { Dock = DockStyle.Fill };
+            form.Controls.Add(wizard);
+            form.Show();
+            wizard.Next(new MessagePanel());
+            return form;
+        }
+
+        internal static List<string[]> Rows(Control panel)
+        {
+            return All(panel).OfType<ListView>().Single().Items.Cast<ListViewItem>()
+                .Select(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()).ToList();
+        }
+
+        internal static LogButton Button(Control parent, string name)
+        {
+            return All(parent).OfType<LogButton>().Single(b => b.Name == name);
+        }
+
+        internal static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        internal static string TempFile(string extension)
+        {
+            return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + extension);
+        }
+
+        /// <summary>Types the file name into the next save dialog and presses Save.</summary>
+        internal static void AnswerFileDialog(string fileName)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal);
+                if (dialog == null)
+                {
+                    return;
+                }
+                timer.Dispose();
+                All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = fileName;
+                dialog.AcceptButton.PerformClick();
+            };
+            timer.Start();
+        }
+
+        internal static void PumpUntil(Func<bool> done)
+        {
+            for (int i = 0; i < 3000 && !done(); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+    }
+}
