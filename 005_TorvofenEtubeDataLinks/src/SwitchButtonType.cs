@@ -44,6 +44,16 @@ namespace Torvofen.EtubeDataLinks
         /// <summary>先頭ダミー</summary>
         Dummy2 = 16,
 
+        /// <summary>機能設定の種類(スイッチの型ごとの割り当て)</summary>
+        ButtonType_Non = 17,
+        ButtonType_2234 = 18,
+        ButtonType_6699 = 19,
+        ButtonType_6600 = 20,
+        ButtonType_0709 = 21,
+        ButtonType_1211 = 22,
+        ButtonType_0910 = 23,
+        ButtonType_0911 = 24,
+
         /// <summary>Dummy の別名(ボタンに結び付かないガイド画像)</summary>
         None = Dummy,
 

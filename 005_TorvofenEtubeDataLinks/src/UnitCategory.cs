@@ -65,5 +65,7 @@ namespace Torvofen.EtubeDataLinks
         UrbanCityFork = 25,
         /// <summary>Urban city BK</summary>
         UrbanCityBK = 26,
+        /// <summary>SW-E8000 double type (two-button right switch)</summary>
+        SwE8000RDoubleType = 27,
     }
 }

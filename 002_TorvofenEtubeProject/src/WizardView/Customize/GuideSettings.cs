@@ -774,8 +774,8 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                     // This set has no Back, so Back keeps its default value. Code that reads this
                     // model must handle a set with only button overlays.
                     Buttons = new Dictionary<SwitchButtonType, GuideInfo>{
-                        { SwitchButtonType.Left, new GuideInfo{ Image = Resources.EBike_SCE6010_SW_Left, Location = new Point(109, 257) } },
-                        { SwitchButtonType.Right, new GuideInfo{ Image = Resources.EBike_SCE6010_SW_Right, Location = new Point(157, 257) } },
+                        { SwitchButtonType.Power, new GuideInfo{ Image = Resources.EBike_SCE6010_SW_Left, Location = new Point(109, 257) } },
+                        { SwitchButtonType.Lamp, new GuideInfo{ Image = Resources.EBike_SCE6010_SW_Right, Location = new Point(157, 257) } },
                     }
                 }
             });

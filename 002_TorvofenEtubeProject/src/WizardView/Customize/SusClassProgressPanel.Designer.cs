@@ -23,7 +23,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RdSetProgressPanel));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SusClassProgressPanel));
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.lblCaption = new System.Windows.Forms.Label();
             this.SuspendLayout();

@@ -47,23 +47,23 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                 .Where(u => !Torvofen.EtubeData.Constants.Units.SwitchGroups.SettingUnAvailableSwitches.Contains(u.UnitSpec.ModelNo))
                 .Any(u => u.UnitSpec.Category.In(UnitCategory.ST, UnitCategory.SW));
             curentBikeType = ApplicationCommons.CurrentBikeType.BikeType;
-            if (curentBikeType == BikeType.NOTFANY)
+            if (curentBikeType == BikeType.Unknown)
             {
                 // An unset bike type falls back to the default for the first connected unit.
                 curentBikeType = UnitGenreDefault.GetUnitDefalutBikeType(UnitManager.ConnectedUnitList.FirstOrDefault());
             }
 
-            btnSwitchType.Visible = curentBikeType != BikeType.ELECTRIC;
+            btnSwitchType.Visible = curentBikeType != BikeType.MTB;
             // This uses the application's own bike type, not the fallback, so an unset bike type
-            // with a variable switch shows the button even if the fallback is ELECTRIC.
+            // with a variable switch shows the button even if the fallback is MTB.
             // variableSwitch is a deferred query, so Any() reads the connected list again here.
             btnSwitchType.Visible |=
-                ApplicationCommons.CurrentBikeType.BikeType == BikeType.NOTFANY &&
+                ApplicationCommons.CurrentBikeType.BikeType == BikeType.Unknown &&
                 variableSwitch.Any();
 
             // This must run before the heights are fixed, because the height is fitted to the new
             // text. The mnemonic is registered again so the shortcut matches the new label.
-            if (curentBikeType == BikeType.ELECTRIC)
+            if (curentBikeType == BikeType.MTB)
             {
                 btnSwitchSetting.Text = GetLocalText("Msg1");
                 MnemonicControl.AddEnglishItem(btnSwitchSetting, GetLocalEnglishText("Msg1"));
@@ -78,17 +78,17 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             }
 
             btnSusSwitch.Enabled = UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUSSW);
-            // Either SW switch enables suspension setup on any bike type except electric,
+            // Either SW switch enables suspension setup on any bike type except MTB,
             // including an unset one.
             if (UnitManager.IsAnyUnitConnected("SW-M8050-L for Shift", "SW-M9050-L for Shift") &&
-                !ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.ELECTRIC))
+                !ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.MTB))
             {
                 btnSusSwitch.Enabled = true;
             }
             // With an unset bike type, this shows only when every SUS_POSITION unit is connected.
-            // Otherwise it shows only on electric bikes, so it can be enabled above and still
+            // Otherwise it shows only on MTB bikes, so it can be enabled above and still
             // hidden.
-            btnSusSwitch.Visible = ApplicationCommons.CurrentBikeType.BikeType == BikeType.NOTFANY ? UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUSSW) : curentBikeType.In(BikeType.ELECTRIC);
+            btnSusSwitch.Visible = ApplicationCommons.CurrentBikeType.BikeType == BikeType.Unknown ? UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUSSW) : curentBikeType.In(BikeType.MTB);
 
             // On a temporary connection every unit is activated. Otherwise only units in the
             // listed transitional states are promoted, and all others keep their status.

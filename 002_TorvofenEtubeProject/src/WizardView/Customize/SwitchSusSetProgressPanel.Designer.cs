@@ -15,7 +15,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
 
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SwitchSetProgressPanel));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SwitchSusSetProgressPanel));
             this.progressBar1 = new System.Windows.Forms.ProgressBar();
             this.lblCaption = new System.Windows.Forms.Label();
             this.SuspendLayout();

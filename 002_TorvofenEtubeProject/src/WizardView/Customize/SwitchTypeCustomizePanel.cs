@@ -14,13 +14,16 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         #region - Member Field -
 
         /// <summary> Switch type value of a shift switch </summary>
-        private const byte ShiftSwitchType = 2;
+        private const byte ShiftSwitchType = 0;
 
         /// <summary> Switch type value of an assist switch </summary>
-        private const byte AssistSwitchType = 0;
+        private const byte AssistSwitchType = 2;
 
         /// <summary> Recognition Worker </summary>
         private Worker recognitionWorker = null;
+
+        /// <summary> Data link to the PC interface </summary>
+        private readonly EtubeDataLinksMain datalink = EtubeDataLinksMain.Instance;
 
         #endregion
 
@@ -137,7 +140,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         private void StopRecognition()
         {
             // Stop recognition
-            this.Terminate();
+            this.recognitionWorker?.ShutDown();
         }
 
         /// <summary> recognitionWorker_DoWork </summary>
@@ -273,18 +276,18 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             if (switchPressedUnit.UnitSpec.SwitchType == ShiftSwitchType)
             {
                 // A separate confirmation is asked when the change would leave no shift switch at
-                // all, unless the bike type is EBikeWithoutSwitch.
-                if (shiftCount == 0 && ApplicationCommons.CurrentBikeType.BikeType != BikeType.EBikeWithoutSwitch)
+                // all, unless the bike type is CityTrekking.
+                if (shiftCount == 0 && ApplicationCommons.CurrentBikeType.BikeType != BikeType.CityTrekking)
                     result = MessageDialog.ShowConfirm(this.GetLocalText("Msg5")); // NO SHIFT NO ASSIST
                 else
                     result = MessageDialog.ShowConfirm(string.Format(this.GetLocalText("Msg4"), this.GetLocalText("Msg2")));// Assist
             }
             else
             {
-                // Changing to shift is blocked on a SportsEBike once shift switches plus SwE8000L
+                // Changing to shift is blocked on an EMTB once shift switches plus SwE8000L
                 // units would exceed one. Example: 1 shift becomes 2, plus 0 SwE8000L, gives 2 and
                 // a warning instead of a confirmation.
-                if (shiftCount + swE8000l <= 1 || ApplicationCommons.CurrentBikeType.BikeType != BikeType.SportsEBike)
+                if (shiftCount + swE8000l <= 1 || ApplicationCommons.CurrentBikeType.BikeType != BikeType.EMTB)
                     result = MessageDialog.ShowConfirm(string.Format(this.GetLocalText("Msg4"), this.GetLocalText("Msg1")));// Shift
                 else
                     result = MessageDialog.ShowWarning(GetLocalText("Msg8")); // NO SHIFT+ASSIST TWICE

@@ -85,7 +85,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             // share this prefix.
             string removeName = GetRemoveAttributeName(target.UnitSpec.ModelNo);
             //スイッチ接続時
-            if (target.UnitSpec.ModelNo == "SW-E8000-L for Shift" && ApplicationCommons.CurrentBikeType.BikeType == BikeType.Jake)
+            if (target.UnitSpec.ModelNo == "SW-E8000-L for Shift" && ApplicationCommons.CurrentBikeType.BikeType == BikeType.EMTB)
             {
                 //スイッチを接続していない
                 return !UnitManager.IsAnyUnitConnected("DU-E8080", "SC-E6010");
@@ -103,13 +103,13 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         public static bool CheckUnChangedCondition(Unit target)
         {
             bool errExist = false;
-            bool isCs = ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.Cs);
-            bool isJakella = ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.Jakella);
-            bool isJake = ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.Jake);
+            bool isCs = ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.MTB);
+            bool isJakella = ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.OtherEBike);
+            bool isJake = ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.EMTB);
             bool isJakeTypeSwitch = ( isJake &&
                 UnitManager.IsAnyUnitConnected("DU-E8080", "SC-E6010"));
-            // A Shift switch is rejected when a Jake bike has DU-E8080 or SC-E6010 connected, or
-            // when a Jakella bike has any SC unit connected.
+            // A Shift switch is rejected when an EMTB bike has DU-E8080 or SC-E6010 connected, or
+            // when an OtherEBike bike has any SC unit connected.
             bool isJakeValidater = ( isJakeTypeSwitch ||
                 (isJakella && UnitManager.IsAnyUnitCategoryConnected(UnitCategory.SC)));
             // Each rule ORs into errExist, so any single match makes the result false. A model
@@ -121,8 +121,8 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             errExist |= (target.UnitSpec.ModelNo == "SW-E8000-L for Shift" && isJakeValidater);
             errExist |= (target.UnitSpec.ModelNo == "SW-M8050-L for Assist" && isCs);
             errExist |= (target.UnitSpec.ModelNo == "SW-E8000-L for Assist" && isCs);
-            // SW-M9050-L Assist is rejected on Cs only when an SC unit is connected, while the
-            // M8050 and E8000 Assist variants are rejected on Cs unconditionally.
+            // SW-M9050-L Assist is rejected on MTB only when an SC unit is connected, while the
+            // M8050 and E8000 Assist variants are rejected on MTB unconditionally.
             errExist |= (target.UnitSpec.ModelNo == "SW-M9050-L for Assist" && isCs && UnitManager.IsAnyUnitCategoryConnected(UnitCategory.SC));
             return !errExist;
         }

@@ -83,6 +83,11 @@ namespace Torvofen.EtubeProject.WizardView.InitialSetting
             /// 言語のSetting name。
             /// </summary>
             public const string Language = "Language";
+
+            /// <summary>
+            /// 最大ギア段数のSetting name。
+            /// </summary>
+            public const string MaxGear = "MaxGear";
         }
 
         /// <summary>
@@ -338,7 +343,7 @@ namespace Torvofen.EtubeProject.WizardView.InitialSetting
                     // example, 12:00:05.7 becomes 12:00:05.0, because 10,000,000 ticks make one
                     // second.
                     time = time.AddTicks(-(time.Ticks % 10000000L));    // 100nsec
-                    if (!SCUnitDataLink.SetDisplayTime(unit.SlotNo, time))
+                    if (!SCUnitDataLink.SetTimerDate(unit.SlotNo, time))
                     {
                         return false;
                     }
@@ -347,7 +352,7 @@ namespace Torvofen.EtubeProject.WizardView.InitialSetting
                     System.Threading.Thread.Sleep(100);
 
                     var now = DateTime.MinValue;
-                    if (!SCUnitDataLink.GetDisplayTime(unit.SlotNo, ref now))
+                    if (!SCUnitDataLink.GetTimerDate(unit.SlotNo, out now))
                     {
                         return false;
                     }

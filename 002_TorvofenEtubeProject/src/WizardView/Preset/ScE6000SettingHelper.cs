@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Torvofen.EtubeProject.WizardView;
@@ -30,7 +31,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             //	IF SCのバージョンがSC-E6010、機種がクロスバイクの場合は
             //		SCのバージョンを「0301000000」で呼び出す
             if (this.UnitSpec.ModelNo == "SC-E6010" &&
-                ApplicationCommons.CurrentBikeType.BikeType == BikeType.CrossBike &&
+                ApplicationCommons.CurrentBikeType.BikeType == BikeType.CityTrekking &&
                 !SCSettingDefine.IsSupportedVersionToCadePowCal(fv)) {
                 fv.Set(0x03, 0x01, 0x00, 0x00);
             }
@@ -145,7 +146,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
 
             //	IF SCのバージョンがSC-E6010で0301000000以降でかつ機種がエクササイズバイク以外、またはSC-E8000の場合は
             //		SETTINGSにケイデンス設定を追加（ディスプレイ表示項目）
-            if (this.UnitSpec.ModelNo == "SC-E6010" && SCSettingDefine.IsSupportedVersionToCadePowCal(fv) && ApplicationCommons.CurrentBikeType.BikeType != BikeType.BikeForExercise ||
+            if (this.UnitSpec.ModelNo == "SC-E6010" && SCSettingDefine.IsSupportedVersionToCadePowCal(fv) && ApplicationCommons.CurrentBikeType.BikeType != BikeType.OtherEBike ||
                 this.UnitSpec.ModelNo == "SC-E8000") {
                 SelectableSettingItem cadence = new SelectableSettingItem()
                 {
@@ -333,6 +334,84 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                 }
             }
             return items;
+        }
+
+        /// <summary>
+        /// 表示項目のビット(SetDisplayContentsで書く値の論理和)
+        /// </summary>
+        private static readonly Dictionary<string, byte> DisplayContentBits = new Dictionary<string, byte>
+        {
+            { "TripTime", 0x01 },
+            { "AverageVelocity", 0x02 },
+            { "MaximumVelocity", 0x04 },
+            { "RangeOverview", 0x08 },
+            { "Cadence", 0x10 },
+            { "NowTime", 0x80 },
+        };
+
+        /// <summary>
+        /// 設定項目をサイクルコンピューターに書き込む。項目がないもの(型番による)は書かない。
+        /// 最初に失敗したところで止まる。
+        /// </summary>
+        public override bool SetSettings(UnitWorkingData uwd)
+        {
+            var slotNo = uwd.TargetUnit.SlotNo;
+            Func<string, byte?> value = name =>
+            {
+                var item = uwd.Settings.FirstOrDefault(s => s.Name == name);
+                return item == null ? (byte?)null : byte.Parse(item.SettingValue.ToString());
+            };
+            try
+            {
+                var distanceUnit = value("DistanceUnit");
+                if (distanceUnit.HasValue && !SCUnitDataLink.SetDisplayDistanceUnit(slotNo, distanceUnit.Value))
+                {
+                    return false;
+                }
+                byte contents = 0;
+                foreach (var bit in DisplayContentBits)
+                {
+                    if (value(bit.Key) == 1)
+                    {
+                        contents |= bit.Value;
+                    }
+                }
+                if (!SCUnitDataLink.SetDisplayContents(slotNo, contents))
+                {
+                    return false;
+                }
+                if (value("Time") == 1 && !SCUnitDataLink.SetTimerDate(slotNo, DateTime.Now))
+                {
+                    return false;
+                }
+                var beep = value("Beep");
+                if (beep.HasValue && !SCUnitDataLink.SetBuzzerMode(slotNo, beep.Value))
+                {
+                    return false;
+                }
+                var backLight = value("BackLight");
+                if (backLight.HasValue && !SCUnitDataLink.SetBackLightMode(slotNo, backLight.Value))
+                {
+                    return false;
+                }
+                var brightness = value("BackLightBrightness");
+                if (brightness.HasValue && !SCUnitDataLink.SetBackLightBrightness(slotNo, brightness.Value))
+                {
+                    return false;
+                }
+                var language = value("Language");
+                if (language.HasValue && !SCUnitDataLink.SetDisplayLanguage(slotNo, language.Value))
+                {
+                    return false;
+                }
+                var fontColor = value("FontColor");
+                return !fontColor.HasValue || SCUnitDataLink.SetFontColor(slotNo, fontColor.Value);
+            }
+            catch (Exception e)
+            {
+                Log.ExceptionLog(e);
+                return false;
+            }
         }
 
         // ユニットインスタンス(workingData)の初期化用関数から呼び出す

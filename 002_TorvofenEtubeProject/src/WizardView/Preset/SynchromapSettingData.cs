@@ -67,7 +67,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             // True when the model number of any unit supported by the dual control lever bike type
             // contains this spec's model number. Contains is a substring test, so a shorter model
             // number can match a longer one.
-            bool inc = BikeType.DualControlLever.GetSupportedUnits().Any(u => u.Item1.ModelNo.Contains(spec.ModelNo));
+            bool inc = BikeType.Road.GetSupportedUnits().Any(u => u.Item1.ModelNo.Contains(spec.ModelNo));
 
             this.FcTeethPtn = SynchroCommons.GetDefaultFcTeeth(spec.ModelNo);
             // The cassette default is looked up with an empty model string, so it does not depend

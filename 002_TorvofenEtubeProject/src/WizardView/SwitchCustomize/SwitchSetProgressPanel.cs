@@ -94,7 +94,7 @@ namespace Torvofen.EtubeProject.WizardView.SwitchCustomize
 		{
 			bool result = false;
 			// If no SwRl70Unit is found, the result is failure and no unit status changes.
-			var unit = UnitManager.Get(UnitCategory.SW) as SwRl70Unit;
+			var unit = UnitManager.Get(UnitCategory.SUSSW) as SwRl70Unit;
 			if (unit != null)
 			{
 				result = unit.SetSetting((SwitchSettingData)e.Argument);
