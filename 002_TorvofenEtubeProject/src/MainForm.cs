@@ -165,6 +165,8 @@ namespace Torvofen.EtubeProject
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            // ニーモニックの対象はメイン画面(画面のパネルがボタンを登録する)
+            MnemonicControl.SetTargetForm(this);
             SetMenuTexts();
 
             // 自転車タイプ選択で起動したときは選択画面、それ以外は現在の自転車タイプのホーム画面を開く。
