@@ -52,11 +52,13 @@ namespace Etube.Tests
             var rd = road[RdR9150Unit.Spec.ModelNo];
             // an update cut short: the unit runs only its bootloader and the settings still hold the update
             rd.BootLoader.IsUpdateMode = true;
-            FirmwareWorkingSaveData.SaveRunning(RdR9150Unit.Spec);
+            var settings = ApplicationSettingsDataOperation.GetInstance().Data;
+            settings.IsRunningFirmwareUpdateDetected = true;
+            settings.FwUpdateInfo = new FirmwareWorkingSaveData { ModelNo = RdR9150Unit.Spec.ModelNo };
 
             InMainWindow(wizard =>
             {
-                wizard.Next(new PrepareRestorationPanel { TerminatedFirmupInfo = ApplicationSettingsDataOperation.GetInstance().Data.GetTerminatedFirmwareUpdateInfo() });
+                wizard.Next(new PrepareRestorationPanel { TerminatedFirmupInfo = settings.GetTerminatedFirmwareUpdateInfo() });
                 Click(wizard, "btnRight");
                 PumpUntil(() => wizard.CurrentContent is WritePanel && Find(wizard, "btnCenter").Visible);
             });
@@ -64,7 +66,7 @@ namespace Etube.Tests
             Assert.False(rd.BootLoader.IsUpdateMode);
             Assert.Equal(image, rd.BootLoader.Memory.Values);
             Assert.Equal("4.2.0", EtubeDataLinksDccCommand.GetUnit(rd.Slot).Version.ToString());
-            Assert.Null(ApplicationSettingsDataOperation.GetInstance().Data.GetTerminatedFirmwareUpdateInfo());
+            Assert.Null(settings.GetTerminatedFirmwareUpdateInfo());
         }
 
         [Fact]
@@ -105,6 +107,8 @@ namespace Etube.Tests
             TextTableManager.Load("en");
             var road = UnitTests.Connect(SimulatedBike.Road(), BikeType.Road);
             ApplicationCommons.CurrentBikeType = new BikeTypeWrapper(BikeType.Road);
+            // the settings the update screens save go to the test's data folder
+            typeof(ApplicationDataDirectory).GetProperty("ApplicationDataDirPath").SetValue(null, ApplicationDataDirectory.FirmwareDirPath);
             var spec = RdR9150Unit.Spec;
             image = new byte[256];
             image[0x10] = spec.SeriesNo;
@@ -115,18 +119,22 @@ namespace Etube.Tests
             return road;
         }
 
-        /// <summary>Runs the steps in the wizard of a new main window, closed afterwards.</summary>
+        /// <summary>Runs the steps in the wizard of a new main window, let go afterwards as the program-start tests do.</summary>
         private static void InMainWindow(Action<WizardPanel> steps)
         {
             MainFormManager.CreateMainForm();
+            var window = MainFormManager.MainForm;
             try
             {
-                MainFormManager.MainForm.Show();
-                steps(MainFormManager.MainForm.WizardControl);
+                window.Show();
+                steps(window.WizardControl);
             }
             finally
             {
-                MainFormManager.CloseMainForm();
+                window.Dispose();
+                typeof(MainFormManager).GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                MessageDialog.DefaultOwner = null;
+                DialogBase.PseudoOwner = null;
             }
         }
 

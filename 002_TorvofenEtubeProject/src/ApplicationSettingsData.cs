@@ -1,6 +1,7 @@
 using System;
 using Torvofen.EtubeData;
 using static Torvofen.EtubeData.Constants;
+using Torvofen.EtubeProject.WizardView.FirmwareWriting;
 
 namespace Torvofen.EtubeProject
 {
@@ -52,6 +53,19 @@ namespace Torvofen.EtubeProject
         /// 更新中だったファームウェアの自転車の種別(次の起動でその自転車タイプで始める)
         /// </summary>
         public ComponentType FwUpdateComponentType { get; set; }
+
+        /// <summary>
+        /// 更新中だったファームウェアの情報(更新の開始で保存し、終了で消す)
+        /// </summary>
+        public FirmwareWorkingSaveData FwUpdateInfo { get; set; }
+
+        /// <summary>
+        /// ファームウェア更新中に終了していれば、更新中だったファームウェアの情報。なければnull。
+        /// </summary>
+        public FirmwareWorkingSaveData GetTerminatedFirmwareUpdateInfo()
+        {
+            return IsRunningFirmwareUpdateDetected ? FwUpdateInfo : null;
+        }
 
         /// <summary>
         /// 接続台数の自動通知をしないかどうか

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Commons;
 using Torvofen.EtubeCommons;
+using Torvofen.EtubeData;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.WizardView.FirmwareProgressHelper;
 using Torvofen.EtubeProject.WizardView.FirmwareWriting;
@@ -181,7 +182,7 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
 
                 // Kept in the settings until the unit is written, so a restart after the program
                 // was closed midway can restore it.
-                FirmwareWorkingSaveData.SaveRunning(data.Unit.UnitSpec);
+                SaveRunningUpdate(data.Unit.UnitSpec);
                 data.Result = WriteFirmware(data, currentProgress);
                 updateWorker.ReportProgress(data);
                 if (data.Result != FirmwareUpdateResult.Success)
@@ -189,7 +190,7 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
                     return;
                 }
             }
-            FirmwareWorkingSaveData.ClearRunning();
+            ClearRunningUpdate();
 
             // PCインターフェースを更新モードから戻し、更新したユニットを認識し直す
             EtubeDataLinksPce.SendResetAndPowerLimitUnlock();
@@ -318,6 +319,44 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
         private void progressTimer_Tick(object sender, EventArgs e)
         {
             ShowProgress(currentProgress, progressBar, lblRemainTime);
+        }
+
+        /// <summary>
+        /// 書き込みの開始を設定に保存する。書き込み中の自転車の種別も保存し、次の起動ではそれで始める。
+        /// </summary>
+        internal static void SaveRunningUpdate(UnitSpec spec)
+        {
+            var operation = ApplicationSettingsDataOperation.GetInstance();
+            operation.Data.IsRunningFirmwareUpdateDetected = true;
+            operation.Data.FwUpdateComponentType = ToComponentType(ApplicationCommons.CurrentBikeType.BikeType);
+            operation.Data.FwUpdateInfo = new FirmwareWorkingSaveData { ModelNo = spec.ModelNo };
+            operation.Save();
+        }
+
+        /// <summary>
+        /// 書き込みを終えたことを設定に保存する。
+        /// </summary>
+        internal static void ClearRunningUpdate()
+        {
+            var operation = ApplicationSettingsDataOperation.GetInstance();
+            operation.Data.IsRunningFirmwareUpdateDetected = false;
+            operation.Data.FwUpdateInfo = null;
+            operation.Save();
+        }
+
+        /// <summary>
+        /// 自転車タイプに当たる自転車の種別(BikeTypeWrapper(ComponentType)の逆)。当たらなければUnknown。
+        /// </summary>
+        private static ComponentType ToComponentType(BikeType bikeType)
+        {
+            switch (bikeType)
+            {
+                case BikeType.Road: return ComponentType.Road;
+                case BikeType.MTB: return ComponentType.MTB;
+                case BikeType.UrbanCity: return ComponentType.Comfort;
+                case BikeType.CityTrekking: return ComponentType.EBike;
+                default: return ComponentType.Unknown;
+            }
         }
 
         /// <summary>

@@ -96,7 +96,7 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareWriting
             var unit = FirmwareBrokenUnit;
             var fileSet = WriteWorkingData.UpdateFileSet;
             var result = FirmwareUpdateResult.Error_NoFile;
-            FirmwareWorkingSaveData.SaveRunning(unit.UnitSpec);
+            UpdatePanel.SaveRunningUpdate(unit.UnitSpec);
             EtubeDataLinksMain.Instance.UpdateProgress = progress.OnUpdateProgress;
             try
             {
@@ -123,7 +123,7 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareWriting
             progress.State = result == FirmwareUpdateResult.Success ? ProgressState.Completed : ProgressState.Error;
             if (result == FirmwareUpdateResult.Success)
             {
-                FirmwareWorkingSaveData.ClearRunning();
+                UpdatePanel.ClearRunningUpdate();
                 resultParam = DiagnosisPanel.Params.FirmwareRestoreFinished;
             }
             else
