@@ -1,3 +1,6 @@
+using Torvofen.EtubeCommons;
+using Torvofen.EtubeProject.WizardView.Preset;
+
 namespace Torvofen.EtubeProject
 {
     /// <summary>
@@ -7,9 +10,16 @@ namespace Torvofen.EtubeProject
     {
         /// <summary>
         /// プリセットのしきい値ファイルが取得できなかったことを知らせる。
+        /// ひとつのしきい値チェックで知らせるのは一度だけ。
         /// </summary>
         public void PresetFileGetError()
         {
+            if (PresetThresholdCheck.IsFileGetErrorNotified)
+            {
+                return;
+            }
+            PresetThresholdCheck.IsFileGetErrorNotified = true;
+            MessageDialog.ShowWarning(TextTableManager.GetText(typeof(MainForm).FullName, "MsgPresetFileGetError"));
         }
     }
 }

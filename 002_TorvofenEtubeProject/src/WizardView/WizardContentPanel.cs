@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Torvofen.EtubeCommons;
+using Torvofen.EtubeDataLinks;
 
 namespace Torvofen.EtubeProject.WizardView
 {
@@ -94,6 +95,11 @@ namespace Torvofen.EtubeProject.WizardView
             /// <summary>停止中(次の画面の下、または閉じた)</summary>
             Stopped,
         }
+
+        /// <summary>
+        /// ユニットとのデータリンク
+        /// </summary>
+        protected readonly EtubeDataLinksMain datalink = EtubeDataLinksMain.Instance;
 
         private string contentTitle;
         private bool leftButtonVisible = true;

@@ -30,6 +30,34 @@ namespace Torvofen.EtubeProject.Models.WebApi {
         }
 
         /// <summary>
+        /// プリセットのしきい値（機種ごと。無いときは null）
+        /// </summary>
+        [DataMember(Name = "PresetBorder", IsRequired = false)]
+        public PresetBorderItem[] presetborder { get; set; }
+
+        /// <summary>
+        /// 機種ごとのプリセットのしきい値（ファームウェアバージョン "4.1.0" の形）
+        /// </summary>
+        [DataContract()]
+        public class PresetBorderItem {
+            /// <summary>型番</summary>
+            [DataMember(Name = "ModelNo", IsRequired = true)]
+            public string ModelNo { get; set; }
+
+            /// <summary>プリセットできる下限のバージョン</summary>
+            [DataMember(Name = "Lower", IsRequired = true)]
+            public string Lower { get; set; }
+
+            /// <summary>これより前ならファームウェア更新を確認するバージョン</summary>
+            [DataMember(Name = "Confirm", IsRequired = true)]
+            public string Confirm { get; set; }
+
+            /// <summary>機能しきい値のバージョン（機能しきい値の機種だけ）</summary>
+            [DataMember(Name = "Function", IsRequired = false)]
+            public string Function { get; set; }
+        }
+
+        /// <summary>
         /// 更新確認でダウンロードした機能閾値ファイル（{"FunctionBorder":...}）のパス
         /// </summary>
         public static string FilePath {

@@ -136,7 +136,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             else
             {
                 // 差異ありの場合は、読み込み+共通仕様変更の設定が入っているかを判断
-                byte setSwitchType = ( ApplicationCommons.CurrentBikeType.BikeType.In( BikeType.DualControlElectricShift ) ) ? (byte)0 : (byte)2;
+                byte setSwitchType = ( ApplicationCommons.CurrentBikeType.BikeType.In( BikeType.Road ) ) ? (byte)0 : (byte)2;
 
                 this.changeSwitchTypeWorker = new Worker( this, this.setSwitchTypeWorker );
                 this.changeSwitchTypeWorker.Completed += this.setSwitchTypeWorker_Completed;
@@ -177,7 +177,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             bool isNeedRead;
             if( UnitReadWriteCommons.IsSynchroUnitsMaster( connectedPresetUnits, true ) )
             {
-                connectedPresetUnits = connectedPresetUnits.Where( u => u.UnitSpec.Category != UnitCategory.ElectricBicycle ).ToArray();
+                connectedPresetUnits = connectedPresetUnits.Where( u => u.UnitSpec.Category != UnitCategory.BMR ).ToArray();
                 this.isOldMasterShiftModeSetting = true;
 
                 // Paused here; OnRestart resumes it. The flag set above makes OnStart skip
@@ -230,9 +230,9 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                     isNeedRead = CheckUpdateSettings.Instance.Check( connectedPresetUnits, this.WizardControl, this.ContentTitle );
 
                     // 設定の開放
-                    CheckUpdateSetting.Clear();
+                    CheckUpdateSettings.Instance = null;
 
-                    if( connectedPresetUnits.Any( u => u.IsNewerFirmwareExists ) && connectedPresetUnits.Any( u => u.Status == UnitStatus.Invalid ) )
+                    if( connectedPresetUnits.Any( u => u.IsNewerFirmwareExists ) && connectedPresetUnits.Any( u => u.Status == UnitStatus.UnsupportedVersion ) )
                     {
                         UnitReadWriteCommons.setChartData( connectedPresetUnits, true );
                     }

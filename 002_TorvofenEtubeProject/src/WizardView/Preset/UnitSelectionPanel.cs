@@ -324,7 +324,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         {
             base.OnStart();
             // Preset data starts empty on each entry to this step.
-            base.WorkingData.OriginalPresetData = new PresetData();
+            WorkingData.OriginalPresetData = new PresetData();
             // BikeType_7 skips the manual choice. The stored selection is shown on the diagram and
             // passed straight to the settings step.
             if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Single)

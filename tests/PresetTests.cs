@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Torvofen.EtubeCommons;
+using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject;
+using Torvofen.EtubeProject.Models.WebApi;
+using Torvofen.EtubeProject.WizardView;
+using Torvofen.EtubeProject.WizardView.Preset;
+using Torvofen.Stubs;
+using Xunit;
+
+namespace Etube.Tests
+{
+    /// <summary>
+    /// Presets through the preset screens in a wizard, with the e-bike set behind the SM-PCE1 stand-in.
+    /// </summary>
+    public class PresetTests
+    {
+        private const string Thresholds = "{{\"FunctionBorder\":\"\",\"PresetBorder\":[{{\"ModelNo\":\"DU-E8000\",\"Lower\":\"{0}\",\"Confirm\":\"4.0.0\"}},{{\"ModelNo\":\"SC-E8000\",\"Lower\":\"4.0.0\",\"Confirm\":\"4.0.0\"}}]}}";
+
+        [Fact]
+        public void SettingsAreReadSavedToAFileLoadedBackAndWrittenToTheUnits()
+        {
+            var bike = SimulatedBike.EBike();
+            using (var form = Start(bike, "4.0.0"))
+            {
+                var wizard = form.WizardControl;
+                Assert.True(DUUnitDataLink.SetTireCircumference(UnitManager.Master.SlotNo, 2100));
+                Assert.True(SCUnitDataLink.SetDisplayDistanceUnit(UnitManager.Get(UnitCategory.SC).SlotNo, 1));
+
+                Click(wizard, "btnRead");
+                var complete = WaitFor<UnitReadCompletePanel>(wizard);
+                Assert.Equal("2100", Value(WorkingData.PresetData, "DU-E8000", "TireCircumference"));
+                Assert.Equal("1", Value(WorkingData.PresetData, "SC-E8000", "DistanceUnit"));
+
+                string path = Path.Combine(PresetCommons.PresetFolderPath, "bike.xml");
+                form.Controls.Find("txtComment", true)[0].Text = "shop bike";
+                var messages = CloseMessageBoxes(form);
+                complete.SavePresetFile(path);
+                Assert.Equal(1, messages.Count);
+                var loaded = PresetCommons.LoadPresetFile(path);
+                Assert.Equal("shop bike", loaded.Comment);
+                Assert.Equal(WorkingData.PresetData.UnitSettings.SelectMany(u => u.Value.Select(v => u.Key.ModelNo + v.Name + v.Value)),
+                    loaded.UnitSettings.SelectMany(u => u.Value.Select(v => u.Key.ModelNo + v.Name + v.Value)));
+
+                // the read ends the PC link; the units are connected again and changed
+                Connect(bike);
+                Assert.True(DUUnitDataLink.SetTireCircumference(UnitManager.Master.SlotNo, 2000));
+                complete.CenterButtonClickedHandler();
+                ((PresetMenuPanel)wizard.CurrentContent).LoadPresetFile(path);
+                Click(wizard, "btnRight");
+                var result = WaitFor<MessagePanel>(wizard);
+                Assert.False(result.IsErrorContent);
+                Assert.True(DUUnitDataLink.GetTireCircumference(UnitManager.Master.SlotNo, out ushort tire));
+                Assert.Equal(2100, tire);
+            }
+        }
+
+        [Fact]
+        public void AWriteIsRefusedForAFileThatIsNoPresetAMissingUnitOrAThresholdTheUnitIsBelow()
+        {
+            var bike = SimulatedBike.EBike();
+            using (var form = Start(bike, "4.2.0"))
+            {
+                var wizard = form.WizardControl;
+                var menu = (PresetMenuPanel)wizard.CurrentContent;
+                byte slot = UnitManager.Master.SlotNo;
+                Assert.True(DUUnitDataLink.SetTireCircumference(slot, 2000));
+
+                string notPreset = Path.Combine(PresetCommons.PresetFolderPath, "other.xml");
+                File.WriteAllText(notPreset, "<Settings />");
+                var messages = CloseMessageBoxes(form);
+                menu.LoadPresetFile(notPreset);
+                Assert.Same(menu, wizard.CurrentContent);
+                Assert.Equal(TextTableManager.GetText(typeof(PresetMenuPanel).FullName, "Msg1"), messages.Single());
+
+                // a unit of the preset that is not connected
+                string path = Path.Combine(PresetCommons.PresetFolderPath, "bike.xml");
+                var preset = new PresetData();
+                preset.UnitSettings[DuE8000Unit.Spec] = new List<SettingValue> { new SettingValue("TireCircumference", "2100") };
+                preset.UnitSettings[RdR9150Unit.Spec] = new List<SettingValue>();
+                PresetCommons.SavePresetFile(path, preset);
+                menu.LoadPresetFile(path);
+                Click(wizard, "btnRight");
+                Assert.Contains("RD-R9150", WaitFor<MessagePanel>(wizard).Message);
+
+                // the drive unit's firmware 4.1.0 is below the preset threshold 4.2.0, and so is the newest firmware held
+                preset.UnitSettings.Remove(RdR9150Unit.Spec);
+                PresetCommons.SavePresetFile(path, preset);
+                ((MessagePanel)wizard.CurrentContent).CenterButtonClickedHandler();
+                menu.LoadPresetFile(path);
+                Click(wizard, "btnRight");
+                Assert.IsType<VersionCheckInfoPanel>(wizard.CurrentContent);
+                Assert.True(DUUnitDataLink.GetTireCircumference(slot, out ushort tire));
+                Assert.Equal(2000, tire);
+            }
+        }
+
+        /// <summary>Connects the set and shows the preset menu in a wizard, with the given drive-unit threshold.</summary>
+        private static MainForm Start(SimulatedBike bike, string duThreshold)
+        {
+            TextTableManager.Load("en");
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            typeof(ApplicationDataDirectory).GetProperty("ApplicationDataDirPath").SetValue(null, dir);
+            File.WriteAllText(FirmwareThreshold.FilePath, string.Format(Thresholds, duThreshold));
+            Connect(bike);
+
+            // the main window as the program shows it, with the preset menu in its wizard
+            var form = new MainForm();
+            typeof(MainFormManager).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, form);
+            form.Show();
+            form.WizardControl.Next(new PresetMenuPanel(false));
+            return form;
+        }
+
+        /// <summary>Connects the e-bike set; the firmware the program holds for its preset units is their own 4.1.0.</summary>
+        private static void Connect(SimulatedBike bike)
+        {
+            UnitTests.Connect(bike, BikeType.EMTB);
+            foreach (var spec in new[] { DuE8000Unit.Spec, ScE8000Unit.Spec })
+            {
+                var image = new byte[256];
+                image[0x10] = spec.SeriesNo;
+                image[0x11] = spec.UnitNo;
+                image[0x16] = 0x41;
+                File.WriteAllBytes(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, spec.Firmware.DcasFileSpec.BaseFileName + ".4.1.0.dat"), image);
+            }
+            FirmwareFileManager.Reload();
+        }
+
+        private static string Value(PresetData preset, string modelNo, string name)
+        {
+            return preset.UnitSettings.Single(u => u.Key.ModelNo == modelNo).Value.Single(v => v.Name == name).Value;
+        }
+
+        private static void Click(WizardPanel wizard, string name)
+        {
+            ((Button)wizard.Controls.Find(name, true).First(c => c.Visible)).PerformClick();
+        }
+
+        /// <summary>Waits, handling the window messages, until the wizard shows a screen of type T.</summary>
+        private static T WaitFor<T>(WizardPanel wizard) where T : WizardContentPanel
+        {
+            for (int i = 0; i < 1000 && !(wizard.CurrentContent is T); i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+            return Assert.IsType<T>(wizard.CurrentContent);
+        }
+
+        /// <summary>Until the form is closed, closes every message box as it is shown and keeps its text.</summary>
+        private static List<string> CloseMessageBoxes(Form form)
+        {
+            var messages = new List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            form.Disposed += (s, e) => timer.Dispose();
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                    box.Close();
+                }
+            };
+            timer.Start();
+            return messages;
+        }
+    }
+}
