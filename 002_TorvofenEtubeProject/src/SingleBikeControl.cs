@@ -132,7 +132,7 @@ namespace Torvofen.EtubeProject
                             // Master and junction units take the background of their default bike
                             // type. A junction whose type is unknown or UrbanCity is drawn as
                             // EMTB.
-                            bikeType = UnitGenreDefault.GetUnitDefalutBikeType(u);
+                            bikeType = WizardView.SingleUnitWizard.GetUnitDefalutBikeType(u);
                             if (bikeType.In(BikeType.Unknown, BikeType.UrbanCity))
                             {
                                 if (UnitCategory.BTR2 == u.UnitSpec.Category) bikeType = BikeType.EMTB;

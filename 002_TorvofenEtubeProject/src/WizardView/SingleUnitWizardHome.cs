@@ -121,37 +121,37 @@ namespace Torvofen.EtubeProject.WizardView
 
                 // The bike type is taken from the first connected unit only. The list is non-empty
                 // here, so FirstOrDefault returns an element.
-                switch (UnitGenreDefault.GetUnitDefalutBikeType(UnitManager.AllConnectingUnitList.FirstOrDefault()))
+                switch (SingleUnitWizard.GetUnitDefalutBikeType(UnitManager.AllConnectingUnitList.FirstOrDefault()))
                 {
-                    case BikeType.R:
-                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.ShareAssistInput, UnitCategory.ShareAssistOutput);//シェアアシスト入力または出力接続時
+                    case BikeType.Road:
+                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.ST, UnitCategory.SW);//シェアアシスト入力または出力接続時
                         break;
-                    case BikeType.E:
+                    case BikeType.MTB:
                         this.btnOperationCounter.Visible = true;
-                        this.btnOperationCounter.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.InterfaceJcn, UnitCategory.RSUS, UnitCategory.FSUS);
-                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.ExternalAssistSensorInput, UnitCategory.RSUS, UnitCategory.FSUS, UnitCategory.InterfaceJcn, UnitCategory.ShareAssistOutput); 
+                        this.btnOperationCounter.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.SUSSW, UnitCategory.RSUS, UnitCategory.FSUS);
+                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.FD, UnitCategory.RSUS, UnitCategory.FSUS, UnitCategory.SUSSW, UnitCategory.SW); 
                         break;
-                    case BikeType.S:
-                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.ExternalAssistSensorInput, UnitCategory.ShareAssistInput, UnitCategory.ShareAssistOutput, UnitCategory.SmAccuTraceabiliy);
+                    case BikeType.UrbanCity:
+                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.FD, UnitCategory.ST, UnitCategory.SW, UnitCategory.EW);
                         break;
-                    case BikeType.A:
-                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.PushButtonLightRightInfo, UnitCategory.ExternalAssistSensorInput, UnitCategory.ShareAssistOutput);
+                    case BikeType.CityTrekking:
+                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.SC, UnitCategory.FD, UnitCategory.SW);
                         this.btnUnitLog.Visible = true;
-                        this.btnUnitLog.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.PushButtonLightRightInfo, UnitCategory.ExternalAssistSensorInput, UnitCategory.ShareAssistOutput, UnitCategory.SmAccuTraceabiliy);
+                        this.btnUnitLog.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.SC, UnitCategory.FD, UnitCategory.SW, UnitCategory.EW);
                         break;
-                    case BikeType.D:
-                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.PushButtonLightRightInfo, UnitCategory.ExternalAssistSensorInput);
+                    case BikeType.EMTB:
+                        this.btnCustomize.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.SC, UnitCategory.FD);
                         // Adds to the category result: an SwM8050LAUnit or a switch whose type can
                         // be changed also enables customize.
                         this.btnCustomize.Enabled |= UnitManager.ConnectedUnitList.Any(u => u is SwM8050LAUnit
                                                                                             || Customize.SwitchUnitCommon.IsSupportedChangeType(u));
                         this.btnUnitLog.Visible = true;
-                        this.btnUnitLog.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.PushButtonLightRightInfo, UnitCategory.ExternalAssistSensorInput, UnitCategory.ShareAssistOutput, UnitCategory.StepInsert);
+                        this.btnUnitLog.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.SC, UnitCategory.FD, UnitCategory.SW, UnitCategory.DU);
                         break;
-                    case BikeType.F:
+                    case BikeType.OtherEBike:
                         this.btnCustomize.Enabled = false;
                         this.btnUnitLog.Visible = true;
-                        this.btnUnitLog.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.SmAccuTraceabiliy, UnitCategory.ShareAssistOutput);
+                        this.btnUnitLog.Enabled = UnitManager.IsAnyUnitCategoryConnected(UnitCategory.EW, UnitCategory.SW);
                         break;
                 }
 
@@ -343,7 +343,7 @@ namespace Torvofen.EtubeProject.WizardView
         {
             // When every connected unit is InterfaceJcn, the switch position is asked for first;
             // otherwise the counters are read directly.
-            if (UnitManager.IsAllUnitCategoryConnected(UnitCategory.InterfaceJcn))
+            if (UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUSSW))
             {
                 base.WizardControl.Next(new SwitchPositionInquiryOpCntPanel());
             }

@@ -50,7 +50,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             if (curentBikeType == BikeType.Unknown)
             {
                 // An unset bike type falls back to the default for the first connected unit.
-                curentBikeType = UnitGenreDefault.GetUnitDefalutBikeType(UnitManager.ConnectedUnitList.FirstOrDefault());
+                curentBikeType = SingleUnitWizard.GetUnitDefalutBikeType(UnitManager.ConnectedUnitList.FirstOrDefault());
             }
 
             btnSwitchType.Visible = curentBikeType != BikeType.MTB;
