@@ -22,9 +22,6 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         /// <summary> Recognition Worker </summary>
         private Worker recognitionWorker = null;
 
-        /// <summary> Data link to the PC interface </summary>
-        private readonly EtubeDataLinksMain datalink = EtubeDataLinksMain.Instance;
-
         #endregion
 
         #region - Public Construnctor -
