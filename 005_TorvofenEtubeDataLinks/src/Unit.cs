@@ -69,6 +69,21 @@ namespace Torvofen.EtubeDataLinks
         public virtual string ErrorMessage { get; set; }
 
         public IEnumerable<UnitLogDataItem> UnitLogData { get; set; }
+
+        /// <summary>
+        /// パラメータ(番号付きの値)
+        /// </summary>
+        public UnitParameters Parameters { get; } = new UnitParameters();
+
+        /// <summary>
+        /// 車種(保証データの型式)
+        /// </summary>
+        public string BikeModel { get; set; }
+
+        /// <summary>
+        /// 処理日時(保証データの日時)
+        /// </summary>
+        public DateTime ProcessDate { get; set; }
         public Action<Boolean?, Int32> SpecialProcessOfGetUnit { get; set; }
         private bool isPrest = false;
 

@@ -6,6 +6,7 @@
 // and written to the console.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -29,8 +30,12 @@ namespace Torvofen.Stubs
         private const string UserIdDuplicationError = "103031";
         private const string MailAddressDuplicationError = "103032";
 
-        private static readonly string[] PresetKeys = { "tyre_circumference", "installation_angle", "number_front_gear_teeth", "gear_shift", "rear_num",
-            "light_connection", "auto_mode", "auto_setting", "start_mode", "walk_power", "assist_pattern" };
+        /// <summary>The preset names GetPreset answers, each from the drive unit setting a warranty record holds</summary>
+        private static readonly Dictionary<string, string> PresetKeys = new Dictionary<string, string> {
+            { "tyre_circumference", "ut_tyre_circumference" }, { "installation_angle", "ut_installation_angle" },
+            { "number_front_gear_teeth", "ut_number_front_gear_teeth" }, { "gear_shift", "ut_gear_shifting_type" }, { "rear_num", "ut_number_rear_gear_teeth" },
+            { "light_connection", "ut_light_connection" }, { "auto_mode", "ut_auto_gear_change_mode" }, { "auto_setting", "ut_auto_gear_change_adjust" },
+            { "start_mode", "ut_start_mode" }, { "walk_power", "ut_walk_power" }, { "assist_pattern", "ut_assist_pattern" } };
 
         private readonly JavaScriptSerializer json = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
         private readonly Random random = new Random();
@@ -204,15 +209,18 @@ namespace Torvofen.Stubs
                 case "RegistWarranty":
                     data["report_no"] = (Warranties.Count + 1).ToString("D8");
                     data["user_id"] = authUserId;
-                    data["add_date"] = data["update_date"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+                    data["add_date"] = data["update_date"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
                     data["warranty_state"] = "1";
                     data["lock_version"] = "1";
                     Warranties.Add(data);
                     return Success(new Dictionary<string, object> { { "report_no", data["report_no"] }, { "add_date", data["add_date"] } });
                 case "GetWarranty":
+                    // search_kbn: the status searched for (empty: all)
+                    object[] warranties = Warranties.Where(w => (string.IsNullOrEmpty(Text(data, "search_kbn")) || Text(w, "warranty_state") == Text(data, "search_kbn"))
+                        && (string.IsNullOrEmpty(Text(data, "search_user_id")) || Text(w, "user_id") == Text(data, "search_user_id"))
+                        && (string.IsNullOrEmpty(Text(data, "serial_number")) || Text(w, "serial_number") == Text(data, "serial_number"))).ToArray();
                     // records one level below data, as the program's warranty reader takes them
-                    return Success(new object[] { Warranties.Where(w => (string.IsNullOrEmpty(Text(data, "search_user_id")) || Text(w, "user_id") == Text(data, "search_user_id"))
-                        && (string.IsNullOrEmpty(Text(data, "serial_number")) || Text(w, "serial_number") == Text(data, "serial_number"))).ToArray() });
+                    return warranties.Length == 0 ? Failure(DataNotExist) : Success(new object[] { warranties });
                 case "UpdateWarranty":
                     var warranty = Warranties.FirstOrDefault(w => Text(w, "report_no") == Text(data, "report_no"));
                     if (warranty == null)
@@ -222,11 +230,12 @@ namespace Torvofen.Stubs
                     warranty["warranty_state"] = data["warranty_state"];
                     warranty["warranty_memo"] = data["warranty_memo"];
                     warranty["lock_version"] = (int.Parse(Text(warranty, "lock_version")) + 1).ToString();
-                    warranty["update_date"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss");
+                    warranty["update_date"] = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss", CultureInfo.InvariantCulture);
                     return Success();
                 case "GetPreset":
-                    return Found(Warranties.Where(w => Text(w, "serial_number") == Text(data, "serial_number")).Reverse().Take(1)
-                        .Select(w => PresetKeys.Where(w.ContainsKey).ToDictionary(k => k, k => w[k])));
+                    // the check before the latest one of that serial number
+                    return Found(Warranties.Where(w => Text(w, "serial_number") == Text(data, "serial_number")).Reverse().Skip(1).Take(1)
+                        .Select(w => PresetKeys.ToDictionary(k => k.Key, k => (object)Text(w, k.Value))));
                 default:
                     return Result("2", "200020", new object[0]);
             }

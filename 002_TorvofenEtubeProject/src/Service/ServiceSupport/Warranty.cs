@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Linq;
+using System.Net;
 using System.Text;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.Models.WebApi.ServiceSupport;
@@ -27,31 +27,41 @@ namespace Torvofen.EtubeProject.Service.ServiceSupport
 
         public RegistWarrantyResponse RegistWarranty(IList<Unit> units, WarrantyDataSet ds, bool duDefective, WarrantyEbikeCharging ebikeCharging)
         {
-            // 各ユニットの保証データ (the drive unit's only when it is reported defective)
-            Unit duUnit = units.FirstOrDefault(u => u.UnitSpec.Category == UnitCategory.DU);
-            var datas = new List<WarrantyData>();
-            foreach (Unit unit in units.Where(u => duDefective || u != duUnit))
+            // 保証データ: one record of the service report the user entered and the data read from
+            // every unit (the drive unit's settings only when it is reported defective)
+            var data = new WarrantyData();
+            foreach (WarrantyJsonDefinitionItem item in WarrantyDifinitions.ServiceReportDefinition)
             {
-                if (ebikeCharging.IsEbikeCharging)
+                data.Add(new WarrantyDataItem { Category = item.Category, Name = item.Name, Value = item.GetUserData(ds) });
+            }
+            foreach (Unit unit in units)
+            {
+                foreach (WarrantyJsonDefinitionItem item in WarrantyDifinitions.GetRegistDefinition(unit, duDefective))
                 {
-                    throw new EbikeChargingException();
-                }
-                var data = new WarrantyData();
-                foreach (WarrantyJsonDefinitionItem item in WarrantyDifinitions.Get(unit, duUnit))
-                {
+                    // 充電が始まったら読み出しを止める
+                    if (ebikeCharging.IsEbikeCharging)
+                    {
+                        throw new EbikeChargingException();
+                    }
                     data.Add(new WarrantyDataItem
                     {
                         Category = item.Category,
                         Name = item.Name,
                         SerialNo = item.SerialNo == null ? null : item.SerialNo(unit),
-                        Value = item.GetUserData != null ? item.GetUserData(ds) : item.GetUnitData(unit),
+                        Value = item.GetUnitData(unit),
                     });
                 }
-                datas.Add(data);
             }
             // The serializer writes the whole request document
-            string json = new WarrantyJsonSerializer().Serialize(datas);
-            return ServiceSupportClient.Read<RegistWarrantyResponse>(ServiceSupportClient.Send("RegistWarranty", "application/json", Encoding.UTF8.GetBytes(json)));
+            string json = new WarrantyJsonSerializer().Serialize(new[] { data });
+            try
+            {
+                return ServiceSupportClient.Read<RegistWarrantyResponse>(ServiceSupportClient.Send("RegistWarranty", "application/json", Encoding.UTF8.GetBytes(json)));
+            }
+            catch (WebException ex) when (ex.Status == WebExceptionStatus.Timeout)
+            {
+                throw new WarrantyCollectTimeoutException();
+            }
         }
 
         public UpdateWarrantyResponse UpdateWarranty(WarrantySnapshot warranty, WarrantyStatus status, string warranty_memo)

@@ -57,6 +57,25 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
         private Func<int, string, string, string> getToShowValueInReport;
 
         /// <summary>
+        /// 既定の定義項目を生成します。
+        /// </summary>
+        public WarrantyJsonDefinitionItem()
+        {
+        }
+
+        /// <summary>
+        /// Json送信キーと、その値を取得する処理から定義項目を生成します。
+        /// </summary>
+        /// <param name="key">キー情報(Json送信名)</param>
+        /// <param name="getRequestData">リクエストデータ取得項目</param>
+        public WarrantyJsonDefinitionItem(string key, Func<object, string> getRequestData)
+        {
+            this.key = key;
+            this.Name = key;
+            this.getRequestData = getRequestData;
+        }
+
+        /// <summary>
         /// キー情報。
         /// </summary>
         public string Key

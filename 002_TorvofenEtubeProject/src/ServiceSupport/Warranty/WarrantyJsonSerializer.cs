@@ -83,7 +83,7 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty {
             // A new instance is created for each request, so the auth values are read again every
             // time a request is serialized.
             var auth = new ServiceSupportAuthentication();
-            foreach (var def in WarrantyDifinitions.AuthDefinition) {
+            foreach (var def in WarrantyDifinitions.RequestAuthDefinition) {
                 WriteUnitDataItemTo(writer, new WarrantyDataItem(){
                     Category = def.Category,
                     Name = def.Name,
@@ -99,7 +99,7 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty {
             writer.WriteAttributeString(typeAttributeName, objectTypeAttributeValue);
 
             var key = new ServiceSupportAccessKey();
-            foreach (var def in WarrantyDifinitions.AccessKeyDefinition) {
+            foreach (var def in WarrantyDifinitions.RequestAccessKeyDefinition) {
                 WriteUnitDataItemTo(writer, new WarrantyDataItem(){
                     Category = def.Category,
                     Name = def.Name,

@@ -1,0 +1,119 @@
+namespace Torvofen.EtubeDataLinks
+{
+    /// <summary>
+    /// ユニットのパラメータ。Each value is named "_" + its parameter number (the unit model's
+    /// parameter group, four digits, and the item number, three digits) + "_" + its name, as the
+    /// warranty definitions of the program read them; it holds what was last set for the unit.
+    /// </summary>
+    public class UnitParameters
+    {
+        public int _1000021_NumberOfTeethSprockets { get; set; }
+        public int _1000026_E7000Catch { get; set; }
+        public int _1000040_GearShiftCounter { get; set; }
+        public int _1000042_ChainShiftCounter { get; set; }
+        public int _1000043_GearMotorStatusCounter { get; set; }
+        public int _1000047_Error { get; set; }
+        public int _1000317_MaintainCheckbox { get; set; }
+        public int _1000408_CranksetTorque_Over_8 { get; set; }
+        public int _1000519_NumberOfTimesDissapearedInSpaceBetweenTwo { get; set; }
+        public int _1000522_TDClearLogCounter2 { get; set; }
+        public int _1000525_RefCrossTalkSendCount { get; set; }
+        public int _1100000_UnitIdentificationCode { get; set; }
+        public string _1100006_FirmwareVersion { get; set; }
+        public int _1100007_AccumBatteryDriveTime { get; set; }
+        public int _1100017_CumulativeDriveDistanceInt { get; set; }
+        public int _1100022_Clutch { get; set; }
+        public double _1100023_CalculatedPower { get; set; }
+        public int _1100025_UndervoltageCounter { get; set; }
+        public int _1100028_OffMainCombine { get; set; }
+        public int _1100028_RefCrossTalkSendCount { get; set; }
+        public int _1100033_ErastimateFrontSprocket { get; set; }
+        public int _1100082_CranksetTorque_Over_8 { get; set; }
+        public double _1100094_BatteryCapacity { get; set; }
+        public int _1100099_DriveDateStart { get; set; }
+        public double _1200031_BatteryCapacity { get; set; }
+        public int _1300022_Clutch { get; set; }
+        public double _1300023_CalculatedPower { get; set; }
+        public int _1300025_UndervoltageCounter { get; set; }
+        public int _1300095_ForceDetectStart { get; set; }
+        public int _1300098_MomentCalibrationFinish { get; set; }
+        public int _1600022_NumberOfTeethSprockets { get; set; }
+        public int _1800006_StartDriveDate { get; set; }
+        public double _1800007_MomentMagnification { get; set; }
+        public int _1800008_WarningSetTime { get; set; }
+        public int _1800009_PowerSource { get; set; }
+        public int _1900022_NumberOfTeethSprockets { get; set; }
+        public int _1900023_GearMotorStatusCounter { get; set; }
+        public int _1900024_ChangeCounter { get; set; }
+        public int _1900025_CleanCounter { get; set; }
+        public int _1900026_Error { get; set; }
+        public int _1900027_ChainfallCounter2 { get; set; }
+        public int _1900042_OngeserierungTimeCounter { get; set; }
+        public int _2200022_Clutch { get; set; }
+        public double _2200023_CalculatedPower { get; set; }
+        public int _2200025_UndervoltageCounter { get; set; }
+        public int _2200095_ForceDetectStart { get; set; }
+        public int _2200096_MomentOnTime { get; set; }
+        public double _2200097_BatteryCapacity { get; set; }
+        public int _2200098_MomentCalibrationFinish { get; set; }
+        public int _2300023_GearMotorStatusCounter { get; set; }
+        public int _2300024_ChangeCounter { get; set; }
+        public int _2300025_CleanCounter { get; set; }
+        public int _2300026_ChainfallCounter2 { get; set; }
+        public int _2300028_Error { get; set; }
+        public int _2300042_OngeserierungTimeCounter { get; set; }
+        public int _3100008_GearMotorStatusCounter { get; set; }
+        public int _3100009_ChangeCounter { get; set; }
+        public int _3100010_OngeserierungTimeCounter { get; set; }
+        public int _3100011_Error { get; set; }
+        public int _3100017_ChainfallCounter2 { get; set; }
+        public int _3100018_CleanCounter { get; set; }
+        public int _3200008_GearMotorStatusCounter { get; set; }
+        public int _3200009_ChangeCounter { get; set; }
+        public int _3200010_CleanCounter { get; set; }
+        public int _3200010_OngeserierungTimeCounter { get; set; }
+        public int _3200011_Error { get; set; }
+        public int _3200017_ChainfallCounter2 { get; set; }
+        public int _3200018_CleanCounter { get; set; }
+        public int _3200026_SprocketSize { get; set; }
+        public int _3200029_ErastimateFrontSprocket { get; set; }
+        public int _3200087_CranksetTorque_Over_8 { get; set; }
+        public int _3200100_ExternalSWCounter { get; set; }
+        public int _3200101_ExternalSWChainCounter { get; set; }
+        public int _3300008_GearMotorStatusCounter { get; set; }
+        public int _3300009_ChangeCounter { get; set; }
+        public int _3300010_OngeserierungTimeCounter { get; set; }
+        public int _3300011_Error { get; set; }
+        public int _3300017_ChainfallCounter2 { get; set; }
+        public int _3300018_CleanCounter { get; set; }
+        public int _3400008_GearMotorStatusCounter { get; set; }
+        public int _3400009_ChangeCounter { get; set; }
+        public int _3400010_CleanCounter { get; set; }
+        public int _3400011_Error { get; set; }
+        public int _3400017_ChainfallCounter2 { get; set; }
+        public int _3800008_GearMotorStatusCounter { get; set; }
+        public int _3800009_ChangeCounter { get; set; }
+        public int _3800010_OngeserierungTimeCounter { get; set; }
+        public int _3800011_Error { get; set; }
+        public int _3800015_ChainfallCounter2 { get; set; }
+        public int _3800016_CleanCounter { get; set; }
+        public int _4100008_GearMotorStatusCounter { get; set; }
+        public int _4100009_ChangeCounter { get; set; }
+        public int _4100010_OngeserierungTimeCounter { get; set; }
+        public int _4100011_ChainfallCounter2 { get; set; }
+        public int _4100012_CleanCounter { get; set; }
+        public int _4100013_Error { get; set; }
+        public int _4200008_GearMotorStatusCounter { get; set; }
+        public int _4200009_ChangeCounter { get; set; }
+        public int _4200010_OngeserierungTimeCounter { get; set; }
+        public int _4200011_ChainfallCounter2 { get; set; }
+        public int _4200012_CleanCounter { get; set; }
+        public int _4200013_Error { get; set; }
+        public int _4300008_GearMotorStatusCounter { get; set; }
+        public int _4300009_ChangeCounter { get; set; }
+        public int _4300010_OngeserierungTimeCounter { get; set; }
+        public int _4300011_ChainfallCounter2 { get; set; }
+        public int _4300012_CleanCounter { get; set; }
+        public int _4300013_Error { get; set; }
+    }
+}
