@@ -202,14 +202,18 @@ namespace Torvofen.EtubeProject {
             var ranks = new UnitStatus[] {
                 UnitStatus.Unknown,         // 未接続、ユニット構成情報定義前
                 UnitStatus.connected_static_not_defined,       // 接続状態、ユニット構成情報定義前
+                UnitStatus.MissingUnit,     // 選ばれていないカテゴリー
                 UnitStatus.Normal,      // 未選択状態
                 UnitStatus.Connecting,  // 接続状態
                 UnitStatus.Processing, // 処理中、ユーザー操作可能
                 UnitStatus.Select,         // 選択中
+                UnitStatus.SelectedButUnknown, // 選ばれたが、まだ認識していないカテゴリー
                 UnitStatus.processing_err,    // 処理中、ユーザー操作不可
+                UnitStatus.TargetFirmwareCategory, // ファームウェア修復の対象カテゴリー
                 UnitStatus.cross_normal,      // 選択肢×点灯、ユーザー操作可能
                 UnitStatus.cross_err,         // 選択肢×点灯、ユーザー操作不可
                 UnitStatus.Error,               // 接続状態、ユニット読み込みエラー
+                UnitStatus.TargetCategory,      // 異常の可能性があるカテゴリー
                 UnitStatus.connected_static_err_not_defined,   // 接続状態、ユニット構成情報定義前、ユニット読み込みエラー
             };
             var s2rank = new Dictionary<UnitStatus, int>();
@@ -239,18 +243,22 @@ namespace Torvofen.EtubeProject {
         private Bitmap PickupStatusImage(UnitStatus status, int index) {
             switch (status) {
                 case UnitStatus.Normal:
+                case UnitStatus.MissingUnit:
                     return this.notSelectingImage;
                 case UnitStatus.Select:
+                case UnitStatus.SelectedButUnknown:
                     return this.selectingImages[index];
                 case UnitStatus.Connecting:
                     return this.connectingImage;
                 case UnitStatus.processing_err:
+                case UnitStatus.TargetFirmwareCategory:
                     return this.processingImages[index];
                 // Both cross states show the steady green image; they are not animated.
                 case UnitStatus.cross_normal:
                 case UnitStatus.cross_err:
                     return this.normalImage;
                 case UnitStatus.Error:
+                case UnitStatus.TargetCategory:
                 case UnitStatus.connected_static_err_not_defined:
                     return this.errorImages[index];
                 // Statuses such as not_connected_not_defined and processing_normal have no image

@@ -32,5 +32,25 @@ namespace Torvofen.EtubeDataLinks {
         NotInUse_b13 = 0x2000,
         NotInUse_b14 = 0x4000,
         NotInUse_b15 = 0x8000,
+        /// <summary>
+        /// e-Bikeシステム(バッテリー)がつながっていない
+        /// </summary>
+        NotConnected = NoBatteryConnected,
+        /// <summary>
+        /// 車体(PID)の問題なし
+        /// </summary>
+        PidNormal = None,
+        /// <summary>
+        /// 対応しない車体(PID)がつながっている
+        /// </summary>
+        PidMismatch = UnsupportedBikeTypeConnected,
+        /// <summary>
+        /// 注意(対応しないバージョン。変速はできる)
+        /// </summary>
+        Caution = UnsupportedVersionConnected,
+        /// <summary>
+        /// 異常(通信、電源回路、変速不可)
+        /// </summary>
+        Error = CanCommunicationError | PowerSupplyCircuitFailure | DisableShifting,
     }
 }

@@ -69,6 +69,18 @@ namespace Torvofen.EtubeDataLinks
         /// </summary>
         [GenreAttribute(Genre.None)]
         PowerMeter = 9,
+
+        /// <summary>
+        /// デモ車(自転車タイプとしては選べない)
+        /// </summary>
+        [GenreAttribute(Genre.None)]
+        BIKE_Demo5 = 12,
+
+        /// <summary>
+        /// スピード型電動アシスト車(自転車タイプとしては選べない)
+        /// </summary>
+        [GenreAttribute(Genre.None)]
+        SPEED_ELECTRIC = 13,
     }
     
     #endregion

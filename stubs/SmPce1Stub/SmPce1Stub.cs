@@ -41,6 +41,8 @@ namespace Torvofen.Stubs
         public Action Booted { get; set; }
 
         #region State
+        /// <summary>偽ればPCからのどのフレームにも応答しない(装置が応答しなくなった)</summary>
+        public bool Responds { get; set; } = true;
         /// <summary>プロトコルモード(0x00 / 0x40)</summary>
         public byte ProtocolMode { get; set; }
         /// <summary>運転モード(0x00 マスター / 0x20 スレーブ)</summary>
@@ -151,6 +153,10 @@ namespace Torvofen.Stubs
             }
             foreach (AbsSerialDataReceivedEventArgs frame in frames)
             {
+                if (!Responds)
+                {
+                    continue;
+                }
                 lock (this)
                 {
                     handle(frame.ControlInfo, frame.ReceiveData);

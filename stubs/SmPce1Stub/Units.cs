@@ -183,6 +183,8 @@ namespace Torvofen.Stubs
             bike.Units[0].LogMemory[battery | 1] = new byte[] { 0, 80, 0, 0, 0 };
             bike.Units[0].LogMemory[battery | 2] = new byte[] { 0, 97, 0, 0, 0 };
             bike.Units[0].LogMemory[battery | (byte)LoggingData.BtBatteryFirmVersion.LogNoOfRom] = new byte[] { 0, 0x01, 0x04, 0, 0 };
+            // ドライブユニットが答えるバッテリー種別(DCC_CMD_MBT_BT_TYPE): BT-E8010
+            bike.Units[0].Settings[((byte)UnitDataId.BATREI_CONTROL_SET << 8) | (byte)UnitDataType.BATREI_CONTROL_SET_MBT_BT_TYPE] = new byte[] { (byte)BatteryType.BtE8010, 0, 0 };
             return bike;
         }
 

@@ -208,7 +208,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck {
 
 					int? seriesNo = null;
 					// A series number is passed only for these series. All others pass null.
-					if(targetUnit.SeriesNo.In(21, 12, 18, 2, 9)) {
+					if(targetUnit.SeriesNo.In<byte>(21, 12, 18, 2, 9)) {
 						seriesNo = targetUnit.SeriesNo;
 					}
 					functionThreshold = CheckFunctionThreshold.IsFunctionThreshold(fwBrokenSerialNo, targetUnit.ModelNo, seriesNo);

@@ -284,13 +284,13 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			var oldControl = GuideViewControl.GetTargetControl();
 			// Control	設定ガイド
 
-			var info = GuideSettings.Of["ST-9070-L"].FirstOrDefault(set => set.Buttons.Any(b => b.Key == SwitchButtonType.L));
+			var info = GuideSettings.Of["ST-9070-L"].FirstOrDefault(set => set.Buttons.Any(b => b.Key == SwitchButtonType.LeftX));
 			if (info != null)
 			{
 				// <本体>
 				GuideViewControl.GuideShow(info.Back.Location.X, info.Back.Location.Y, info.Back.Image, true);
 				// Control
-				var btn = info.Buttons[SwitchButtonType.L];
+				var btn = info.Buttons[SwitchButtonType.LeftX];
 				GuideViewControl.GuideShow(btn.Location.X, btn.Location.Y, btn.Image, true);
 			}
 
@@ -724,13 +724,13 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 
 			var oldControl = GuideViewControl.GetTargetControl();
 			// Control	設定ガイド
-			var info = GuideSettings.Of["ST-9070-L"].FirstOrDefault(set => set.Buttons.Any(b => b.Key == SwitchButtonType.L));
+			var info = GuideSettings.Of["ST-9070-L"].FirstOrDefault(set => set.Buttons.Any(b => b.Key == SwitchButtonType.LeftX));
 			if (info != null)
 			{
 				// <本体>
 				GuideViewControl.GuideShow(info.Back.Location.X, info.Back.Location.Y, info.Back.Image, true);
 				// Control
-				var btn = info.Buttons[SwitchButtonType.L];
+				var btn = info.Buttons[SwitchButtonType.LeftX];
 				GuideViewControl.GuideShow(btn.Location.X, btn.Location.Y, btn.Image, true);
 			}
 

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Commons;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject.WizardView.FirmwareWriting;
 
 namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 {
@@ -32,7 +33,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
         /// <summary>
         /// Passed unchanged to the diagnosis panel when Next is clicked.
         /// </summary>
-        public UnitSerialNo SingleConnectSerialNo { get; set; }
+        public BootloaderData TargetData { get; set; }
 
         private void DoLoad(object sender, EventArgs e)
         {
@@ -97,10 +98,10 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
                 switch (swStandardUnit)
                 {
                     case ChartGroupName.MASTER:
-                        targetUnit.Category = UnitCategory.DULEVER;
+                        targetUnit.Category = UnitCategory.BMR;
                         // The target category is one of the two, but the candidate list takes
                         // units of both categories.
-                        todo = list.Where(r => r.Category.In(UnitCategory.DULEVER, UnitCategory.BLEVER)).ToList();
+                        todo = list.Where(r => r.Category.In(UnitCategory.BMR, UnitCategory.BTR2)).ToList();
                         break;
                     case ChartGroupName.JUNCTION:
                         targetUnit.Category = UnitCategory.EW;
@@ -125,7 +126,6 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             // click does nothing and the wizard stays on this step.
             if (targetUnit.Category != UnitCategory.Unknown)
             { 
-                var results = new System.Collections.Generic.List<CategoryRecognitionResult>();
                 // A single-unit retry expects exactly one unit of the chosen category and counts
                 // it as recognized.
                 var result = new CategoryRecognitionResult
@@ -134,10 +134,9 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
                     TargetCount = 1,
                     RecognizedCount = 1
                 };
-                results.Add(result);
-                wizardPanel.RecognitionResults = results;
-                wizardPanel.SingleConnectSelectUnits = todo;
-                wizardPanel.SingleConnectSerialNo = this.SingleConnectSerialNo;
+                wizardPanel.RecognitionResults = result;
+                wizardPanel.TargetGroupUnitList = todo;
+                wizardPanel.TargetData = this.TargetData;
                 WizardControl.Next(wizardPanel);
             }
         }

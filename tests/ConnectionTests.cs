@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Commons;
+using Torvofen.EtubeCommons;
+using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject;
+using Torvofen.EtubeProject.WizardView;
+using Torvofen.EtubeProject.WizardView.ConnectionCheck;
+using Torvofen.EtubeProject.WizardView.FailureDiagnosis;
+using Torvofen.EtubeProject.WizardView.UnusualSequences;
+using Torvofen.Stubs;
+using Xunit;
+
+namespace Etube.Tests
+{
+    /// <summary>
+    /// Connection, connection check, error check and the recovery sequences, through the main window
+    /// and its wizard with the SM-PCE1 stand-in on the seams. One main window serves every test; each
+    /// test ends back on the wizard's first screen.
+    /// </summary>
+    public class ConnectionTests : IDisposable
+    {
+        public void Dispose()
+        {
+            if (MainFormManager.ExistsMainForm)
+            {
+                MainFormManager.MainForm.WizardControl.BackHome();
+            }
+        }
+
+        [Fact]
+        public void TheMainWindowRecognisesBothSetsAndTheBikeViewListsTheirUnits()
+        {
+            foreach (var set in new[] { (SimulatedBike.EBike(), BikeType.EMTB, new[] { "DU-E8000", "SC-E8000" }), (SimulatedBike.Road(), BikeType.Road, new[] { "BT-DN110", "RD-R9150", "FD-R9150" }) })
+            {
+                var form = Start(set.Item1, set.Item2);
+
+                Assert.Equal(set.Item1.Units.Select(u => u.Spec.ModelNo).OrderBy(m => m), UnitManager.ConnectedUnitList.Select(u => u.UnitSpec.ModelNo).OrderBy(m => m));
+                Assert.Same(set.Item1.Units[0].Spec, UnitManager.Master.UnitSpec);
+                // the bike view draws the units it has pictures for (switches and levers of these models have none)
+                Assert.Subset(new HashSet<string>(form.BikeWindow.UnitImageInfos.Select(i => i.Unit.UnitSpec.ModelNo)), new HashSet<string>(set.Item3));
+            }
+        }
+
+        [Fact]
+        public void TheConnectionCheckReportsTheRequiredJunctionTheRoadSetLacks()
+        {
+            var form = Start(SimulatedBike.Road(), BikeType.Road);
+
+            var panel = Open(form, new UnitRecognitionPanel());
+
+            // a road bike with derailleurs needs a junction (EW or SC); the set has none
+            var missing = UnitManager.NotDetectedUnitList.Single(u => u.UnitSpec.Category == UnitCategory.SC);
+            Assert.Contains(missing.UnitSpec.ModelNo + ": not detected", MessageOf(panel));
+            panel.RightButtonClickedHandler();
+            Assert.IsType<UnitCategorySelectionPanel>(form.WizardControl.CurrentContent);
+        }
+
+        [Fact]
+        public void TheErrorCheckReportsTheDriveUnitWhoseTestFailsAndPassesTheOthers()
+        {
+            var ebike = SimulatedBike.EBike();
+            ebike[DuE8000Unit.Spec.ModelNo].FailingTests.Add(3);
+            // the stand-in reports the battery as supplying power, as an e-bike's battery does
+            var form = Start(ebike, BikeType.EMTB, stub => stub.PowerStatus = 1);
+
+            var results = RunErrorCheck(form);
+
+            Assert.IsType<DiagnosisErrCompletePanel>(form.WizardControl.CurrentContent);
+            Assert.Equal("Test 3: problem", results["DU-E8000"]);
+            Assert.Equal("Normal", results["SC-E8000"]);
+            Assert.Equal("Normal", results["SW-E8000-L for Assist"]);
+        }
+
+        [Fact]
+        public void TheErrorCheckOfTheDriveUnitStopsTheBattery()
+        {
+            var ebike = SimulatedBike.EBike();
+            var form = Start(ebike, BikeType.EMTB, stub => stub.PowerStatus = 1);
+
+            RunErrorCheck(form);
+
+            Assert.IsType<DiagnosisNormalCompletePanel>(form.WizardControl.CurrentContent);
+            // DCC_CMD_MBT_PWS_STAT_SET (0x26, 0x08) with 0: discharge stopped
+            Assert.Equal(new byte[] { 0 }, ebike[DuE8000Unit.Spec.ModelNo].Settings[0x2608]);
+        }
+
+        [Fact]
+        public void UnitsThatStopAnsweringInPcConnectModeLeadToTheRecoverySequence()
+        {
+            var ebike = SimulatedBike.EBike();
+            var form = Start(ebike, BikeType.EMTB, stub => stub.PowerStatus = 1);
+            // the units behind the PC interface no longer answer, so their PC connect mode cannot be ended
+            ebike.Units.ForEach(u => u.Responds = false);
+            try
+            {
+                form.WizardControl.Next(new UnitRecognitionPanel());
+                Pump(() => form.WizardControl.CurrentContent is PcConnectModeNoResponseSequencePanel);
+
+                Assert.IsType<PcConnectModeNoResponseSequencePanel>(form.WizardControl.CurrentContent);
+                Assert.NotEmpty(UnitManager.PcConnectionEndFailedUnitList);
+            }
+            finally
+            {
+                ebike.Units.ForEach(u => u.Responds = true);
+            }
+        }
+
+        /// <summary>The connection check, then Next to the error check; returns the result column by model.</summary>
+        private static Dictionary<string, string> RunErrorCheck(MainForm form)
+        {
+            var panel = Open(form, new UnitRecognitionPanel());
+            panel.RightButtonClickedHandler();
+            Pump(() => form.WizardControl.CurrentContent is DiagnosisNormalCompletePanel || form.WizardControl.CurrentContent is DiagnosisErrCompletePanel);
+            var grid = All(form.WizardControl.CurrentContent).OfType<DataGridView>().Single();
+            return grid.Rows.Cast<DataGridViewRow>().ToDictionary(r => (string)r.Cells[0].Value, r => (string)r.Cells[2].Value);
+        }
+
+        /// <summary>
+        /// Starts the main window once (its start-up connection runs on the first pump), puts the
+        /// stand-in on the seams and lets the main window connect to it.
+        /// </summary>
+        private static MainForm Start(SimulatedBike bike, BikeType bikeType, Action<SmPce1Stub> setUp = null)
+        {
+            TextTableManager.Load("en");
+            var dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
+            typeof(ApplicationDataDirectory).GetProperty("FirmwareDirPath").SetValue(null, dir);
+            FirmwareFileManager.Reload();
+            var stub = bike.Attach(new SmPce1Stub());
+            setUp?.Invoke(stub);
+            Common.ConnectedDeviceProvider = () => new[] { EtubeTuple.Create(@"USB\VID_1E44&PID_71F4&REV_0100", "COM7") };
+            EtubeDataLinksMain.Instance.DataLinksMain.PortFactory = name => stub;
+            ApplicationCommons.CurrentBikeType = new BikeTypeWrapper(bikeType);
+            // the program's UI thread culture (xunit may run each test on another thread)
+            ApplicationCommons.SetCurrentThreadCulture();
+            WithDialogsClosed(() =>
+            {
+                if (MainFormManager.CreateMainForm())
+                {
+                    MainFormManager.MainForm.Show();
+                    Application.DoEvents();
+                    // the wizard's first screen stays below the tests' screens (the bike type's home once the homes join)
+                    if (MainFormManager.MainForm.WizardControl.CurrentContent == null)
+                    {
+                        MainFormManager.MainForm.WizardControl.Next(new WizardContentPanel());
+                    }
+                }
+                MainFormManager.MainForm.ConnectedConfirmationProcessing(null);
+            });
+            return MainFormManager.MainForm;
+        }
+
+        /// <summary>Opens a screen and pumps until its background work has shown a result.</summary>
+        private static T Open<T>(MainForm form, T panel) where T : WizardContentPanel
+        {
+            form.WizardControl.Next(panel);
+            Pump(() => panel.CenterButtonVisible || form.WizardControl.CurrentContent != panel);
+            return panel;
+        }
+
+        private static void Pump(Func<bool> done)
+        {
+            WithDialogsClosed(() =>
+            {
+                for (int i = 0; i < 3000 && !done(); i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            });
+        }
+
+        /// <summary>Modal dialogs that open meanwhile (messages, the charge dialog) are closed.</summary>
+        private static void WithDialogsClosed(Action action)
+        {
+            using (var closer = new System.Windows.Forms.Timer { Interval = 200 })
+            {
+                closer.Tick += (s, e) =>
+                {
+                    foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close();
+                };
+                closer.Start();
+                action();
+            }
+        }
+
+        private static string MessageOf(Control panel)
+        {
+            return All(panel).OfType<Label>().First(l => l.Name == "lblMessage").Text;
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (var d in All(c)) yield return d;
+            }
+        }
+    }
+}
