@@ -29,6 +29,14 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         #region 既定値
 
         /// <summary>
+        /// 現在の自転車タイプで使える、シフトモードを持つカテゴリ(FD/RD)のユニット
+        /// </summary>
+        public static IEnumerable<UnitSpec> GetSupportShiftMode(UnitCategory category)
+        {
+            return ApplicationCommons.CurrentBikeType.SupportedUnits.Where(spec => spec.Category == category);
+        }
+
+        /// <summary>
         /// FD型番ごとのフロント歯数パターンの既定値
         /// </summary>
         public static int GetDefaultFcTeeth(string modelNo)
