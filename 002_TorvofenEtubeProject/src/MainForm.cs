@@ -178,10 +178,11 @@ namespace Torvofen.EtubeProject
             }
             else
             {
-                // The home of the current bike type (SingleUnitWizardHome or EMTBWizardHome, by
-                // ApplicationCommons.CurrentBikeType) is created here and opened with
-                // WizardControl.Next(home), its BikeTypeChangeRequest going to
-                // Home_BikeTypeChangeRequest; until the homes join the build the wizard starts empty.
+                // 単体ユニットの自転車タイプは単体ユニットのホーム、それ以外はE-トレインのホーム
+                WizardHomeBase home = ApplicationCommons.CurrentBikeType.BikeType == BikeType.Single
+                    ? (WizardHomeBase)new SingleUnitWizardHome() : new EMTBWizardHome();
+                home.BikeTypeChangeRequest += new EventHandler(Home_BikeTypeChangeRequest);
+                WizardControl.Next(home);
             }
         }
 

@@ -189,7 +189,7 @@ namespace Torvofen.EtubeProject.WizardView
                     this.btnWarranty.Visible = warrantyEnabled;
                     // Visibility follows the server right, while enabling needs a connected unit
                     // whose type has a warranty definition.
-                    this.btnWarranty.Enabled = UnitManager.ConnectedUnitList.Any(u => WarrantyDifinitions.Definition.Keys.Contains(u.GetType()));
+                    this.btnWarranty.Enabled = UnitManager.ConnectedUnitList.Any(u => WarrantyDifinitions.Definition.Keys.Any(k => k.IsInstanceOfType(u)));
                 }
                 else
                 {
