@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Commons;
-using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
 
 namespace Torvofen.EtubeProject.WizardView.Customize
@@ -14,7 +13,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
     /// スイッチとサスペンションの設定: スイッチのボタン機能と、サイクルコンピューターが持つ
     /// CLIMB/TRAIL/DESCENDごとのフロント・リアのサスペンションの状態を読み込んで変え、書き込み画面へ進む。
     /// </summary>
-    public class SwitchSusSettingLoadPanel : WizardContentPanel
+    public class SwitchSusSettingLoadPanel : SettingLoadPanel
     {
         /// <summary>サイクルコンピューターのサスペンション状態のモード(CLIMB, TRAIL, DESCEND)</summary>
         private static readonly byte[] SusModes = { 2, 1, 0 };
@@ -42,8 +41,6 @@ namespace Torvofen.EtubeProject.WizardView.Customize
 
         #region Field
 
-        private Worker loadWorker = null;
-
         /// <summary>設定するスイッチ</summary>
         private List<SwitchFunctionalUnit> switchUnits;
 
@@ -67,34 +64,20 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             this.grdSetting.Visible = false;
             this.switchUnits = UnitManager.ConnectedUnitList.OfType<SwitchFunctionalUnit>()
                 .Where(u => u.UnitSpec.ModelNo.In("SW-M8050-L for Shift", "SW-M9050-L for Shift")).ToList();
-            this.loadWorker = new Worker(this, this.loadWorker_DoWork);
-            this.loadWorker.Completed += this.loadWorker_Completed;
-            this.loadWorker.Start();
+            StartLoading();
         }
 
-        internal override bool OnStopRequested(ContentMoveEventArgs e)
-        {
-            if (this.loadWorker != null && this.loadWorker.IsWorking)
-            {
-                this.loadWorker.ShutDownAsync();
-                return false;
-            }
-            return true;
-        }
-
-        private void loadWorker_DoWork(object sender, WorkerEventArgs e)
+        protected override bool LoadSettings()
         {
             if (!this.switchUnits.All(u => u.LoadSwitchCondition()))
             {
-                e.Result = false;
-                return;
+                return false;
             }
             for (int i = 0; i < SusModes.Length; i++)
             {
                 if (!SCUnitDataLink.GetSusStat(this.TargetSCUnit.SlotNo, out this.frontStates[i], out this.rearStates[i], SusModes[i]))
                 {
-                    e.Result = false;
-                    return;
+                    return false;
                 }
             }
             this.trailSetting = false;
@@ -103,37 +86,15 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                 byte suspensionClass;
                 if (!MuBaseUnit.GetSuspensionClass(mu.SlotNo, out suspensionClass))
                 {
-                    e.Result = false;
-                    return;
+                    return false;
                 }
                 this.trailSetting |= suspensionClass != 1;
             }
-            e.Result = true;
+            return true;
         }
 
-        private void loadWorker_Completed(object sender, WorkerEventArgs e)
+        protected override void OnLoaded()
         {
-            bool isSuccess = e.Result != null && e.Result.GetType() == typeof(bool) && (bool)e.Result;
-            if (!isSuccess)
-            {
-                if (this.WizardControl.IsInterruptingTransition)
-                {
-                    this.WizardControl.ResumeTransition();
-                    return;
-                }
-                var mp = new MessagePanel();
-                mp.IsErrorContent = true;
-                mp.ContentTitle = GetLocalText(":Title");
-                mp.Message = GetCommonText("Failure_SettingRetrieve") + Environment.NewLine
-                    + GetCommonText("Check condition of electric wires") + Environment.NewLine
-                    + GetCommonText("If some wires are wanting, press 'Complete Setup' and retry connection check") + Environment.NewLine
-                    + GetCommonText("Or else, check by diagnosis");
-                mp.LeftButtonVisible = false;
-                mp.RightButtonVisible = false;
-                this.WizardControl.Next(mp);
-                return;
-            }
-
             // サスペンションの状態(TRAILを使わないときはTRAILの行を出さない)
             var marks = new[]
             {

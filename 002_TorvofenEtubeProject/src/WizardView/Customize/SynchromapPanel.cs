@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Commons;
-using Torvofen.EtubeCommons;
 using Torvofen.EtubeData;
 using Torvofen.EtubeDataLinks;
 
@@ -15,7 +14,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
     /// シフトモード(シンクロ変速)の設定画面。FD/RDから現在の設定を読み、歯数パターン、シフトポイント、
     /// シフトリミット、ギヤポジション制御を変えて書き込み画面へ進む。
     /// </summary>
-    public class SynchromapPanel : WizardContentPanel
+    public class SynchromapPanel : SettingLoadPanel
     {
         #region field - Controls
 
@@ -53,8 +52,6 @@ namespace Torvofen.EtubeProject.WizardView.Customize
 
         #region Field
 
-        private Worker loadWorker = null;
-
         /// <summary>読み込んだ設定(変更前)</summary>
         private List<SynchroItemInfo> beforeItem1, beforeItem2;
         private SynchroItemRoadInfo beforeRoad;
@@ -83,25 +80,13 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             this.RightButtonEnable = false;
             this.TargetFDUnit.Status = UnitStatus.SettingRetrieving;
             this.TargetRDUnit.Status = UnitStatus.SettingRetrieving;
-            this.loadWorker = new Worker(this, this.loadWorker_DoWork);
-            this.loadWorker.Completed += this.loadWorker_Completed;
-            this.loadWorker.Start();
-        }
-
-        internal override bool OnStopRequested(ContentMoveEventArgs e)
-        {
-            if (this.loadWorker != null && this.loadWorker.IsWorking)
-            {
-                this.loadWorker.ShutDownAsync();
-                return false;
-            }
-            return true;
+            StartLoading();
         }
 
         /// <summary>
         /// FD/RDから現在の設定を読む。歯数パターンを持たない(古いファームウェアの)ユニットは既定値を使う。
         /// </summary>
-        private void loadWorker_DoWork(object sender, WorkerEventArgs e)
+        protected override bool LoadSettings()
         {
             var fd = this.TargetFDUnit;
             var rd = this.TargetRDUnit;
@@ -129,34 +114,17 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                 this.beforeRoad.SynchroShiftLimit = interval;
                 this.beforeRoad.GearPositionControl = okRdMax != 0;
             }
-            e.Result = result;
+            return result;
         }
 
-        private void loadWorker_Completed(object sender, WorkerEventArgs e)
+        protected override void OnLoadFailed()
         {
-            bool isSuccess = e.Result != null && e.Result.GetType() == typeof(bool) && (bool)e.Result;
-            if (!isSuccess)
-            {
-                if (this.WizardControl.IsInterruptingTransition)
-                {
-                    this.WizardControl.ResumeTransition();
-                    return;
-                }
-                this.TargetFDUnit.Status = UnitStatus.SettingRetrieveError;
-                this.TargetRDUnit.Status = UnitStatus.SettingRetrieveError;
-                var mp = new MessagePanel();
-                mp.IsErrorContent = true;
-                mp.ContentTitle = GetLocalText(":Title");
-                mp.Message = GetCommonText("Failure_SettingRetrieve") + Environment.NewLine
-                    + GetCommonText("Check condition of electric wires") + Environment.NewLine
-                    + GetCommonText("If some wires are wanting, press 'Complete Setup' and retry connection check") + Environment.NewLine
-                    + GetCommonText("Or else, check by diagnosis");
-                mp.LeftButtonVisible = false;
-                mp.RightButtonVisible = false;
-                this.WizardControl.Next(mp);
-                return;
-            }
+            this.TargetFDUnit.Status = UnitStatus.SettingRetrieveError;
+            this.TargetRDUnit.Status = UnitStatus.SettingRetrieveError;
+        }
 
+        protected override void OnLoaded()
+        {
             this.TargetFDUnit.Status = UnitStatus.Select;
             this.TargetRDUnit.Status = UnitStatus.Select;
             cmbFcTeeth.SelectedValue = this.fcTeethPtn;

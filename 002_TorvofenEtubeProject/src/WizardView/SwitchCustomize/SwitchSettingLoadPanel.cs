@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Commons;
-using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.WizardView.Customize;
 using Torvofen.EtubeProject.WizardView.Preset;
@@ -17,7 +16,7 @@ namespace Torvofen.EtubeProject.WizardView.SwitchCustomize
     /// スイッチの現在の設定を読み込み、設定画面(SettingCustomizePanel)へ進む。
     /// SwitchPositionがあればサスペンションスイッチのポジション設定、なければシフター/スイッチのボタン機能。
     /// </summary>
-    public class SwitchSettingLoadPanel : WizardContentPanel
+    public class SwitchSettingLoadPanel : SettingLoadPanel
     {
         #region field - Controls
 
@@ -31,8 +30,6 @@ namespace Torvofen.EtubeProject.WizardView.SwitchCustomize
         /// サスペンションスイッチの場合、設定後にLEDを点灯させる向き
         /// </summary>
         public SwitchPosition? SwitchPosition { get; set; }
-
-        private Worker loadWorker = null;
 
         /// <summary>読み込むユニット</summary>
         private List<Unit> targetUnits;
@@ -59,63 +56,29 @@ namespace Torvofen.EtubeProject.WizardView.SwitchCustomize
             }
             this.targetUnits.ForEach(u => u.Status = UnitStatus.SettingRetrieving);
 
-            this.loadWorker = new Worker(this, this.loadWorker_DoWork);
-            this.loadWorker.Completed += this.loadWorker_Completed;
-            this.loadWorker.Start();
+            StartLoading();
         }
 
-        internal override bool OnStopRequested(ContentMoveEventArgs e)
-        {
-            if (this.loadWorker != null && this.loadWorker.IsWorking)
-            {
-                this.loadWorker.ShutDownAsync();
-                return false;
-            }
-            return true;
-        }
-
-        private void loadWorker_DoWork(object sender, WorkerEventArgs e)
+        protected override bool LoadSettings()
         {
             foreach (var unit in this.targetUnits)
             {
                 var loaded = unit is SwRl70Unit ? ((SwRl70Unit)unit).LoadSetting() : ((SwitchFunctionalUnit)unit).LoadSwitchCondition();
-                if (!loaded || this.loadWorker.IsWorkCanceling)
+                if (!loaded || this.IsWorkCanceling)
                 {
-                    e.Result = false;
-                    return;
+                    return false;
                 }
             }
-            e.Result = this.targetUnits.Any();
+            return this.targetUnits.Any();
         }
 
-        private void loadWorker_Completed(object sender, WorkerEventArgs e)
+        protected override void OnLoadFailed()
         {
-            bool isSuccess = false;
-            if (e.Result != null && e.Result.GetType() == typeof(bool))
-            {
-                isSuccess = (bool)e.Result;
-            }
-            if (!isSuccess)
-            {
-                if (this.WizardControl.IsInterruptingTransition)
-                {
-                    this.WizardControl.ResumeTransition();
-                    return;
-                }
-                this.targetUnits.ForEach(u => u.Status = UnitStatus.SettingRetrieveError);
-                var mp = new MessagePanel();
-                mp.IsErrorContent = true;
-                mp.ContentTitle = GetLocalText(":Title");
-                mp.Message = GetCommonText("Failure_SettingRetrieve") + Environment.NewLine
-                    + GetCommonText("Check condition of electric wires") + Environment.NewLine
-                    + GetCommonText("If some wires are wanting, press 'Complete Setup' and retry connection check") + Environment.NewLine
-                    + GetCommonText("Or else, check by diagnosis");
-                mp.LeftButtonVisible = false;
-                mp.RightButtonVisible = false;
-                this.WizardControl.Next(mp);
-                return;
-            }
+            this.targetUnits.ForEach(u => u.Status = UnitStatus.SettingRetrieveError);
+        }
 
+        protected override void OnLoaded()
+        {
             // 読み込んだ値を設定項目の値にする
             var workingDataSet = new List<UnitWorkingData>();
             foreach (var unit in this.targetUnits)
