@@ -113,12 +113,14 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         /// <summary>
         /// メッセージ画面へ進む。中央ボタンでプリセットメニューに戻る。
         /// </summary>
-        public static void MoveMessagePanel(string message)
+        /// <param name="isError">エラーとして示すか</param>
+        public static void MoveMessagePanel(string message, bool isError = false)
         {
             var panel = new MessagePanel()
             {
                 ContentTitle = contentTitle,
                 Message = message,
+                IsErrorContent = isError,
                 LeftButtonVisible = false,
                 RightButtonVisible = false,
             };

@@ -123,16 +123,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         private void writeWorker_Completed(object sender, WorkerEventArgs e)
         {
             bool isSucceed = (bool)e.Result;
-            var result = new MessagePanel()
-            {
-                ContentTitle = this.ContentTitle,
-                Message = GetLocalText(isSucceed ? "Msg6" : "Msg7"),
-                IsErrorContent = !isSucceed,
-                LeftButtonVisible = false,
-                RightButtonVisible = false,
-            };
-            result.SetCenterButtonClickedHandler(() => this.WizardControl.BackTo(typeof(PresetMenuPanel).FullName));
-            this.WizardControl.Next(result);
+            UnitReadWriteCommons.MoveMessagePanel(GetLocalText(isSucceed ? "Msg6" : "Msg7"), !isSucceed);
         }
     }
 }
