@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web.Script.Serialization;
@@ -120,7 +119,7 @@ namespace Torvofen.Stubs
             var auth = (Dictionary<string, object>)request["auth"];
             var access = (Dictionary<string, object>)(request.ContainsKey("access") ? request["access"] : request["access_key"]);
             var data = request.ContainsKey("data") ? (Dictionary<string, object>)request["data"] : new Dictionary<string, object>();
-            if (Md5(Text(auth, "user_id") + Text(auth, "send_datetime") + Salt) != Text(auth, "hash"))
+            if (UpdateSite.Md5(Encoding.UTF8.GetBytes(Text(auth, "user_id") + Text(auth, "send_datetime") + Salt)) != Text(auth, "hash"))
             {
                 return Failure(ApiAuthenticationError);
             }
@@ -292,14 +291,6 @@ namespace Torvofen.Stubs
         {
             object value;
             return values.TryGetValue(key, out value) && value != null ? value.ToString() : null;
-        }
-
-        private static string Md5(string text)
-        {
-            using (var md5 = MD5.Create())
-            {
-                return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(text)).Select(b => b.ToString("x2")));
-            }
         }
     }
 }

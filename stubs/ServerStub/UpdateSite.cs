@@ -89,7 +89,8 @@ namespace Torvofen.Stubs
             return name.EndsWith(".exe") || name.EndsWith(".msi");
         }
 
-        private static string Md5(byte[] data)
+        /// <summary>MD5 in lowercase hex, as the update page lists it and the service-support hash is</summary>
+        internal static string Md5(byte[] data)
         {
             using (var md5 = MD5.Create())
             {
