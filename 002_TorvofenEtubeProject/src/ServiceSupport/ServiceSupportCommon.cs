@@ -32,5 +32,28 @@ namespace Torvofen.EtubeProject.ServiceSupport
                 Log.ExceptionLog(ex);
             }
         }
+
+        /// <summary>
+        /// 自動ログインしてからAPIを使う処理をし、ログイン名の表示を更新する。処理が例外で終われば、
+        /// それをログに残してfalseを返す。
+        /// </summary>
+        public static bool Call(Action action)
+        {
+            AutoLogin();
+            try
+            {
+                action();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Log.ExceptionLog(ex);
+                return false;
+            }
+            finally
+            {
+                ServiceSupportUser.Current.UpdateLoginName();
+            }
+        }
     }
 }

@@ -115,8 +115,7 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
             }
 
             // もう一つ前のチェック状況
-            ServiceSupportCommon.AutoLogin();
-            try
+            ServiceSupportCommon.Call(() =>
             {
                 GetPresetResponse response = ServiceSupportFactory.Create<IWarranty>().GetPreset(Warranty.Serial_number);
                 if (response.result.Success && response.data.Length > 0)
@@ -134,15 +133,7 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
                     AddRow(table, "walk_power", preset.walk_power);
                     AddRow(table, "assist_pattern", preset.assist_pattern);
                 }
-            }
-            catch (Exception ex)
-            {
-                Log.ExceptionLog(ex);
-            }
-            finally
-            {
-                ServiceSupportUser.Current.UpdateLoginName();
-            }
+            });
             return table;
         }
 
@@ -159,21 +150,11 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
         /// </summary>
         private void btnUpdate_Click(object sender, EventArgs e)
         {
-            ServiceSupportCommon.AutoLogin();
-            UpdateWarrantyResponse response;
-            try
+            UpdateWarrantyResponse response = null;
+            if (!ServiceSupportCommon.Call(() => response = ServiceSupportFactory.Create<IWarranty>().UpdateWarranty(Warranty, WarrantyStatusExtension.From(cmbStatus.Text), txtMemo.Text)))
             {
-                response = ServiceSupportFactory.Create<IWarranty>().UpdateWarranty(Warranty, WarrantyStatusExtension.From(cmbStatus.Text), txtMemo.Text);
-            }
-            catch (Exception ex)
-            {
-                Log.ExceptionLog(ex);
                 MessageDialog.ShowWarning(GetCommonText("ApiNetworkError"));
                 return;
-            }
-            finally
-            {
-                ServiceSupportUser.Current.UpdateLoginName();
             }
 
             if (response.result.Success)

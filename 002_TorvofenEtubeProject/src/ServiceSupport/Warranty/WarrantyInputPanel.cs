@@ -59,8 +59,7 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
             cmbDefectiveComponent.Items.AddRange(units.Select(u => u.UnitSpec.ModelNo).ToArray());
 
             // 保証会社情報; without it the fields stay empty to be filled in
-            ServiceSupportCommon.AutoLogin();
-            try
+            ServiceSupportCommon.Call(() =>
             {
                 GetUserResponse response = ServiceSupportFactory.Create<IUser>().GetUser(ServiceSupportUser.Current.UserId);
                 if (response.result.Success && response.data.Length > 0)
@@ -74,15 +73,7 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
                     txtContactPerson.Text = user.contact_person;
                     txtTelefon.Text = user.telefon;
                 }
-            }
-            catch (Exception ex)
-            {
-                Log.ExceptionLog(ex);
-            }
-            finally
-            {
-                ServiceSupportUser.Current.UpdateLoginName();
-            }
+            });
         }
 
         /// <summary>
