@@ -26,6 +26,8 @@ namespace Torvofen.EtubeProject.WizardView
 
         private LogButton btnPreset;
 
+        private LogButton btnFirmwareUpdate;
+
         /// <summary>
         /// 自転車タイプの変更が求められたとき(メイン画面が自転車タイプ選択画面を開く)
         /// </summary>
@@ -44,19 +46,27 @@ namespace Torvofen.EtubeProject.WizardView
             {
                 tableLayoutPanel1.RowStyles.Add(new RowStyle());
             }
-            btnPreset = new LogButton();
-            btnPreset.Name = "btnPreset";
-            btnPreset.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            btnPreset.Margin = new Padding(5, 0, 5, 5);
-            btnPreset.Size = new Size(311, 30);
-            btnPreset.TabIndex = 200;
-            btnPreset.OnClickLogTextFormat = "Button '{0}' is clicked.";
+            btnPreset = CreateMenuButton("btnPreset", 200, 1);
             btnPreset.Click += (sender, e) => OnPresetButtonDown();
-            tableLayoutPanel1.Controls.Add(btnPreset, 0, 1);
+            btnFirmwareUpdate = CreateMenuButton("btnFirmwareUpdate", 300, 3);
+            btnFirmwareUpdate.Click += (sender, e) => WizardControl.Next(new FirmwareUpdate.UpdatePanel());
             Controls.Add(tableLayoutPanel1);
             LeftButtonVisible = false;
             CenterButtonVisible = false;
             RightButtonVisible = false;
+        }
+
+        private LogButton CreateMenuButton(string name, int tabIndex, int row)
+        {
+            var button = new LogButton();
+            button.Name = name;
+            button.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            button.Margin = new Padding(5, 0, 5, 5);
+            button.Size = new Size(311, 30);
+            button.TabIndex = tabIndex;
+            button.OnClickLogTextFormat = "Button '{0}' is clicked.";
+            tableLayoutPanel1.Controls.Add(button, 0, row);
+            return button;
         }
 
         /// <summary>
@@ -124,6 +134,7 @@ namespace Torvofen.EtubeProject.WizardView
         public virtual void UpdateMenuItems()
         {
             btnPreset.Enabled = UnitManager.ConnectedUnitList.Any();
+            btnFirmwareUpdate.Enabled = btnPreset.Enabled;
         }
 
         /// <summary>
