@@ -19,17 +19,13 @@ namespace Etube.Tests
 {
     /// <summary>
     /// Connection, connection check, error check and the recovery sequences, through the main window
-    /// and its wizard with the SM-PCE1 stand-in on the seams. One main window serves every test; each
-    /// test ends back on the wizard's first screen.
+    /// and its wizard with the SM-PCE1 stand-in on the seams. Each test lets its main window go.
     /// </summary>
     public class ConnectionTests : IDisposable
     {
         public void Dispose()
         {
-            if (MainFormManager.ExistsMainForm)
-            {
-                MainFormManager.MainForm.WizardControl.BackHome();
-            }
+            WizardHost.LetGoOfMainWindow();
         }
 
         [Fact]
@@ -121,8 +117,8 @@ namespace Etube.Tests
         }
 
         /// <summary>
-        /// Starts the main window once (its start-up connection runs on the first pump), puts the
-        /// stand-in on the seams and lets the main window connect to it.
+        /// Puts the stand-in on the seams, shows the main window unless it is shown (it connects at
+        /// start-up) and lets the main window connect to the stand-in.
         /// </summary>
         private static MainForm Start(SimulatedBike bike, BikeType bikeType, Action<SmPce1Stub> setUp = null)
         {
@@ -139,10 +135,9 @@ namespace Etube.Tests
             ApplicationCommons.SetCurrentThreadCulture();
             WithDialogsClosed(() =>
             {
-                if (MainFormManager.CreateMainForm())
+                if (!MainFormManager.ExistsMainForm)
                 {
-                    MainFormManager.MainForm.Show();
-                    Application.DoEvents();
+                    WizardHost.ShowMainWindow();
                     // the wizard's first screen stays below the tests' screens (the bike type's home once the homes join)
                     if (MainFormManager.MainForm.WizardControl.CurrentContent == null)
                     {

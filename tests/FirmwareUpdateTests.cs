@@ -122,19 +122,13 @@ namespace Etube.Tests
         /// <summary>Runs the steps in the wizard of a new main window, let go afterwards as the program-start tests do.</summary>
         private static void InMainWindow(Action<WizardPanel> steps)
         {
-            MainFormManager.CreateMainForm();
-            var window = MainFormManager.MainForm;
             try
             {
-                window.Show();
-                steps(window.WizardControl);
+                steps(WizardHost.ShowMainWindow().WizardControl);
             }
             finally
             {
-                window.Dispose();
-                typeof(MainFormManager).GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-                MessageDialog.DefaultOwner = null;
-                DialogBase.PseudoOwner = null;
+                WizardHost.LetGoOfMainWindow();
             }
         }
 

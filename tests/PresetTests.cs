@@ -19,8 +19,13 @@ namespace Etube.Tests
     /// <summary>
     /// Presets through the preset screens in a wizard, with the e-bike set behind the SM-PCE1 stand-in.
     /// </summary>
-    public class PresetTests
+    public class PresetTests : IDisposable
     {
+        public void Dispose()
+        {
+            WizardHost.LetGoOfMainWindow();
+        }
+
         private const string Thresholds = "{{\"FunctionBorder\":\"\",\"PresetBorder\":[{{\"ModelNo\":\"DU-E8000\",\"Lower\":\"{0}\",\"Confirm\":\"4.0.0\"}},{{\"ModelNo\":\"SC-E8000\",\"Lower\":\"4.0.0\",\"Confirm\":\"4.0.0\"}}]}}";
 
         [Fact]
@@ -110,10 +115,9 @@ namespace Etube.Tests
             File.WriteAllText(FirmwareThreshold.FilePath, string.Format(Thresholds, duThreshold));
             Connect(bike);
 
-            // the main window as the program shows it, with the preset menu in its wizard
-            var form = new MainForm();
-            typeof(MainFormManager).GetField("mainForm", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, form);
-            form.Show();
+            // the main window as the program shows it, connected to the set, with the preset menu in its wizard
+            ApplicationCommons.CurrentBikeType = new BikeTypeWrapper(BikeType.EMTB);
+            var form = WizardHost.ShowMainWindow();
             form.WizardControl.Next(new PresetMenuPanel(false));
             return form;
         }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using Commons;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeData;
 using Torvofen.EtubeDataLinks;
@@ -63,6 +64,8 @@ namespace Etube.Tests
         private static void RunMain(params Func<bool>[] steps)
         {
             ApplicationCommons.CurrentBikeType = new BikeTypeWrapper();
+            // no PC interface is plugged in
+            Common.ConnectedDeviceProvider = () => new EtubeTuple<string, string>[0];
             int step = 0;
             Exception failure = null;
             var deadline = DateTime.Now.AddSeconds(60);

@@ -2,9 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Torvofen.EtubeCommons;
+using Torvofen.EtubeProject;
 using Torvofen.EtubeProject.WizardView;
 
 namespace Etube.Tests
@@ -63,6 +65,27 @@ namespace Etube.Tests
                 dialog.AcceptButton.PerformClick();
             };
             timer.Start();
+        }
+
+        /// <summary>Shows the program's main window and pumps until its start-up connection (a call it posts to itself when shown) has run.</summary>
+        internal static MainForm ShowMainWindow()
+        {
+            MainFormManager.CreateMainForm();
+            var window = MainFormManager.MainForm;
+            window.Show();
+            bool connected = false;
+            window.BeginInvoke(new Action(() => connected = true));
+            PumpUntil(() => connected);
+            return window;
+        }
+
+        /// <summary>Lets the main window go as the program-start tests do: disposed, no longer the program's main window nor the dialogs' owner.</summary>
+        internal static void LetGoOfMainWindow()
+        {
+            MainFormManager.MainForm?.Dispose();
+            typeof(MainFormManager).GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            MessageDialog.DefaultOwner = null;
+            DialogBase.PseudoOwner = null;
         }
 
         internal static void PumpUntil(Func<bool> done)

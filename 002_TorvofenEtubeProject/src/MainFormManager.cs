@@ -127,7 +127,8 @@ namespace Torvofen.EtubeProject
                 }
                 else
                 {
-                    TextTableManager.DefaultLanguageName = twoLetterISOLanguageName;
+                    // A language without a text table is shown in English, as the boot error messages are.
+                    TextTableManager.DefaultLanguageName = TextTableManager.GetTextTable(twoLetterISOLanguageName).Any() ? twoLetterISOLanguageName : "en";
                 }
                 // Thread culture must be set before the form is constructed so the new window's
                 // resources load in the chosen language.
