@@ -19,11 +19,11 @@ namespace Etube.Tests
     /// The service-support account and the background uploads, against the server stand-in that
     /// the program reaches through its own proxy setting.
     /// </summary>
-    public class ServiceSupportTests
+    public class ServiceSupportTests : IDisposable
     {
-        private static readonly ServerStub server = new ServerStub();
+        private readonly ServerStub server = new ServerStub();
 
-        static ServiceSupportTests()
+        public ServiceSupportTests()
         {
             // the program's data folder in a temp dir, before anything reads it
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName())).FullName;
@@ -31,6 +31,11 @@ namespace Etube.Tests
             TextTableManager.Load("en");
 
             TestServer.StartOnFreePort(server);
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
         }
 
         [Fact]
@@ -132,7 +137,7 @@ namespace Etube.Tests
             typeof(ServiceSupportUser).GetProperty("Current").SetValue(null, Activator.CreateInstance(typeof(ServiceSupportUser), true));
         }
 
-        private static void AddUser(string userId, string password)
+        private void AddUser(string userId, string password)
         {
             Restart();
             server.ServiceSupport.Users[userId] = new ServiceSupportApi.User
