@@ -22,29 +22,13 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
     /// 書き込みは1ユニットずつ進捗と残り時間を表示しながら行い、終わればユニットを認識し直す。
     /// 途中で失敗したユニットはブートローダのまま残ることがあるため、復元の画面へ進める。
     /// </summary>
-    public class UpdatePanel : WizardContentPanel
+    public class UpdatePanel : FirmwareProgressPanel
     {
-        private TableLayoutPanel tableLayoutPanel1;
-        private Label lblMessage;
         private DataGridView grid;
         private DataGridViewTextBoxColumn colUnitName;
         private DataGridViewTextBoxColumn colVersion;
         private DataGridViewTextBoxColumn colNewVersion;
         private DataGridViewTextBoxColumn colResult;
-        private ProgressBar progressBar;
-        private Label lblRemainTime;
-        private System.Windows.Forms.Timer progressTimer;
-        private IContainer components = null;
-
-        /// <summary>
-        /// 書き込みを行うワーカー
-        /// </summary>
-        private Worker updateWorker;
-
-        /// <summary>
-        /// 書き込み中のユニットの進捗(ワーカーが設定し、タイマーが表示する)
-        /// </summary>
-        private volatile UnitProgressData currentProgress;
 
         /// <summary>
         /// 無線チップのファームウェアも書き込むユニット
@@ -70,6 +54,7 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
         public UpdatePanel()
         {
             InitializeComponent();
+            Load += new EventHandler(DoLoad);
         }
 
         private void DoLoad(object sender, EventArgs e)
@@ -119,7 +104,7 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
 
         public override void RightButtonClickedHandler()
         {
-            if (updateWorker == null)
+            if (worker == null)
             {
                 StartUpdate();
             }
@@ -131,14 +116,6 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
                     TerminatedFirmupInfo = ApplicationSettingsDataOperation.GetInstance().Data.GetTerminatedFirmwareUpdateInfo()
                 });
             }
-        }
-
-        /// <summary>
-        /// 書き込み中は画面を移動しない(書き込みを終えてから移動する)
-        /// </summary>
-        internal override bool OnStopRequested(ContentMoveEventArgs e)
-        {
-            return updateWorker == null || !updateWorker.IsWorking;
         }
 
         private void StartUpdate()
@@ -162,29 +139,26 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
             }
 
             lblMessage.Text = GetLocalText("Msg3");
-            progressBar.Visible = true;
-            lblRemainTime.Visible = true;
             UnitManager.IsUpdating = true;
 
-            updateWorker = new Worker(this, updateWorker_DoWork);
-            updateWorker.ProgressChanged += updateWorker_ProgressChanged;
-            updateWorker.Completed += updateWorker_Completed;
-            progressTimer.Start();
-            updateWorker.Start();
+            worker = new Worker(this, updateWorker_DoWork);
+            worker.ProgressChanged += updateWorker_ProgressChanged;
+            worker.Completed += updateWorker_Completed;
+            StartWriting();
         }
 
         private void updateWorker_DoWork(object sender, WorkerEventArgs e)
         {
             foreach (var data in updateList)
             {
-                currentProgress = new UnitProgressData(data, false);
-                updateWorker.ReportProgress(data);
+                progress = new UnitProgressData(data, false);
+                worker.ReportProgress(data);
 
                 // Kept in the settings until the unit is written, so a restart after the program
                 // was closed midway can restore it.
                 SaveRunningUpdate(data.Unit.UnitSpec);
-                data.Result = WriteFirmware(data, currentProgress);
-                updateWorker.ReportProgress(data);
+                data.Result = WriteFirmware(data, progress);
+                worker.ReportProgress(data);
                 if (data.Result != FirmwareUpdateResult.Success)
                 {
                     return;
@@ -290,35 +264,25 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
 
         private void updateWorker_Completed(object sender, WorkerEventArgs e)
         {
-            progressTimer.Stop();
+            StopProgress();
             UnitManager.IsUpdating = false;
-            progressBar.Visible = false;
-            lblRemainTime.Visible = false;
 
             var failed = updateList.FirstOrDefault(d => d.Result != FirmwareUpdateResult.Success);
             if (failed == null)
             {
-                lblMessage.Text = GetLocalText("Msg4");
+                ShowResult(GetLocalText("Msg4"), false);
             }
             else
             {
-                lblMessage.Text = string.Format(GetLocalText("Msg5"), failed.Unit.Name);
-                lblMessage.ForeColor = Color.Red;
+                ShowResult(string.Format(GetLocalText("Msg5"), failed.Unit.Name), true);
                 SetRightButtonText(GetCommonText("NextStr"), GetCommonEnglishText("NextStr"));
                 RightButtonVisible = true;
             }
-            SetCenterButtonText(GetCommonText("Finish"), GetCommonEnglishText("Finish"));
-            CenterButtonVisible = true;
 
             if (WizardControl != null && WizardControl.IsInterruptingTransition)
             {
                 WizardControl.ResumeTransition();
             }
-        }
-
-        private void progressTimer_Tick(object sender, EventArgs e)
-        {
-            ShowProgress(currentProgress, progressBar, lblRemainTime);
         }
 
         /// <summary>
@@ -359,70 +323,24 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
             }
         }
 
-        /// <summary>
-        /// 書き込みの進捗と残り時間を表示する。
-        /// </summary>
-        internal static void ShowProgress(UnitProgressData progress, ProgressBar bar, Label remainTime)
-        {
-            if (progress == null)
-            {
-                return;
-            }
-            bar.Maximum = Math.Max(1, progress.ProgressSize);
-            bar.Value = Math.Min(progress.ProgressValue, bar.Maximum);
-            // A negative estimate means none is known yet.
-            long sec = progress.RemainSec;
-            remainTime.Text = sec < 0 ? string.Empty : string.Format(TextTableManager.GetCommonText("RemainTime"), sec / 60, sec % 60);
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && (components != null))
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
-
         private void InitializeComponent()
         {
-            this.components = new Container();
-            this.tableLayoutPanel1 = new TableLayoutPanel();
-            this.lblMessage = new Label();
             this.grid = new DataGridView();
             this.colUnitName = new DataGridViewTextBoxColumn();
             this.colVersion = new DataGridViewTextBoxColumn();
             this.colNewVersion = new DataGridViewTextBoxColumn();
             this.colResult = new DataGridViewTextBoxColumn();
-            this.progressBar = new ProgressBar();
-            this.lblRemainTime = new Label();
-            this.progressTimer = new System.Windows.Forms.Timer(this.components);
             this.tableLayoutPanel1.SuspendLayout();
             ((ISupportInitialize)this.grid).BeginInit();
             this.SuspendLayout();
             //
-            // tableLayoutPanel1
+            // tableLayoutPanel1: the grid goes between the message and the progress bar
             //
-            this.tableLayoutPanel1.ColumnCount = 1;
-            this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
-            this.tableLayoutPanel1.Controls.Add(this.lblMessage, 0, 0);
-            this.tableLayoutPanel1.Controls.Add(this.grid, 0, 1);
-            this.tableLayoutPanel1.Controls.Add(this.progressBar, 0, 2);
-            this.tableLayoutPanel1.Controls.Add(this.lblRemainTime, 0, 3);
-            this.tableLayoutPanel1.Dock = DockStyle.Fill;
-            this.tableLayoutPanel1.Name = "tableLayoutPanel1";
             this.tableLayoutPanel1.RowCount = 4;
-            this.tableLayoutPanel1.RowStyles.Add(new RowStyle());
-            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
-            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 30F));
-            this.tableLayoutPanel1.RowStyles.Add(new RowStyle());
-            //
-            // lblMessage
-            //
-            this.lblMessage.AutoSize = true;
-            this.lblMessage.Margin = new Padding(5);
-            this.lblMessage.MaximumSize = new Size(331, 0);
-            this.lblMessage.Name = "lblMessage";
+            this.tableLayoutPanel1.RowStyles.Insert(1, new RowStyle(SizeType.Percent, 100F));
+            this.tableLayoutPanel1.SetRow(this.progressBar, 2);
+            this.tableLayoutPanel1.SetRow(this.lblRemainTime, 3);
+            this.tableLayoutPanel1.Controls.Add(this.grid, 0, 1);
             //
             // grid
             //
@@ -448,32 +366,9 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
             this.colResult.Name = "colResult";
             this.colResult.SortMode = DataGridViewColumnSortMode.NotSortable;
             //
-            // progressBar
-            //
-            this.progressBar.Dock = DockStyle.Fill;
-            this.progressBar.Margin = new Padding(5);
-            this.progressBar.Name = "progressBar";
-            this.progressBar.Visible = false;
-            //
-            // lblRemainTime
-            //
-            this.lblRemainTime.AutoSize = true;
-            this.lblRemainTime.Margin = new Padding(5);
-            this.lblRemainTime.Name = "lblRemainTime";
-            this.lblRemainTime.Visible = false;
-            //
-            // progressTimer
-            //
-            this.progressTimer.Interval = 500;
-            this.progressTimer.Tick += new EventHandler(this.progressTimer_Tick);
-            //
             // UpdatePanel
             //
-            this.BackColor = Color.FromArgb(240, 240, 240);
-            this.Controls.Add(this.tableLayoutPanel1);
             this.Name = "UpdatePanel";
-            this.Size = new Size(351, 310);
-            this.Load += new EventHandler(this.DoLoad);
             this.tableLayoutPanel1.ResumeLayout(false);
             this.tableLayoutPanel1.PerformLayout();
             ((ISupportInitialize)this.grid).EndInit();
