@@ -5,6 +5,7 @@ using Commons;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.CommonSequences;
+using Torvofen.EtubeProject.WizardView.ConnectionCheck;
 
 namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
 {
@@ -14,9 +15,6 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
     /// </summary>
     public class DiagnosisUnitPanel : WizardContentPanel
     {
-        /// <summary>1台ずつの診断画面(ConnectionCheck.DiagnosisPanel)のID。そこから来たときは結果を持って戻る</summary>
-        private const string DiagnosisPanelID = "Torvofen.EtubeProject.WizardView.ConnectionCheck.DiagnosisPanel";
-
         /// <summary>ドライブユニットの診断テストの番号(1〜16)</summary>
         private const byte DriveUnitTestCount = 16;
 
@@ -77,9 +75,9 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
                 return;
             }
             bool isNormal = !DiagnosisWorkingData.UnitList.Any(u => u.Status == UnitStatus.Failed);
-            if (WizardControl.Contains(DiagnosisPanelID))
+            if (WizardControl.Contains(typeof(DiagnosisPanel).FullName))
             {
-                WizardControl.BackTo(DiagnosisPanelID, isNormal ? "DiagnosisNormal" : "DiagnosisError");
+                WizardControl.BackTo(typeof(DiagnosisPanel).FullName, isNormal ? DiagnosisPanel.Params.DiagnosisNormal : DiagnosisPanel.Params.DiagnosisError);
             }
             else if (isNormal && DiagnosisWorkingData.UnitList.Any(u => u is Fd9070Unit))
             {
