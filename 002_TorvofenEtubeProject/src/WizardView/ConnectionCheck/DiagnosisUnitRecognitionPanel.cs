@@ -30,7 +30,6 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             base.OnStart();
             Message = GetLocalText("Msg1");
             recognitionWorker = new Worker(this, new WorkerEventHandler(recognitionWorker_DoWork));
-            recognitionWorker.WorkerSupportsCompleted = true;
             recognitionWorker.Completed += new WorkerEventHandler(recognitionWorker_Completed);
             recognitionWorker.Start();
         }

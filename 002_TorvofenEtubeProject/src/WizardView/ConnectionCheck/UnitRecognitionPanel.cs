@@ -85,7 +85,6 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             MainFormManager.MainForm.ChangeBikeWindow(BikeWindowType.ConnectingUnits);
 
             recognitionWorker = new Worker(this, new WorkerEventHandler(recognitionWorker_DoWork));
-            recognitionWorker.WorkerSupportsCompleted = true;
             recognitionWorker.Completed += new WorkerEventHandler(recognitionWorker_Completed);
             recognitionWorker.Start();
         }

@@ -42,7 +42,6 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
             progressBar.Maximum = Math.Max(units.Count, 1);
             diagnosisWorker = new Worker(this, new WorkerEventHandler(diagnosisWorker_DoWork));
             diagnosisWorker.ProgressChanged += new WorkerProgressEventHandler(diagnosisWorker_ProgressChanged);
-            diagnosisWorker.WorkerSupportsCompleted = true;
             diagnosisWorker.Completed += new WorkerEventHandler(diagnosisWorker_Completed);
             diagnosisWorker.Start(units);
         }

@@ -78,7 +78,6 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
             CenterButtonVisible = false;
             Message = string.Format(GetLocalText("Msg2"), targetUnits[targetIndex].UnitSpec.ModelNo);
             diagnosisWorker = new Worker(this, new WorkerEventHandler(diagnosisWorker_DoWork));
-            diagnosisWorker.WorkerSupportsCompleted = true;
             diagnosisWorker.Completed += new WorkerEventHandler(diagnosisWorker_Completed);
             diagnosisWorker.Start(targetUnits[targetIndex]);
         }
