@@ -34,8 +34,10 @@ namespace Etube.Tests
             Opens<UpdatePanel>(ebike, "btnFirmwareUpdate");
             WizardHost.LetGoOfMainWindow();
 
-            // one unit alone is the single-unit bike type; the home asks for a bike type change from its left button
-            var single = Home<SingleUnitWizardHome>(new SimulatedBike { Units = { SimulatedBike.EBike()[DuE8000Unit.Spec.ModelNo] } }, BikeType.Single);
+            // one unit alone, in the first slot, is the single-unit bike type; the home asks for a bike type change from its left button
+            var display = SimulatedBike.EBike()[ScE8000Unit.Spec.ModelNo];
+            display.Slot = 0;
+            var single = Home<SingleUnitWizardHome>(new SimulatedBike { Units = { display } }, BikeType.Single);
             Opens<UnitLogReadingPanel>(single, "btnUnitLog");
             bool bikeTypeChange = false;
             single.BikeTypeChangeRequest += (s, e) => bikeTypeChange = true;

@@ -84,12 +84,16 @@ namespace Torvofen.EtubeProject
         }
 
         /// <summary>
-        /// 起動時に、接続されているPCインターフェースとユニットを認識する(画面を表示した後、メッセージループで)。
+        /// 起動時に、接続されているPCインターフェースとユニットを認識し(画面を表示した後、メッセージループで)、最初の画面を開く。
         /// </summary>
         protected override void OnCreateControl()
         {
             base.OnCreateControl();
-            BeginInvoke(new SendOrPostCallback(ConnectedConfirmationProcessing), new object[] { null });
+            BeginInvoke(new Action(() =>
+            {
+                ConnectedConfirmationProcessing(null);
+                OpenFirstContent();
+            }));
         }
 
         /// <summary>

@@ -168,8 +168,14 @@ namespace Torvofen.EtubeProject
             // ニーモニックの対象はメイン画面(画面のパネルがボタンを登録する)
             MnemonicControl.SetTargetForm(this);
             SetMenuTexts();
+        }
 
-            // 自転車タイプ選択で起動したときは選択画面、それ以外は現在の自転車タイプのホーム画面を開く。
+        /// <summary>
+        /// 起動時の接続の後に最初の画面を開く。単体ユニットのホームはユニットが無いと接続を促すため。
+        /// 自転車タイプ選択で起動したときは選択画面、それ以外は現在の自転車タイプのホーム画面を開く。
+        /// </summary>
+        private void OpenFirstContent()
+        {
             if (MainFormManager.MainFormBootType == MainFormManager.BootType.BikeTypeSelect)
             {
                 var panel = new BikeTypeSelectPanel();
