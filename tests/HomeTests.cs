@@ -22,6 +22,7 @@ namespace Etube.Tests
         public void Dispose()
         {
             WizardHost.LetGoOfMainWindow();
+            MainFormManager.MainFormBootType = MainFormManager.BootType.AppStart;
         }
 
         [Fact]
@@ -34,15 +35,14 @@ namespace Etube.Tests
             Opens<UpdatePanel>(ebike, "btnFirmwareUpdate");
             WizardHost.LetGoOfMainWindow();
 
-            // one unit alone, in the first slot, is the single-unit bike type; the home asks for a bike type change from its left button
+            // one unit alone, in the first slot, is the single-unit bike type; its left button starts the main window again on the bike-type selection
             var display = SimulatedBike.EBike()[ScE8000Unit.Spec.ModelNo];
             display.Slot = 0;
             var single = Home<SingleUnitWizardHome>(new SimulatedBike { Units = { display } }, BikeType.Single);
             Opens<UnitLogReadingPanel>(single, "btnUnitLog");
-            bool bikeTypeChange = false;
-            single.BikeTypeChangeRequest += (s, e) => bikeTypeChange = true;
             single.LeftButtonClickedHandler();
-            Assert.True(bikeTypeChange);
+            WizardHost.PumpUntil(() => MainFormManager.MainForm?.WizardControl.CurrentContent is BikeTypeSelectPanel);
+            Assert.IsType<BikeTypeSelectPanel>(MainFormManager.MainForm.WizardControl.CurrentContent);
         }
 
         private static T Home<T>(SimulatedBike bike, BikeType bikeType) where T : WizardHomeBase
