@@ -497,8 +497,9 @@ namespace Torvofen.EtubeProject
         #endregion // #region Methods for MainForm
         private void InitializeLogView()
         {
-            // Only the Operation and Communication kinds get a kind list and grid below; kind
-            // lookups elsewhere depend on these two keys.
+            // The Operation, Communication and Exception kinds get a kind list and grid below (the
+            // exception entries' grid is the System grid, whose tab is not shown); kind lookups
+            // elsewhere depend on these keys.
             this.tabLog.TabPages.Remove(this.tabPageSystem);
 
             this.SetGridStyle();
@@ -519,11 +520,18 @@ namespace Torvofen.EtubeProject
                 CellStyle = this.dgwCommunication.DefaultCellStyle
             };
 
+            this.logListAndDataMap[EtubeData.Constants.LogKind.Exception] = new LogListAndData()
+            {
+                Grid = this.dgwSystem,
+                CellStyle = this.dgwSystem.DefaultCellStyle
+            };
+
             this.CreateDateTimePattern();
 
             this.InitDataGridView(this.dgwAll);
             this.InitDataGridView(this.dgwOperation);
             this.InitDataGridView(this.dgwCommunication);
+            this.InitDataGridView(this.dgwSystem);
 
             this.dgwAll.CellFormatting += new DataGridViewCellFormattingEventHandler(this.dgwAll_CellFormatting);
             this.dgwSystem.CellFormatting += new DataGridViewCellFormattingEventHandler(this.dgwSystem_CellFormatting);
