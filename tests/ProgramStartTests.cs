@@ -285,6 +285,21 @@ namespace Etube.Tests
             Assert.DoesNotContain("Not in the saved log.", saved);
         }
 
+        [Fact]
+        public void AnExceptionLogEntryIsListedAndWrittenForSendingAndTheProgramGoesOn()
+        {
+            NewDataFolder();
+            SaveSettings(s => s.SendingData = true);
+            RunMain(new Func<bool>[]
+            {
+                () => Window != null && Window.Visible,
+                () => { Log.ExceptionLog(new InvalidOperationException("Link broken.")); return true; },
+                () => File.Exists(LogManager.LogFilePath) && File.ReadAllText(LogManager.LogFilePath).Contains("Link broken.")
+                    && Directory.GetFiles(LogManager.SendingEncryptLogFolderPath).Any(f => Path.GetFileName(f) != "Sending.dat"),
+                () => ((DataGridView)Window.LogControl.Controls.Find("dgwAll", true).Single()).Rows.Cast<DataGridViewRow>().Any(r => ((string)r.Cells[0].Value).Contains("Link broken.")),
+            }.Concat(CloseAndConfirm()).ToArray());
+        }
+
         private static CheckBox Control(Form form, string name) => Control<CheckBox>(form, name);
 
         private static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();

@@ -498,10 +498,8 @@ namespace Torvofen.EtubeProject
         private void InitializeLogView()
         {
             // The Operation, Communication and Exception kinds get a kind list and grid below (the
-            // exception entries' grid is the System grid, whose tab is not shown); kind lookups
-            // elsewhere depend on these keys.
-            this.tabLog.TabPages.Remove(this.tabPageSystem);
-
+            // exception entries' grid is the System grid); kind lookups elsewhere depend on these
+            // three keys.
             this.SetGridStyle();
 
             this.allLogAry.RaiseListChangedEvents = false;
