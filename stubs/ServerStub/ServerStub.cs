@@ -3,11 +3,12 @@
 // program reaches it through its own proxy setting (127.0.0.1:PORT). Requests are dispatched by
 // path: /api/... is the service-support web API (ServiceSupportApi); with a folder, the update-check
 // page and its files (UpdateSite). With a user name and password it first asks for proxy
-// credentials (407) as a proxy that needs them does.
-// Program: ServerStub.exe PORT [PROXY_USER PROXY_PASSWORD] [--updates FOLDER]
+// credentials (407) as a proxy that needs them does. Each --grant gives every user it registers
+// that screen authority (an authType name of the program, e.g. WarrantyAvailable).
+// Program: ServerStub.exe PORT [PROXY_USER PROXY_PASSWORD] [--updates FOLDER] [--grant AUTHORITY]...
 using System;
+using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
@@ -31,12 +32,17 @@ namespace Torvofen.Stubs
         public static void Main(string[] args)
         {
             var stub = new ServerStub();
-            int updates = Array.IndexOf(args, "--updates");
-            if (updates > 0)
+            var rest = new List<string>();
+            for (int i = 0; i < args.Length; i++)
             {
-                stub.UpdateSite = new UpdateSite(args[updates + 1]);
-                args = args.Take(updates).ToArray();
+                if (args[i] == "--updates")
+                    stub.UpdateSite = new UpdateSite(args[++i]);
+                else if (args[i] == "--grant")
+                    stub.ServiceSupport.GrantedAuthorities.Add(args[++i]);
+                else
+                    rest.Add(args[i]);
             }
+            args = rest.ToArray();
             stub.Start(int.Parse(args[0]), args.Length > 2 ? args[1] : null, args.Length > 2 ? args[2] : null);
             Console.WriteLine("Listening on port {0}; Enter ends.", args[0]);
             Console.ReadLine();

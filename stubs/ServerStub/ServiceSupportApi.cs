@@ -1,9 +1,9 @@
 // Stand-in for the service-support web API; it is not the API. It answers each API name from its
 // own state: the users it registers with their passwords, the access keys it issues with their
-// expiry, screen authorities, countries, warranty records and the uploads it receives (error logs,
-// unit data, whose units it then answers for). Every request's hash is checked as the program
-// computes it: MD5 of user_id + send_datetime + the salt placeholder. "Mails" are kept in Mails
-// and written to the console.
+// expiry, screen authorities (GrantedAuthorities are given to every user it registers), countries,
+// warranty records and the uploads it receives (error logs, unit data, whose units it then answers
+// for). Every request's hash is checked as the program computes it: MD5 of user_id +
+// send_datetime + the salt placeholder. "Mails" are kept in Mails and written to the console.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +20,7 @@ namespace Torvofen.Stubs
     public class ServiceSupportApi
     {
         private const string Salt = "SERVICE_SUPPORT_SALT_PLACEHOLDER";
+        private const string ParameterError = "100010";
         private const string ApiAuthenticationError = "101010";
         private const string AccessKeyAuthenticationError = "101020";
         private const string PasswordAuthenticationError = "101030";
@@ -28,6 +29,9 @@ namespace Torvofen.Stubs
         private const string ExclusiveError = "103010";
         private const string UserIdDuplicationError = "103031";
         private const string MailAddressDuplicationError = "103032";
+
+        /// <summary>The fields RegistUser needs: the account's key, its kind, where its password is mailed, its country</summary>
+        private static readonly string[] RegistUserRequired = { "user_id", "user_type", "mail_address", "country" };
 
         /// <summary>The preset names GetPreset answers, each from the drive unit setting a warranty record holds</summary>
         private static readonly Dictionary<string, string> PresetKeys = new Dictionary<string, string> {
@@ -81,6 +85,7 @@ namespace Torvofen.Stubs
         public List<Upload> UnitData { get; } = new List<Upload>();
         public List<Dictionary<string, object>> Units { get; } = new List<Dictionary<string, object>>();
         public List<Dictionary<string, object>> Warranties { get; } = new List<Dictionary<string, object>>();
+        public HashSet<string> GrantedAuthorities { get; } = new HashSet<string>();
         public List<string> Countries { get; } = new List<string> { "Japan", "Germany", "France", "Italy", "Netherlands", "Spain", "United Kingdom", "United States" };
 
         /// <summary>
@@ -168,11 +173,13 @@ namespace Torvofen.Stubs
                     SendTemporaryPassword(user);
                     return Success();
                 case "RegistUser":
+                    if (RegistUserRequired.Any(field => string.IsNullOrEmpty(Text(data, field))))
+                        return Failure(ParameterError);
                     if (user != null)
                         return Failure(UserIdDuplicationError);
                     if (Users.Values.Any(u => Text(u.Data, "mail_address") == Text(data, "mail_address")))
                         return Failure(MailAddressDuplicationError);
-                    user = new User { Data = data };
+                    user = new User { Data = data, Authorities = new HashSet<string>(GrantedAuthorities) };
                     data["customer_no"] = (Users.Count + 1).ToString("D6");
                     Users[Text(data, "user_id")] = user;
                     SendTemporaryPassword(user);
