@@ -36,11 +36,17 @@ namespace Torvofen.Stubs
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--updates")
+                {
                     stub.UpdateSite = new UpdateSite(args[++i]);
+                }
                 else if (args[i] == "--grant")
+                {
                     stub.ServiceSupport.GrantedAuthorities.Add(args[++i]);
+                }
                 else
+                {
                     rest.Add(args[i]);
+                }
             }
             args = rest.ToArray();
             stub.Start(int.Parse(args[0]), args.Length > 2 ? args[1] : null, args.Length > 2 ? args[2] : null);
