@@ -4,6 +4,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeProject;
 using Torvofen.EtubeProject.Models.WebApi;
@@ -42,7 +43,10 @@ namespace Etube.Tests
             StartSite();
 
             var all = UpdateCheckItems.Application | UpdateCheckItems.Firmware | UpdateCheckItems.Threshold | UpdateCheckItems.Agreement | UpdateCheckItems.Manual;
-            var result = UpdateCheckService.Check(all);
+            // the program checks on its UI thread, where a window's synchronization context takes the callbacks
+            UpdateCheckResult result;
+            using (new Form())
+                result = UpdateCheckService.Check(all);
 
             Assert.Equal(DownloadStatus.Finished, result.Status);
             Assert.Equal(all & ~UpdateCheckItems.Application, result.UpdatedItems);

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Xml;
 using System.Xml.Linq;
 using Commons;
@@ -182,22 +181,20 @@ namespace Torvofen.EtubeProject.Service.Download
                 return true;
             }
 
-            var download = HttpFileDownloadService.Download(item.DownloadUrl, FirmwareThreshold.FilePath, 4096);
-            // 応答は別スレッドで受信されるので、終わるまで待つ
-            while (download.Status == DownloadStatus.Downloading) {
-                Thread.Sleep(100);
-            }
+            // 読めるものだけを保存済みのものと置き換えるので、一時フォルダーにダウンロードする
+            var savePath = Path.Combine(Path.GetTempPath(), item.FileName);
+            File.Delete(savePath);
+            var download = new FileDownloadNoDialog();
+            download.AddDownloadItem(item.DownloadUrl, savePath, item.Md5);
+            download.Start();
 
-            var succeeded = download.Status == DownloadStatus.Finished
-                && HashUtils.GetMd5FromFile(download.SavePath) == item.Md5
-                && FirmwareThreshold.Read(download.SavePath) != null;
+            // MD5 が合わないものや取得できなかったものは保存されない
+            var succeeded = File.Exists(savePath) && FirmwareThreshold.Read(savePath) != null;
             if (succeeded) {
-                File.Copy(download.SavePath, FirmwareThreshold.FilePath, true);
+                File.Copy(savePath, FirmwareThreshold.FilePath, true);
                 result.UpdatedItems |= UpdateCheckItems.Threshold;
             }
-            if (download.SavePath != null) {
-                File.Delete(download.SavePath);
-            }
+            File.Delete(savePath);
             return succeeded;
         }
 
