@@ -400,7 +400,7 @@ namespace Torvofen.EtubeProject
 
         private void tsmiUpdateCheck_Click(object sender, EventArgs e)
         {
-            DoUpdateCheck(UpdateCheckItems.Application | UpdateCheckItems.Firmware | UpdateCheckItems.Manual);
+            DoUpdateCheck(UpdateCheckItems.Application | UpdateCheckItems.Firmware | UpdateCheckItems.Threshold | UpdateCheckItems.Manual);
         }
 
         #endregion
