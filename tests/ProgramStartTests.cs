@@ -10,6 +10,7 @@ using Torvofen.EtubeData;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject;
 using Torvofen.EtubeProject.WizardView;
+using Torvofen.EtubeProject.WizardView.FirmwareUpdate;
 using Xunit;
 using static Torvofen.EtubeData.Constants;
 
@@ -153,12 +154,20 @@ namespace Etube.Tests
             }.Concat(CloseAndConfirm()).ToArray());
 
             // a firmware update cut short by an exit leaves its bike type for the next start
-            SaveSettings(s => { s.IsRunningFirmwareUpdateDetected = true; s.FwUpdateComponentType = ComponentType.MTB; });
-            RunMain(new Func<bool>[]
+            ApplicationCommons.CurrentBikeType = new BikeTypeWrapper(BikeType.EMTB);
+            UpdatePanel.SaveRunningUpdate(DuE8000Unit.Spec);
+            try
             {
-                () => Window != null && Window.Visible,
-                () => Window.BikeWindow is MTBBikeControl && !(Window.WizardControl.CurrentContent is BikeTypeSelectPanel),
-            }.Concat(CloseAndConfirm()).ToArray());
+                RunMain(new Func<bool>[]
+                {
+                    () => Window != null && Window.Visible,
+                    () => Window.BikeWindow is EMTBBikeControl && !(Window.WizardControl.CurrentContent is BikeTypeSelectPanel),
+                }.Concat(CloseAndConfirm()).ToArray());
+            }
+            finally
+            {
+                UpdatePanel.ClearRunningUpdate();
+            }
             Assert.Equal(MainFormManager.BootType.AppStart, MainFormManager.MainFormBootType);
         }
 

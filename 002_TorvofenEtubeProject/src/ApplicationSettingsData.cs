@@ -1,5 +1,6 @@
 using System;
 using Torvofen.EtubeData;
+using Torvofen.EtubeDataLinks;
 using static Torvofen.EtubeData.Constants;
 using Torvofen.EtubeProject.WizardView.FirmwareWriting;
 
@@ -16,7 +17,6 @@ namespace Torvofen.EtubeProject
             Language = Languages.English;
             ProxySettings = new ProxyServerData();
             ExitConfirmationFlg = true;
-            FwUpdateComponentType = ComponentType.Unknown;
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Torvofen.EtubeProject
         /// <summary>
         /// 更新中だったファームウェアの自転車の種別(次の起動でその自転車タイプで始める)
         /// </summary>
-        public ComponentType FwUpdateComponentType { get; set; }
+        public BikeType FwUpdateComponentType { get; set; }
 
         /// <summary>
         /// 更新中だったファームウェアの情報(更新の開始で保存し、終了で消す)

@@ -1,5 +1,4 @@
 using System.Linq;
-using Torvofen.EtubeData;
 
 namespace Torvofen.EtubeDataLinks {
 
@@ -85,25 +84,6 @@ namespace Torvofen.EtubeDataLinks {
         public BikeTypeWrapper()
             : this(BikeType.Unknown)
         {
-        }
-
-        /// <summary>
-        /// 自転車の種別(ComponentType)に当たるBikeTypeで作る。当たらない種別はUnknown。
-        /// </summary>
-        public BikeTypeWrapper( ComponentType ct )
-            : this(ToBikeType(ct))
-        {
-        }
-
-        private static BikeType ToBikeType( ComponentType ct )
-        {
-            switch (ct) {
-            case ComponentType.Road: return BikeType.Road;
-            case ComponentType.MTB: return BikeType.MTB;
-            case ComponentType.Comfort: return BikeType.UrbanCity;
-            case ComponentType.EBike: return BikeType.CityTrekking;
-            default: return BikeType.Unknown;
-            }
         }
 
         public BikeTypeWrapper( BikeType bt )

@@ -292,7 +292,7 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
         {
             var operation = ApplicationSettingsDataOperation.GetInstance();
             operation.Data.IsRunningFirmwareUpdateDetected = true;
-            operation.Data.FwUpdateComponentType = ToComponentType(ApplicationCommons.CurrentBikeType.BikeType);
+            operation.Data.FwUpdateComponentType = ApplicationCommons.CurrentBikeType.BikeType;
             operation.Data.FwUpdateInfo = new FirmwareWorkingSaveData { ModelNo = spec.ModelNo };
             operation.Save();
         }
@@ -306,21 +306,6 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
             operation.Data.IsRunningFirmwareUpdateDetected = false;
             operation.Data.FwUpdateInfo = null;
             operation.Save();
-        }
-
-        /// <summary>
-        /// 自転車タイプに当たる自転車の種別(BikeTypeWrapper(ComponentType)の逆)。当たらなければUnknown。
-        /// </summary>
-        private static ComponentType ToComponentType(BikeType bikeType)
-        {
-            switch (bikeType)
-            {
-                case BikeType.Road: return ComponentType.Road;
-                case BikeType.MTB: return ComponentType.MTB;
-                case BikeType.UrbanCity: return ComponentType.Comfort;
-                case BikeType.CityTrekking: return ComponentType.EBike;
-                default: return ComponentType.Unknown;
-            }
         }
 
         private void InitializeComponent()
