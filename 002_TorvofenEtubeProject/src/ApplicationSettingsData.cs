@@ -1,5 +1,4 @@
 using System;
-using Torvofen.EtubeData;
 using Torvofen.EtubeDataLinks;
 using static Torvofen.EtubeData.Constants;
 using Torvofen.EtubeProject.WizardView.FirmwareWriting;
