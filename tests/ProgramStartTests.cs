@@ -193,9 +193,13 @@ namespace Etube.Tests
             MainForm first = null, second = null;
             RunMain(new Func<bool>[]
             {
-                () => (first = Window) != null && Window.WizardControl.CurrentContent is BikeTypeSelectPanel,
+                () => (first = Window) != null && Window.WizardControl.CurrentContent is BikeTypeSelectPanel
+                    && Click("tsmiSettings", "tsmiLanguage", "tsmiFrench"),
+                // a language chosen before any bike type restarts on the bike-type selection
+                () => Window != first && Window.Visible && Window.WizardControl.CurrentContent is BikeTypeSelectPanel,
                 () =>
                 {
+                    first = Window;
                     var panel = (BikeTypeSelectPanel)Window.WizardControl.CurrentContent;
                     panel.SelectedBikeType = BikeType.EMTB;
                     panel.RightButtonClickedHandler();

@@ -172,11 +172,12 @@ namespace Torvofen.EtubeProject
 
         /// <summary>
         /// 起動時の接続の後に最初の画面を開く。単体ユニットのホームはユニットが無いと接続を促すため。
-        /// 自転車タイプ選択で起動したときは選択画面、それ以外は現在の自転車タイプのホーム画面を開く。
+        /// 自転車タイプ選択で起動したとき、または自転車タイプが未定のときは選択画面、それ以外は現在の自転車タイプのホーム画面を開く。
         /// </summary>
         private void OpenFirstContent()
         {
-            if (MainFormManager.MainFormBootType == MainFormManager.BootType.BikeTypeSelect)
+            if (MainFormManager.MainFormBootType == MainFormManager.BootType.BikeTypeSelect
+                || ApplicationCommons.CurrentBikeType.BikeType == BikeType.Unknown)
             {
                 var panel = new BikeTypeSelectPanel();
                 panel.BikeTypeSelected += new EventHandler(BikeTypeSelectPanel_BikeTypeSelected);
