@@ -229,12 +229,16 @@ namespace Etube.Tests
         {
             NewDataFolder();
             Form dialog = null;
+            string[] outside = null;
             RunMain(new Func<bool>[]
             {
                 () => Window != null && Window.Visible && Click("tsmiSettings", "tsmiApplicationSettings"),
                 () => (dialog = Application.OpenForms.OfType<ApplicationSettingsForm>().FirstOrDefault()) != null && dialog.Visible,
                 () =>
                 {
+                    outside = new[] { "btnOk", "txtPassword" }.Select(name => Control<Control>(dialog, name))
+                        .Where(c => !dialog.RectangleToScreen(dialog.ClientRectangle).Contains(c.RectangleToScreen(c.ClientRectangle)))
+                        .Select(c => c.Name).ToArray();
                     Control(dialog, "cbxAutoSetTimer").Checked = true;
                     Control(dialog, "cbxExitConfirmation").Checked = false;
                     Control<RadioButton>(dialog, "rdoCustomProxy").Checked = true;
@@ -245,6 +249,8 @@ namespace Etube.Tests
                 () => dialog.IsDisposed || !dialog.Visible,
                 () => { Window.Close(); return true; },
             });
+            // the buttons and the proxy fields lie inside the dialog, where the mouse reaches them
+            Assert.Empty(outside);
 
             // what the next start shows comes from the file, not from memory
             ApplicationSettingsDataOperation.GetInstance().Data.IsAutoSetTimer = false;
