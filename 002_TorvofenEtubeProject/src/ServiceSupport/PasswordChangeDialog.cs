@@ -5,8 +5,7 @@ using Torvofen.EtubeProject.Service.ServiceSupport;
 namespace Torvofen.EtubeProject.ServiceSupport
 {
     /// <summary>
-    /// パスワード変更画面 (after a login with a temporary or expired password, and from the main
-    /// window's menu: <c>new PasswordChangeDialog(ServiceSupportUser.Current.UserId, null)</c>).
+    /// パスワード変更画面 (opened by the login dialog after a login with a temporary or expired password).
     /// The new password comes with a new access key, with which the user is logged in.
     /// </summary>
     public class PasswordChangeDialog : AccountDialogBase
