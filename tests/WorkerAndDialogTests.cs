@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using Torvofen.EtubeCommons;
+using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject.WizardView.Preset;
 using Xunit;
 
 namespace Etube.Tests
@@ -67,6 +69,30 @@ namespace Etube.Tests
                 };
                 Assert.Equal(DialogResult.OK, dialog.ShowDialog());
                 Assert.Equal(entered, dialog.DateTime);
+            }
+        }
+
+        [Fact]
+        public void TheRidingCharacteristicDialogShowsItsButtonsInsideItself()
+        {
+            TextTableManager.Load("en");
+            using (var dialog = new DuAssistModeDialog
+            {
+                Spec = DuE8000Unit.Spec,
+                Version = CompatibilityConfig.RequiredFirmwareVersion_DUE8000_AssistPattern,
+                SettingValues = new DuAssistModeSettingData(DuE8000Unit.Spec),
+                FromCustomizePanel = true,
+            })
+            {
+                bool inside = false;
+                dialog.Shown += (s, e) =>
+                {
+                    var ok = AllControls(dialog).OfType<LogButton>().Single(b => b.Name == "btnOK");
+                    inside = dialog.RectangleToScreen(dialog.ClientRectangle).Contains(ok.RectangleToScreen(ok.ClientRectangle));
+                    ok.PerformClick();
+                };
+                Assert.Equal(DialogResult.OK, dialog.ShowDialog());
+                Assert.True(inside);
             }
         }
 
