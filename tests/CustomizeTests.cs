@@ -82,16 +82,15 @@ namespace Etube.Tests
         }
 
         [Fact]
-        public void DisplaySettingAndAssistModeAreWrittenByTheirHelpers()
+        public void UnitSettingsShowWhatTheUnitsHoldAndWriteTheChangesThroughTheHelpers()
         {
             UnitTests.Connect(SimulatedBike.EBike(), BikeType.EMTB);
             var du = UnitManager.Get(DuE8000Unit.Spec.ModelNo);
             var sc = UnitManager.Get(ScE8000Unit.Spec.ModelNo);
+            Assert.True(SCUnitDataLink.SetBackLightBrightness(sc.SlotNo, 60));
             using (var form = ShowWizard(out WizardPanel wizard))
             {
-                Click(wizard, "btnUnitSetting");
-                var panel = Assert.IsType<SettingCustomizePanel>(wizard.CurrentContent);
-
+                var panel = OpenUnitSettings(wizard);
                 var language = (SelectableSettingItem)panel.WorkingDataSet.Single(d => d.TargetUnit == sc).Settings.Single(s => s.Name == "Language");
                 var grid = Find<DataGridView>(panel, "grdSetting");
                 grid.Rows.Cast<DataGridViewRow>().Single(r => r.Tag == language).Cells[2].Value = TextTableManager.GetCommonText("German");
@@ -101,14 +100,30 @@ namespace Etube.Tests
 
                 panel.RightButtonClickedHandler();
                 Assert.False(WaitFor<MessagePanel>(wizard).IsErrorContent);
-            }
 
-            Assert.True(SCUnitDataLink.GetDisplayLanguage(sc.SlotNo, out byte displayLanguage));
-            Assert.Equal(2, displayLanguage);
-            Assert.True(DUUnitDataLink.GetAssistPattern(du.SlotNo, out byte pattern));
-            Assert.Equal(4, pattern);
-            Assert.True(DUUnitDataLink.GetAssistModeOutput(du.SlotNo, 1, out ushort ratio, out ushort torque, out ushort limit));
-            Assert.Equal(new[] { 50, 20, 400 }, new[] { (int)ratio, torque, limit });
+                Assert.True(SCUnitDataLink.GetDisplayLanguage(sc.SlotNo, out byte displayLanguage));
+                Assert.Equal(2, displayLanguage);
+                Assert.True(DUUnitDataLink.GetAssistPattern(du.SlotNo, out byte pattern));
+                Assert.Equal(4, pattern);
+                Assert.True(DUUnitDataLink.GetAssistModeOutput(du.SlotNo, 1, out ushort ratio, out ushort torque, out ushort limit));
+                Assert.Equal(new[] { 50, 20, 400 }, new[] { (int)ratio, torque, limit });
+
+                // opened again, the screen shows what the units now hold
+                wizard.Next(new CustomizeMenuPanel());
+                panel = OpenUnitSettings(wizard);
+                Assert.Equal("2", panel.WorkingDataSet.Single(d => d.TargetUnit == sc).Settings.Single(s => s.Name == "Language").SettingValue);
+                Assert.Equal(4, ((DuAssistModeSettingData)panel.WorkingDataSet.Single(d => d.TargetUnit == du).Settings.Single().SettingValue).AssistPattern);
+            }
+        }
+
+        /// <summary>Clicks Unit settings on the customize menu and waits until the screen has read the units.</summary>
+        private static SettingCustomizePanel OpenUnitSettings(WizardPanel wizard)
+        {
+            Click(wizard, "btnUnitSetting");
+            var panel = Assert.IsType<SettingCustomizePanel>(wizard.CurrentContent);
+            var grid = Find<DataGridView>(panel, "grdSetting");
+            WizardHost.PumpUntil(() => grid.Rows.Count > 0);
+            return panel;
         }
 
         /// <summary>The customize menu as the home's customize button opens it, in a wizard on a shown form.</summary>

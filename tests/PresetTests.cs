@@ -10,6 +10,7 @@ using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject;
 using Torvofen.EtubeProject.Models.WebApi;
 using Torvofen.EtubeProject.WizardView;
+using Torvofen.EtubeProject.WizardView.Customize;
 using Torvofen.EtubeProject.WizardView.Preset;
 using Torvofen.Stubs;
 using Xunit;
@@ -63,6 +64,40 @@ namespace Etube.Tests
                 Assert.False(result.IsErrorContent);
                 Assert.True(DUUnitDataLink.GetTireCircumference(UnitManager.Master.SlotNo, out ushort tire));
                 Assert.Equal(2100, tire);
+            }
+        }
+
+        [Fact]
+        public void ReadSettingsChangedOnTheSettingsScreenAreKeptAndSaved()
+        {
+            using (var form = Start(SimulatedBike.EBike(), "4.0.0"))
+            {
+                var wizard = form.WizardControl;
+                Assert.True(DUUnitDataLink.SetTireCircumference(UnitManager.Master.SlotNo, 2100));
+                Assert.True(DUUnitDataLink.SetAssistPattern(UnitManager.Master.SlotNo, 4));
+                Assert.True(SCUnitDataLink.SetBackLightBrightness(UnitManager.Get(UnitCategory.SC).SlotNo, 60));
+                Click(wizard, "btnRead");
+                var complete = WaitFor<UnitReadCompletePanel>(wizard);
+
+                // the settings screen starts from the values read: the drive unit's riding characteristic among them
+                Click(wizard, "btnEdit");
+                var panel = WaitFor<SettingCustomizePanel>(wizard);
+                var assist = panel.WorkingDataSet.Single(d => d.TargetUnitSpec == DuE8000Unit.Spec).Settings.Single();
+                Assert.Equal(4, ((DuAssistModeSettingData)assist.SettingValue).AssistPattern);
+                var language = panel.WorkingDataSet.Single(d => d.TargetUnitSpec == ScE8000Unit.Spec).Settings.Single(s => s.Name == "Language");
+                var grid = (DataGridView)panel.Controls.Find("grdSetting", true).Single();
+                grid.Rows.Cast<DataGridViewRow>().Single(r => r.Tag == language).Cells[2].Value = TextTableManager.GetCommonText("German");
+
+                // Next goes back to the read settings, changed, and they are saved with the change
+                panel.RightButtonClickedHandler();
+                Assert.Same(complete, WaitFor<UnitReadCompletePanel>(wizard));
+                string path = Path.Combine(PresetCommons.PresetFolderPath, "changed.xml");
+                CloseMessageBoxes(form);
+                complete.SavePresetFile(path);
+                var saved = PresetCommons.LoadPresetFile(path);
+                Assert.Equal("2", Value(saved, "SC-E8000", "Language"));
+                Assert.Equal("4", Value(saved, "DU-E8000", "RidingCharacteristic"));
+                Assert.Equal("2100", Value(saved, "DU-E8000", "TireCircumference"));
             }
         }
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Torvofen.EtubeDataLinks;
@@ -67,6 +68,19 @@ namespace Torvofen.EtubeProject.WizardView
                     item.Enabled = value.Enable;
                     item.Visible = value.Visible;
                 }
+            }
+        }
+
+        /// <summary>
+        /// 設定項目の値を、プリセットデータの同じ名前の設定値に戻す。
+        /// </summary>
+        public virtual void ConvertInitialSettingIntoPreset(UnitWorkingData uwd, PresetData presetData)
+        {
+            foreach (var item in uwd.Settings)
+            {
+                var value = presetData.SetValue(uwd.TargetUnitSpec, item.Name, Convert.ToString(item.SettingValue));
+                value.Enable = item.Enabled;
+                value.Visible = item.Visible;
             }
         }
     }

@@ -97,7 +97,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
 
         private void btnUnitSetting_Click(object sender, EventArgs e)
         {
-            this.WizardControl.Next(new SettingCustomizePanel { WorkingDataSet = CreateUnitWorkingDataSet() });
+            this.WizardControl.Next(new SettingCustomizePanel { WorkingDataSet = CreateUnitWorkingDataSet(), LoadsUnitSettings = true });
         }
 
         #region Component Designer

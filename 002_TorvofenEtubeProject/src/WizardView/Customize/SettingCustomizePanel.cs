@@ -13,9 +13,9 @@ namespace Torvofen.EtubeProject.WizardView.Customize
 {
     /// <summary>
     /// ユニットごとの設定項目(UnitWorkingData.Settings)を一覧で変更する画面。
-    /// 接続中のユニットに結び付いた設定は書き込み、そうでない設定(プリセットの作成)はプリセットデータに渡す。
+    /// 接続中のユニットに結び付いた設定は書き込み、そうでない設定(プリセットの作成・変更)はプリセットデータに渡す。
     /// </summary>
-    public class SettingCustomizePanel : WizardContentPanel
+    public class SettingCustomizePanel : SettingLoadPanel
     {
         #region field - Controls
 
@@ -47,11 +47,21 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         public List<ProhibitionItemInfo> ProhibitionTerritory { get; set; }
 
         /// <summary>
-        /// 保存済みのプリセットファイルの設定値から始めるか
+        /// 保存済みのプリセットファイルを書き込むところか(ユニットが接続されていれば、変えた設定をそのまま書き込む)
         /// </summary>
         public bool IsSavedPresetFile { get; set; }
 
+        /// <summary>
+        /// 接続中のユニットから今の設定値を読み込んでから示すか
+        /// </summary>
+        public bool LoadsUnitSettings { get; set; }
+
         #endregion
+
+        /// <summary>
+        /// ユニットから読み込んだ設定値
+        /// </summary>
+        private PresetData loadedSettings;
 
         public SettingCustomizePanel()
         {
@@ -66,12 +76,57 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             this.colUnit.HeaderText = GetCommonText("UnitNameStr");
             this.colName.HeaderText = GetLocalText("colName");
             this.colValue.HeaderText = GetCommonText("SettingValue");
+            if (this.LoadsUnitSettings)
+            {
+                this.RightButtonEnable = false;
+                StartLoading();
+                return;
+            }
+            // ユニットに結び付いていない設定は、プリセットデータ(読み込んだ、開いた、または作った)の設定値から始める
+            ShowSettings(this.WorkingDataSet.Any(d => d.TargetUnit == null) ? WorkingData.PresetData : null);
+        }
 
+        /// <summary>
+        /// ユニットの今の設定値を、プリセットと同じくユニットごとの設定値として読み込む。
+        /// </summary>
+        protected override bool LoadSettings()
+        {
+            this.loadedSettings = new PresetData();
             foreach (var uwd in this.WorkingDataSet)
             {
-                if (this.IsSavedPresetFile && WorkingData.PresetData != null && uwd.Helper != null)
+                try
                 {
-                    uwd.Helper.ConvertPresetIntoInitialSetting(WorkingData.PresetData, uwd);
+                    this.loadedSettings.UnitSettings[uwd.TargetUnitSpec] = new PresetSettingHelper(uwd.TargetUnitSpec).ReadSettingValues(uwd.TargetUnit, false);
+                }
+                catch (ReadErrorException e)
+                {
+                    Log.ExceptionLog(e);
+                    return false;
+                }
+                if (this.IsWorkCanceling)
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        protected override void OnLoaded()
+        {
+            this.RightButtonEnable = true;
+            ShowSettings(this.loadedSettings);
+        }
+
+        /// <summary>
+        /// 設定項目を一覧に示す。設定値があれば、それを設定項目に移してから示す。
+        /// </summary>
+        private void ShowSettings(PresetData presetData)
+        {
+            foreach (var uwd in this.WorkingDataSet)
+            {
+                if (presetData != null && uwd.Helper != null)
+                {
+                    uwd.Helper.ConvertPresetIntoInitialSetting(presetData, uwd);
                 }
                 if (this.ProhibitionTerritory != null)
                 {
@@ -233,13 +288,29 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             {
                 if (!this.IsSavedPresetFile || !UnitManager.ConnectedUnitList.Any())
                 {
-                    // プリセットの作成: 設定値をプリセットデータに渡す
+                    // プリセットの作成・変更: 設定値をプリセットデータに移し、読み込み完了の画面で保存・書き込みする
                     var presetData = WorkingData.PresetData ?? new PresetData();
-                    presetData.UnitSettings = this.WorkingDataSet.ToDictionary(
-                        d => d.TargetUnitSpec,
-                        d => (IEnumerable<SettingValue>)d.Settings.Select(s => new SettingValue(s.Name, Convert.ToString(s.SettingValue), s.Enabled) { Visible = s.Visible }).ToList());
+                    foreach (var uwd in this.WorkingDataSet)
+                    {
+                        if (!presetData.UnitSettings.ContainsKey(uwd.TargetUnitSpec))
+                        {
+                            presetData.UnitSettings[uwd.TargetUnitSpec] = new List<SettingValue>();
+                        }
+                        if (uwd.Helper != null)
+                        {
+                            uwd.Helper.ConvertInitialSettingIntoPreset(uwd, presetData);
+                        }
+                    }
                     WorkingData.PresetData = presetData;
-                    this.WizardControl.BackTo(typeof(PresetMenuPanel).FullName);
+                    if (this.WizardControl.Contains(typeof(UnitReadCompletePanel).FullName))
+                    {
+                        this.WizardControl.BackTo(typeof(UnitReadCompletePanel).FullName);
+                    }
+                    else
+                    {
+                        WorkingData.OriginalPresetData = presetData;
+                        this.WizardControl.Next(new UnitReadCompletePanel());
+                    }
                     return;
                 }
                 try

@@ -26,6 +26,24 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         public string Comment { get; set; }
 
         /// <summary>
+        /// ユニットの名前の設定値を変える。その設定値が無ければ足す。
+        /// </summary>
+        public SettingValue SetValue(UnitSpec spec, string name, string value)
+        {
+            IEnumerable<SettingValue> values;
+            var settings = (this.UnitSettings.TryGetValue(spec, out values) ? values : Enumerable.Empty<SettingValue>()).ToList();
+            var setting = settings.FirstOrDefault(v => v.Name == name);
+            if (setting == null)
+            {
+                setting = new SettingValue(name, value);
+                settings.Add(setting);
+            }
+            setting.Value = value;
+            this.UnitSettings[spec] = settings;
+            return setting;
+        }
+
+        /// <summary>
         /// 設定値まで複製したプリセットデータを返す。
         /// </summary>
         public PresetData Clone()

@@ -46,9 +46,10 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         /// <summary>
         /// ユニットから設定値を読み込む。
         /// </summary>
+        /// <param name="isPreset">プリセットにするか(しないなら、未設定の値もそのまま読む)</param>
         /// <exception cref="ReadErrorException">通信できなかった</exception>
         /// <exception cref="InvalidDataException">ユニットが設定値を持っていない</exception>
-        public IEnumerable<SettingValue> ReadSettingValues(Unit unit)
+        public IEnumerable<SettingValue> ReadSettingValues(Unit unit, bool isPreset = true)
         {
             var values = new List<SettingValue>();
             if (this.UnitSpec.Category == UnitCategory.DU)
@@ -61,7 +62,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                         throw new ReadErrorException(item.Key);
                     }
                     // 未設定の値(バックアップの初期値)のままなら、プリセットにできない
-                    if (!SCBackupHelper.IsSetBackUp(item.Key, (int)value.Value))
+                    if (isPreset && !SCBackupHelper.IsSetBackUp(item.Key, (int)value.Value))
                     {
                         throw new InvalidDataException(item.Key);
                     }
@@ -83,7 +84,19 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                     }
                 };
                 add("DistanceUnit", true, SCUnitDataLink.GetDisplayDistanceUnit(unit.SlotNo, out b));
-                add("DisplayContents", true, SCUnitDataLink.GetDisplayContents(unit.SlotNo, out b));
+                if (this.HasDisplayContentItems)
+                {
+                    // 表示項目は、設定画面の項目と同じ名前で、項目ごとに表示する(1)かしない(0)か
+                    if (!SCUnitDataLink.GetDisplayContents(unit.SlotNo, out b))
+                    {
+                        throw new ReadErrorException("DisplayContents");
+                    }
+                    values.AddRange(ScE6000SettingHelper.DisplayContentBits.Select(bit => new SettingValue(bit.Key, (b & bit.Value) != 0 ? "1" : "0")));
+                }
+                else
+                {
+                    add("DisplayContents", true, SCUnitDataLink.GetDisplayContents(unit.SlotNo, out b));
+                }
                 add("Beep", true, SCUnitDataLink.GetBuzzerMode(unit.SlotNo, out b));
                 add("BackLight", this.HasBackLightMode, this.HasBackLightMode && SCUnitDataLink.GetBackLightMode(unit.SlotNo, out b));
                 add("Language", true, SCUnitDataLink.GetDisplayLanguage(unit.SlotNo, out b));
@@ -164,6 +177,8 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             {
                 if ((has("DistanceUnit") && !SCUnitDataLink.SetDisplayDistanceUnit(slot, byte.Parse(settings["DistanceUnit"])))
                     || (has("DisplayContents") && !SCUnitDataLink.SetDisplayContents(slot, byte.Parse(settings["DisplayContents"])))
+                    || (ScE6000SettingHelper.DisplayContentBits.Keys.Any(has)
+                        && !SCUnitDataLink.SetDisplayContents(slot, (byte)ScE6000SettingHelper.DisplayContentBits.Where(bit => has(bit.Key) && settings[bit.Key] == "1").Sum(bit => bit.Value)))
                     || (has("Beep") && !SCUnitDataLink.SetBuzzerMode(slot, byte.Parse(settings["Beep"])))
                     || (has("BackLight") && !SCUnitDataLink.SetBackLightMode(slot, byte.Parse(settings["BackLight"])))
                     || (has("BackLightBrightness") && !SCUnitDataLink.SetBackLightBrightness(slot, ushort.Parse(settings["BackLightBrightness"])))
@@ -203,6 +218,12 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                 .Where(item => DuSettingNames.Contains(item.Key))
                 .Where(item => item.LogEnableVersion == null || item.LogEnableVersion.ToInteger() <= version)
                 .Where(item => item.LogEnableBikeType == null || item.LogEnableBikeType.Contains(bikeType));
+        }
+
+        /// <summary>表示項目を項目ごとに設定するディスプレイ(ScE6000SettingHelperのもの)か</summary>
+        private bool HasDisplayContentItems
+        {
+            get { return this.UnitSpec.ModelNo.In("SC-E6000", "SC-E6010", "SC-E8000"); }
         }
 
         /// <summary>バックライトの点灯モードを持つディスプレイか</summary>

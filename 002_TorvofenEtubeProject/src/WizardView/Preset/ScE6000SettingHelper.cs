@@ -339,7 +339,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         /// <summary>
         /// 表示項目のビット(SetDisplayContentsで書く値の論理和)
         /// </summary>
-        private static readonly Dictionary<string, byte> DisplayContentBits = new Dictionary<string, byte>
+        internal static readonly Dictionary<string, byte> DisplayContentBits = new Dictionary<string, byte>
         {
             { "TripTime", 0x01 },
             { "AverageVelocity", 0x02 },

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.WizardView.Customize;
+using Torvofen.EtubeProject.WizardView.InitialSetting;
 using Torvofen.EtubeProject.WizardView.SwitchCustomize;
 
 namespace Torvofen.EtubeProject.WizardView.Preset
@@ -15,11 +16,6 @@ namespace Torvofen.EtubeProject.WizardView.Preset
     /// </summary>
     public partial class UnitReadCompletePanel : WizardContentPanel
     {
-        /// <summary>
-        /// アシストモードの名前(設定値の名前の一部)
-        /// </summary>
-        private static readonly string[] AssistModeNames = { "Boost", "Trail", "Eco" };
-
         public UnitReadCompletePanel()
         {
             InitializeComponent();
@@ -128,14 +124,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         private void btnAssistMode_Click(object sender, EventArgs e)
         {
             var du = this.GetAssistModeSettings().Value;
-            var values = du.Value.ToDictionary(v => v.Name);
-            var data = new DuAssistModeSettingData(du.Key) { AssistPattern = byte.Parse(values["RidingCharacteristic"].Value) };
-            var modes = new DuAssistModeSettingData.Base[] { data.boost, data.trail, data.eco };
-            for (int i = 0; i < modes.Length; i++)
-            {
-                string key = "AssistMode" + AssistModeNames[i];
-                modes[i].setValue(ushort.Parse(values[key + "Ratio"].Value), ushort.Parse(values[key + "Torque"].Value), ushort.Parse(values[key + "PowerLimit"].Value));
-            }
+            var data = DuSettingHelper.ReadAssistMode(du.Key, du.Value);
 
             // ダイアログの選択肢はドライブユニットのバージョンで決まる。接続していなければ、ライド特性を持つ最初のバージョン
             var connectedDu = UnitManager.AllConnectingUnitList.Concat(UnitManager.PresetConnectingUnitList ?? Enumerable.Empty<Unit>())
@@ -153,13 +142,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                     return;
                 }
             }
-            values["RidingCharacteristic"].Value = data.AssistPattern.ToString();
-            for (int i = 0; i < modes.Length; i++)
-            {
-                string key = "AssistMode" + AssistModeNames[i];
-                values[key + "Ratio"].Value = modes[i].AssistRatio.ToString();
-                values[key + "Torque"].Value = modes[i].MaxTorque.ToString();
-            }
+            DuSettingHelper.WriteAssistMode(data, WorkingData.PresetData, du.Key);
             this.ShowSettings();
         }
 
@@ -170,9 +153,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         {
             foreach (var unit in WorkingData.PresetData.UnitSettings.Where(s => s.Key.Category == UnitCategory.DU))
             {
-                var names = unit.Value.Select(v => v.Name).ToList();
-                if (names.Contains("RidingCharacteristic")
-                    && AssistModeNames.All(m => new[] { "Ratio", "Torque", "PowerLimit" }.All(p => names.Contains("AssistMode" + m + p))))
+                if (DuSettingHelper.ReadAssistMode(unit.Key, unit.Value) != null)
                 {
                     return unit;
                 }
