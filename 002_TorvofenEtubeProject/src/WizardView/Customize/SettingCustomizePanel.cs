@@ -92,6 +92,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         protected override bool LoadSettings()
         {
             this.loadedSettings = new PresetData();
+            var rd = UnitManager.Get(UnitCategory.RD);
             foreach (var uwd in this.WorkingDataSet)
             {
                 try
@@ -103,7 +104,9 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                     Log.ExceptionLog(e);
                     return false;
                 }
-                if (this.IsWorkCanceling)
+                // シフトモードは、シフトモードの画面と同じくFD/RDから読む
+                if (uwd.Settings.Select(s => s.SettingValue).OfType<SynchromapSettingData>().Any(d => rd == null || !SynchroCommons.LoadSynchromap(uwd.TargetUnit, rd, d))
+                    || this.IsWorkCanceling)
                 {
                     return false;
                 }

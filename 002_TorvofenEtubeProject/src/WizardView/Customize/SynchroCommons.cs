@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Torvofen.EtubeData;
 using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject.WizardView.Preset;
 
 namespace Torvofen.EtubeProject.WizardView.Customize
 {
@@ -125,6 +126,29 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                 item.RdPosition = rd;
                 item.TargetPosition = target;
             }
+            return true;
+        }
+
+        /// <summary>
+        /// FD/RDから今のシフトモードの設定(歯数パターン、シフトポイント、シフトリミット、ギヤポジション制御)を読む。
+        /// 歯数パターンを持たない(古いファームウェアの)ユニットは既定値を使う。
+        /// </summary>
+        public static bool LoadSynchromap(Unit fd, Unit rd, SynchromapSettingData data)
+        {
+            int fcTeethPtn, csTeethPtn;
+            data.FcTeethPtn = MUUnitDataLink.GetFcTeethPtn(fd, out fcTeethPtn) ? fcTeethPtn : GetDefaultFcTeeth(fd.UnitSpec.ModelNo);
+            data.CsTeethPtn = MUUnitDataLink.GetCsTeethPtn(rd, out csTeethPtn) ? csTeethPtn : GetDefaultCsTeeth(rd.UnitSpec.ModelNo);
+            data.TargetRDUnit = rd.UnitSpec;
+            byte interval, okRdMax, substitute;
+            if (!GetSynchroData(fd, SynchroMode1, data.SynchroItem1)
+                || !GetSynchroData(fd, SynchroMode2, data.SynchroItem2)
+                || !MUUnitDataLink.GetShiftInterval(fd.SlotNo, out interval)
+                || MUUnitDataLink.GetSubstitutionMovementCnt(rd.SlotNo, 1, (byte)Constants.FcTeethPtn.Name[data.FcTeethPtn].Split('-').Length, out okRdMax, out substitute) != Torvofen.SMPCE1COM.CommunicationResult.Success)
+            {
+                return false;
+            }
+            data.SynchroItemRoad.SynchroShiftLimit = interval;
+            data.SynchroItemRoad.GearPositionControl = okRdMax != 0;
             return true;
         }
 

@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Commons;
 using Torvofen.EtubeData;
 using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject.WizardView.Preset;
 
 namespace Torvofen.EtubeProject.WizardView.Customize
 {
@@ -53,9 +54,7 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         #region Field
 
         /// <summary>読み込んだ設定(変更前)</summary>
-        private List<SynchroItemInfo> beforeItem1, beforeItem2;
-        private SynchroItemRoadInfo beforeRoad;
-        private int fcTeethPtn, csTeethPtn;
+        private SynchromapSettingData before;
 
         /// <summary>画面で変えるシフトポイント</summary>
         private List<SynchroItemInfo> item1, item2;
@@ -88,33 +87,8 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         /// </summary>
         protected override bool LoadSettings()
         {
-            var fd = this.TargetFDUnit;
-            var rd = this.TargetRDUnit;
-            bool isLever = BikeType.Road.GetSupportedUnits().Any(u => u.Item1.ModelNo.Contains(fd.UnitSpec.ModelNo));
-            SynchroCommons.GetDefaultSynchroData(fd.UnitSpec, isLever, SynchroCommons.SynchroMode1, out this.beforeItem1);
-            SynchroCommons.GetDefaultSynchroData(fd.UnitSpec, true, SynchroCommons.SynchroMode2, out this.beforeItem2);
-            SynchroCommons.GetDefaultSynchroData(isLever, out this.beforeRoad);
-
-            if (!MUUnitDataLink.GetFcTeethPtn(fd, out this.fcTeethPtn))
-            {
-                this.fcTeethPtn = SynchroCommons.GetDefaultFcTeeth(fd.UnitSpec.ModelNo);
-            }
-            if (!MUUnitDataLink.GetCsTeethPtn(rd, out this.csTeethPtn))
-            {
-                this.csTeethPtn = SynchroCommons.GetDefaultCsTeeth(rd.UnitSpec.ModelNo);
-            }
-
-            byte interval = 0, okRdMax = 0, substitute;
-            bool result = SynchroCommons.GetSynchroData(fd, SynchroCommons.SynchroMode1, this.beforeItem1)
-                && SynchroCommons.GetSynchroData(fd, SynchroCommons.SynchroMode2, this.beforeItem2)
-                && MUUnitDataLink.GetShiftInterval(fd.SlotNo, out interval)
-                && MUUnitDataLink.GetSubstitutionMovementCnt(rd.SlotNo, 1, (byte)Constants.FcTeethPtn.Name[this.fcTeethPtn].Split('-').Length, out okRdMax, out substitute) == SMPCE1COM.CommunicationResult.Success;
-            if (result)
-            {
-                this.beforeRoad.SynchroShiftLimit = interval;
-                this.beforeRoad.GearPositionControl = okRdMax != 0;
-            }
-            return result;
+            this.before = new SynchromapSettingData(this.TargetFDUnit.UnitSpec);
+            return SynchroCommons.LoadSynchromap(this.TargetFDUnit, this.TargetRDUnit, this.before);
         }
 
         protected override void OnLoadFailed()
@@ -127,12 +101,12 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         {
             this.TargetFDUnit.Status = UnitStatus.Select;
             this.TargetRDUnit.Status = UnitStatus.Select;
-            cmbFcTeeth.SelectedValue = this.fcTeethPtn;
-            cmbCsTeeth.SelectedValue = this.csTeethPtn;
-            cmbSynchroMode1.SelectedValue = this.beforeRoad.SynchroMode1;
-            cmbSynchroMode2.SelectedValue = this.beforeRoad.SynchroMode2;
-            cmbShiftLimit.SelectedValue = this.beforeRoad.SynchroShiftLimit;
-            chkGearPositionControl.Checked = this.beforeRoad.GearPositionControl;
+            cmbFcTeeth.SelectedValue = this.before.FcTeethPtn;
+            cmbCsTeeth.SelectedValue = this.before.CsTeethPtn;
+            cmbSynchroMode1.SelectedValue = this.before.SynchroItemRoad.SynchroMode1;
+            cmbSynchroMode2.SelectedValue = this.before.SynchroItemRoad.SynchroMode2;
+            cmbShiftLimit.SelectedValue = this.before.SynchroItemRoad.SynchroShiftLimit;
+            chkGearPositionControl.Checked = this.before.SynchroItemRoad.GearPositionControl;
             // 選べない値(このFD/RDにない歯数パターン)を読んだときは先頭を選ぶ
             foreach (var combo in new[] { cmbFcTeeth, cmbCsTeeth, cmbSynchroMode1, cmbSynchroMode2, cmbShiftLimit })
             {
@@ -150,8 +124,8 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                 TargetPosition = i.TargetPosition,
                 Direction = i.Direction,
             }).ToList();
-            this.item1 = copy(this.beforeItem1);
-            this.item2 = copy(this.beforeItem2);
+            this.item1 = copy(this.before.SynchroItem1);
+            this.item2 = copy(this.before.SynchroItem2);
             this.grdSynchro.Rows.Clear();
             foreach (var item in this.item1.Concat(this.item2))
             {
@@ -210,9 +184,9 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                 TargetRDUnit = this.TargetRDUnit,
                 SynchroItem1 = this.item1,
                 SynchroItem2 = this.item2,
-                BeforSynchroItem1 = this.beforeItem1,
-                BeforSynchroItem2 = this.beforeItem2,
-                BeforSynchroItemRoad = this.beforeRoad,
+                BeforSynchroItem1 = this.before.SynchroItem1,
+                BeforSynchroItem2 = this.before.SynchroItem2,
+                BeforSynchroItemRoad = this.before.SynchroItemRoad,
                 SynchroItemRoad = new SynchroItemRoadInfo
                 {
                     SynchroMode1 = (byte)cmbSynchroMode1.SelectedValue,
