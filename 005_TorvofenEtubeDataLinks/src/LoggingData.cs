@@ -30,7 +30,7 @@ namespace Torvofen.EtubeDataLinks
             /// <summary>ターゲット番号（DU経由でバッテリーを読む）</summary>
             DriveUnitNo = 0x01,
             /// <summary>ROM上のバージョンのログ番号</summary>
-            LogNoOfRom = 0x02,
+            LogNoOfRom = 0x03,
             /// <summary>データの長さ</summary>
             MemoryLength = 0x02,
         }
