@@ -338,6 +338,11 @@ namespace Torvofen.Stubs
                     }
                     break;
                 case DataLinksFirmware.Codes.PrepareUpdate:
+                    // 更新前処理でブートローダに入り、リセットまで留まる(途中で失敗すればブートローダのまま)
+                    IsUpdateMode = true;
+                    Memory.Clear();
+                    pendingBlocks.Clear();
+                    break;
                 case DataLinksFirmware.Codes.UpdateStart:
                     Memory.Clear();
                     pendingBlocks.Clear();

@@ -6,7 +6,10 @@
 // A unit whose bootloader is in update mode (a unit left in its bootloader) answers no unit command
 // and is not in the slot map; its bootloader answers bootloader commands for any unused slot.
 // Settings follow the rule the unit classes use: a SET command has bit 0x04 clear, the GET that
-// reads it back is the same number with 0x04 set; a SET is answered [first parameter, result].
+// reads it back is the same number with 0x04 set. A SET is answered with the parameters it sent
+// ([parameter, result] for a SET of one parameter). A GET whose parameters hold a selecting value
+// (the assist mode, the shift mode and FD position...; its parameters up to the last nonzero byte)
+// reads the last SET that began with them; a GET of zeros reads the last SET of its number.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -47,8 +50,10 @@ namespace Torvofen.Stubs
         /// <summary>ファームウェアバージョン[メジャー, マイナー, サブマイナー, リビジョン]</summary>
         public byte[] Version { get { return BootLoader.FirmwareVersion; } }
         public byte[] SerialNo { get { return BootLoader.SerialNo; } }
-        /// <summary>設定メモリ((群ID &lt;&lt; 8) | SETコマンドID → 値)。未設定は0</summary>
+        /// <summary>設定メモリ((群ID &lt;&lt; 8) | SETコマンドID → 最後に書かれた値)。未設定は0</summary>
         public Dictionary<int, byte[]> Settings { get; } = new Dictionary<int, byte[]>();
+        /// <summary>書かれた順の設定((群ID &lt;&lt; 8) | SETコマンドID, 値)。選択パラメータ付きのGETが読む</summary>
+        private readonly List<KeyValuePair<int, byte[]>> written = new List<KeyValuePair<int, byte[]>>();
         /// <summary>利用履歴(記録番号 → データ)</summary>
         public Dictionary<byte, byte[]> UseHistory { get; } = new Dictionary<byte, byte[]>();
         /// <summary>障害履歴(記録番号 → データ)</summary>
@@ -104,10 +109,11 @@ namespace Torvofen.Stubs
                         return ok(SerialNo);
                 }
             }
-            if ((group == (byte)Cmd.DCC_Addr.PCA && command == (byte)Cmd.PCA_Cmd.PCA_PART_GET)
-                || (group == (byte)Cmd.DCC_Addr.ST && command == (byte)Cmd.ST_Cmd.ST_PART_GET))
+            // 部品番号のないユニット(サスペンション)では、PCA_PART_GET は設定メモリのサスペンションクラスを読む
+            if (Spec.PartNo != null && ((group == (byte)Cmd.DCC_Addr.PCA && command == (byte)Cmd.PCA_Cmd.PCA_PART_GET)
+                || (group == (byte)Cmd.DCC_Addr.ST && command == (byte)Cmd.ST_Cmd.ST_PART_GET)))
             {
-                return Spec.PartNo == null ? error(Cmd.ErrCode.COMMAND_ERROR) : ok(new[] { Spec.PartNo.Value });
+                return ok(new[] { Spec.PartNo.Value });
             }
             if (group == (byte)Cmd.DCC_Addr.SW && command == (byte)Cmd.SW_Cmd.SW_TYPE_GET)
             {
@@ -164,10 +170,14 @@ namespace Torvofen.Stubs
             if ((command & 0x04) == 0)
             {
                 Settings[register] = p;
-                return ok(new[] { first, (byte)CommonConfirmResult.SUCCESS });
+                written.Add(new KeyValuePair<int, byte[]>(register, p));
+                return ok(p.Length > 1 ? p : new[] { first, (byte)CommonConfirmResult.SUCCESS });
             }
-            byte[] stored;
-            return ok(Settings.TryGetValue(register, out stored) ? stored : new byte[8]);
+            int selecting = Array.FindLastIndex(p, b => b != 0) + 1;
+            byte[] stored = selecting == 0
+                ? Settings.TryGetValue(register, out stored) ? stored : null
+                : written.LastOrDefault(w => w.Key == register && w.Value.Take(selecting).SequenceEqual(p.Take(selecting))).Value;
+            return ok(stored ?? new byte[8]);
         }
     }
 
@@ -178,12 +188,15 @@ namespace Torvofen.Stubs
     {
         public List<SimulatedUnit> Units { get; } = new List<SimulatedUnit>();
 
+        /// <summary>バッテリーが電源を供給している(PCインタフェースのパワー情報が「供給中」)</summary>
+        public bool IsBatteryPowered { get; set; }
+
         public SimulatedUnit this[string modelNo] { get { return Units.First(u => u.Spec.ModelNo == modelNo); } }
 
         /// <summary>E-BIKE: ドライブユニット(マスター、バッテリーはその先)、表示、スイッチ</summary>
         public static SimulatedBike EBike()
         {
-            var bike = new SimulatedBike();
+            var bike = new SimulatedBike { IsBatteryPowered = true };
             bike.Units.Add(new SimulatedUnit(0, DuE8000Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120001));
             bike.Units.Add(new SimulatedUnit(1, ScE8000Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120002));
             bike.Units.Add(new SimulatedUnit(2, SwE8000LUnit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120003));
@@ -212,10 +225,52 @@ namespace Torvofen.Stubs
         }
 
         /// <summary>
+        /// MTB: フロントフォークとリアショックのサスペンション、その切り換えスイッチ、表示(ジャンクション)、
+        /// 無線ユニット。バッテリーはなく、単体のユニットを確かめるときのようにPCインタフェースから給電する
+        /// </summary>
+        public static SimulatedBike Mtb()
+        {
+            var bike = new SimulatedBike();
+            bike.Units.Add(new SimulatedUnit(0, ScM9050Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x130001));
+            bike.Units.Add(new SimulatedUnit(1, SmMu71Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x130002));
+            bike.Units.Add(new SimulatedUnit(2, SmMu76Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x130003));
+            bike.Units.Add(new SimulatedUnit(3, SwRl71Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x130004));
+            bike.Units.Add(new SimulatedUnit(4, EwWu111Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x130005));
+            // ロックアウトのOFF→ON回数(サスペンション)と、ポジションの切り換え回数(スイッチ)
+            foreach (SimulatedUnit suspension in bike.Units.Skip(1).Take(2))
+            {
+                suspension.MemoryData[(byte)LoggingData.SuspensionOperationCount.ClimbLogNumber] = 120;
+                suspension.MemoryData[(byte)LoggingData.SuspensionOperationCount.DescendLogNumber] = 118;
+                suspension.MemoryData[(byte)LoggingData.SuspensionOperationCount.TrailLogNumber] = 40;
+            }
+            var sw = new SwRl71Unit(3);
+            bike.Units[3].MemoryData[sw.Position1LogNumber] = 210;
+            bike.Units[3].MemoryData[sw.Position2LogNumber] = 205;
+            bike.Units[3].MemoryData[sw.Position3LogNumber] = 64;
+            return bike;
+        }
+
+        /// <summary>
+        /// 他社e-BIKE用Di2アダプター: EW-EX010(マスター、その先に他社のe-BIKEシステム)、リアディレイラー、スイッチ
+        /// </summary>
+        public static SimulatedBike Adapter()
+        {
+            var bike = new SimulatedBike();
+            bike.Units.Add(new SimulatedUnit(0, EwEx010Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x140001));
+            bike.Units.Add(new SimulatedUnit(1, RdM8050GSUnit.Spec, new byte[] { 4, 1, 0, 0 }, 0x140002));
+            bike.Units.Add(new SimulatedUnit(2, SwM8050RUnit.Spec, new byte[] { 4, 1, 0, 0 }, 0x140003));
+            return bike;
+        }
+
+        /// <summary>
         /// 代役に取り付ける: ユニットコマンドと、ユニット宛てのブートローダコマンドを受け持つ
         /// </summary>
         public SmPce1Stub Attach(SmPce1Stub stub)
         {
+            if (IsBatteryPowered)
+            {
+                stub.PowerStatus = 1;
+            }
             stub.UnitCommand = (s, d) =>
             {
                 SimulatedUnit unit = Units.FirstOrDefault(u => u.Slot == d[0]);
