@@ -54,7 +54,7 @@ namespace Torvofen.Stubs
         /// <summary>ユニットが使用中のスロット番号</summary>
         public List<byte> UsedSlots { get; } = new List<byte>();
         /// <summary>スーパーキャパシタの端子電圧レベル</summary>
-        public ushort SuperCapacitorLevel { get; set; } = 0x0300;
+        public ushort SuperCapacitorLevel { get; set; } = 0x0B00;
         /// <summary>パワー供給状態(1:供給中 2:オン 3:オフ 4:完了 5:通信中断)</summary>
         public byte PowerStatus { get; set; } = 2;
         /// <summary>パワーリミット制限解除済みか</summary>
