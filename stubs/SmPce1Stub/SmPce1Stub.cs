@@ -256,21 +256,24 @@ namespace Torvofen.Stubs
                     UnitCommand?.Invoke(this, d);
                     break;
                 case 0x0B: // ファームウェア転送(データパケット/転送開始要求)
-                    bootLoaderOf(controlInfo).firmwareTransfer(d, this);
+                    bootLoaderOf(controlInfo)?.firmwareTransfer(d, this);
                     break;
                 default:
                     if ((controlInfo & 0x80) != 0)
                     {
-                        bootLoaderOf(controlInfo).bootLoader(controlInfo, d, this);
+                        bootLoaderOf(controlInfo)?.bootLoader(controlInfo, d, this);
                     }
                     break;
             }
         }
 
+        /// <summary>
+        /// ブートローダコマンドの相手。応答しない(抜かれた)ユニットのブートローダならnull
+        /// </summary>
         private SmPce1Stub bootLoaderOf(byte controlInfo)
         {
-            SmPce1Stub unit = (controlInfo & 0x01) == 0 && UnitBootLoader != null ? UnitBootLoader(TargetSlotNo) : null;
-            return unit ?? this;
+            SmPce1Stub target = ((controlInfo & 0x01) == 0 && UnitBootLoader != null ? UnitBootLoader(TargetSlotNo) : null) ?? this;
+            return target.Responds ? target : null;
         }
 
         /// <summary>

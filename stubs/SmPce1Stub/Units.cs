@@ -28,7 +28,6 @@ namespace Torvofen.Stubs
         {
             Slot = slot;
             Spec = spec;
-            Responds = true;
             BootLoader = new SmPce1Stub
             {
                 FirmwareVersion = version,
@@ -43,8 +42,8 @@ namespace Torvofen.Stubs
 
         public byte Slot { get; set; }
         public UnitSpec Spec { get; set; }
-        /// <summary>偽ればどのコマンドにも応答しない</summary>
-        public bool Responds { get; set; }
+        /// <summary>偽ればどのコマンドにも応答しない(ブートローダも)</summary>
+        public bool Responds { get { return BootLoader.Responds; } set { BootLoader.Responds = value; } }
         /// <summary>ブートローダ(書き込まれたイメージと、動作中のファームウェアバージョン)</summary>
         public SmPce1Stub BootLoader { get; private set; }
         /// <summary>ファームウェアバージョン[メジャー, マイナー, サブマイナー, リビジョン]</summary>
@@ -284,8 +283,8 @@ namespace Torvofen.Stubs
                     s.Answer(0x68, reply);
                 }
             };
-            stub.UnitBootLoader = slot => Units.Where(u => u.Slot == slot && u.Responds).Select(u => u.BootLoader).FirstOrDefault()
-                ?? Units.Where(u => u.Responds && u.BootLoader.IsUpdateMode).Select(u => u.BootLoader).FirstOrDefault();
+            stub.UnitBootLoader = slot => Units.Where(u => u.Slot == slot).Select(u => u.BootLoader).FirstOrDefault()
+                ?? Units.Where(u => u.BootLoader.IsUpdateMode).Select(u => u.BootLoader).FirstOrDefault();
             return stub;
         }
     }
