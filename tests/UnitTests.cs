@@ -4,6 +4,7 @@ using System.Linq;
 using Commons;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
+using Torvofen.SMPCE1COM;
 using Torvofen.Stubs;
 using Xunit;
 
@@ -103,6 +104,40 @@ namespace Etube.Tests
             Connect(SimulatedBike.EBike(), BikeType.EMTB);
             var cycles = BtE8010Unit.Spec.UnitLogDefinitions.Single(d => d.Key == "CycleCount");
             Assert.Equal(123, cycles.GetUnitLogData(UnitManager.Master.SlotNo));
+            // the ROM version has a log number of its own, not the full charge capacity's
+            var full = BtE8010Unit.Spec.UnitLogDefinitions.Single(d => d.Key == "FullChargeCapacity");
+            Assert.Equal(97, full.GetUnitLogData(UnitManager.Master.SlotNo));
+            Assert.True(BtUnitDataLink.GetBatteryVersion(UnitManager.Master.SlotNo, out FirmwareVersion version));
+            Assert.Equal("0.4.0.1", version.ToStringFull());
+        }
+
+        [Fact]
+        public void SynchroShiftPointsAreWrittenOnlyWhenEchoedAndReadBackPerModeAndFdPosition()
+        {
+            Connect(SimulatedBike.Road(), BikeType.Road);
+            var fd = UnitManager.Get(FdR9150Unit.Spec.ModelNo).SlotNo;
+            Assert.True(MUUnitDataLink.SetSynchro(fd, 0x00, 0, 1, 8, 6));
+            Assert.True(MUUnitDataLink.SetSynchro(fd, 0x10, 0, 1, 9, 5));
+
+            Assert.Equal(CommunicationResult.Success, MUUnitDataLink.GetSynchro(fd, 0x00, 0, 1, out byte rd, out byte target));
+            Assert.Equal(new byte[] { 8, 6 }, new[] { rd, target });
+            Assert.Equal(CommunicationResult.Success, MUUnitDataLink.GetSynchro(fd, 0x10, 0, 1, out rd, out target));
+            Assert.Equal(new byte[] { 9, 5 }, new[] { rd, target });
+        }
+
+        [Fact]
+        public void SuspensionClassWrittenDecidesWhetherTheTrailCountIsRead()
+        {
+            Connect(SimulatedBike.Mtb(), BikeType.MTB);
+            var fork = (MuBaseUnit)UnitManager.Get(SmMu71Unit.Spec.ModelNo);
+
+            Assert.True(MuBaseUnit.SetSuspensionClass(fork.SlotNo, 1));
+            Assert.True(fork.LoadOperationCount());
+            Assert.Equal(new[] { 120, 118, -1 }, new[] { fork.ClimbOperationCount, fork.DescendOperationCount, fork.TrailOperationCount });
+
+            Assert.True(MuBaseUnit.SetSuspensionClass(fork.SlotNo, 0));
+            Assert.True(fork.LoadOperationCount());
+            Assert.Equal(40, fork.TrailOperationCount);
         }
 
         [Fact]
