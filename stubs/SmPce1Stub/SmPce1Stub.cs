@@ -343,9 +343,7 @@ namespace Torvofen.Stubs
                 case DataLinksFirmware.Codes.PrepareUpdate:
                     // 更新前処理でブートローダに入り、リセットまで留まる(途中で失敗すればブートローダのまま)
                     IsUpdateMode = true;
-                    Memory.Clear();
-                    pendingBlocks.Clear();
-                    break;
+                    goto case DataLinksFirmware.Codes.UpdateStart;
                 case DataLinksFirmware.Codes.UpdateStart:
                     Memory.Clear();
                     pendingBlocks.Clear();

@@ -3,6 +3,7 @@
 // from that class's own UnitSpec), a serial number, a firmware version, a settings memory, use and
 // failure history, memory data (counters by log number) and a bootloader (an SmPce1Stub used only for its bootloader state). Command
 // numbers come from 005's UnitCommandDefine and the unit classes' own constants, never from here.
+// The bootloader enters update mode on the prepare command of a firmware write and leaves it on reset.
 // A unit whose bootloader is in update mode (a unit left in its bootloader) answers no unit command
 // and is not in the slot map; its bootloader answers bootloader commands for any unused slot.
 // Settings follow the rule the unit classes use: a SET command has bit 0x04 clear, the GET that
