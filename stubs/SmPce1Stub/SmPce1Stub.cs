@@ -54,7 +54,7 @@ namespace Torvofen.Stubs
         /// <summary>ユニットが使用中のスロット番号</summary>
         public List<byte> UsedSlots { get; } = new List<byte>();
         /// <summary>スーパーキャパシタの端子電圧レベル</summary>
-        public ushort SuperCapacitorLevel { get; set; } = 0x0300;
+        public ushort SuperCapacitorLevel { get; set; } = 0x0B00;
         /// <summary>パワー供給状態(1:供給中 2:オン 3:オフ 4:完了 5:通信中断)</summary>
         public byte PowerStatus { get; set; } = 2;
         /// <summary>パワーリミット制限解除済みか</summary>
@@ -256,21 +256,24 @@ namespace Torvofen.Stubs
                     UnitCommand?.Invoke(this, d);
                     break;
                 case 0x0B: // ファームウェア転送(データパケット/転送開始要求)
-                    bootLoaderOf(controlInfo).firmwareTransfer(d, this);
+                    bootLoaderOf(controlInfo)?.firmwareTransfer(d, this);
                     break;
                 default:
                     if ((controlInfo & 0x80) != 0)
                     {
-                        bootLoaderOf(controlInfo).bootLoader(controlInfo, d, this);
+                        bootLoaderOf(controlInfo)?.bootLoader(controlInfo, d, this);
                     }
                     break;
             }
         }
 
+        /// <summary>
+        /// ブートローダコマンドの相手。応答しない(抜かれた)ユニットのブートローダならnull
+        /// </summary>
         private SmPce1Stub bootLoaderOf(byte controlInfo)
         {
-            SmPce1Stub unit = (controlInfo & 0x01) == 0 && UnitBootLoader != null ? UnitBootLoader(TargetSlotNo) : null;
-            return unit ?? this;
+            SmPce1Stub target = ((controlInfo & 0x01) == 0 && UnitBootLoader != null ? UnitBootLoader(TargetSlotNo) : null) ?? this;
+            return target.Responds ? target : null;
         }
 
         /// <summary>
@@ -338,6 +341,9 @@ namespace Torvofen.Stubs
                     }
                     break;
                 case DataLinksFirmware.Codes.PrepareUpdate:
+                    // 更新前処理でブートローダに入り、リセットまで留まる(途中で失敗すればブートローダのまま)
+                    IsUpdateMode = true;
+                    goto case DataLinksFirmware.Codes.UpdateStart;
                 case DataLinksFirmware.Codes.UpdateStart:
                     Memory.Clear();
                     pendingBlocks.Clear();
