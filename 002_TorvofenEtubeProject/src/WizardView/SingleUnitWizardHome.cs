@@ -250,6 +250,14 @@ namespace Torvofen.EtubeProject.WizardView
             this.WizardControl.Next(wc);
         }
 
+        /// <summary>
+        /// 結線チェックボタンのクリックハンドラ(再認識と同じく、接続しているユニットを認識し直す)
+        /// </summary>
+        protected override void OnConnectionCheckButtonDown()
+        {
+            this.RightButtonClickedHandler();
+        }
+
 
         #endregion
 

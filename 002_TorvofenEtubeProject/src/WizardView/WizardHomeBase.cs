@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
+using Torvofen.EtubeProject.WizardView.ConnectionCheck;
 using Torvofen.EtubeProject.WizardView.Preset;
 
 namespace Torvofen.EtubeProject.WizardView
@@ -50,6 +51,7 @@ namespace Torvofen.EtubeProject.WizardView
             btnPreset.Click += (sender, e) => OnPresetButtonDown();
             btnFirmwareUpdate = CreateMenuButton("btnFirmwareUpdate", 300, 3);
             btnFirmwareUpdate.Click += (sender, e) => WizardControl.Next(new FirmwareUpdate.UpdatePanel());
+            CreateMenuButton("btnConnectionCheck", 400, 4).Click += (sender, e) => OnConnectionCheckButtonDown();
             Controls.Add(tableLayoutPanel1);
             LeftButtonVisible = false;
             CenterButtonVisible = false;
@@ -151,6 +153,14 @@ namespace Torvofen.EtubeProject.WizardView
         protected virtual void OnPresetButtonDown()
         {
             WizardControl.Next(new PresetMenuPanel(false));
+        }
+
+        /// <summary>
+        /// 結線チェックボタンが押されたときの処理(選んだカテゴリーと台数で結線チェックを行う)
+        /// </summary>
+        protected virtual void OnConnectionCheckButtonDown()
+        {
+            WizardControl.Next(new UnitCategorySelectionPanel());
         }
 
         /// <summary>

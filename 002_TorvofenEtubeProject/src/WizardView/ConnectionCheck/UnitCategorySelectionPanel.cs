@@ -120,6 +120,8 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 				SetupComfortCategorySelection(selManager);
 				break;
 			case BikeType.CityTrekking:
+			case BikeType.EMTB:
+			case BikeType.OtherEBike:
 				SetupEBikeCategorySelection(selManager);
 				break;
 			case BikeType.Single:
@@ -417,9 +419,9 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 				}
 			}
 			if (!IsUnitSelectionOk(targets)) return;
-			// For EBikeClear: with Ede selected, the user must confirm (Msg3 if Bse is also
+			// For the e-bike types: with Ede selected, the user must confirm (Msg3 if Bse is also
 			// selected, Msg4 if not). Bse without Ede is refused outright with Msg2.
-			if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.CityTrekking)
+			if (ApplicationCommons.CurrentBikeType.BikeType.IsSupportedSystem())
 			{
 				// BUGTRACKER-NO.0282
 				var containEbtu = targets.Any(r => r.TargetUnitCategory == UnitCategory.DU);

@@ -7,6 +7,7 @@ using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.CommonSequences;
 using Torvofen.EtubeProject.WizardView.FailureDiagnosis;
+using Torvofen.EtubeProject.WizardView.FirmwareWriting;
 using Torvofen.EtubeProject.WizardView.UnusualSequences;
 
 namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
@@ -30,6 +31,12 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 
         /// <summary>認識できたか(右ボタンは診断へ、できなければ再認識かカテゴリー選択へ)</summary>
         private bool isRecognized;
+
+        /// <summary>
+        /// 1台ずつの診断(UnitSingleRetrySelectPanel)に渡すユニット。ブートローダだけが動作しているユニットが
+        /// 見つかったか、再認識をし尽くしたときに設定し、右ボタンは1台ずつの診断へ進む。
+        /// </summary>
+        private BootloaderData singleRetryTarget;
 
         public UnitRecognitionPanel()
         {
@@ -67,6 +74,11 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
                 // 接続したユニットのカテゴリーと台数を選んでもらう
                 WizardControl.Next(new UnitCategorySelectionPanel());
             }
+            else if (singleRetryTarget != null)
+            {
+                // 認識できないユニットを1台ずつ、ファームウェアの復元と診断をする
+                WizardControl.Next(new UnitSingleRetrySelectPanel { TargetData = singleRetryTarget });
+            }
             else
             {
                 WorkingData.RecognitionRetryCount++;
@@ -77,6 +89,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
         private void StartRecognition()
         {
             isRecognized = false;
+            singleRetryTarget = null;
             LeftButtonVisible = false;
             CenterButtonVisible = false;
             RightButtonVisible = false;
@@ -114,7 +127,30 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             UnitManager.UnitCheckUnknown(categories);
             UnitManager.UnitCheckNoCompatibility(false);
             UnitManager.UnitListNotDetected();
+            // 選んだカテゴリーの台数。足りなければ、ファームウェアが壊れてブートローダだけが動作しているユニットを探す
+            if (RecognitionTargets != null)
+            {
+                RecognitionTargets.ForEach(t => t.RecognizedCount = UnitManager.ConnectedUnitList.Count(u => u.UnitSpec.Category == t.TargetUnitCategory));
+                if (RecognitionTargets.Any(t => t.RecognizedCount < t.TargetCount))
+                {
+                    singleRetryTarget = FindUnitInBootloader();
+                }
+            }
             e.Result = true;
+        }
+
+        /// <summary>
+        /// ブートローダだけが動作しているユニットを探す(見つからなければnull、PCインターフェースはユニットコマンドのプロトコルに戻す)。
+        /// </summary>
+        private static BootloaderData FindUnitInBootloader()
+        {
+            var unit = new FirmwareBrokenUnit();
+            if (EtubeDataLinksPce.GetRunningBootloaderExistence() && unit.LoadBootloaderInfo())
+            {
+                return new BootloaderData { brokenUnit = unit, unitSpec = unit.SelectedSpec };
+            }
+            EtubeDataLinksPce.SetProtocolMode(EtubeDataLinksPce.PceProtocolMode.DropDownMode, UnitManager.PcInterfaceInfo.OperationalMode);
+            return null;
         }
 
         private void recognitionWorker_Completed(object sender, WorkerEventArgs e)
@@ -154,16 +190,9 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
                 problems.AppendLine(string.Format("  {0}: {1}", unit.UnitSpec.ModelNo, GetLocalText(unit.Status == UnitStatus.NotDetected ? "NotDetected" : "NotAvailable")));
             }
             // 選んだカテゴリーの台数
-            if (RecognitionTargets != null)
+            foreach (var target in (RecognitionTargets ?? Enumerable.Empty<CategoryRecognitionResult>()).Where(t => t.RecognizedCount != t.TargetCount))
             {
-                foreach (var target in RecognitionTargets)
-                {
-                    target.RecognizedCount = UnitManager.ConnectedUnitList.Count(u => u.UnitSpec.Category == target.TargetUnitCategory);
-                    if (target.RecognizedCount != target.TargetCount)
-                    {
-                        problems.AppendLine(string.Format("  {0}: {1}/{2}", target.TargetUnitCategory.ToFullString(), target.RecognizedCount, target.TargetCount));
-                    }
-                }
+                problems.AppendLine(string.Format("  {0}: {1}/{2}", target.TargetUnitCategory.ToFullString(), target.RecognizedCount, target.TargetCount));
             }
 
             if (problems.Length == 0 && UnitManager.Master != null)
@@ -175,14 +204,19 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             {
                 ShowResult(ApplicationCommons.CombineText(GetLocalText("MsgNotRecognized"), problems.ToString(), GetLocalText("MsgSelectUnits")));
             }
+            else if (singleRetryTarget != null)
+            {
+                ShowResult(ApplicationCommons.CombineText(GetLocalText("MsgNotRecognized"), problems.ToString(), string.Format(GetLocalText("MsgInBootloader"), singleRetryTarget.brokenUnit.Name)));
+            }
             else if (WorkingData.RecognitionRetryCount < MaxRecognitionRetryCount)
             {
                 ShowResult(ApplicationCommons.CombineText(GetLocalText("MsgNotRecognized"), problems.ToString(), GetCommonText("Check condition of electric wires"), GetLocalText("MsgRetry")));
             }
             else
             {
+                // ファームウェアが壊れていないかも含めて、1台ずつ確かめる
+                singleRetryTarget = new BootloaderData { brokenUnit = new FirmwareBrokenUnit() };
                 ShowResult(ApplicationCommons.CombineText(GetLocalText("MsgNotRecognized"), problems.ToString(), GetCommonText("Or else, check by diagnosis")));
-                RightButtonVisible = false;
             }
         }
 
@@ -192,7 +226,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             LeftButtonVisible = RecognitionTargets != null;
             CenterButtonVisible = true;
             RightButtonVisible = true;
-            if (RecognitionTargets != null && !isRecognized)
+            if (RecognitionTargets != null && !isRecognized && singleRetryTarget == null)
             {
                 SetRightButtonText(GetLocalText("Retry"), GetLocalEnglishText("Retry"));
             }

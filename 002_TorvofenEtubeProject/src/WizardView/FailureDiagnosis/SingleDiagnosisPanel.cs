@@ -59,7 +59,7 @@ namespace Torvofen.EtubeProject.WizardView.FailureDiagnosis
         {
             if (targetIndex < targetUnits.Count)
             {
-                Message = ApplicationCommons.CombineText(targetUnits[targetIndex].UnitSpec.ModelNo, GetCommonText("Connect _ alone to PC"), GetLocalText("Msg1"));
+                Message = string.Format(ApplicationCommons.CombineText(GetCommonText("Connect _ alone to PC"), GetLocalText("Msg1")), targetUnits[targetIndex].UnitSpec.ModelNo);
                 RightButtonVisible = true;
                 CenterButtonVisible = true;
             }

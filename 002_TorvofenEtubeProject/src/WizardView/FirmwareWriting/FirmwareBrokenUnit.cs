@@ -64,7 +64,8 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareWriting
         }
 
         /// <summary>
-        /// ブートローダからブートローダバージョンとシリアル番号を読む。
+        /// ブートローダからブートローダバージョンとシリアル番号を読む。型式が決まっていなければ、ブートローダが
+        /// 保持するシリーズ番号とユニット番号の、現在の自転車タイプの対応ユニットを型式とする。
         /// </summary>
         public bool LoadBootloaderInfo()
         {
@@ -75,6 +76,11 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareWriting
                 return false;
             }
             BootloaderVersion = version;
+            byte seriesNo, unitNo;
+            if (selectedSpec == null && GetUnitNoFromBootloader(out seriesNo, out unitNo) == CommunicationResult.Success)
+            {
+                SelectedSpec = ApplicationCommons.CurrentBikeType.SupportedUnits.FirstOrDefault(s => s.SeriesNo == seriesNo && s.UnitNo == unitNo);
+            }
             return GetSerialNo() != null;
         }
 
