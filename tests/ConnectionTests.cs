@@ -11,6 +11,7 @@ using Torvofen.EtubeProject;
 using Torvofen.EtubeProject.WizardView;
 using Torvofen.EtubeProject.WizardView.ConnectionCheck;
 using Torvofen.EtubeProject.WizardView.FailureDiagnosis;
+using Torvofen.EtubeProject.WizardView.Preset;
 using Torvofen.EtubeProject.WizardView.UnusualSequences;
 using Torvofen.Stubs;
 using Xunit;
@@ -54,6 +55,68 @@ namespace Etube.Tests
             Assert.Contains(missing.UnitSpec.ModelNo + ": not detected", MessageOf(panel));
             panel.RightButtonClickedHandler();
             Assert.IsType<UnitCategorySelectionPanel>(form.WizardControl.CurrentContent);
+        }
+
+        [Fact]
+        public void TheHomesConnectionCheckReportsTheUnitsOfAnotherBikeType()
+        {
+            // the road set behind a main window whose bike type is E8000
+            var form = Start(SimulatedBike.Road(), BikeType.EMTB);
+
+            var panel = CheckConnection(form);
+
+            Assert.Contains("BT-DN110: cannot be used", MessageOf(panel));
+            Assert.Contains("DU (Drive unit): 0/1", MessageOf(panel));
+            Assert.Equal("Retry", panel.RightButtonText);
+        }
+
+        [Fact]
+        public void AUnitTheConnectionCheckFindsInItsBootloaderIsRestoredAndCheckedOnItsOwn()
+        {
+            var road = SimulatedBike.Road();
+            // an update cut short left the rear derailleur in its bootloader; the program holds its firmware
+            var derailleur = road[RdR9150Unit.Spec.ModelNo];
+            derailleur.BootLoader.IsUpdateMode = true;
+            var form = Start(road, BikeType.Road);
+            var image = new byte[256];
+            image[0x10] = RdR9150Unit.Spec.SeriesNo;
+            image[0x11] = RdR9150Unit.Spec.UnitNo;
+            image[0x16] = 0x41;
+            File.WriteAllBytes(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, RdR9150Unit.Spec.Firmware.DcasFileSpec.BaseFileName + ".4.1.0.dat"), image);
+            FirmwareFileManager.Reload();
+
+            var check = CheckConnection(form);
+            Assert.Contains("RD-R9150 runs only its bootloader", MessageOf(check));
+            check.RightButtonClickedHandler();
+
+            // the one-by-one check: the group of the unit, then its firmware is restored and the unit recognised again
+            var retry = Assert.IsType<UnitSingleRetrySelectPanel>(form.WizardControl.CurrentContent);
+            All(retry).OfType<RadioButton>().Single(r => (ChartGroupName)r.Tag == ChartGroupName.RSHIFT).Checked = true;
+            retry.RightButtonClickedHandler();
+            Pump(() => form.WizardControl.CurrentContent is DiagnosisRecognizedUnitInquiryPanel);
+            var inquiry = Assert.IsType<DiagnosisRecognizedUnitInquiryPanel>(form.WizardControl.CurrentContent);
+            Assert.False(derailleur.BootLoader.IsUpdateMode);
+            inquiry.TopLeftButton.PerformClick();
+            Pump(() => form.WizardControl.CurrentContent is DiagnosisPanel);
+            var result = (DiagnosisPanel)form.WizardControl.CurrentContent;
+            Assert.Equal("No problem was found in RD.", MessageOf(result));
+            result.RightButtonClickedHandler();
+            Assert.Equal("No problem was found.", MessageOf(result));
+        }
+
+        [Fact]
+        public void PresetsCreateNewOnE8000ListsTheUnitsOfTheEBikeCategories()
+        {
+            var form = Start(SimulatedBike.EBike(), BikeType.EMTB);
+
+            WizardHost.Button(form.WizardControl.CurrentContent, "btnPreset").PerformClick();
+            WizardHost.Button(form.WizardControl.CurrentContent, "btnNew").PerformClick();
+
+            // the units of the categories the connection check offers for this bike type
+            var tree = All(Assert.IsType<UnitSelectionPanel>(form.WizardControl.CurrentContent)).OfType<TreeView>().Single();
+            var units = tree.Nodes.Cast<TreeNode>().ToDictionary(n => (UnitCategory)n.Tag, n => n.Nodes.Cast<TreeNode>().Select(u => u.Text));
+            Assert.Contains("DU-E8000", units[UnitCategory.DU]);
+            Assert.Contains("SC-E8000", units[UnitCategory.SC]);
         }
 
         [Fact]
@@ -106,14 +169,26 @@ namespace Etube.Tests
             }
         }
 
-        /// <summary>The connection check, then Next to the error check; returns the result column by model.</summary>
+        /// <summary>The home's connection check, then Next to the error check; returns the result column by model.</summary>
         private static Dictionary<string, string> RunErrorCheck(MainForm form)
         {
-            var panel = Open(form, new UnitRecognitionPanel());
+            var panel = CheckConnection(form);
             panel.RightButtonClickedHandler();
             Pump(() => form.WizardControl.CurrentContent is DiagnosisNormalCompletePanel || form.WizardControl.CurrentContent is DiagnosisErrCompletePanel);
             var grid = All(form.WizardControl.CurrentContent).OfType<DataGridView>().Single();
             return grid.Rows.Cast<DataGridViewRow>().ToDictionary(r => (string)r.Cells[0].Value, r => (string)r.Cells[2].Value);
+        }
+
+        /// <summary>The home's connection check with the categories it proposes; returns the check once it shows its result.</summary>
+        private static UnitRecognitionPanel CheckConnection(MainForm form)
+        {
+            WizardHost.Button(form.WizardControl.CurrentContent, "btnConnectionCheck").PerformClick();
+            var selection = Assert.IsType<UnitCategorySelectionPanel>(form.WizardControl.CurrentContent);
+            // Next asks to check the drive unit with the battery (Yes)
+            WithDialogsClosed(selection.RightButtonClickedHandler);
+            var panel = Assert.IsType<UnitRecognitionPanel>(form.WizardControl.CurrentContent);
+            Pump(() => panel.CenterButtonVisible);
+            return panel;
         }
 
         /// <summary>
@@ -176,7 +251,8 @@ namespace Etube.Tests
             {
                 closer.Tick += (s, e) =>
                 {
-                    foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.Close();
+                    // a question is answered Yes
+                    foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList()) f.DialogResult = f.GetType().Name == "MessageBoxForm" ? DialogResult.Yes : DialogResult.Cancel;
                 };
                 closer.Start();
                 action();

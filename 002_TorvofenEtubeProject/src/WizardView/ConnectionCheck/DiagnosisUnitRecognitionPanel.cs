@@ -36,6 +36,8 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 
         private void recognitionWorker_DoWork(object sender, WorkerEventArgs e)
         {
+            // 修復で更新モードにしたPCインターフェースを、運転モードの問い合わせで戻してから認識する
+            EtubeDataLinksPce.GetSMPCE1RunMode();
             UnitManager.UpdateConnectedUnitList(true);
             e.Result = UnitManager.ConnectedUnitList.FirstOrDefault(u => u.UnitSpec.Category == TargetUnit.SelectedCategory);
         }

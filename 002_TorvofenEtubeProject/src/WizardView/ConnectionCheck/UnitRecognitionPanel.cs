@@ -140,7 +140,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
         }
 
         /// <summary>
-        /// ブートローダだけが動作しているユニットを探す(見つからなければnull、PCインターフェースはユニットコマンドのプロトコルに戻す)。
+        /// ブートローダだけが動作しているユニットを探す(見つからなければnull、更新モードにしたPCインターフェースは運転モードの問い合わせで戻す)。
         /// </summary>
         private static BootloaderData FindUnitInBootloader()
         {
@@ -149,7 +149,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             {
                 return new BootloaderData { brokenUnit = unit, unitSpec = unit.SelectedSpec };
             }
-            EtubeDataLinksPce.SetProtocolMode(EtubeDataLinksPce.PceProtocolMode.DropDownMode, UnitManager.PcInterfaceInfo.OperationalMode);
+            EtubeDataLinksPce.GetSMPCE1RunMode();
             return null;
         }
 
