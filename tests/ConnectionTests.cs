@@ -133,6 +133,11 @@ namespace Etube.Tests
             Assert.Equal("Test 3: problem", results["DU-E8000"]);
             Assert.Equal("Normal", results["SC-E8000"]);
             Assert.Equal("Normal", results["SW-E8000-L for Assist"]);
+
+            // Next checks the failed unit on its own
+            form.WizardControl.CurrentContent.RightButtonClickedHandler();
+            var single = Assert.IsType<SingleDiagnosisPanel>(form.WizardControl.CurrentContent);
+            Assert.Equal("Connect only DU-E8000 to the PC interface. Then click Next.", single.Message);
         }
 
         [Fact]

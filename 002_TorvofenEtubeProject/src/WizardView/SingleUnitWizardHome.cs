@@ -251,11 +251,12 @@ namespace Torvofen.EtubeProject.WizardView
         }
 
         /// <summary>
-        /// 結線チェックボタンのクリックハンドラ(再認識と同じく、接続しているユニットを認識し直す)
+        /// 結線チェックボタンのクリックハンドラ(再認識と同じく、カテゴリーを選ばずに結線チェックを行う)
         /// </summary>
         protected override void OnConnectionCheckButtonDown()
         {
-            this.RightButtonClickedHandler();
+            ConnectionCheck.WorkingData.Initialize();
+            this.WizardControl.Next(new UnitRecognitionPanel());
         }
 
 

@@ -29,13 +29,13 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
         /// <summary>このカテゴリーのユニットの修復・診断結果</summary>
         public IEnumerable<UnitDiagnosisResult> TargetUnitDiagnosisResults { get; set; }
 
-        /// <summary>修復の失敗も診断の異常も無いか</summary>
+        /// <summary>どのユニットも修復に失敗せず、診断を正常に終えたか(スキップを含む)。修復も診断もできなかったユニットは正常ではない</summary>
         public bool IsAllNormal
         {
             get
             {
-                return !TargetUnitDiagnosisResults.Any(r =>
-                    r.FirmwareRestorationResult == FirmwareRestorationStatus.Fail || r.DiagnosisResult == DiagnosisStatus.Error);
+                return TargetUnitDiagnosisResults.All(r =>
+                    r.FirmwareRestorationResult != FirmwareRestorationStatus.Fail && (r.DiagnosisResult == DiagnosisStatus.Normal || r.DiagnosisResult == DiagnosisStatus.Skip));
             }
         }
 
