@@ -134,10 +134,11 @@ namespace Etube.Tests
             Assert.Equal("Normal", results["SC-E8000"]);
             Assert.Equal("Normal", results["SW-E8000-L for Assist"]);
 
-            // Next checks the failed unit on its own
+            // Next checks the failed unit on its own; Stop goes home and closes the screens on the way
             form.WizardControl.CurrentContent.RightButtonClickedHandler();
             var single = Assert.IsType<SingleDiagnosisPanel>(form.WizardControl.CurrentContent);
             Assert.Equal("Connect only DU-E8000 to the PC interface. Then click Next.", single.Message);
+            single.CenterButtonClickedHandler();
         }
 
         [Fact]
