@@ -419,8 +419,8 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 				}
 			}
 			if (!IsUnitSelectionOk(targets)) return;
-			// For the e-bike types: with Ede selected, the user must confirm (Msg3 if Bse is also
-			// selected, Msg4 if not). Bse without Ede is refused outright with Msg2.
+			// For the e-bike types: with DU selected, the user must confirm (Msg3 if BT is also
+			// selected, Msg4 if not). BT without DU is refused outright with Msg2.
 			if (ApplicationCommons.CurrentBikeType.BikeType.IsSupportedSystem())
 			{
 				// BUGTRACKER-NO.0282
