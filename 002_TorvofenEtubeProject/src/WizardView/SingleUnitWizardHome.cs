@@ -250,6 +250,15 @@ namespace Torvofen.EtubeProject.WizardView
             this.WizardControl.Next(wc);
         }
 
+        /// <summary>
+        /// 結線チェックボタンのクリックハンドラ(再認識と同じく、カテゴリーを選ばずに結線チェックを行う)
+        /// </summary>
+        protected override void OnConnectionCheckButtonDown()
+        {
+            ConnectionCheck.WorkingData.Initialize();
+            this.WizardControl.Next(new UnitRecognitionPanel());
+        }
+
 
         #endregion
 
