@@ -78,11 +78,7 @@ namespace Etube.Tests
             var derailleur = road[RdR9150Unit.Spec.ModelNo];
             derailleur.BootLoader.IsUpdateMode = true;
             var form = Start(road, BikeType.Road);
-            var image = new byte[256];
-            image[0x10] = RdR9150Unit.Spec.SeriesNo;
-            image[0x11] = RdR9150Unit.Spec.UnitNo;
-            image[0x16] = 0x41;
-            File.WriteAllBytes(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, RdR9150Unit.Spec.Firmware.DcasFileSpec.BaseFileName + ".4.1.0.dat"), image);
+            UnitTests.HoldFirmware(RdR9150Unit.Spec, 1);
             FirmwareFileManager.Reload();
 
             var check = CheckConnection(form);

@@ -109,12 +109,7 @@ namespace Etube.Tests
             ApplicationCommons.CurrentBikeType = new BikeTypeWrapper(BikeType.Road);
             // the settings the update screens save go to the test's data folder
             typeof(ApplicationDataDirectory).GetProperty("ApplicationDataDirPath").SetValue(null, ApplicationDataDirectory.FirmwareDirPath);
-            var spec = RdR9150Unit.Spec;
-            image = new byte[256];
-            image[0x10] = spec.SeriesNo;
-            image[0x11] = spec.UnitNo;
-            image[0x16] = 0x42;
-            File.WriteAllBytes(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, spec.Firmware.DcasFileSpec.BaseFileName + ".4.2.0.dat"), image);
+            image = UnitTests.HoldFirmware(RdR9150Unit.Spec, 2);
             FirmwareFileManager.Reload();
             return road;
         }

@@ -161,14 +161,8 @@ namespace Etube.Tests
         private static void Connect(SimulatedBike bike)
         {
             UnitTests.Connect(bike, BikeType.EMTB);
-            foreach (var spec in new[] { DuE8000Unit.Spec, ScE8000Unit.Spec })
-            {
-                var image = new byte[256];
-                image[0x10] = spec.SeriesNo;
-                image[0x11] = spec.UnitNo;
-                image[0x16] = 0x41;
-                File.WriteAllBytes(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, spec.Firmware.DcasFileSpec.BaseFileName + ".4.1.0.dat"), image);
-            }
+            UnitTests.HoldFirmware(DuE8000Unit.Spec, 1);
+            UnitTests.HoldFirmware(ScE8000Unit.Spec, 1);
             FirmwareFileManager.Reload();
         }
 

@@ -40,6 +40,17 @@ namespace Etube.Tests
             return bike;
         }
 
+        /// <summary>Puts a DCAS image of the unit's firmware 4.minor.0 in the program's firmware folder (the stand-in boots the version at 0x16..0x18) and returns it.</summary>
+        internal static byte[] HoldFirmware(UnitSpec spec, int minor)
+        {
+            var image = new byte[256];
+            image[0x10] = spec.SeriesNo;
+            image[0x11] = spec.UnitNo;
+            image[0x16] = (byte)(0x40 + minor);
+            File.WriteAllBytes(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, spec.Firmware.DcasFileSpec.BaseFileName + ".4." + minor + ".0.dat"), image);
+            return image;
+        }
+
         [Fact]
         public void ConnectAndRecogniseTheConnectedUnitsOfBothSets()
         {
@@ -154,12 +165,7 @@ namespace Etube.Tests
         {
             var road = Connect(SimulatedBike.Road(), BikeType.Road);
             var rd = UnitManager.Get(RdR9150Unit.Spec.ModelNo);
-            // a DCAS image carrying the unit's series and unit numbers; the stand-in boots the version at 0x16..0x18
-            var image = new byte[256];
-            image[0x10] = rd.UnitSpec.SeriesNo;
-            image[0x11] = rd.UnitSpec.UnitNo;
-            image[0x16] = 0x42;
-            File.WriteAllBytes(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, rd.UnitSpec.Firmware.DcasFileSpec.BaseFileName + ".4.2.0.dat"), image);
+            var image = HoldFirmware(rd.UnitSpec, 2);
             FirmwareFileManager.Reload();
             var fileSet = rd.UnitSpec.Firmware.GetNewestUpdateFileSet(rd.IsPrototype);
             Assert.Single(FirmwareFileUtil.CheckFirmwareFiles(rd.UnitSpec.Firmware, fileSet).ValidFiles);
