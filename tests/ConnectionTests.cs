@@ -71,6 +71,15 @@ namespace Etube.Tests
         }
 
         [Fact]
+        public void TheDi2AdapterBikeTypesConnectionCheckPassesASystemWithNoFault()
+        {
+            var form = Start(SimulatedBike.Adapter(), BikeType.OtherEBike);
+
+            // the table proposes the adapter (not the drive unit); the system behind it reports no fault bit
+            Assert.StartsWith("All the connected units were recognized.", MessageOf(CheckConnection(form)));
+        }
+
+        [Fact]
         public void AUnitTheConnectionCheckFindsInItsBootloaderIsRestoredAndCheckedOnItsOwn()
         {
             var road = SimulatedBike.Road();

@@ -18,6 +18,8 @@ namespace Torvofen.EtubeDataLinks
         {
             /// <summary>システムコントロール（UNIT_xxx）</summary>
             SC = 0x01,
+            /// <summary>Di2アダプター（APU_xxx）</summary>
+            APU = 0x03,
             /// <summary>スイッチ（ST_xxx）</summary>
             ST = 0x04,
             /// <summary>スイッチ（SW_xxx）。ST と同じグループ。</summary>
@@ -119,6 +121,15 @@ namespace Torvofen.EtubeDataLinks
         {
             /// <summary>無線チップのファームウェアバージョン取得</summary>
             DCC_CMD_RF_FWVER_GET_C = 0x2C,
+        }
+
+        /// <summary>
+        /// Di2アダプターコマンド（DCC_Addr.APU）。
+        /// </summary>
+        public enum APU_Cmd : byte
+        {
+            /// <summary>診断（SmBmr1Unit.DiagnosisUnit。応答はその先のシステムの異常ビット2バイト、Di2AdapterErrorConverter）</summary>
+            APU_TEST_SET = 0x00,
         }
 
         /// <summary>

@@ -4,7 +4,8 @@
 // (ebike|road|mtb|adapter). While the program runs, lines on standard input change the stand-in as a
 // unit pulled out or a fault would: "units off" / "units on" (the units stop / resume answering),
 // "pce off" / "pce on" (the PC interface stops / resumes answering), "fail TEST MODEL" (the unit of
-// that model number fails diagnosis test TEST from then on).
+// that model number fails diagnosis test TEST from then on), "system FLAGS" (the Di2 adapter reports these fault
+// bits of the system behind it: names of Di2AdapterError joined by commas, or a number).
 using System;
 using System.IO;
 using System.Linq;
@@ -61,7 +62,9 @@ namespace Torvofen.Stubs
             {
                 string[] words = line.Trim().Split(new[] { ' ' }, 3);
                 SimulatedUnit unit = words.Length == 3 ? bike.Units.FirstOrDefault(u => u.Spec.ModelNo == words[2]) : null;
+                SimulatedUnit adapter = bike.Units.FirstOrDefault(u => u.Spec.Category == UnitCategory.Di2Adapter);
                 byte test;
+                Di2AdapterError condition;
                 lock (stub)
                 {
                     if (words.Length == 2 && words[0] == "units" && (words[1] == "on" || words[1] == "off"))
@@ -75,6 +78,10 @@ namespace Torvofen.Stubs
                     else if (words[0] == "fail" && unit != null && byte.TryParse(words[1], out test))
                     {
                         unit.FailingTests.Add(test);
+                    }
+                    else if (words.Length == 2 && words[0] == "system" && adapter != null && Enum.TryParse(words[1], out condition))
+                    {
+                        adapter.SystemCondition = condition;
                     }
                     else
                     {

@@ -64,6 +64,8 @@ namespace Torvofen.Stubs
         public Dictionary<byte, int> MemoryData { get; } = new Dictionary<byte, int>();
         /// <summary>異常となる診断テスト番号</summary>
         public HashSet<byte> FailingTests { get; } = new HashSet<byte>();
+        /// <summary>アダプターの診断が返す、その先のシステムの異常ビット</summary>
+        public Di2AdapterError SystemCondition { get; set; }
 
         /// <summary>
         /// 書き込まれたイメージで起動する。バージョンはイメージの組み込み情報(0x10〜)に続く
@@ -160,6 +162,11 @@ namespace Torvofen.Stubs
                     byte[] record;
                     return history.TryGetValue(first, out record) ? ok(new[] { first }.Concat(record).ToArray()) : error(Cmd.ErrCode.PARAM_ERROR);
                 }
+            }
+            if (group == (byte)Cmd.DCC_Addr.APU && command == (byte)Cmd.APU_Cmd.APU_TEST_SET)
+            {
+                // アダプターの診断: 異常ビットを下位バイトから(Di2AdapterErrorConverter の読む順)
+                return ok(BitConverter.GetBytes((ushort)SystemCondition));
             }
             if (group == (byte)UnitDataId.PU_SENSOR_SET && command == (byte)UnitDataType.PU_SENSOR_SET_PU_MD_TEST)
             {

@@ -122,7 +122,7 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 			case BikeType.CityTrekking:
 			case BikeType.EMTB:
 			case BikeType.OtherEBike:
-				SetupEBikeCategorySelection(selManager);
+				SetupEBikeCategorySelection(selManager, type == BikeType.OtherEBike);
 				break;
 			case BikeType.Single:
 				SetupSingleCategorySelection(selManager);
@@ -230,15 +230,15 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
 				{ Selected = true, SelectedCount = 1 });
 		}
 
-		private static void SetupEBikeCategorySelection(SelectionManager<UnitCategory> selManager)
+		private static void SetupEBikeCategorySelection(SelectionManager<UnitCategory> selManager, bool isDi2Adapter)
 		{
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.DU) { Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SC) { Selected = true, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.DU) { Selected = !isDi2Adapter, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SC) { Selected = !isDi2Adapter, SelectedCount = 1 });
 			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.SW)
 				{ Selected = true, SelectedCount = 1 });
 			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.MU) { Selected = false, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.BT) { Selected = true, SelectedCount = 1 });
-			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Di2Adapter) { Selected = false, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.BT) { Selected = !isDi2Adapter, SelectedCount = 1 });
+			selManager.AddItem(new SelectionData<UnitCategory>(UnitCategory.Di2Adapter) { Selected = isDi2Adapter, SelectedCount = 1 });
 		}
 
 		private static void SetupSingleCategorySelection(SelectionManager<UnitCategory> selManager)

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using Commons;
 using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.CommonSequences;
@@ -183,9 +184,10 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
                 Di2AdapterSequences.CheckBoschSystemConditionAndSetStatus(di2Adapter, true, TextTableLanguage);
             }
 
-            // 見つからない必須ユニットと、使えないユニット
+            // 見つからない必須ユニットと、使えないユニット(認識の各チェックとアダプターのシステムのチェックが異常とした状態)
             var problems = new StringBuilder();
-            foreach (var unit in UnitManager.AllConnectingUnitList.Where(u => u.Status != UnitStatus.Connecting))
+            foreach (var unit in UnitManager.AllConnectingUnitList.Where(u => u.Status.In(UnitStatus.NotDetected, UnitStatus.Unknown, UnitStatus.UnknownNoWrite,
+                UnitStatus.UnitOver, UnitStatus.UnitOverNoWrite, UnitStatus.NoCompatibility, UnitStatus.NoCompatibilityDi2SEISsystem, UnitStatus.Error, UnitStatus.Caution)))
             {
                 problems.AppendLine(string.Format("  {0}: {1}", unit.UnitSpec.ModelNo, GetLocalText(unit.Status == UnitStatus.NotDetected ? "NotDetected" : "NotAvailable")));
             }
