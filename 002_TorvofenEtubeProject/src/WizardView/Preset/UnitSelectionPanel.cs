@@ -711,13 +711,15 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                     groupName = BikeViewBaseSet.GetBikeChartGroupNameFromCategory(spce.Category);
                     if (enumerable.Any<KeyValuePair<int, ChartGroupName>>(key => key.Value == groupName))
                     {
-                        // Assist switches are drawn in the SWFORASSIST group rather than their
-                        // category's group, except on other e-bikes.
+                        // Assist switches are looked up in the SWFORASSIST group rather than their
+                        // category's group, except on other e-bikes. The bike view draws them with
+                        // the switches, so the ticked unit's own image also counts; a unit without
+                        // a picture (nor one of its group) leaves the view at Point.Empty.
                         if (BikeTypeExtension.IsSupportedSystemExceptOtherEBike(ApplicationCommons.CurrentBikeType.BikeType) && (spce.SwitchType == 2) && spce.SwitchType.HasValue)
                         {
                             groupName = ChartGroupName.SWFORASSIST;
                         }
-                        empty = MainFormManager.MainForm.BikeWindow.UnitImageInfos.First<UnitImageInformation>(u => u.ChartGroupDispName == groupName.ToString()).SetViewInfo.Location;
+                        empty = MainFormManager.MainForm.BikeWindow.UnitImageInfos.Where(u => u.ChartGroupDispName == groupName.ToString() || u.Unit.UnitSpec == spce).Select(u => u.SetViewInfo.Location).FirstOrDefault();
                     }
                     MainFormManager.MainForm.ScrollBikeWindowScrollMove(empty);
                 }
