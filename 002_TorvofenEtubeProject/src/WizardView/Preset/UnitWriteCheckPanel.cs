@@ -44,6 +44,8 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         private void CheckAndWrite()
         {
             UnitReadWriteCommons.CheckSetCommon(this.WizardControl, this.ContentTitle);
+            // 読み込みの後はユニット一覧が消去されているので、接続しているユニットを認識し直してから比べる
+            UnitManager.UpdateConnectedUnitList(true);
             var presetUnits = WorkingData.PresetData.UnitSettings.Keys;
             var connectedPresetUnits = UnitManager.ConnectedUnitList.Where(u => null != u.UnitSpec.Preset).ToArray();
             if (!CommonSequences.CheckDuBatteryOn.CheckDuConnectedBatteryOn(connectedPresetUnits, this.WizardControl, this.ContentTitle, true)
