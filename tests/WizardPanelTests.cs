@@ -74,6 +74,29 @@ namespace Etube.Tests
         }
 
         [Fact]
+        public void BackPassesOverAScreenOutOfTheBackStackWhichCanStillBeJumpedBackTo()
+        {
+            TextTableManager.Load("en");
+            var calls = new List<string>();
+            using (var wizard = new WizardPanel())
+            {
+                var home = new Home(calls);
+                var reading = new First(calls) { EnabledBackStack = false };
+                wizard.Next(home);
+                wizard.Next(reading);
+                wizard.Next(new Second(calls));
+                Assert.True(wizard.Contains(typeof(First).FullName));
+                wizard.BackTo(typeof(First).FullName);
+                Assert.Same(reading, wizard.CurrentContent);
+
+                wizard.Next(new Second(calls));
+                wizard.Back();
+                Assert.Same(home, wizard.CurrentContent);
+                Assert.True(reading.IsDisposed);
+            }
+        }
+
+        [Fact]
         public void TheButtonsFollowTheCurrentScreen()
         {
             TextTableManager.Load("en");

@@ -133,7 +133,7 @@ namespace Torvofen.EtubeProject.WizardView
         }
 
         /// <summary>
-        /// 次の画面へ進んだ後、この画面を戻り先として残すかどうか
+        /// 次の画面へ進んだ後、戻る操作でこの画面に戻るかどうか(falseでも、IDを指定すれば戻れる)
         /// </summary>
         public bool EnabledBackStack { get; set; }
 

@@ -14,7 +14,7 @@ namespace Torvofen.EtubeProject.WizardView
     public class WizardPanel : UserControl
     {
         /// <summary>
-        /// 戻り先の画面。一番下がホーム画面。
+        /// 戻り先の画面。一番下がホーム画面。EnabledBackStackがfalseの画面も、IDで戻れるように積む。
         /// </summary>
         private readonly List<WizardContentPanel> backStack = new List<WizardContentPanel>();
 
@@ -145,14 +145,7 @@ namespace Torvofen.EtubeProject.WizardView
                     Stop(previous);
                     if (previous != null)
                     {
-                        if (previous.EnabledBackStack || backStack.Count == 0)
-                        {
-                            backStack.Add(previous);
-                        }
-                        else
-                        {
-                            Close(previous);
-                        }
+                        backStack.Add(previous);
                     }
                     Show(e.NextContentPanel);
                     e.NextContentPanel.OnStart();
@@ -164,7 +157,8 @@ namespace Torvofen.EtubeProject.WizardView
                     {
                         return;
                     }
-                    Restart(backStack.Count - 1, new WizardContentInfo { ContentID = previous.ContentID });
+                    // EnabledBackStackがfalseの画面はとばす(ホーム画面には戻る)
+                    Restart(Math.Max(0, backStack.FindLastIndex(p => p.EnabledBackStack)), new WizardContentInfo { ContentID = previous.ContentID });
                     break;
 
                 case ContentMoveAction.Jump:

@@ -76,8 +76,12 @@ namespace Torvofen.EtubeProject.WizardView.Preset
 
         internal override void OnRestart(WizardContentInfo prevContentInfo)
         {
-            // Requires OnStart to have created the sequence first.
-            this.restReadProgressTask.MoveNext();
+            // Requires OnStart to have created the sequence first. A sequence that has ended (it
+            // went on to the version check, whose update check comes back here) starts anew.
+            if( !this.restReadProgressTask.MoveNext() && !this.isOldMasterShiftModeSetting )
+            {
+                this.OnStart();
+            }
         }
 
         /// <summary>
