@@ -54,16 +54,34 @@ namespace Etube.Tests
                 Assert.Equal(WorkingData.PresetData.UnitSettings.SelectMany(u => u.Value.Select(v => u.Key.ModelNo + v.Name + v.Value)),
                     loaded.UnitSettings.SelectMany(u => u.Value.Select(v => u.Key.ModelNo + v.Name + v.Value)));
 
-                // the read ends the PC link; the units are connected again and changed
-                Connect(bike);
-                Assert.True(DUUnitDataLink.SetTireCircumference(UnitManager.Master.SlotNo, 2000));
+                // the read ends the PC link and clears the unit list; the write recognises the units again
+                Assert.Empty(UnitManager.ConnectedUnitList);
+                WorkingData.OriginalPresetData.UnitSettings[DuE8000Unit.Spec] = new List<SettingValue> { new SettingValue("TireCircumference", "2000") };
+                PresetCommons.SavePresetFile(path, WorkingData.OriginalPresetData);
                 complete.CenterButtonClickedHandler();
                 ((PresetMenuPanel)wizard.CurrentContent).LoadPresetFile(path);
                 Click(wizard, "btnRight");
                 var result = WaitFor<MessagePanel>(wizard);
                 Assert.False(result.IsErrorContent);
                 Assert.True(DUUnitDataLink.GetTireCircumference(UnitManager.Master.SlotNo, out ushort tire));
-                Assert.Equal(2100, tire);
+                Assert.Equal(2000, tire);
+            }
+        }
+
+        [Fact]
+        public void CreateNewTakesATickedAssistSwitchAndSaysTheSettingsWereCreated()
+        {
+            using (var form = Start(SimulatedBike.EBike(), "4.0.0"))
+            {
+                var wizard = form.WizardControl;
+                Click(wizard, "btnNew");
+                var tree = (TreeView)form.Controls.Find("treeUnit", true).Single();
+                tree.Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Single(n => n.Text == "SW-E6000 for Assist").Checked = true;
+                Click(wizard, "btnRight");
+                Click(wizard, "btnRight");
+                WaitFor<UnitReadCompletePanel>(wizard);
+                Assert.StartsWith("The settings were created.", wizard.CurrentContent.Controls.Find("lblMessage", true).Single().Text);
+                Assert.Equal(new[] { "SW-E6000 for Assist" }, WorkingData.PresetData.UnitSettings.Keys.Select(k => k.ModelNo));
             }
         }
 

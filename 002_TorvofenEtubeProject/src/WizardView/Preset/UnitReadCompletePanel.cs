@@ -34,7 +34,8 @@ namespace Torvofen.EtubeProject.WizardView.Preset
 
             WorkingData.PresetData = WorkingData.OriginalPresetData.Clone();
             this.ContentTitle = GetLocalText(this.IsWriteMode ? "TitleWrite" : "TitleRead");
-            this.lblMessage.Text = GetLocalText(this.IsWriteMode ? "Msg2" : "Msg1");
+            // 新しく作成した設定(ユニットの選択から来た)は、読み込んだのではなく作成したと示す
+            this.lblMessage.Text = GetLocalText(this.IsWriteMode ? "Msg2" : this.WizardControl.Contains(typeof(UnitSelectionPanel).FullName) ? "Msg4" : "Msg1");
             this.txtComment.Text = WorkingData.PresetData.Comment;
             this.btnAssistMode.Visible = this.GetAssistModeSettings() != null;
             this.RightButtonVisible = this.IsWriteMode;
