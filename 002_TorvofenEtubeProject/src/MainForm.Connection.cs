@@ -51,6 +51,8 @@ namespace Torvofen.EtubeProject
             }
 
             UnitManager.UpdateConnectedUnitList(true);
+            // 結線チェックと同じく、接続完了のチェックで駆動ユニットの後ろのバッテリーも一覧に加える
+            UnitManager.UnitCheckConnectingOver();
             ChangeBikeWindow(BikeWindowType.ConnectingUnits);
         }
 
