@@ -32,11 +32,12 @@ namespace Etube.Tests
         [Fact]
         public void TheMainWindowRecognisesBothSetsAndTheBikeViewListsTheirUnits()
         {
-            foreach (var set in new[] { (SimulatedBike.EBike(), BikeType.EMTB, new[] { "DU-E8000", "SC-E8000" }), (SimulatedBike.Road(), BikeType.Road, new[] { "BT-DN110", "RD-R9150", "FD-R9150" }) })
+            foreach (var set in new[] { (SimulatedBike.EBike(), BikeType.EMTB, new[] { "BT-E8010", "DU-E8000", "SC-E8000" }), (SimulatedBike.Road(), BikeType.Road, new[] { "BT-DN110", "RD-R9150", "FD-R9150" }) })
             {
                 var form = Start(set.Item1, set.Item2);
 
-                Assert.Equal(set.Item1.Units.Select(u => u.Spec.ModelNo).OrderBy(m => m), UnitManager.ConnectedUnitList.Select(u => u.UnitSpec.ModelNo).OrderBy(m => m));
+                // the e-bike's battery behind its drive unit is listed too, as the connection check lists it
+                Assert.Equal(set.Item1.Units.Select(u => u.Spec.ModelNo).Union(set.Item3).OrderBy(m => m), UnitManager.ConnectedUnitList.Select(u => u.UnitSpec.ModelNo).OrderBy(m => m));
                 Assert.Same(set.Item1.Units[0].Spec, UnitManager.Master.UnitSpec);
                 // the bike view draws the units it has pictures for (switches and levers of these models have none)
                 Assert.Subset(new HashSet<string>(form.BikeWindow.UnitImageInfos.Select(i => i.Unit.UnitSpec.ModelNo)), new HashSet<string>(set.Item3));
@@ -68,6 +69,18 @@ namespace Etube.Tests
             Assert.Contains("BT-DN110: cannot be used", MessageOf(panel));
             Assert.Contains("DU (Drive unit): 0/1", MessageOf(panel));
             Assert.Equal("Retry", panel.RightButtonText);
+        }
+
+        [Fact]
+        public void TheHomesConnectionCheckOpensTheLinkTheRecoverySequenceClosed()
+        {
+            var form = Start(SimulatedBike.EBike(), BikeType.EMTB);
+            // the recovery sequence's Finish closes the link
+            EtubeDataLinksPort.Close(form.CloseChargeDialog);
+
+            var panel = CheckConnection(form);
+
+            Assert.StartsWith("All the connected units were recognized.", MessageOf(panel));
         }
 
         [Fact]

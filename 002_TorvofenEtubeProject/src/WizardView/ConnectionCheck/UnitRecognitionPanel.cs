@@ -96,6 +96,11 @@ namespace Torvofen.EtubeProject.WizardView.ConnectionCheck
             lblMessage.Text = GetLocalText("Msg1");
             progressBar.Visible = true;
             MainFormManager.MainForm.ChangeBikeWindow(BikeWindowType.ConnectingUnits);
+            // 回線が閉じていれば(PC接続モードの復旧の後)、起動時と同じく接続する
+            if (!EtubeDataLinksMain.Instance.IsOpen)
+            {
+                MainFormManager.MainForm.ConnectedConfirmationProcessing(null);
+            }
 
             recognitionWorker = new Worker(this, new WorkerEventHandler(recognitionWorker_DoWork));
             recognitionWorker.Completed += new WorkerEventHandler(recognitionWorker_Completed);
