@@ -88,6 +88,8 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareWriting
             finally
             {
                 EtubeDataLinksMain.Instance.UpdateProgress = null;
+                // 更新モードにしたPCインターフェースを、運転モードの問い合わせで戻す
+                EtubeDataLinksPce.GetSMPCE1RunMode();
             }
 
             WriteWorkingData.Result = result;
