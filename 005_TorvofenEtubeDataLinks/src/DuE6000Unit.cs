@@ -12,13 +12,13 @@ namespace Torvofen.EtubeDataLinks
 		static UnitSpec spec_;
 
 		/// <summary>
-		/// The battery behind this drive unit, read once from the drive unit; null when it could
-		/// not be read.
+		/// The battery behind this drive unit, read from the drive unit until a read succeeds; null
+		/// when it could not be read.
 		/// </summary>
 		private Unit batteryUnit;
 
 		/// <summary>
-		/// Whether the battery has been read.
+		/// Whether the battery has been read successfully.
 		/// </summary>
 		private bool isBatteryUnitLoaded;
 
@@ -107,7 +107,7 @@ namespace Torvofen.EtubeDataLinks
 
 		/// <summary>
 		/// バッテリーユニット。初回にDUからバッテリー種別を読み、種別に合うユニットを作る。
-		/// 読めない場合はnull。
+		/// 読めない場合はnull(次に読み直す)。
 		/// </summary>
 		public Unit BatteryUnit
 		{
@@ -115,8 +115,8 @@ namespace Torvofen.EtubeDataLinks
 			{
 				if (!isBatteryUnitLoaded)
 				{
-					isBatteryUnitLoaded = true;
 					batteryUnit = ReadBatteryUnit();
+					isBatteryUnitLoaded = batteryUnit != null;
 				}
 				return batteryUnit;
 			}
