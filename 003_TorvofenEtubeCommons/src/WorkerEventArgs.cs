@@ -61,9 +61,6 @@ namespace Torvofen.EtubeCommons
         Application,
         MspIc1,
         MspIc2,
-        WirelessApplication,
-        WirelessMaster,
-        WirelessSlave,
 
         Dcas = DCAS,
         DcasApplication = DCAS,

@@ -167,9 +167,9 @@ namespace Torvofen.EtubeDataLinks
 						// All three wireless files are added together or not at all.
 						if (wireless != null && wirelessMaster != null && wirelessSlave != null)
 						{
-							ret.Add(FirmwareFileType.WirelessApplication, wireless);
-							ret.Add(FirmwareFileType.WirelessMaster, wirelessMaster);
-							ret.Add(FirmwareFileType.WirelessSlave, wirelessSlave);
+							ret.Add(FirmwareFileType.Application, wireless);
+							ret.Add(FirmwareFileType.BootLoader, wirelessMaster);
+							ret.Add(FirmwareFileType.SoftDevice, wirelessSlave);
 							wired = true;
 						}
 					}
