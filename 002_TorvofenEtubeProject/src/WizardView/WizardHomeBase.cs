@@ -50,7 +50,9 @@ namespace Torvofen.EtubeProject.WizardView
             btnPreset = CreateMenuButton("btnPreset", 200, 1);
             btnPreset.Click += (sender, e) => OnPresetButtonDown();
             btnFirmwareUpdate = CreateMenuButton("btnFirmwareUpdate", 300, 3);
-            btnFirmwareUpdate.Click += (sender, e) => WizardControl.Next(new FirmwareUpdate.UpdatePanel());
+            // SM-PCE1自身に新しいファームウェアがあれば、ユニットより先にその更新へ
+            btnFirmwareUpdate.Click += (sender, e) => WizardControl.Next(FirmwareUpdate.SmPce1UpdateLandingPanel.IsNewerFirmwareExists
+                ? (WizardContentPanel)new FirmwareUpdate.SmPce1UpdateLandingPanel() : new FirmwareUpdate.UpdatePanel());
             CreateMenuButton("btnConnectionCheck", 400, 4).Click += (sender, e) => OnConnectionCheckButtonDown();
             Controls.Add(tableLayoutPanel1);
             LeftButtonVisible = false;

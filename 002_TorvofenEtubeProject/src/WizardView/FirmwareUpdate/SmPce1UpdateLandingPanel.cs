@@ -22,18 +22,37 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
             Load += new EventHandler(DoLoad);
         }
 
+        /// <summary>
+        /// 接続中のSM-PCE1より新しいファームウェアがファームウェアファイルにあるか
+        /// (ファームウェア更新を始めるとき、先にこの画面を開く)
+        /// </summary>
+        public static bool IsNewerFirmwareExists
+        {
+            get { return UnitManager.PcInterfaceInfo.IsSmPce1 && IsNewer(UnitManager.PcInterfaceInfo.Unit, NewestFileSet()); }
+        }
+
+        private static UpdateFirmwareFileSet NewestFileSet()
+        {
+            return SmPce1Unit.Spec.Firmware.GetNewestUpdateFileSet(UnitManager.PcInterfaceInfo.Unit.IsPrototype);
+        }
+
+        private static bool IsNewer(Unit unit, UpdateFirmwareFileSet fileSet)
+        {
+            var newVersion = fileSet != null ? fileSet.Version : null;
+            return newVersion != null && fileSet.Get(FirmwareFileType.DCAS) != null && (unit.Version == null || unit.Version.ToInteger() < newVersion.ToInteger());
+        }
+
         private void DoLoad(object sender, EventArgs e)
         {
             var unit = UnitManager.PcInterfaceInfo.Unit;
             workingData = new FirmwareWorkingData
             {
                 Unit = unit,
-                UpdateFileSet = SmPce1Unit.Spec.Firmware.GetNewestUpdateFileSet(unit.IsPrototype),
+                UpdateFileSet = NewestFileSet(),
             };
-            var newVersion = workingData.UpdateFileSet != null ? workingData.UpdateFileSet.Version : null;
-            if (newVersion != null && workingData.DcasFileSet != null && (unit.Version == null || unit.Version.ToInteger() < newVersion.ToInteger()))
+            if (IsNewer(unit, workingData.UpdateFileSet))
             {
-                lblMessage.Text = string.Format(GetLocalText("Msg1"), unit.Version, newVersion);
+                lblMessage.Text = string.Format(GetLocalText("Msg1"), unit.Version, workingData.UpdateFileSet.Version);
                 SetRightButtonText(GetCommonText("Update"), GetCommonEnglishText("Update"));
             }
             else

@@ -104,6 +104,14 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         /// <returns>DLキャンセル処理の場合はFalse</returns>
         public bool Check(Unit[] connectedPresetUnits, WizardPanel wizardPanel, string contentTitle)
         {
+            // SM-PCE1自身に新しいファームウェアがあれば、接続中に一度だけ先にその更新へ
+            if (wizardPanel.IsPCE1CallPreset == null && FirmwareUpdate.SmPce1UpdateLandingPanel.IsNewerFirmwareExists)
+            {
+                wizardPanel.IsPCE1CallPreset = true;
+                wizardPanel.Next(new FirmwareUpdate.SmPce1UpdateLandingPanel());
+                return false;
+            }
+
             // データ更新・プレセット処理
             bool isDl = this.UpdateThreshold(connectedPresetUnits);
 
