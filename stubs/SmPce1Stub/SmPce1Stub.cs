@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Torvofen.SMPCE1COM;
 
@@ -37,8 +38,6 @@ namespace Torvofen.Stubs
         /// </summary>
         public Func<byte, SmPce1Stub> UnitBootLoader { get; set; }
 
-        /// <summary>このブートローダがリセットでアプリケーションを起動したとき</summary>
-        public Action Booted { get; set; }
 
         #region State
         /// <summary>偽ればPCからのどのフレームにも応答しない(装置が応答しなくなった)</summary>
@@ -327,6 +326,17 @@ namespace Torvofen.Stubs
         }
 
         /// <summary>
+        /// 書き込まれたイメージのバージョン。イメージの組み込み情報(0x10〜)に続く
+        /// 0x16〜0x18([メジャー&lt;&lt;4|マイナー, サブマイナー, リビジョン])から読む(この代役の取り決め)。
+        /// </summary>
+        private byte[] writtenVersion()
+        {
+            int start = Memory.Count != 0 ? Memory.Keys.First() : 0;
+            Func<int, byte> at = i => { byte b; return Memory.TryGetValue(start + i, out b) ? b : (byte)0xFF; };
+            return new byte[] { (byte)(at(0x16) >> 4), (byte)(at(0x16) & 0x0F), at(0x17), at(0x18) };
+        }
+
+        /// <summary>
         /// ブートローダコマンド[コード, パラメータ]
         /// </summary>
         private void bootLoader(byte controlInfo, byte[] d, SmPce1Stub port)
@@ -360,12 +370,22 @@ namespace Torvofen.Stubs
                     break;
                 case DataLinksFirmware.Codes.EndUpdate:
                     EndUpdateCheckSum = d[1];
+                    if (d.Length > 2 && d[2] == 1)
+                    {
+                        // ブートパッチはブートローダ自身に入り、ブートローダのバージョンが変わる
+                        BootLoaderVersion = writtenVersion();
+                        Memory.Clear();
+                    }
                     break;
                 case DataLinksFirmware.Codes.Reset:
                     if ((controlInfo & 0x01) != 0 || port != this)
                     {
+                        // 書き込まれたイメージで起動する(装置自身も、ユニットも)
                         IsUpdateMode = false;
-                        Booted?.Invoke();
+                        if (Memory.Count != 0)
+                        {
+                            FirmwareVersion = writtenVersion();
+                        }
                     }
                     break;
                 case DataLinksFirmware.Codes.BootLoaderVersion:

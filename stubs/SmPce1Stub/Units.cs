@@ -29,16 +29,21 @@ namespace Torvofen.Stubs
         {
             Slot = slot;
             Spec = spec;
+            // ブートローダはブートパッチの世代のシリーズ番号とユニット番号を持つ(EW-WU111はEW-WU101の)
+            UnitGenerationInfo bootGeneration = spec.Firmware != null && spec.Firmware.BootPatchSpec != null ? spec.Firmware.BootPatchSpec.UnitGenerationSpecs.First() : null;
             BootLoader = new SmPce1Stub
             {
                 FirmwareVersion = version,
                 BootLoaderVersion = new byte[] { 4, 1, 0, 0 },
                 SubstrateNo = 1,
-                SeriesNo = spec.SeriesNo,
-                UnitNo = spec.UnitNo,
+                SeriesNo = bootGeneration != null ? bootGeneration.FirmwareSeriesNo : spec.SeriesNo,
+                UnitNo = bootGeneration != null ? bootGeneration.FirmwareUnitNo : spec.UnitNo,
                 SerialNo = BitConverter.GetBytes((ulong)serial).Take(6).ToArray(),
             };
-            BootLoader.Booted = Boot;
+            if (spec.Firmware != null && spec.Firmware.WirelessChipSpec != null)
+            {
+                Chip = new SimulatedChip();
+            }
         }
 
         public byte Slot { get; set; }
@@ -50,6 +55,8 @@ namespace Torvofen.Stubs
         /// <summary>ファームウェアバージョン[メジャー, マイナー, サブマイナー, リビジョン]</summary>
         public byte[] Version { get { return BootLoader.FirmwareVersion; } }
         public byte[] SerialNo { get { return BootLoader.SerialNo; } }
+        /// <summary>無線チップ(無線チップのファームウェアを持つユニットのみ、ほかはnull)</summary>
+        public SimulatedChip Chip { get; private set; }
         /// <summary>設定メモリ((群ID &lt;&lt; 8) | SETコマンドID → 最後に書かれた値)。未設定は0</summary>
         public Dictionary<int, byte[]> Settings { get; } = new Dictionary<int, byte[]>();
         /// <summary>書かれた順の設定((群ID &lt;&lt; 8) | SETコマンドID, 値)。選択パラメータ付きのGETが読む</summary>
@@ -64,21 +71,6 @@ namespace Torvofen.Stubs
         public Dictionary<byte, int> MemoryData { get; } = new Dictionary<byte, int>();
         /// <summary>異常となる診断テスト番号</summary>
         public HashSet<byte> FailingTests { get; } = new HashSet<byte>();
-
-        /// <summary>
-        /// 書き込まれたイメージで起動する。バージョンはイメージの組み込み情報(0x10〜)に続く
-        /// 0x16〜0x18([メジャー&lt;&lt;4|マイナー, サブマイナー, リビジョン])から読む(この代役の取り決め)。
-        /// </summary>
-        public void Boot()
-        {
-            if (BootLoader.Memory.Count == 0)
-            {
-                return;
-            }
-            int start = BootLoader.Memory.Keys.First();
-            Func<int, byte> at = i => { byte b; return BootLoader.Memory.TryGetValue(start + i, out b) ? b : (byte)0xFF; };
-            BootLoader.FirmwareVersion = new byte[] { (byte)(at(0x16) >> 4), (byte)(at(0x16) & 0x0F), at(0x17), at(0x18) };
-        }
 
         /// <summary>
         /// ユニットコマンドに応答する。応答しない場合はnull。
@@ -125,7 +117,7 @@ namespace Torvofen.Stubs
             }
             if (group == (byte)Cmd.DCC_Addr.LT && command == (byte)Cmd.LT_Cmd.DCC_CMD_RF_FWVER_GET_C)
             {
-                return ok(new[] { (byte)((Version[0] << 4) | Version[1]), Version[2], Version[3], (byte)0 });
+                return ok(Chip != null ? Chip.Versions(first) : new[] { (byte)((Version[0] << 4) | Version[1]), Version[2], Version[3], (byte)0 });
             }
             if (group == (byte)Cmd.DCC_Addr.CC && command == (byte)Cmd.CC_Cmd.PCA_COM_MODE_SET)
             {
@@ -276,6 +268,11 @@ namespace Torvofen.Stubs
                 SimulatedUnit unit = Units.FirstOrDefault(u => u.Slot == d[0]);
                 if (unit == null || !unit.Responds || unit.BootLoader.IsUpdateMode || d.Length < 3)
                 {
+                    return;
+                }
+                if (unit.Chip != null && (d[1] == SimulatedChip.Command || d[1] == SimulatedChip.DataPacket))
+                {
+                    unit.Chip.Dfu(d.Skip(1).ToArray()).ForEach(f => s.Answer(0x68, f));
                     return;
                 }
                 byte[] reply = unit.Answer(this, d[1], d[2], d.Skip(3).ToArray());
