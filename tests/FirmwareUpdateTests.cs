@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Torvofen.EtubeCommons;
@@ -42,6 +43,41 @@ namespace Etube.Tests
             Assert.Equal(image, road[RdR9150Unit.Spec.ModelNo].BootLoader.Memory.Values);
             Assert.Equal("4.2.0", UnitManager.Get(RdR9150Unit.Spec.ModelNo).Version.ToString());
             Assert.Null(ApplicationSettingsDataOperation.GetInstance().Data.GetTerminatedFirmwareUpdateInfo());
+        }
+
+        [Fact]
+        public void WirelessUnitUpdateAlsoWritesItsChipImages()
+        {
+            TextTableManager.Load("en");
+            var mtb = UnitTests.Connect(SimulatedBike.Mtb(), BikeType.MTB);
+            ApplicationCommons.CurrentBikeType = new BikeTypeWrapper(BikeType.MTB);
+            typeof(ApplicationDataDirectory).GetProperty("ApplicationDataDirPath").SetValue(null, ApplicationDataDirectory.FirmwareDirPath);
+            // EW-WU111 takes EW-WU101's image; the chip's application, bootloader and soft device (FWID 0x00AF),
+            // and the table that gives the soft devices' versions
+            UnitTests.HoldFirmware(EwWu101Unit.Spec, 3);
+            foreach (var name in new[] { "UPDATENRF-DI2-ap", "UPDATENRF-DI2-bt", "UPDATENRF-sd" })
+            {
+                File.WriteAllText(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, name + ".4.3.0.hex"), ChipImage(name.EndsWith("sd") ? (byte)0xAF : (byte)0x43));
+            }
+            using (var table = new EncryptedLogFileWriter(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, "Key_UPDATENRF-sd.1.0.0.dat")))
+            {
+                table.Put("{\"fwid\":\"00A8\",\"version\":\"4.2.0\"}\r\n{\"fwid\":\"00AF\",\"version\":\"4.3.0\"}\r\n");
+            }
+            FirmwareFileManager.Reload();
+            ((MultipleFirmwareWirelessChipUnit)UnitManager.Get(EwWu111Unit.Spec.ModelNo)).GetNrfChipVersion();
+
+            InMainWindow(wizard =>
+            {
+                wizard.Next(new UpdatePanel());
+                Click(wizard, "btnRight");
+                PumpUntil(() => Find(wizard, "btnCenter").Visible);
+            });
+
+            var chip = mtb[EwWu111Unit.Spec.ModelNo].Chip;
+            Assert.Equal(new byte[] { 0x43, 0, 0 }, chip.ApplicationVersion);
+            Assert.Equal(new byte[] { 0x43, 0, 0 }, chip.BootLoaderVersion);
+            Assert.Equal(new byte[] { 0xAF, 0 }, chip.SoftDeviceId);
+            Assert.Equal("4.3.0", EtubeDataLinksDccCommand.GetUnit(mtb[EwWu111Unit.Spec.ModelNo].Slot).Version.ToString());
         }
 
         [Fact]
@@ -112,6 +148,20 @@ namespace Etube.Tests
             image = UnitTests.HoldFirmware(RdR9150Unit.Spec, 2);
             FirmwareFileManager.Reload();
             return road;
+        }
+
+        /// <summary>An Intel hex image of a wireless chip holding first at 0x16 (the stand-in reads the version there).</summary>
+        private static string ChipImage(byte first)
+        {
+            var data = new byte[112];
+            data[0x16] = first;
+            var hex = new StringBuilder();
+            for (int offset = 0; offset < data.Length; offset += 16)
+            {
+                var record = new byte[] { 16, 0x10, (byte)offset, 0 }.Concat(data.Skip(offset).Take(16)).ToArray();
+                hex.AppendFormat(":{0}{1:X2}\r\n", BitConverter.ToString(record).Replace("-", ""), (byte)-record.Sum(b => b));
+            }
+            return hex + ":00000001FF\r\n";
         }
 
         /// <summary>Runs the steps in the wizard of a new main window, let go afterwards as the program-start tests do.</summary>
