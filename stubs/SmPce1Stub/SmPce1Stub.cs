@@ -38,7 +38,6 @@ namespace Torvofen.Stubs
         /// </summary>
         public Func<byte, SmPce1Stub> UnitBootLoader { get; set; }
 
-
         #region State
         /// <summary>偽ればPCからのどのフレームにも応答しない(装置が応答しなくなった)</summary>
         public bool Responds { get; set; } = true;
