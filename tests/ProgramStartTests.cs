@@ -319,6 +319,20 @@ namespace Etube.Tests
             }.Concat(CloseAndConfirm()).ToArray());
         }
 
+        [Fact]
+        public void ExceptionLogEntriesInTheSameMillisecondAreEachWrittenForSending()
+        {
+            NewDataFolder();
+            SaveSettings(s => s.SendingData = true);
+            RunMain(new Func<bool>[]
+            {
+                () => Window != null && Window.Visible,
+                // ten entries in a row: the sending files of several are named in the same millisecond
+                () => { for (int i = 0; i < 10; i++) Log.ExceptionLog(new InvalidOperationException("Entry " + i + ".")); return true; },
+                () => Directory.GetFiles(LogManager.SendingEncryptLogFolderPath).Count(f => Path.GetFileName(f) != "Sending.dat") == 10,
+            }.Concat(CloseAndConfirm()).ToArray());
+        }
+
         private static CheckBox Control(Form form, string name) => Control<CheckBox>(form, name);
 
         private static T Control<T>(Form form, string name) where T : Control => (T)form.Controls.Find(name, true).Single();

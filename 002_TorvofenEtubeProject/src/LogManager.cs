@@ -55,11 +55,17 @@ namespace Torvofen.EtubeProject
         }
 
         /// <summary>
-        /// 送信する暗号化ログのファイル名(例外の種類と日時)
+        /// 送信する暗号化ログのファイル名(例外の種類と日時; a name already taken gets _1, _2...)
         /// </summary>
         public static string GetActualSendingEncryptLogFilePath(string exceptionKind)
         {
-            return Path.Combine(SendingEncryptLogFolderPath, exceptionKind + "_" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ".dat");
+            string name = Path.Combine(SendingEncryptLogFolderPath, exceptionKind + "_" + DateTime.Now.ToString("yyyyMMddHHmmssfff"));
+            string path = name + ".dat";
+            for (int i = 1; File.Exists(path); i++)
+            {
+                path = name + "_" + i + ".dat";
+            }
+            return path;
         }
 
         /// <summary>
