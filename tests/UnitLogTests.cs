@@ -1,5 +1,7 @@
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.WizardView;
 using Torvofen.EtubeProject.WizardView.UnitLog;
@@ -39,6 +41,33 @@ namespace Etube.Tests
                 Assert.Equal("Unit,Version,Item,Value", csv[0]);
                 Assert.Contains("BT-E8010,,Charge cycles,123 times", csv);
                 Assert.Equal(rows.Count + 1, csv.Length);
+            }
+        }
+
+        [Fact]
+        public void ASaveIntoAFolderThatDoesNotExistIsToldAndTheResultStays()
+        {
+            UnitTests.Connect(SimulatedBike.EBike(), BikeType.EMTB);
+            using (var form = WizardHost.ShowWizard(out WizardPanel wizard))
+            {
+                StartUnitLog(wizard);
+                var result = wizard.CurrentContent;
+                string told = null;
+                WizardHost.AnswerFileDialog(Path.Combine(WizardHost.TempFile(""), "log.txt"));
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (s, e) =>
+                    {
+                        var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                        if (box == null) return;
+                        told = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                        box.Close();
+                    };
+                    timer.Start();
+                    WizardHost.Button(result, "btnSave").PerformClick();
+                }
+                Assert.Equal("The log could not be saved.", told);
+                Assert.Same(result, wizard.CurrentContent);
             }
         }
 

@@ -84,8 +84,11 @@ namespace Torvofen.EtubeProject.WizardView.UnitLog
             {
                 text.AppendLine(string.Join("\t", row.ItemArray));
             }
-            File.WriteAllText(fileName, text.ToString(), Encoding.UTF8);
-            Log.OperationLog(string.Format("The unit log was saved: \"{0}\"", fileName));
+            Write(() =>
+            {
+                File.WriteAllText(fileName, text.ToString(), Encoding.UTF8);
+                Log.OperationLog(string.Format("The unit log was saved: \"{0}\"", fileName));
+            });
         }
 
         /// <summary>
@@ -98,12 +101,31 @@ namespace Torvofen.EtubeProject.WizardView.UnitLog
             {
                 return;
             }
-            using (UserReport report = new UserReport())
+            Write(() =>
             {
-                report.SetDataSource(this.LogTable);
-                report.ExportToDisk(ExportFormatType.PortableDocFormat, fileName);
+                using (UserReport report = new UserReport())
+                {
+                    report.SetDataSource(this.LogTable);
+                    report.ExportToDisk(ExportFormatType.PortableDocFormat, fileName);
+                }
+                Log.OperationLog(string.Format("The unit log report was exported: \"{0}\"", fileName));
+            });
+        }
+
+        /// <summary>
+        /// Writes a file; a failure is logged and told as File > Save the log tells it.
+        /// </summary>
+        private static void Write(Action write)
+        {
+            try
+            {
+                write();
             }
-            Log.OperationLog(string.Format("The unit log report was exported: \"{0}\"", fileName));
+            catch (Exception e)
+            {
+                Log.ExceptionLog(e);
+                MessageDialog.ShowWarning(TextTableManager.GetText(typeof(MainForm).FullName, "LogSaveErrorMessage"));
+            }
         }
 
         /// <summary>
