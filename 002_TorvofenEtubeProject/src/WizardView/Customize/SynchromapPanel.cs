@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Commons;
+using Torvofen.EtubeCommons;
 using Torvofen.EtubeData;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.WizardView.Preset;
@@ -153,11 +154,10 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             int max = Constants.CsTeethPtn.Detail[(int)cmbCsTeeth.SelectedValue].Split('-').Length;
             if (!int.TryParse(Convert.ToString(e.FormattedValue), out value) || value < 1 || max < value)
             {
-                this.grdSynchro.Rows[e.RowIndex].ErrorText = string.Format(GetLocalText("Msg3"), max);
+                MessageDialog.ShowWarning(string.Format(GetLocalText("Msg3"), max));
                 e.Cancel = true;
                 return;
             }
-            this.grdSynchro.Rows[e.RowIndex].ErrorText = string.Empty;
             var item = (SynchroItemInfo)this.grdSynchro.Rows[e.RowIndex].Tag;
             if (e.ColumnIndex == this.colRdPosition.Index)
             {
