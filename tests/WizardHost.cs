@@ -79,9 +79,10 @@ namespace Etube.Tests
             return window;
         }
 
-        /// <summary>Lets the main window go as the program-start tests do: disposed, no longer the program's main window nor the dialogs' owner.</summary>
+        /// <summary>Lets the main window go as the program-start tests do: its log control cleaned as closing does (it no longer takes log entries), disposed, no longer the program's main window nor the dialogs' owner.</summary>
         internal static void LetGoOfMainWindow()
         {
+            MainFormManager.MainForm?.LogControl.Clean(true);
             MainFormManager.MainForm?.Dispose();
             typeof(MainFormManager).GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
             MessageDialog.DefaultOwner = null;
