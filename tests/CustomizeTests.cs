@@ -87,7 +87,6 @@ namespace Etube.Tests
             UnitTests.Connect(SimulatedBike.EBike(), BikeType.EMTB);
             var du = UnitManager.Get(DuE8000Unit.Spec.ModelNo);
             var sc = UnitManager.Get(ScE8000Unit.Spec.ModelNo);
-            Assert.True(SCUnitDataLink.SetBackLightBrightness(sc.SlotNo, 60));
             using (var form = ShowWizard(out WizardPanel wizard))
             {
                 var panel = OpenUnitSettings(wizard);

@@ -75,7 +75,6 @@ namespace Etube.Tests
                 var wizard = form.WizardControl;
                 Assert.True(DUUnitDataLink.SetTireCircumference(UnitManager.Master.SlotNo, 2100));
                 Assert.True(DUUnitDataLink.SetAssistPattern(UnitManager.Master.SlotNo, 4));
-                Assert.True(SCUnitDataLink.SetBackLightBrightness(UnitManager.Get(UnitCategory.SC).SlotNo, 60));
                 Click(wizard, "btnRead");
                 var complete = WaitFor<UnitReadCompletePanel>(wizard);
 

@@ -11,9 +11,11 @@
 // ([parameter, result] for a SET of one parameter). A GET whose parameters hold a selecting value
 // (the assist mode, the shift mode and FD position...; its parameters up to the last nonzero byte)
 // reads the last SET that began with them; a GET of zeros reads the last SET of its number.
+// Before the first SET a unit holds the settings 005's definitions name for it (HoldInitialSettings).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
 using Torvofen.SMPCE1COM;
 using Cmd = Torvofen.EtubeDataLinks.UnitCommandDefine;
@@ -39,6 +41,7 @@ namespace Torvofen.Stubs
                 SerialNo = BitConverter.GetBytes((ulong)serial).Take(6).ToArray(),
             };
             BootLoader.Booted = Boot;
+            HoldInitialSettings();
         }
 
         public byte Slot { get; set; }
@@ -78,6 +81,54 @@ namespace Torvofen.Stubs
             int start = BootLoader.Memory.Keys.First();
             Func<int, byte> at = i => { byte b; return BootLoader.Memory.TryGetValue(start + i, out b) ? b : (byte)0xFF; };
             BootLoader.FirmwareVersion = new byte[] { (byte)(at(0x16) >> 4), (byte)(at(0x16) & 0x0F), at(0x17), at(0x18) };
+        }
+
+        /// <summary>
+        /// 最初のSETの前からユニットが持つ設定を、SETと同じ道で書く。値は005の定義が挙げるもの(ユニットクラスの
+        /// ログ定義にある項目だけ): ドライブユニットの既定のタイヤ周長(DuInputRange)とフロント歯数、選べるなら既定の
+        /// アシストパターンと、そのパターンで選べるアシストモードごとの最初の出力(DUSettingDefine)。表示の明るさは
+        /// レベル(20〜100、SCSettingDefine)の中ほど。
+        /// </summary>
+        private void HoldInitialSettings()
+        {
+            var version = new FirmwareVersion(Version[0], Version[1], Version[2], Version[3]);
+            Func<string, bool> has = key => Spec.UnitLogDefinitions != null && Spec.UnitLogDefinitions.Any(d => d.Key == key);
+            if (has(DULogItemKey.TireCircumference))
+            {
+                // [周長2バイト, 0, 0](SetTireCircumference)
+                Answer(null, (byte)UnitDataId.TIRE_UPS_CALIBRATION_INFORMATION, (byte)UnitDataType.TIRE_UPS_CALIBRATION_INFORMATION_TIRS_FR_CIRCUM,
+                    BitConverter.GetBytes((ushort)DuInputRange.GetDefaultCircumfrence(version, Spec.ModelNo)).Concat(new byte[2]).ToArray());
+            }
+            if (has(DULogItemKey.FrontTeeth))
+            {
+                // [位置1, 歯数](SetFrontTeeth)
+                Answer(null, (byte)UnitDataId.FRONT_UPS_SET_INFORMATION, (byte)UnitDataType.FRONT_UPS_SET_INFORMATION_FR_EVEGEA_STG,
+                    new byte[] { 1, DUSettingDefine.GetDefaultFrontTeeth(version, DUSettingDefine.GetDefaultRearForm(Spec.ModelNo)) });
+            }
+            byte group = (byte)UnitDataId.PU_CHAINRING_SET_INFORMATION, command = (byte)UnitDataType.PU_CHAINRING_SET_INFORMATION_PU_MD_ASSIST_MODE;
+            byte pattern = DUSettingDefine.GetDefaultAssistPattern(Spec.ModelNo);
+            if (Spec.Category == UnitCategory.DU
+                && DUSettingDefine.GetSelectableValuesAssistPattern(Spec.ModelNo, version, DUSettingDefine.GetDefaultRearForm(Spec.ModelNo)).Contains(pattern))
+            {
+                Answer(null, group, command, new[] { pattern });
+                // ECO/TRAIL/BOOST(アシストモード1/2/3): [モード, 比率2バイト, トルク1バイト, 出力上限2バイト](SetAssitModeOutput)
+                var modes = new[] { DUSettingDefine.ASSIST_MODE_ECO_NAME, DUSettingDefine.ASSIST_MODE_TRAIL_NAME, DUSettingDefine.ASSIST_MODE_BOOST_NAME };
+                for (byte mode = 1; mode <= modes.Length; mode++)
+                {
+                    string no = new[] { DUSettingDefine.ASSIST_MODE_SETNO_1, DUSettingDefine.ASSIST_MODE_SETNO_2, DUSettingDefine.ASSIST_MODE_SETNO_3 }
+                        .FirstOrDefault(n => DUSettingDefine.GetSelectableValuesAssistMode(Spec.ModelNo, version, pattern, modes[mode - 1], n));
+                    ushort ratio, torque, limit;
+                    if (no != null && DUSettingDefine.GetAssistModeSetRatio_Torque(mode, no, out ratio, out torque, out limit))
+                    {
+                        Answer(null, group, (byte)(command + 0x18), new[] { mode }.Concat(BitConverter.GetBytes(ratio)).Concat(BitConverter.GetBytes(torque).Take(1)).Concat(BitConverter.GetBytes(limit)).ToArray());
+                    }
+                }
+            }
+            if (has(SCLogItemKey.BackLightBrightness))
+            {
+                // [明るさ2バイト, 0, 0](SetBackLightBrightness)。レベル3
+                Answer(null, 0x05, 0x50, BitConverter.GetBytes((ushort)60).Concat(new byte[2]).ToArray());
+            }
         }
 
         /// <summary>
