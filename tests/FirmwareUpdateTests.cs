@@ -77,7 +77,8 @@ namespace Etube.Tests
             Assert.Equal(new byte[] { 0x43, 0, 0 }, chip.ApplicationVersion);
             Assert.Equal(new byte[] { 0x43, 0, 0 }, chip.BootLoaderVersion);
             Assert.Equal(new byte[] { 0xAF, 0 }, chip.SoftDeviceId);
-            Assert.Equal("4.3.0", EtubeDataLinksDccCommand.GetUnit(mtb[EwWu111Unit.Spec.ModelNo].Slot).Version.ToString());
+            // listed again after the update, though the set has no master to ask
+            Assert.Equal("4.3.0", UnitManager.Get(EwWu111Unit.Spec.ModelNo).Version.ToString());
         }
 
         [Fact]

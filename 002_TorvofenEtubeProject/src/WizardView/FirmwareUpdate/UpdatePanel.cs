@@ -166,8 +166,9 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
             }
             ClearRunningUpdate();
 
-            // PCインターフェースを更新モードから戻し、更新したユニットを認識し直す
+            // PCインターフェースを更新モードから運転モードへ戻し、更新したユニットを認識し直す
             EtubeDataLinksPce.SendResetAndPowerLimitUnlock();
+            EtubeDataLinksPce.GetSMPCE1RunMode();
             UnitManager.UpdateConnectedUnitList(true);
         }
 
