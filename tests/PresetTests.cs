@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Torvofen.EtubeCommons;
@@ -46,7 +45,7 @@ namespace Etube.Tests
 
                 string path = Path.Combine(PresetCommons.PresetFolderPath, "bike.xml");
                 form.Controls.Find("txtComment", true)[0].Text = "shop bike";
-                var messages = CloseMessageBoxes(form);
+                var messages = WizardHost.CloseMessageBoxes(form);
                 complete.SavePresetFile(path);
                 Assert.Equal(1, messages.Count);
                 var loaded = PresetCommons.LoadPresetFile(path);
@@ -109,7 +108,7 @@ namespace Etube.Tests
                 panel.RightButtonClickedHandler();
                 Assert.Same(complete, WaitFor<UnitReadCompletePanel>(wizard));
                 string path = Path.Combine(PresetCommons.PresetFolderPath, "changed.xml");
-                CloseMessageBoxes(form);
+                WizardHost.CloseMessageBoxes(form);
                 complete.SavePresetFile(path);
                 var saved = PresetCommons.LoadPresetFile(path);
                 Assert.Equal("2", Value(saved, "SC-E8000", "Language"));
@@ -131,7 +130,7 @@ namespace Etube.Tests
 
                 string notPreset = Path.Combine(PresetCommons.PresetFolderPath, "other.xml");
                 File.WriteAllText(notPreset, "<Settings />");
-                var messages = CloseMessageBoxes(form);
+                var messages = WizardHost.CloseMessageBoxes(form);
                 menu.LoadPresetFile(notPreset);
                 Assert.Same(menu, wizard.CurrentContent);
                 Assert.Equal(TextTableManager.GetText(typeof(PresetMenuPanel).FullName, "Msg1"), messages.Single());
@@ -202,24 +201,6 @@ namespace Etube.Tests
                 Thread.Sleep(10);
             }
             return Assert.IsType<T>(wizard.CurrentContent);
-        }
-
-        /// <summary>Until the form is closed, closes every message box as it is shown and keeps its text.</summary>
-        private static List<string> CloseMessageBoxes(Form form)
-        {
-            var messages = new List<string>();
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            form.Disposed += (s, e) => timer.Dispose();
-            timer.Tick += (s, e) =>
-            {
-                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
-                    box.Close();
-                }
-            };
-            timer.Start();
-            return messages;
         }
     }
 }

@@ -1,7 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Windows.Forms;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.WizardView;
 using Torvofen.EtubeProject.WizardView.UnitLog;
@@ -52,21 +50,10 @@ namespace Etube.Tests
             {
                 StartUnitLog(wizard);
                 var result = wizard.CurrentContent;
-                string told = null;
+                var told = WizardHost.CloseMessageBoxes(form);
                 WizardHost.AnswerFileDialog(Path.Combine(WizardHost.TempFile(""), "log.txt"));
-                using (var timer = new Timer { Interval = 100 })
-                {
-                    timer.Tick += (s, e) =>
-                    {
-                        var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                        if (box == null) return;
-                        told = (string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
-                        box.Close();
-                    };
-                    timer.Start();
-                    WizardHost.Button(result, "btnSave").PerformClick();
-                }
-                Assert.Equal("The log could not be saved.", told);
+                WizardHost.Button(result, "btnSave").PerformClick();
+                Assert.Equal(new[] { "The log could not be saved." }, told);
                 Assert.Same(result, wizard.CurrentContent);
             }
         }

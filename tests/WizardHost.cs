@@ -89,6 +89,24 @@ namespace Etube.Tests
             DialogBase.PseudoOwner = null;
         }
 
+        /// <summary>Until the form is closed, closes every message box as it is shown and keeps its text.</summary>
+        internal static List<string> CloseMessageBoxes(Form form)
+        {
+            var messages = new List<string>();
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            form.Disposed += (s, e) => timer.Dispose();
+            timer.Tick += (s, e) =>
+            {
+                foreach (var box in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    messages.Add((string)box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box));
+                    box.Close();
+                }
+            };
+            timer.Start();
+            return messages;
+        }
+
         internal static void PumpUntil(Func<bool> done)
         {
             for (int i = 0; i < 3000 && !done(); i++)
