@@ -40,6 +40,10 @@ namespace Etube.Tests
         public void ApplicationForTheEBikeIsRegisteredWithTheDataOfItsUnits()
         {
             UnitTests.Connect(SimulatedBike.EBike(), BikeType.EMTB);
+            // as the start's connection ends: its power check finds the battery, and the check
+            // after the recognition lists it behind the drive unit
+            EtubeDataLinksPce.SendPowerInfoCommand();
+            UnitManager.UnitCheckConnectingOver();
             LogIn("dealer1", true);
             using (var form = ShowMenu(out WizardPanel wizard))
             {
@@ -62,6 +66,7 @@ namespace Etube.Tests
             Assert.Equal("DU-E8000", record["ut_unit_name"]);
             // the drive unit is the defective part, so its settings are there too
             Assert.True(record.ContainsKey("light_connect_kbn"));
+            Assert.Equal(new object[] { "BT-E8010", "0.4.0", 123, 97 }, new[] { "bt_unit_name", "bt_firmware_version", "bt_cycle_count", "bt_remaining_capacity" }.Select(k => record[k]));
             var sw = (Dictionary<string, object>)((object[])record["sw"]).Single();
             Assert.StartsWith("SW-E8000-L", (string)sw["sw_unit_name"]);
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Torvofen.EtubeCommons;
 using Torvofen.EtubeDataLinks;
 using Torvofen.EtubeProject.Models.WebApi.ServiceSupport;
 using Torvofen.EtubeProject.ServiceSupport.Warranty.Report;
@@ -100,14 +101,16 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
 
         /// <summary>
         /// The remaining capacity is CalculateBatteryFullChargeCapacity of the battery's cycle
-        /// count and full-charge capacity.
+        /// count and full-charge capacity. The battery stands behind the drive unit and has no
+        /// Version of its own: its firmware version is read through the drive unit (null when it
+        /// can't be).
         /// </summary>
         private static readonly IEnumerable<WarrantyJsonDefinitionItem> batteryReportDefinition = new WarrantyJsonDefinitionItem[]{
                 UnitDataItem(UnitDataItemNames.data.ServiceReport.UserReport.Battery.UnitName, unit=>unit.UnitSpec.ModelNo),
-                UnitDataItem(UnitDataItemNames.data.ServiceReport.UserReport.Battery.FirmwareVersion, unit=>unit.Version.ToString()),
+                UnitDataItem(UnitDataItemNames.data.ServiceReport.UserReport.Battery.FirmwareVersion, unit=>BatteryVersion(unit)?.ToString()),
                 UnitLogItem(UnitDataItemNames.data.ServiceReport.UserReport.Battery.CycleCount, "CycleCount"),
                 UnitLogItem(UnitDataItemNames.data.ServiceReport.UserReport.Battery.StateCharge, "RemainingCapacity"),
-                UnitDataItem(UnitDataItemNames.data.ServiceReport.UserReport.Battery.RemainingCapacity, unit=>CalculateBatteryFullChargeCapacity(unit.Version,
+                UnitDataItem(UnitDataItemNames.data.ServiceReport.UserReport.Battery.RemainingCapacity, unit=>CalculateBatteryFullChargeCapacity(BatteryVersion(unit),
                         (int?)(long?)GetUnitDataFromUnitLogDefinition(unit, "CycleCount"), (int?)(long?)GetUnitDataFromUnitLogDefinition(unit, "FullChargeCapacity"), unit))
         };
 
@@ -240,6 +243,12 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
                         : unit is ScE8000Unit ? GetUnitDataFromScE8000unitBackupLogDefinitions(unit, key)
                         : null
             };
+        }
+
+        private static FirmwareVersion BatteryVersion(Unit unit)
+        {
+            FirmwareVersion version;
+            return Unit.GetBatteryVersion(unit.SlotNo, out version) ? version : null;
         }
 
         private static WarrantyJsonDefinitionItem SwitchItem(string name, Func<Unit, object> getUnitData)
