@@ -193,6 +193,25 @@ namespace Etube.Tests
             }
         }
 
+        [Fact]
+        public void TheChargeDialogClosesWithOkOnceThePcInterfaceAnswersAgain()
+        {
+            SmPce1Stub pce = null;
+            Start(SimulatedBike.EBike(), BikeType.EMTB, stub => pce = stub);
+            pce.Responds = false;
+            bool answered = false;
+            var result = ChargeResult.Error;
+            // the recovery checks the run mode on its worker thread, where the charge dialog is shown
+            var recovery = new Thread(() => answered = EtubeDataLinksMain.Instance.CheckSMPCE1RunMode(out int powerInfo, out result, "", false)) { IsBackground = true };
+            recovery.Start();
+            for (int i = 0; i < 3000 && !Application.OpenForms.OfType<ChargeProgressDialog>().Any(d => d.Visible); i++) Thread.Sleep(10);
+            pce.Responds = true;
+
+            Assert.True(recovery.Join(TimeSpan.FromSeconds(20)));
+            Assert.True(answered);
+            Assert.Equal(ChargeResult.OK, result);
+        }
+
         /// <summary>The home's connection check, then Next to the error check; returns the result column by model.</summary>
         private static Dictionary<string, string> RunErrorCheck(MainForm form)
         {

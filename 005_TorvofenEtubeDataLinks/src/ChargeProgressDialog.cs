@@ -42,6 +42,9 @@ namespace Torvofen.EtubeDataLinks {
 
 		private int powerInfo;
 
+		/// <summary>充電進捗処理の結果 (ワーカー終了後にダイアログのスレッドで DialogResult に設定する)</summary>
+		private DialogResult chargeResult;
+
 		#endregion
 
 		#region プロパティ
@@ -114,6 +117,7 @@ namespace Torvofen.EtubeDataLinks {
 
 			//充電進捗処理開始
 			this.chargeWorker = new Worker(this, new WorkerEventHandler(this.chargeWorker_DoWork));
+			this.chargeWorker.Completed += (s, ev) => { if (!ev.Aborted) this.DialogResult = this.chargeResult; };
 			this.chargeWorker.Start();
 		}
 
@@ -223,9 +227,9 @@ namespace Torvofen.EtubeDataLinks {
 			// OK only when the level was reached within the retry limit. No on timeout or an
 			// unexpected reply.
 			if (count < REPEAT_MAX_COUNT) {
-				this.DialogResult = DialogResult.OK;
+				this.chargeResult = DialogResult.OK;
 			} else {
-				this.DialogResult = DialogResult.No;
+				this.chargeResult = DialogResult.No;
 			}
 		}
 
