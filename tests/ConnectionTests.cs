@@ -201,13 +201,30 @@ namespace Etube.Tests
             pce.Responds = false;
             bool answered = false;
             var result = ChargeResult.Error;
-            // the recovery checks the run mode on its worker thread, where the charge dialog is shown
-            var recovery = new Thread(() => answered = EtubeDataLinksMain.Instance.CheckSMPCE1RunMode(out int powerInfo, out result, "", false)) { IsBackground = true };
-            recovery.Start();
-            for (int i = 0; i < 3000 && !Application.OpenForms.OfType<ChargeProgressDialog>().Any(d => d.Visible); i++) Thread.Sleep(10);
-            pce.Responds = true;
+            Thread dialogThread = null;
+            using (var answer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                // once the dialog is up the PC interface answers again; the dialog notes the thread it closes on
+                answer.Tick += (s, e) =>
+                {
+                    var dialog = Application.OpenForms.OfType<ChargeProgressDialog>().FirstOrDefault(d => d.Visible);
+                    if (dialog == null) return;
+                    answer.Stop();
+                    dialog.FormClosed += (_, __) => dialogThread = Thread.CurrentThread;
+                    pce.Responds = true;
+                };
+                answer.Start();
+                // the recovery checks the run mode on its worker thread; the dialog is shown on the main window's thread
+                var recovery = new Thread(() => answered = EtubeDataLinksMain.Instance.CheckSMPCE1RunMode(out int powerInfo, out result, "", false)) { IsBackground = true };
+                recovery.Start();
+                for (int i = 0; i < 3000 && recovery.IsAlive; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }
 
-            Assert.True(recovery.Join(TimeSpan.FromSeconds(20)));
+            Assert.Same(Thread.CurrentThread, dialogThread);
             Assert.True(answered);
             Assert.Equal(ChargeResult.OK, result);
         }

@@ -416,31 +416,25 @@ namespace Torvofen.EtubeDataLinks
 
             if (EtubeDataLinksPce.GetSMPCE1RunMode() < 0)
             {
-                using (var dialog = new ChargeProgressDialog())
+                // 充電進捗画面はメイン画面のスレッドで表示する(ワーカースレッドから呼ばれても、画面を二つのスレッドで扱わない)
+                Int32 dialogPowerInfo = 0;
+                Func<System.Windows.Forms.DialogResult> showDialog = () => ShowChargeProgressDialog(cancelMessage, powerInfoSendFlag, out dialogPowerInfo);
+                var owner = DialogBase.PseudoOwner;
+                var dialogResult = (owner != null && owner.InvokeRequired) ? (System.Windows.Forms.DialogResult)owner.Invoke(showDialog) : showDialog();
+                if (dialogResult == System.Windows.Forms.DialogResult.Cancel)
                 {
-                    dialog.PowerInfoSendFlag = powerInfoSendFlag;
-                    var dialogResult = dialog.ShowDialog();
-                    // キャンセルしても充電は続いているので、確認で「いいえ」なら待ち続ける
-                    while (dialogResult == System.Windows.Forms.DialogResult.Cancel)
-                    {
-                        if (MessageDialog.ShowConfirm(cancelMessage) == System.Windows.Forms.DialogResult.Yes)
-                        {
-                            dialog.Abort();
-                            powerInfo = -1;
-                            chargeResult = ChargeResult.Pce1ChargeCancel;
-                            return false;
-                        }
-                        dialogResult = dialog.ShowDialog();
-                    }
-
-                    if (dialogResult != System.Windows.Forms.DialogResult.OK || EtubeDataLinksPce.GetSMPCE1RunMode() < 0)
-                    {
-                        powerInfo = -1;
-                        chargeResult = ChargeResult.Error;
-                        return false;
-                    }
-                    powerInfo = dialog.PowerInfo;
+                    powerInfo = -1;
+                    chargeResult = ChargeResult.Pce1ChargeCancel;
+                    return false;
                 }
+
+                if (dialogResult != System.Windows.Forms.DialogResult.OK || EtubeDataLinksPce.GetSMPCE1RunMode() < 0)
+                {
+                    powerInfo = -1;
+                    chargeResult = ChargeResult.Error;
+                    return false;
+                }
+                powerInfo = dialogPowerInfo;
             }
             else if (powerInfoSendFlag)
             {
@@ -449,6 +443,30 @@ namespace Torvofen.EtubeDataLinks
 
             chargeResult = (powerInfo < 0) ? ChargeResult.Error : ChargeResult.OK;
             return chargeResult == ChargeResult.OK;
+        }
+
+        /// <summary>
+        /// 充電進捗画面を表示して充電完了を待つ。キャンセルしても確認で「いいえ」なら待ち続け、「はい」ならCancelを返す。
+        /// </summary>
+        private System.Windows.Forms.DialogResult ShowChargeProgressDialog(String cancelMessage, Boolean powerInfoSendFlag, out Int32 powerInfo)
+        {
+            using (var dialog = new ChargeProgressDialog())
+            {
+                dialog.PowerInfoSendFlag = powerInfoSendFlag;
+                var dialogResult = dialog.ShowDialog();
+                // キャンセルしても充電は続いているので、確認で「いいえ」なら待ち続ける
+                while (dialogResult == System.Windows.Forms.DialogResult.Cancel)
+                {
+                    if (MessageDialog.ShowConfirm(cancelMessage) == System.Windows.Forms.DialogResult.Yes)
+                    {
+                        dialog.Abort();
+                        break;
+                    }
+                    dialogResult = dialog.ShowDialog();
+                }
+                powerInfo = dialog.PowerInfo;
+                return dialogResult;
+            }
         }
 
         #endregion
