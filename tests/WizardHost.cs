@@ -82,11 +82,18 @@ namespace Etube.Tests
         /// <summary>Lets the main window go as the program-start tests do: its log control cleaned as closing does (it no longer takes log entries), disposed, no longer the program's main window nor the dialogs' owner.</summary>
         internal static void LetGoOfMainWindow()
         {
-            MainFormManager.MainForm?.LogControl.Clean(true);
-            MainFormManager.MainForm?.Dispose();
-            typeof(MainFormManager).GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-            MessageDialog.DefaultOwner = null;
-            DialogBase.PseudoOwner = null;
+            try
+            {
+                MainFormManager.MainForm?.LogControl.Clean(true);
+            }
+            finally
+            {
+                // let go of the window also when cleaning it fails, so the next test starts with a new one
+                MainFormManager.MainForm?.Dispose();
+                typeof(MainFormManager).GetField("mainForm", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                MessageDialog.DefaultOwner = null;
+                DialogBase.PseudoOwner = null;
+            }
         }
 
         /// <summary>Until the form is closed, closes every message box as it is shown and keeps its text.</summary>
