@@ -30,7 +30,7 @@ namespace Etube.Tests
                 worker.Completed += (s, e) => completed = e;
                 worker.Start(21);
                 worker.WaitStopping(true);
-                PumpUntil(() => completed != null);
+                PumpUntil(() => worker.IsCompleted);
 
                 Assert.Equal(new object[] { 1, 2, 3 }, progress);
                 Assert.Equal(42, completed.Result);
