@@ -217,11 +217,7 @@ namespace Etube.Tests
                 // the recovery checks the run mode on its worker thread; the dialog is shown on the main window's thread
                 var recovery = new Thread(() => answered = EtubeDataLinksMain.Instance.CheckSMPCE1RunMode(out int powerInfo, out result, "", false)) { IsBackground = true };
                 recovery.Start();
-                for (int i = 0; i < 3000 && recovery.IsAlive; i++)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
+                WizardHost.PumpUntil(() => !recovery.IsAlive);
             }
 
             Assert.Same(Thread.CurrentThread, dialogThread);
