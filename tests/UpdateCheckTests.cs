@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -72,6 +73,43 @@ namespace Etube.Tests
 
             Assert.Equal(DownloadStatus.ReadError, result.Status);
             Assert.Empty(Directory.GetFiles(firmwareDir));
+        }
+
+        [Fact]
+        public void ConnectionsOpenedAfterADownloadGetTheirData()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            Put(siteDir, "RDM9050.4.1.0.dat");
+            StartSite();
+            Assert.Equal(DownloadStatus.Finished, UpdateCheckService.Check(UpdateCheckItems.Firmware).Status);
+
+            // the download watched NetworkChange; one of these connections takes the descriptor number that watch had
+            var peers = new List<Tuple<TcpClient, Socket>>();
+            try
+            {
+                for (int i = 0; i < 20; i++)
+                {
+                    var client = new TcpClient();
+                    client.Connect((IPEndPoint)listener.LocalEndpoint);
+                    peers.Add(Tuple.Create(client, listener.AcceptSocket()));
+                }
+                for (int round = 0; round < 2; round++)
+                {
+                    foreach (var peer in peers)
+                    {
+                        var read = peer.Item1.GetStream().BeginRead(new byte[1], 0, 1, null, null);
+                        peer.Item2.Send(new byte[] { 1 });
+                        Assert.True(read.AsyncWaitHandle.WaitOne(5000), "connection " + peers.IndexOf(peer));
+                        Assert.Equal(1, peer.Item1.GetStream().EndRead(read));
+                    }
+                }
+            }
+            finally
+            {
+                listener.Stop();
+                peers.ForEach(peer => { peer.Item1.Close(); peer.Item2.Close(); });
+            }
         }
 
         [Fact]

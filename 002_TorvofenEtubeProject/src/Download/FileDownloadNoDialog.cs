@@ -88,6 +88,16 @@ namespace Torvofen.EtubeProject.Download
         private IList<DownloadItemInfo> downloadItems;
 
         /// <summary>
+        /// Under Mono, removing the last NetworkAvailabilityChanged handler closes the runtime's netlink socket but leaves
+        /// its handle and pending read alive: they later read from and close whatever socket or file takes that number.
+        /// A handler added first and never removed keeps that socket open for the life of the program.
+        /// </summary>
+        static FileDownloadNoDialog()
+        {
+            NetworkChange.NetworkAvailabilityChanged += delegate { };
+        }
+
+        /// <summary>
         /// コンストラクタ
         /// </summary>
         public FileDownloadNoDialog()
