@@ -490,12 +490,12 @@ namespace Torvofen.EtubeProject
     public static string GetSentenceSeparator(string langName)
     {
       string ret = null;
-      // The separator follows the saved language setting, so the langName argument has no effect
-      // on the result.
-      switch (ApplicationSettingsDataOperation.GetInstance().Data.Language)
+      // The separator follows the langName argument.
+      switch (langName)
       {
-        case Languages.Japanese:
-        case Languages.SimplifiedChinese:
+        case "ja":
+        case "zh":
+        case "zh-CN":
           ret = string.Empty; // 日本語・中国語の場合は空白（スペース）無し
           break;
         default:
