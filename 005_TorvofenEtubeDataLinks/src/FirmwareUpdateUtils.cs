@@ -103,7 +103,7 @@ namespace Torvofen.EtubeDataLinks
                     {
                         // Otherwise the counts per model number must match exactly, so an extra
                         // unit fails just like a missing one.
-                        result = IsEqualAllUnitsCount(tmpUnits.Select(u => u.UnitSpec), UnitManager.AllConnectingUnitList.Select(u => u.UnitSpec));
+                        result = IsEqualAllUnitsCount(tmpUnits.Select(u => u.UnitSpec), UnitManager.AllConnectingUnitList.Where(r => r.UnitSpec.Category != UnitCategory.Other && r.UnitSpec.Category != UnitCategory.BT).Select(u => u.UnitSpec));
                     }
 
                     if (result)

@@ -118,7 +118,7 @@ namespace Torvofen.EtubeProject.CommonSequences
                     }
                     else
                     {
-                        success = IsEqualAllUnitsCount(currentNotShiningUnitsStatus.Select(u => u.UnitSpec), UnitManager.AllConnectingUnitList.Select(u => u.UnitSpec));
+                        success = IsEqualAllUnitsCount(currentNotShiningUnitsStatus.Select(u => u.UnitSpec), UnitManager.AllConnectingUnitList.Where(r => !r.UnitSpec.Category.In(UnitCategory.BT, UnitCategory.Other)).Select(u => u.UnitSpec));
                     }
 
                     if (success)
