@@ -102,15 +102,20 @@ namespace Torvofen.EtubeProject.Service.Download
                 ApplicationSettingsDataOperation.GetInstance().Data
                 .ProxySettings.SetProxyTo(request);
 
-                // 一時ファイル
-                fileDlResult.SavePath = Path.GetTempFileName();
+                // 保存先ファイル
+                fileDlResult.SavePath = savePath;
 
                 // 非同期で HTTP 応答の受信を待機
                 request.BeginGetResponse(new AsyncCallback(ar => {
                     // This callback runs after Get has returned, so the in-flight count has
                     // already been decremented and exceptions raised here are not caught by Get.
-                    HttpWebResponse response
-                        = (HttpWebResponse)request.EndGetResponse(ar);
+                    HttpWebResponse response;
+                    try {
+                        response = (HttpWebResponse)request.EndGetResponse(ar);
+                    } catch (WebException) {
+                        fileDlResult.Status = DownloadStatus.ReadError;
+                        return;
+                    }
 
                     // HTTP 応答ステータスコードを保存
                     fileDlResult.HttpStatusCode = response.StatusCode;
@@ -133,18 +138,17 @@ namespace Torvofen.EtubeProject.Service.Download
                     ProgressCallback.Invoke(currLength, contentLength);
 
                     // データの受信用バッファ
-                    Char[] buf = new Char[bufSize];
+                    Byte[] buf = new Byte[bufSize];
 
                     // データの読取り数
                     Int32 readLength;
 
                     // 保存先ファイルのストリーム
-                    using (var ms = new StreamWriter(fileDlResult.SavePath)) {
-                        using (var ss = new StreamReader(
-                                                 response.GetResponseStream())) {
+                    using (var ms = File.Create(fileDlResult.SavePath)) {
+                        using (var ss = response.GetResponseStream()) {
                             while (true) {
                                 // データを受信
-                                if ((readLength = ss.ReadBlock(buf, 0, bufSize)) > 0) {
+                                if ((readLength = ss.Read(buf, 0, bufSize)) > 0) {
                                     // データを書込み
                                     ms.Write(buf, 0, readLength);
                                     currLength += readLength;
@@ -156,10 +160,9 @@ namespace Torvofen.EtubeProject.Service.Download
                             }
                         }
                     }
-                    // Counts characters, not bytes, against the byte-based ContentLength, so
-                    // multibyte text gives unequal values. ContentLength is -1 when the server
-                    // sends no length.
-                    fileDlResult.Status = (currLength == contentLength)
+                    // Counts bytes against the byte-based ContentLength. ContentLength is -1
+                    // when the server sends no length, so the count cannot be compared then.
+                    fileDlResult.Status = (contentLength < 0 || currLength == contentLength)
                         ? DownloadStatus.Finished : DownloadStatus.ReadError;
                 }), request);
             }
