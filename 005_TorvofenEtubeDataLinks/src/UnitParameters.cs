@@ -36,6 +36,7 @@ namespace Torvofen.EtubeDataLinks
         public double _1300023_CalculatedPower { get; set; }
         public int _1300025_UndervoltageCounter { get; set; }
         public int _1300095_ForceDetectStart { get; set; }
+        public int _1300096_MomentOnTime { get; set; }
         public int _1300098_MomentCalibrationFinish { get; set; }
         public int _1600022_NumberOfTeethSprockets { get; set; }
         public int _1800006_StartDriveDate { get; set; }

@@ -102,7 +102,7 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
 		private static readonly IEnumerable<WarrantyJsonDefinitionItem> DuE6002Over332UnitDataDefinition = new WarrantyJsonDefinitionItem[]{
 				new WarrantyJsonDefinitionItem("StartDriveDate", x=>((Unit)x).Parameters._1300095_ForceDetectStart.ToString()),
 				new WarrantyJsonDefinitionItem("ResetTime", x=>((Unit)x).Parameters._1300098_MomentCalibrationFinish.ToString()),
-				new WarrantyJsonDefinitionItem("CumulativeDriveTimeMotor", x=>((Unit)x).Parameters._1300098_MomentCalibrationFinish.ToString()),
+				new WarrantyJsonDefinitionItem("CumulativeDriveTimeMotor", x=>((Unit)x).Parameters._1300096_MomentOnTime.ToString()),
 				new WarrantyJsonDefinitionItem("CalculatedPowerRev2", x=>((Unit)x).Parameters._1300023_CalculatedPower.ToString("f1")),
 				new WarrantyJsonDefinitionItem("BatteryCapacityRev2", x=>((Unit)x).Parameters._1100094_BatteryCapacity.ToString("f1"))
 		};
