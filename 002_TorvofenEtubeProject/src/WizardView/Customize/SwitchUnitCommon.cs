@@ -20,10 +20,10 @@ namespace Torvofen.EtubeProject.WizardView.Customize
         private const string REG_STR = " for [a-zA-Z]*";
 
         /// <summary>
-        /// This removes a two-character pair made of '-' or 'L' followed by '-' or 'R', for example
-        /// "-L" or "LR".
+        /// This removes "-L", or a two-character pair made of '-' or 'L' followed by '-' or 'R', for
+        /// example "-R" or "LR".
         /// </summary>
-        private const string DIRECTION_STR = @"[\-L][\-R]";
+        private const string DIRECTION_STR = @"\-L|[\-L][\-R]";
 
         #endregion
 
