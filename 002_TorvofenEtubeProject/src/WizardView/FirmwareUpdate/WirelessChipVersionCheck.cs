@@ -191,8 +191,8 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
                 }
                 else
                 {
-                    // Allowed whenever the DCAS check could decide, even if it answered false.
-                    result = (isUpdate != null);
+                    // Allowed unless the DCAS check answered false; unknown (null) counts as allowed.
+                    result = (isUpdate != false);
                 }
 
             } while (false);
@@ -317,7 +317,6 @@ namespace Torvofen.EtubeProject.WizardView.FirmwareUpdate
                             }
 
                             // ダウンロードして該当バージョンの取得を確認できなければアップデート不可能
-                            result = nextDownload;
                             if (!nrfBtFwEnableSameVerDcas) { err = FirmwareUpdateResult.NrfIncompatible; break; }
                         }
                     }
