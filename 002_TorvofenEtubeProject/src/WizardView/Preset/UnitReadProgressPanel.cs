@@ -266,6 +266,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
         private void setSwitchTypeWorker( object sender, WorkerEventArgs e )
         {
             var switchUnits = new List<Unit>();
+            var convertedUnits = new List<Unit>();
             IEnumerable<Unit> wUnits;
             // One-shot flag. When set, the units are taken from the connected list and the flag is
             // cleared, so later runs use the unsupported list.
@@ -307,6 +308,7 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                 }
 
                 switchUnits.Add( swUnit );
+                convertedUnits.Add( u );
             }
 
             if( switchUnits.Count() == 0 )
@@ -315,9 +317,9 @@ namespace Torvofen.EtubeProject.WizardView.Preset
             }
             else
             {
-                // wUnits is a deferred query, so its filters run again here. The matched units are
-                // removed, and their converted versions are appended with Connected status.
-                var nSwitchUnitList = UnitManager.AllConnectingUnitList.Except( wUnits );
+                // Only the units that were converted are removed, and their converted versions are
+                // appended with Connected status.
+                var nSwitchUnitList = UnitManager.AllConnectingUnitList.Except( convertedUnits );
 
                 switchUnits.ForEach( u => u.Status = UnitStatus.Connected );
 
