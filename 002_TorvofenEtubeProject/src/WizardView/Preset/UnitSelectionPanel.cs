@@ -103,7 +103,10 @@ namespace Torvofen.EtubeProject.WizardView.Preset
                     if (ApplicationCommons.CurrentBikeType.BikeType == BikeType.Single)
                     {
                         UnitManager.PresetConnectingUnitList.ForEach(delegate (Unit preUnit) {
-                            unitNode.Checked = preUnit.UnitSpec == unitNode.Tag;
+                            if (preUnit.UnitSpec == unitNode.Tag)
+                            {
+                                unitNode.Checked = true;
+                            }
                         });
                     }
                 }
