@@ -42,7 +42,7 @@ namespace Torvofen.EtubeProject.WizardView
             this.tableLayoutPanel2.ColumnCount = 1;
             this.tableLayoutPanel2.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 100F));
             this.tableLayoutPanel2.Controls.Add(this.lblMessage2, 0, 1);
-            this.tableLayoutPanel2.Controls.Add(this.lblMessage, 0, 1);
+            this.tableLayoutPanel2.Controls.Add(this.lblMessage, 0, 0);
             this.tableLayoutPanel2.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel2.Location = new System.Drawing.Point(5, 5);
             this.tableLayoutPanel2.Name = "tableLayoutPanel2";
