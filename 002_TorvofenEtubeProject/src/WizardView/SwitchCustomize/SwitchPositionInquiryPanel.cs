@@ -234,8 +234,8 @@ namespace Torvofen.EtubeProject.WizardView.SwitchCustomize
                             var SW = WorkingData.PresetData.UnitSettings.Select(kvp => kvp.Key).FirstOrDefault(s => s.ModelNo == "RD-M9050-GS" || s.ModelNo == "RD-M9050-SGS");
                             if (SW != null)
                             {
-                                // First throws if the preset holds no unit of category ST.
-                                var switchSettings = WorkingData.PresetData.UnitSettings.First(s => s.Key.Category == UnitCategory.ST).Value;
+                                // Yields a default entry if the preset holds no unit of category ST.
+                                var switchSettings = WorkingData.PresetData.UnitSettings.FirstOrDefault(s => s.Key.Category == UnitCategory.ST).Value;
                                 //ここでデフォルトで入れるプロビビッジション
                                 prohibitionTerritory = SynchroCommons.GetDefaultProhibitionData(SW, customize.Key);
                             }
