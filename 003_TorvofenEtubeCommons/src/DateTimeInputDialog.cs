@@ -48,6 +48,7 @@ namespace Torvofen.EtubeCommons
             btnCancel.Text = GetCommonText("Cancel");
 
             SetDateTimeFormat();
+            dateTimePicker.Value = this.dateTime;
             Size = this.MinimumSize;
         }
 
