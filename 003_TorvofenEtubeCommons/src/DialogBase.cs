@@ -646,10 +646,11 @@ namespace Torvofen.EtubeCommons
         {
             // 中央に表示させるために、Manualに変更
             StartPosition = FormStartPosition.Manual;
-            // The position is clamped at 0, so a dialog larger than the area keeps its top-left
-            // corner visible on the primary screen's origin.
-            Left = Math.Max(0, displayArea.Left + displayArea.Width / 2 - Width / 2);
-            Top = Math.Max(0, displayArea.Top + displayArea.Height / 2 - Height / 2);
+            // The position is clamped at the origin of the screen holding the area, so a dialog
+            // larger than the area keeps its top-left corner visible on that screen.
+            Rectangle screenBounds = Screen.FromRectangle(displayArea).Bounds;
+            Left = Math.Max(screenBounds.Left, displayArea.Left + displayArea.Width / 2 - Width / 2);
+            Top = Math.Max(screenBounds.Top, displayArea.Top + displayArea.Height / 2 - Height / 2);
         }
         
         /// <summary>
