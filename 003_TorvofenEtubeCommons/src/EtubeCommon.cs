@@ -393,9 +393,8 @@ namespace Torvofen.EtubeCommons
             if (target is MenuStrip)
             {
                 MenuStrip menuStrip = target as MenuStrip;
-                // The foreach casts every item to ToolStripMenuItem, so a MenuStrip holding any
-                // other ToolStripItem type throws InvalidCastException.
-                foreach (ToolStripMenuItem item in menuStrip.Items)
+                // Every ToolStripItem of the menu bar is visited, whatever its type.
+                foreach (ToolStripItem item in menuStrip.Items)
                 {
                     ApplyRecursiveAux(func, item, newStateObj);
                 }
