@@ -125,8 +125,9 @@ namespace Torvofen.EtubeCommons
                 {
                     continue;
                 }
-                EnglishStrList.RemoveAll(c => c.control == AppendedStrList[i].control);
-                AppendedStrList.RemoveAll(c => c.control == AppendedStrList[i].control);
+                Control target = AppendedStrList[i].control;
+                EnglishStrList.RemoveAll(c => c.control == target);
+                AppendedStrList.RemoveAll(c => c.control == target);
                 i--;
             }
         }
