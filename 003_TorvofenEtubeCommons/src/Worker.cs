@@ -207,6 +207,8 @@ namespace Torvofen.EtubeCommons
             }
 
             this.isWorkStopped = false;
+            this.isCompleted = false;
+            this.isWorkCanceling = false;
 
             this.workerThread = new Thread(Work);
             // A background thread does not keep the process alive on exit.
@@ -307,9 +309,12 @@ namespace Torvofen.EtubeCommons
             {
                 // Runs even when DoWork throws something else, so the worker never stays marked as
                 // running.
-                this.isWorkCanceling = false;
-                this.isWorkStopped = true;
-                this.isCompleted = true;
+                if (this.workerThread == Thread.CurrentThread)
+                {
+                    this.isWorkCanceling = false;
+                    this.isWorkStopped = true;
+                    this.isCompleted = true;
+                }
             }
         }
 
