@@ -386,9 +386,9 @@ namespace Torvofen.EtubeDataLinks
                         return null;
                     }
 
-                    // Casting a negative short to uint wraps around; for example, -5 becomes
-                    // 4294967291, and that is the value ToString prints in the report.
-                    return (uint)AngleSpeed;
+                    // The signed angle is returned as is; for example, -5 stays -5, and that is
+                    // the value ToString prints in the report.
+                    return AngleSpeed;
                 }
             };
         }
