@@ -211,6 +211,15 @@ namespace Torvofen.EtubeDataLinks
                 }
             }
 
+            //ダイアログ表示スレッドのウインドウ作成を待つ
+            if (showDialogThread != null)
+            {
+                while (this.IsHandleCreated == false && showDialogThread.IsAlive)
+                {
+                    Thread.Sleep(1);
+                }
+            }
+
             //Form自身を閉じる
             if (this.InvokeRequired)
             {
