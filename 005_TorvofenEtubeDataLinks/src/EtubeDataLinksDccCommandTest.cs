@@ -342,8 +342,8 @@ namespace Torvofen.EtubeDataLinks
             AbsSerialDataReceivedEventArgs ret = EtubeDataLinksMain.Instance.WaitUnitCommand(0x32, 0x5A);
             if (ret != null) {
                 if (ret.Result == SerialDataReceivedResult.Success) {
-                    // Success requires the second byte to be 0x58 and the third byte to be 0x11.
-                    if (ret.ReceiveData != null && 2 < ret.ReceiveData.Length && ret.ReceiveData[1] == 0x58
+                    // Success requires the second byte to be 0x5A and the third byte to be 0x11.
+                    if (ret.ReceiveData != null && 2 < ret.ReceiveData.Length && ret.ReceiveData[1] == 0x5A
                         && ret.ReceiveData[2] == 0x11) {
 						EtubeDataLinksLog.ReceiveNormalResponseLog(slotNo, "RD-M8050-GS 変更成功");
 						isSuccess = true;
