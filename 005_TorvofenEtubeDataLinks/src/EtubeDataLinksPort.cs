@@ -71,9 +71,9 @@ namespace Torvofen.EtubeDataLinks
             }
 
             // If the link is still open after the 3-second wait, the device was never seen as
-            // disconnected, and the link is reported as usable without reopening it.
+            // disconnected, so the link is closed and reconnection is tried as usual.
             if (EtubeDataLinksMain.Instance.IsOpen) {
-                return true;
+                EtubeDataLinksMain.Instance.dataLink.Close();
             }
 
             timeoutTime = DateTime.Now.AddSeconds(10);
