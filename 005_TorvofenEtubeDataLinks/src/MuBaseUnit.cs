@@ -99,13 +99,12 @@ namespace Torvofen.EtubeDataLinks
 
             if (isSetTrailMode)
             {
-                // Without trail mode, a descend count of 0 counts as failure, but with trail mode
-                // a trail count of 0 is success.
+                // In either mode a count of 0 is success; only -1 means the count was not read.
                 return (0 <= TrailOperationCount);
             }
             else
             {
-                return (0 < DescendOperationCount);
+                return (0 <= DescendOperationCount);
             }
         }
 
