@@ -22,6 +22,7 @@ namespace Torvofen.EtubeDataLinks
                 return;
             }
 
+            this.Result = result;
             int length = receiveData.Length;
 
             /**
@@ -76,9 +77,8 @@ namespace Torvofen.EtubeDataLinks
                 // error dump
                 if (this.CommandId == RenesasMicomCommandDefine.BootloaderCommandCodes.ErrorResponse)
                 {
-                    // The base may already have flagged an error from the version 1 offsets; this
-                    // flags it again from the version 2 offsets, but a wrong flag set by the base
-                    // is not cleared.
+                    // The result flag set by the base from the version 1 offsets was reset above;
+                    // the error is flagged here from the version 2 offsets.
                     this.Result = CommunicationResult.DataError;
                     this.ErrorCode = this.Parameters[0];
                     this.ErrorDescription = RenesasMicomCommandDefine.GetDescription(this.ErrorCode);
