@@ -80,7 +80,7 @@ namespace Torvofen.EtubeDataLinks
             // Table entries are compared by their translated text, so both sides must go through
             // the same translation for a match.
             return AllSwitchConditionMap
-                .Where(tuple => removeMnemonic.Contains(TextTableManager.GetCommonText(tuple.Item2)))
+                .Where(tuple => removeMnemonic.Contains(TextTableManager.GetCommonText(tuple.Item2) ?? tuple.Item2))
                 .Select(tuple => (EtubeTuple.Create(tuple.Item1, tuple.Item2)));
         }
 
