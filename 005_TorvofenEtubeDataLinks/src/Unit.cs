@@ -280,7 +280,7 @@ namespace Torvofen.EtubeDataLinks
 
         public bool LoadMasterFunc(bool isLoad)
         {
-            if (this.IsCompatibilitySupported && !isLoad)
+            if (this.IsCompatibilitySupported && isLoad)
             {
                 MasterFunc = GetMasterFunc(SlotNo);
                 if (MasterFunc == MasterFunc.Invalid)
