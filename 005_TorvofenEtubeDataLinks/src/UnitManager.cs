@@ -203,9 +203,9 @@ namespace Torvofen.EtubeDataLinks
             {
                 lock (syncObj)
                 {
-                    // Concat is deferred, so the three lists are actually read when the caller
-                    // enumerates, after the lock has been released.
-                    return connectingUnits.Concat(unsupportedConnectingUnits).Concat(notDetectedUnits);
+                    // The three lists are copied while the lock is held, so the caller enumerates
+                    // a snapshot.
+                    return connectingUnits.Concat(unsupportedConnectingUnits).Concat(notDetectedUnits).ToList();
                 }
             }
         }
