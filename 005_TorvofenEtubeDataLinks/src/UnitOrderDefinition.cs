@@ -32,7 +32,7 @@ namespace Torvofen.EtubeDataLinks
 
         /// <summary>
         /// Firmware update order puts ST, SW, EW, SC, FD, RD and MU first, then the BB, B group and
-        /// DU units near the end. Its contents differ from DefaultOrders, for example St9070RUnit
+        /// DU units near the end. Its contents differ from DefaultOrders, for example FcR9100PUnit
         /// is absent, so changes to one list are not carried into the other.
         /// </summary>
         public static IEnumerable<UnitSpec> FwUpdateOrders { get; private set; }
@@ -476,6 +476,8 @@ namespace Torvofen.EtubeDataLinks
                  St6770RUnit.Spec,        // ST
 
                 St9070LUnit.Spec,        // ST
+
+                St9070RUnit.Spec,        // ST
 
                 St9071LUnit.Spec,        // ST
 
