@@ -514,11 +514,13 @@ namespace Torvofen.SMPCE1COM
                 // 確認
                 if (DataLinksMain.ReceiveCompletedEvent.WaitOne(3000, false))
                 {
-                    // This error is overwritten by the switch below, which reads ReceiveData even
-                    // after a failed receive, so a usable result depends on the first byte alone.
-                    if (dataLinksMain.Args.Result != SerialDataReceivedResult.Success)
+                    // A failed receive or an empty reply counts as an error, and the switch below
+                    // is skipped for it.
+                    if (dataLinksMain.Args.Result != SerialDataReceivedResult.Success
+                        || dataLinksMain.Args.ReceiveData.Length < 1)
                     {
                         modeType = -1;
+                        continue;
                     }
 
                     // A successful mode reply means protocol 0x00; the connected flag is set only
