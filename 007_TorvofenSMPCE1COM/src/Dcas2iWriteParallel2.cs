@@ -315,6 +315,7 @@ namespace Torvofen.SMPCE1COM
                 // loop goes into the retry branch.
                 if (needRetry || isReceivedImpossibleComplement)
                 {
+                    i--;
                     continue;
                 }
 
@@ -326,7 +327,7 @@ namespace Torvofen.SMPCE1COM
 
                 // After a retry, only the resent block is in flight. Its acknowledgement is
                 // awaited synchronously before the pipeline is refilled with the next two
-                // unacknowledged blocks. nextIndex+2 must exist, or this throws.
+                // unacknowledged blocks, as far as they exist.
                 if (first_errorResend)
                 {
                     sendTransferManual(i);
@@ -341,6 +342,10 @@ namespace Torvofen.SMPCE1COM
                     }
 
                     int nextIndex = dcasWriteDataList.FindIndex(data => !data.IsReceivedCheckSum);
+                    if (nextIndex < 0)
+                    {
+                        break;
+                    }
 
                     bool successSendWriteAddress = isSuccessSendWriteAddress(nextIndex, isBootPatch);
                     if (!successSendWriteAddress)
@@ -350,9 +355,15 @@ namespace Torvofen.SMPCE1COM
                     }
 
                     sendDataTransferRetry(nextIndex);
-                    dcasWriteDataList[nextIndex + 1].NotificationBefore1TransferStart();
-                    sendDataTransferRetry(nextIndex + 1);
-                    dcasWriteDataList[nextIndex + 2].NotificationBefore1TransferStart();
+                    if (nextIndex + 1 < dcasWriteDataList.Count)
+                    {
+                        dcasWriteDataList[nextIndex + 1].NotificationBefore1TransferStart();
+                        sendDataTransferRetry(nextIndex + 1);
+                    }
+                    if (nextIndex + 2 < dcasWriteDataList.Count)
+                    {
+                        dcasWriteDataList[nextIndex + 2].NotificationBefore1TransferStart();
+                    }
                     // The loop increment moves on to nextIndex+2, whose Before1 wait was just
                     // opened.
                     i = nextIndex + 1;
@@ -466,7 +477,10 @@ namespace Torvofen.SMPCE1COM
             dcasWriteDataList[retryIndex].NotificationBefore2TransferEnd();
             dcasWriteDataList[retryIndex].NotificationBefore1TransferStart();
 
-            dcasWriteDataList[retryIndex + 2].Reset();
+            if (retryIndex + 2 < dcasWriteDataList.Count)
+            {
+                dcasWriteDataList[retryIndex + 2].Reset();
+            }
         }
 
         /// <summary>
