@@ -267,6 +267,11 @@ namespace Torvofen.SMPCE1COM
                 else if (i == 1)
                 {
                     sendDataSecond();
+                    if (isRetryNeedTransfer)
+                    {
+                        sendTransferRetrySequence(1);
+                        isRetryNeedTransfer = false;
+                    }
                 }
                 else
                 {
@@ -275,6 +280,7 @@ namespace Torvofen.SMPCE1COM
                     // handles the retry.
                     if (needRetry || isReceivedImpossibleComplement)
                     {
+                        i--;
                         continue;
                     }
                     packetNumber = fwWriter.GetTogglePacketNumber(packetNumber);
@@ -391,9 +397,12 @@ namespace Torvofen.SMPCE1COM
         {
             bool result = false;
             int index = dcasWriteDataList.Count - 1;
-            // Add throws if this index is already in retryDict, which happens when the last packet
-            // was retried in the main loop.
-            retryDict.Add(index, 0);
+            // The count is kept if this index is already in retryDict, which happens when the last
+            // packet was retried in the main loop.
+            if (!retryDict.ContainsKey(index))
+            {
+                retryDict.Add(index, 0);
+            }
             formatClearCheckSumCnt();
             // At most six resends; a failed address send still uses one up.
             while (!result && retryDict[index] <= 5)
