@@ -118,8 +118,8 @@ namespace Torvofen.SMPCE1COM {
 
 				offset += 2;
 
-				if (hex[offset] == '\r') offset++;
-				if (hex[offset] == '\n') offset++;
+				if (offset < hex.Length && hex[offset] == '\r') offset++;
+				if (offset < hex.Length && hex[offset] == '\n') offset++;
 			} while (offset < hex.Length);
 
 			uint retLength;
@@ -207,8 +207,8 @@ namespace Torvofen.SMPCE1COM {
 
 				offset += 2;
 
-				if (hex[offset] == '\r') offset++;
-				if (hex[offset] == '\n') offset++;
+				if (offset < length && hex[offset] == '\r') offset++;
+				if (offset < length && hex[offset] == '\n') offset++;
 			} while (offset != length);
 		}
 
