@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Torvofen.SMPCE1COM;
 using Torvofen.Stubs;
 using Xunit;
@@ -79,6 +81,14 @@ namespace Etube.Tests
 
             Assert.Equal(CommunicationResult.Success, link.InstancePce.GetUseSlotNo(out IEnumerable<byte> slots));
             Assert.Equal(new byte[] { 0, 10, 31 }, slots);
+
+            // a run-mode reply that came without its data is asked again
+            stub.Responds = false;
+            var mode = Task.Run(() => link.InstancePce.CheckSMPCE1RunMode());
+            Thread.Sleep(300);
+            stub.Responds = true;
+            stub.Answer(0x23);
+            Assert.Equal(0, mode.Result);
             link.Close();
         }
 
@@ -103,6 +113,16 @@ namespace Etube.Tests
             Assert.Equal(20, stub.WrittenBlockCount);
             Assert.True(noisy.DataPackets > 20);
             link.Close();
+
+            // a NAK of the second block, which is sent before the loop's retries take over
+            stub = new SmPce1Stub();
+            link = Open(new NoisyPort(stub, corruptBlock: 1));
+            var write = Task.Run(() => new DcasWriteParallel2(link, image).SendUpdateData());
+            bool ended = write.Wait(TimeSpan.FromSeconds(90));
+            link.Close();
+            Assert.True(ended, "the write never ended");
+            Assert.Equal(CommunicationResult.Success, write.Result);
+            Assert.Equal(padded, Written(stub));
         }
 
         private static byte[] Written(SmPce1Stub stub)

@@ -53,11 +53,11 @@ namespace Etube.Tests
             ApplicationCommons.CurrentBikeType = new BikeTypeWrapper(BikeType.MTB);
             typeof(ApplicationDataDirectory).GetProperty("ApplicationDataDirPath").SetValue(null, ApplicationDataDirectory.FirmwareDirPath);
             // EW-WU111 takes EW-WU101's image; the chip's application, bootloader and soft device (FWID 0x00AF),
-            // and the table that gives the soft devices' versions
+            // and the table that gives the soft devices' versions; the images end without a line break after their last record
             UnitTests.HoldFirmware(EwWu101Unit.Spec, 3);
             foreach (var name in new[] { "UPDATENRF-DI2-ap", "UPDATENRF-DI2-bt", "UPDATENRF-sd" })
             {
-                File.WriteAllText(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, name + ".4.3.0.hex"), ChipImage(name.EndsWith("sd") ? (byte)0xAF : (byte)0x43));
+                File.WriteAllText(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, name + ".4.3.0.hex"), ChipImage(name.EndsWith("sd") ? (byte)0xAF : (byte)0x43).TrimEnd());
             }
             using (var table = new EncryptedLogFileWriter(Path.Combine(ApplicationDataDirectory.FirmwareDirPath, "Key_UPDATENRF-sd.1.0.0.dat")))
             {

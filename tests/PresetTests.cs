@@ -11,6 +11,7 @@ using Torvofen.EtubeProject.Models.WebApi;
 using Torvofen.EtubeProject.WizardView;
 using Torvofen.EtubeProject.WizardView.Customize;
 using Torvofen.EtubeProject.WizardView.Preset;
+using Torvofen.EtubeProject.WizardView.SwitchCustomize;
 using Torvofen.Stubs;
 using Xunit;
 
@@ -37,11 +38,13 @@ namespace Etube.Tests
                 var wizard = form.WizardControl;
                 Assert.True(DUUnitDataLink.SetTireCircumference(UnitManager.Master.SlotNo, 2100));
                 Assert.True(SCUnitDataLink.SetDisplayDistanceUnit(UnitManager.Get(UnitCategory.SC).SlotNo, 1));
+                Assert.True(DUUnitDataLink.SetMountingAngle(UnitManager.Master.SlotNo, -5));
 
                 Click(wizard, "btnRead");
                 var complete = WaitFor<UnitReadCompletePanel>(wizard);
                 Assert.Equal("2100", Value(WorkingData.PresetData, "DU-E8000", "TireCircumference"));
                 Assert.Equal("1", Value(WorkingData.PresetData, "SC-E8000", "DistanceUnit"));
+                Assert.Equal("-5", Value(WorkingData.PresetData, "DU-E8000", "MountingAngle"));
 
                 string path = Path.Combine(PresetCommons.PresetFolderPath, "bike.xml");
                 form.Controls.Find("txtComment", true)[0].Text = "shop bike";
@@ -81,6 +84,23 @@ namespace Etube.Tests
                 WaitFor<UnitReadCompletePanel>(wizard);
                 Assert.StartsWith("The settings were created.", wizard.CurrentContent.Controls.Find("lblMessage", true).Single().Text);
                 Assert.Equal(new[] { "SW-E6000 for Assist" }, WorkingData.PresetData.UnitSettings.Keys.Select(k => k.ModelNo));
+            }
+        }
+
+        [Fact]
+        public void AnMtbPresetToWriteWithoutAShiftLeverGoesOnFromTheSwitchPositionScreen()
+        {
+            using (var form = WizardHost.ShowWizard(out WizardPanel wizard))
+            {
+                ApplicationCommons.CurrentBikeType = new BikeTypeWrapper(BikeType.MTB);
+                WorkingData.PresetData = new PresetData();
+                foreach (var spec in new[] { FdM9050Unit.Spec, RdM9050GSUnit.Spec, SwRl70Unit.Spec })
+                {
+                    WorkingData.PresetData.UnitSettings[spec] = new List<SettingValue>();
+                }
+                wizard.Next(new SwitchPositionInquiryPanel(false, null, true, true, string.Empty));
+                wizard.CurrentContent.RightButtonClickedHandler();
+                Assert.IsType<SettingCustomizePanel>(wizard.CurrentContent);
             }
         }
 
