@@ -17,7 +17,7 @@ using Xunit;
 namespace Etube.Tests
 {
     /// <summary>
-    /// Customize (issue 16): the home's customize menu through the wizard screens, writing to the
+    /// Customize: the home's customize menu through the wizard screens, writing to the
     /// simulated units behind the SM-PCE1 stand-in.
     /// </summary>
     public class CustomizeTests
