@@ -472,7 +472,7 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
                             // Above the threshold the estimate follows an exponential decay in the
                             // cycle count, scaled to 92 and floored, so it starts below 100.
                             result = Math.Exp(CYCLE_COUNT_CALC_PARAM1 * cc);
-                            result = Math.Floor(92 * result);
+                            result = Math.Floor(CYCLE_COUNT_CALC_PARAM2 * result);
                         }
                         else
                         {
@@ -483,7 +483,7 @@ namespace Torvofen.EtubeProject.ServiceSupport.Warranty
                             var param1 = CYCLE_COUNT_CALC_PARAM3 * cc * cc * cc;
                             var param2 = CYCLE_COUNT_CALC_PARAM4 * cc * cc;
                             var param3 = CYCLE_COUNT_CALC_PARAM5 * cc;
-                            result = Math.Round(param1 + param2 - param3 + 100, 0);
+                            result = Math.Round(param1 + param2 - param3 + CYCLE_COUNT_CALC_PARAM6, 0);
                         }
                         // The cast truncates, but both branches have already rounded or floored,
                         // so no fraction is lost here.
