@@ -690,7 +690,7 @@ namespace Torvofen.EtubeProject
             {
                 // The cache drops its oldest entry once it reaches 50,000, so a stalled update
                 // worker cannot grow it without limit.
-                if (50000 <= this.logCacleList.Count)
+                if (EtubeData.Constants.MAX_LOGVIEWLINE <= this.logCacleList.Count)
                 {
                     this.logCacleList.RemoveAt(0);
                 }
@@ -814,7 +814,7 @@ namespace Torvofen.EtubeProject
                     // plus 20 new items gives removeRows = 10, and the kinds of the first 10 rows
                     // decide which kind lists lose rows.
                     int allRows = this.allLogAry.Count + tempList.Count;
-                    int removeRows = allRows - 50000;
+                    int removeRows = allRows - EtubeData.Constants.MAX_LOGVIEWLINE;
                     for (int i = 0; i < removeRows; i++)
                     {
                         LogItem li = this.allLogAry[i];
