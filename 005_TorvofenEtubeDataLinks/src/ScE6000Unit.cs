@@ -49,8 +49,8 @@ namespace Torvofen.EtubeDataLinks
           UnitGenerationSpecs = new UnitGenerationInfo[] {new UnitGenerationInfo {
               // Only one generation entry exists, so firmware matching for this model always
               // checks against generation 0 and substrate 1.
-              GenerationNo = (int) 0,
-              SubstrateNo = (int) 1,
+              GenerationNo = 0,
+              SubstrateNo = 1,
               BootloaderVersion = new Torvofen.EtubeCommons.BootloaderVersion(),
               FirmwareSeriesNo = unitSpec.SeriesNo,
               FirmwareUnitNo = unitSpec.UnitNo

@@ -62,8 +62,8 @@ namespace Torvofen.EtubeDataLinks
                             // Generation 0 on substrate 1 is the only generation listed, so
                             // firmware matching for this model has just this one entry to work
                             // from.
-                            GenerationNo = (int)0,
-                            SubstrateNo = (int)1,
+                            GenerationNo = 0,
+                            SubstrateNo = 1,
                             BootloaderVersion = new BootloaderVersion(4,1,0,0),
                             FirmwareSeriesNo = SwM8050LUnit.Spec.SeriesNo,
                             FirmwareUnitNo = SwM8050LUnit.Spec.UnitNo,
@@ -79,8 +79,8 @@ namespace Torvofen.EtubeDataLinks
                         {
                             // Kept identical to the DCAS generation entry so the boot patch and
                             // the firmware resolve to the same generation.
-                            GenerationNo = (int)0,
-                            SubstrateNo = (int)1,
+                            GenerationNo = 0,
+                            SubstrateNo = 1,
                             BootloaderVersion = new BootloaderVersion(4,1,0,0),
                             FirmwareSeriesNo = SwM8050LUnit.Spec.SeriesNo,
                             FirmwareUnitNo = SwM8050LUnit.Spec.UnitNo,
