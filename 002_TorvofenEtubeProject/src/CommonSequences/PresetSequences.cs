@@ -21,7 +21,7 @@ namespace Torvofen.EtubeProject.CommonSequences {
                  .Where(u => u.UnitSpec.Category == UnitCategory.DU).Count() > 0 ? connectedPresetUnits
                  .Where(u => u.UnitSpec.Category == UnitCategory.DU).First() : null;
 
-            // A drive unit here means the first unit in the mode category; a preset cannot go on
+            // A drive unit here means the first unit in the DU category; a preset cannot go on
             // while no battery is reported.
             if (driveUint != null && !UnitManager.IsBatteryExists) {
                 // 対象のファームのバージョン
