@@ -253,7 +253,9 @@ namespace Torvofen.EtubeProject {
                 case UnitStatus.processing_err:
                 case UnitStatus.TargetFirmwareCategory:
                     return this.processingImages[index];
-                // Both cross states show the steady green image; they are not animated.
+                // Normal processing and both cross states show the steady green image; they are
+                // not animated.
+                case UnitStatus.Processing:
                 case UnitStatus.cross_normal:
                 case UnitStatus.cross_err:
                     return this.normalImage;
@@ -261,8 +263,8 @@ namespace Torvofen.EtubeProject {
                 case UnitStatus.TargetCategory:
                 case UnitStatus.connected_static_err_not_defined:
                     return this.errorImages[index];
-                // Statuses such as not_connected_not_defined and processing_normal have no image
-                // here, so the caller hides the control.
+                // Statuses such as not_connected_not_defined have no image here, so the caller
+                // hides the control.
                 default:
                     return null;
             }
