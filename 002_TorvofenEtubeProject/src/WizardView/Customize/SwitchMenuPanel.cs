@@ -78,16 +78,14 @@ namespace Torvofen.EtubeProject.WizardView.Customize
             }
 
             btnSusSwitch.Enabled = UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUSSW);
-            // Either SW switch enables suspension setup on any bike type except MTB,
-            // including an unset one.
+            // Either SW switch enables suspension setup on MTB bikes, where the button shows.
             if (UnitManager.IsAnyUnitConnected("SW-M8050-L for Shift", "SW-M9050-L for Shift") &&
-                !ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.MTB))
+                ApplicationCommons.CurrentBikeType.BikeType.In(BikeType.MTB))
             {
                 btnSusSwitch.Enabled = true;
             }
             // With an unset bike type, this shows only when every SUS_POSITION unit is connected.
-            // Otherwise it shows only on MTB bikes, so it can be enabled above and still
-            // hidden.
+            // Otherwise it shows only on MTB bikes.
             btnSusSwitch.Visible = ApplicationCommons.CurrentBikeType.BikeType == BikeType.Unknown ? UnitManager.IsAllUnitCategoryConnected(UnitCategory.SUSSW) : curentBikeType.In(BikeType.MTB);
 
             // On a temporary connection every unit is activated. Otherwise only units in the
