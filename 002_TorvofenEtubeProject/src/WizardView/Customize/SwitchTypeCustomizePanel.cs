@@ -336,19 +336,19 @@ namespace Torvofen.EtubeProject.WizardView.Customize
                 //disposition process to recognize that Switch is Shift type
                 this.label2.Text = string.Format(GetLocalText("Msg3"), GetLocalText("Msg1"));
                 this.label2.Visible = true;
-                // Only the button for the switch's current type is shown, and it leads to the
-                // confirmation for changing it.
-                this.btnChangeToAssist.Visible = false;
-                this.btnChangeToShift.Visible = true;
+                // Only the button for the other type is shown, and it leads to the confirmation
+                // for changing to it.
+                this.btnChangeToShift.Visible = false;
+                //If the E8000 double type is connected, the button "Change to Assist" will not be displayed.
+                btnChangeToAssist.Visible = !UnitManager.ConnectedUnitList.Any(u => u.UnitSpec.Category == UnitCategory.SwE8000RDoubleType);
             }
             else
             {
                 //disposition process to recognize that Switch is Assist type
                 this.label2.Text = string.Format(GetLocalText("Msg3"), this.GetLocalText("Msg2"));
                 this.label2.Visible = true;
-                this.btnChangeToShift.Visible = false;
-                //If the E8000 double type is connected, the button "Change to Assist" will not be displayed.
-                btnChangeToAssist.Visible = !UnitManager.ConnectedUnitList.Any(u => u.UnitSpec.Category == UnitCategory.SwE8000RDoubleType);
+                this.btnChangeToAssist.Visible = false;
+                this.btnChangeToShift.Visible = true;
             }
 
             // Change switch unit's status to select.
