@@ -51,6 +51,18 @@ namespace Etube.Tests
 
                 Assert.False(endless.IsWorking);
                 Assert.True(stopped.Canceled);
+
+                // shut down without form events on the receiver's thread, whose Completed the
+                // worker then waits to run there: a watchdog ends a wait that blocks it
+                var tester = Thread.CurrentThread;
+                using (new System.Threading.Timer(_ => tester.Interrupt(), null, 10000, Timeout.Infinite))
+                {
+                    endless.Start();
+                    Thread.Sleep(50);
+                    endless.ShutDown(true, false);
+                }
+                PumpUntil(() => endless.IsCompleted);
+                Assert.True(endless.IsCompleted);
             }
         }
 

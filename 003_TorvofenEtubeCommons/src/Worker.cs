@@ -270,8 +270,8 @@ namespace Torvofen.EtubeCommons
                     {
                         if (invokeReceiver != null)
                         {
-                            // Invoke blocks the worker until the UI thread has run Completed; if
-                            // the UI thread waits with Join instead, the two block each other.
+                            // Invoke blocks the worker until the UI thread has run Completed, so
+                            // WaitStopping pumps messages on the UI thread instead of a Join.
                             invokeReceiver.Invoke(new Action(() => Completed(this, e)));
                         }
                         else
@@ -425,7 +425,9 @@ namespace Torvofen.EtubeCommons
         /// <param name="handleFormEvent">フォームイベントを必要に応じて処理するかどうか。</param>
         public void WaitStopping(bool handleFormEvent)
         {
-            if (handleFormEvent)
+            // On the receiver's own thread a plain Join would block Completed's Invoke, so the
+            // messages are pumped there whatever handleFormEvent says.
+            if (handleFormEvent || (invokeReceiver != null && !invokeReceiver.InvokeRequired))
             {
                 // Busy loop pumping messages; it lets Completed's Invoke on the UI thread run,
                 // which a plain Join would block.
@@ -438,8 +440,7 @@ namespace Torvofen.EtubeCommons
             {
                 if (this.workerThread != null)
                 {
-                    // Join without pumping messages; called on the UI thread while Completed is
-                    // pending, it waits forever.
+                    // Join without pumping messages, off the receiver's thread only.
                     this.workerThread.Join();
                 }
             }
