@@ -53,6 +53,20 @@ namespace Etube.Tests
             Assert.True(again.LoadSwitchCondition());
             Assert.Equal(other.Value, again.Buttons.Single(b => b.ButtonType.GetKeyName() == item.Name).ConditionValue.ToString());
             Assert.NotEmpty(Directory.GetFiles(UnitDataManager.UnitDataFolderPath, "*.json"));
+
+            // the switch type screen offers a shift switch the change to assist
+            var ebike = SimulatedBike.EBike();
+            ebike.Units.Remove(ebike[SwE8000LUnit.Spec.ModelNo]);
+            ebike.Units.Add(new SimulatedUnit(2, SwE6010LSUnit.Spec, new byte[] { 4, 1, 0, 0 }, 0x120004));
+            UnitTests.Connect(ebike, BikeType.EMTB);
+            using (var form = ShowWizard(out WizardPanel wizard))
+            {
+                Click(wizard, "btnSwitch");
+                Click(wizard, "btnSwitchType");
+                var panel = WaitFor<SwitchTypeCustomizePanel>(wizard);
+                Assert.True(Find<Button>(panel, "btnChangeToAssist").Visible);
+                Assert.False(Find<Button>(panel, "btnChangeToShift").Visible);
+            }
         }
 
         [Fact]
@@ -79,6 +93,19 @@ namespace Etube.Tests
             var again = (SwRl70Unit)Unit.From(5, SwRl70Unit.Spec.ModelNo);
             Assert.True(again.LoadSetting());
             Assert.Equal(0xFE, again.Setting.Positions[0].FrontCondition);
+
+            // an MTB with a shift switch for the suspension and no suspension position switch
+            var mtb = SimulatedBike.Mtb();
+            mtb.Units.Remove(mtb[SwRl71Unit.Spec.ModelNo]);
+            mtb.Units.Add(new SimulatedUnit(3, SwM9050LUnit.Spec, new byte[] { 4, 1, 0, 0 }, 0x130006));
+            mtb.Units.Add(new SimulatedUnit(5, BtDn110Unit.Spec, new byte[] { 4, 1, 0, 0 }, 0x130007));
+            UnitTests.Connect(mtb, BikeType.MTB);
+            using (var form = ShowWizard(out WizardPanel wizard))
+            {
+                Click(wizard, "btnSwitch");
+                Click(wizard, "btnSusSwitch");
+                WaitFor<SwitchSusSettingLoadPanel>(wizard);
+            }
         }
 
         [Fact]

@@ -52,6 +52,14 @@ namespace Etube.Tests
             Assert.Equal(UnitStatus.Select, rd.SelectionStatus);
             Assert.Equal(2, manager.Items.Count(i => i.Selected));
             Assert.Equal(new[] { 1, 2 }, manager.Items.Select(i => i.SelectedCount));
+
+            // the category's picture shows while its unit is processing normally
+            rd.SelectionStatus = UnitStatus.Processing;
+            using (var picture = new UnitSelectionControl<UnitCategory>(new UnitImageInformation(), new[] { rd }))
+            {
+                picture.UpdateImage();
+                Assert.NotNull(picture.Image);
+            }
         }
     }
 }
