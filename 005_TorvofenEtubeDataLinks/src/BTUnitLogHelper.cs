@@ -23,7 +23,7 @@ namespace Torvofen.EtubeDataLinks
             Func<int, string, string, string> getToShowValueInReport_Cycle = (value, langName, modelNo) => { return string.Format("{0:#,0}", value); };
             Func<byte, long?> getUnitLogData_Cycle = slotNo =>
             {
-                // Cycle count is read as a two-byte value at offset 0 of block 1; a null result
+                // Cycle count is log number 0 of target 1, read as a two-byte value; a null result
                 // means the read gave no data and is passed on as null, not as zero.
                 var cycle = EtubeDataLinksMemoryData.GetMemoryData(slotNo, 1, 0, 2);
                 return cycle.HasValue ? (long?)cycle.Value : null;
@@ -33,8 +33,8 @@ namespace Torvofen.EtubeDataLinks
             Func<int, string, string, string> getToShowValueInReport_Remaining = (value, langName, modelNo) => { return value.ToString(); };
             Func<byte, long?> getUnitLogData_Remaining = slotNo =>
             {
-                // Remaining capacity and full charge capacity are single-byte values at offsets 1
-                // and 2 of the same block, so their values stay within 0 to 255.
+                // Remaining capacity and full charge capacity are log numbers 1 and 2 of the same
+                // target, each asked for on its own and read as one byte (0 to 255).
                 var rc = EtubeDataLinksMemoryData.GetMemoryData(slotNo, 1, 1, 1);
                 return rc.HasValue ? (long?)rc.Value : null;
             };
